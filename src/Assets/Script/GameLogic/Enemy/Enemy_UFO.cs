@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Enemy_UFO : EnemyBase
+{
+    public Enemy_UFO()
+    {
+    }
+
+    // Use this for initialization
+    private void Start()
+    {
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+public class UniClipboard {
+
+		public static void SetText(string str)
+		{
+			Debug.Log ("SetText");
+				board.SetText (str);
+		}
+		
+		public static string GetText()
+		{
+				return board.GetText ();
+		}
+
+		private static IBoard board
+		{
+				get {
+						if (_board == null) {
+								_board = new AndroidBoard ();
+						}
+						return _board;
+				}
+		}
+		private static IBoard _board;
+}
+
+interface IBoard
+{
+		void SetText (string str);
+		string GetText ();
+}
+
+class EditorBoard : IBoard
+{
+		public void SetText(string str)
+		{
+				GUIUtility.systemCopyBuffer = str;
+		}
+		public string GetText()
+		{
+				return GUIUtility.systemCopyBuffer;
+		}
+}
+
+class AndroidBoard : IBoard
+{
+		public void SetText(string str)
+		{
+			Debug.Log ("Set Text At AndroidBoard: " + str);
+				cb.CallStatic ("setText", str);
+		}
+		
+		public string GetText()
+		{
+				return cb.CallStatic<string> ("getText");
+		}
+		
+		private AndroidJavaClass cb = new AndroidJavaClass ("jp.ne.donuts.uniclipboard.Clipboard");
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ChageStart01 : OrganBase
+{
+
+    // Use this for initialization
+    public override void Init()
+    {
+        base.Init();
+        ID = 28;
+        transform.GetChild(0).GetComponent<Renderer>().material.mainTexture = LoadTexture(GameBean.guanID, ID, 0);
+    }
+    void Start()
+    {
+        Init();
+    }
+}

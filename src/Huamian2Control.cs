@@ -1,0 +1,32 @@
+using UnityEngine;
+using MyData;
+
+public class Huamian2Control : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    public void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == MyData.Tag.Player.ToString())
+        {
+          StageManager.Instance.GetPlayer().Mian2(this);
+        }
+    }
+    public void OnTriggerExit(Collider other)
+    {
+        if (other.tag == MyData.Tag.Player.ToString())
+        {
+            StageManager.Instance.GetPlayer().Mian2(null);
+        }
+    }
+}

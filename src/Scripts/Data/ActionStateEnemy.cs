@@ -1,0 +1,27 @@
+public enum ActionStateEnemy{
+
+	none = 0,
+	idle01,
+	attack01,
+	die01,
+	faxian,
+	faxian01,
+	hit01,
+	run,
+	run01,
+	run02,
+	taozou01,
+	attack,
+	attack02,
+	attack03,
+	attackback,
+	attackidle,
+	attackread,
+	die,
+	idle,
+	fuhuo,
+	hit,
+	huifu,
+	taozouidle01,
+	zuanchulai01
+}

@@ -1,0 +1,5 @@
+public enum ActionStatePao{
+
+	attack01 = 0,
+	idle01,
+}

@@ -1,0 +1,7 @@
+public enum BattleState{
+
+	None,
+	Entry,
+	Battle,
+	Exit,
+}

@@ -1,0 +1,5 @@
+public enum BuffEffectEnum{
+
+	Frost,
+	Gas,
+}

@@ -1,0 +1,4 @@
+public enum BulletType_Player{
+
+	Bullet_Player_XiChenQi_Pre,
+}

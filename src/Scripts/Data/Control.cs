@@ -1,0 +1,9 @@
+public enum Control{
+
+	empty = 0,
+	jump,
+	moveLeft,
+	moveRight,
+	moveStop,
+	attack,
+}

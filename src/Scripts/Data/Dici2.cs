@@ -1,0 +1,6 @@
+public enum Dici2{
+
+	loop,
+	trigger,
+	stop
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+//function:滚球
+
+public class Jg_gunqiu_z : MonoBehaviour
+{
+    [HideInInspector]
+    public Rigidbody rig;
+
+    // Use this for initialization
+    void Start()
+    {
+        rig = GetComponent<Rigidbody>();
+    }
+
+    public void OnCollisionEnter(Collision collision)
+    {
+        rig.velocity = new Vector3(0, 0, -10);
+    }
+
+}
