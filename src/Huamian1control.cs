@@ -1,5 +1,5 @@
 using UnityEngine;
-using MyData;
+using static MyData;
 
 public class Huamian1control : MonoBehaviour
 {

@@ -368,3 +368,40 @@ namespace UnityEngine
         public bool Overlaps(Rect o) { return o.xMax > x && o.x < xMax && o.yMax > y && o.y < yMax; }
     }
 }
+
+namespace UnityEngine
+{
+    public struct Ray
+    {
+        Vector3 dir;
+
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
+
+        public Vector3 origin { get; set; }
+        public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
+        public Vector3 GetPoint(float distance) { return origin + dir * distance; }
+    }
+
+    public struct Bounds
+    {
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+
+        public Vector3 center { get; set; }
+        public Vector3 extents { get; set; }
+        public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+
+        public bool Contains(Vector3 p)
+        {
+            Vector3 a = min, b = max;
+            return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
+        }
+
+        public bool Intersects(Bounds o)
+        {
+            Vector3 a = min, b = max, c = o.min, d = o.max;
+            return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
+        }
+    }
+}

@@ -5,7 +5,6 @@ using DG.Tweening;
 using RedBlueGames.Tools.TextTyper;
 using System.Collections.Generic;
 
-public delegate void DialogBoxDlegate ();
 public class ChineseCharacterConsole : MonoBehaviour {
     public event DialogBoxDlegate DialogOverEvent;
     private TextTyper testTextTyper;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MyData;
+using static MyData;
 using UnityEngine.UI;
 
 public class Enemy_DaiMeng : EnemyBase {

@@ -25,12 +25,6 @@ public class UniClipboard {
 		private static IBoard _board;
 }
 
-interface IBoard
-{
-		void SetText (string str);
-		string GetText ();
-}
-
 class EditorBoard : IBoard
 {
 		public void SetText(string str)

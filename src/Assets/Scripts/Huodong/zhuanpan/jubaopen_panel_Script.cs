@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
-public delegate void McDelegateFunc();
 public class jubaopen_panel_Script : MonoBehaviour
 {
     private static jubaopen_panel_Script _instance;
