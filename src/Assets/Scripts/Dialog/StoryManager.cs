@@ -1,0 +1,59 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 剧情管理 读取剧情文件 逐行分发给StoryRunScript执行
+/// </summary>
+public class StoryManager : MonoBehaviour
+{
+    public static StoryManager instance;
+    public static bool isPlayStory;
+    public static bool isLockOnCamera;
+
+    public StoryRunScript currentStory;
+
+    private List<StoryScript> scripts = new List<StoryScript>();
+    private int index;
+    private string storyName;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void startStory(string name, bool isPlay)
+    {
+        storyName = name;
+        scripts.Clear();
+        foreach (string line in MyTools.loadTxt(name).Split('\n'))
+        {
+            if (line.Trim().Length > 0)
+            {
+                scripts.Add(new StoryScript(line));
+            }
+        }
+        index = -1;
+        isPlayStory = isPlay;
+        nextScript();
+    }
+
+    public string getRunStoryName()
+    {
+        return storyName;
+    }
+
+    //执行下一行脚本 每行一个短命的执行类
+    public void nextScript()
+    {
+        index++;
+        if (index >= scripts.Count)
+        {
+            isPlayStory = false;
+            isLockOnCamera = false;
+            currentStory = null;
+            return;
+        }
+        currentStory = new GameObject("story_" + index).AddComponent<StoryRunScript>();
+        currentStory.run(scripts[index]);
+    }
+}
