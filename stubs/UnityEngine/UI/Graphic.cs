@@ -15,6 +15,10 @@ namespace UnityEngine.UI
         }
 
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
+
+        public bool raycastTarget { get; set; } = true;
+
+        public virtual void SetNativeSize() { }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -28,13 +32,33 @@ namespace UnityEngine.UI
             get { return textValue; }
             set { textValue = value ?? ""; }
         }
+
+        // Lines of 16 px for the default 14 px font, wrapped at the rect's width.
+        public float preferredHeight
+        {
+            get
+            {
+                float w = rectTransform.rect.width;
+                int lines = 0;
+                foreach (string line in textValue.Split('\n'))
+                    lines += w > 0 ? Mathf.Max(1, Mathf.CeilToInt(line.Length * 14 / w)) : 1;
+                return lines * 16;
+            }
+        }
     }
 
     public class Image : MaskableGraphic
     {
         float fill = 1;
+        Sprite over;
 
         public Sprite sprite { get; set; }
+
+        public Sprite overrideSprite
+        {
+            get { return over != null ? over : sprite; }
+            set { over = value; }
+        }
 
         public float fillAmount
         {
@@ -46,6 +70,9 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
+    [RequireComponent(typeof(RectTransform))]
+    public sealed class Canvas : Behaviour { }
+
     public sealed class CanvasGroup : Behaviour
     {
         float alphaValue = 1;
