@@ -7,12 +7,13 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<int> held = new HashSet<int>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly Dictionary<int, int> downFrame = new Dictionary<int, int>(), upFrame = new Dictionary<int, int>();
         const int Mouse = 1 << 20;
 
         static Input()
         {
-            Host.OnReset += () => { held.Clear(); downFrame.Clear(); upFrame.Clear(); mousePosition = Vector3.zero; };
+            Host.OnReset += () => { held.Clear(); axes.Clear(); downFrame.Clear(); upFrame.Clear(); mousePosition = Vector3.zero; };
         }
 
         /// <summary>The host may set it, in screen pixels.</summary>
@@ -23,6 +24,13 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return At(upFrame, (int)key); }
 
         public static bool GetMouseButtonDown(int button) { return At(downFrame, Mouse + button); }
+
+        public static bool GetMouseButton(int button) { return held.Contains(Mouse + button); }
+
+        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0; }
+
+        /// <summary>Stand-in only: the host tilts an axis ("Horizontal", "Vertical") to a value in -1..1.</summary>
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         /// <summary>Stand-in only: the host presses (true) or releases (false) a key.</summary>
         public static void SetKey(KeyCode key, bool pressed) { Set((int)key, pressed); }
