@@ -69,13 +69,6 @@ namespace UnityEngine
 
         public Vector2 mainTextureOffset { get; set; }
     }
-
-    public static class RenderSettings
-    {
-        static RenderSettings() { Host.OnReset += () => skybox = null; }
-
-        public static Material skybox { get; set; }
-    }
 }
 
 namespace UnityEngine.Rendering
