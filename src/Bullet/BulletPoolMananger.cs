@@ -43,7 +43,7 @@ public class BulletPoolMananger : MonoBehaviour
     /// <param name="type"> 子弹类型</param>
     /// <param name="removeTime"> 延迟时间</param>
     /// <returns></returns>
-    public GameObject addEnemyBullet(Vector3 v3, BulletBase.BulletType type, float removeTime = 999)
+    public GameObject addEnemyBullet(Vector3 v3, BulletType type, float removeTime = 999)
     {
         Transform tf = null;
 

@@ -81,7 +81,9 @@ public enum EffType
 public enum MoveStage
 {
     moveNormal,
-    moveAccelerate
+    moveAccelerate,
+    startUp,
+    moveBegin = startUp
 }
 
 public enum MessengerMode
