@@ -1,4 +1,5 @@
-// The host's part: builds what the launch scene holds and runs the frame loop, as Unity's player would.
+// The host's part: starts the server stand-in, builds the launch scene and runs the frame loop, as Unity's player would.
+using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -6,16 +7,13 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        // The launch scene: GameStartLaunch with its splash image.
-        GameObject launch = new GameObject("GameStartLaunch");
-        launch.SetActive(false);
-        GameObject splash = new GameObject("splash");
-        splash.transform.SetParent(launch.transform);
-        splash.SetActive(false);
-        launch.AddComponent<GameStartLaunch>().obj = splash;
-        launch.SetActive(true);
-
-        bool ok = Host.RunUntil(() => SceneManager.GetActiveScene().name == LoadLevel.SceneName.GameStart.ToString());
+        LoadLevel.SceneName startScene = args.Length > 0 ? (LoadLevel.SceneName)Enum.Parse(typeof(LoadLevel.SceneName), args[0]) : LoadLevel.SceneName.Ui_HUD;
+        using GameServer.Server server = new GameServer.Server(GameServer.Server.PortSetting());
+        server.Start();
+        Scenes.Hook(startScene);
+        Scenes.Launch();
+        bool ok = Host.RunUntil(() => SceneManager.GetActiveScene().name == startScene.ToString(), 3000);
+        Host.RunSeconds(5);
         Debug.Log("Active scene: " + SceneManager.GetActiveScene().name + " after " + Time.time.ToString("F2") + " s");
         return ok ? 0 : 1;
     }

@@ -13,10 +13,11 @@ namespace UnityEngine
 
         static Resources() { Host.OnReset += registered.Clear; }
 
-        /// <summary>Stand-in only: what Load returns for this path. A GameObject becomes a prefab: it leaves the scene and gets no messages.</summary>
+        /// <summary>Stand-in only: what Load returns for this path. A GameObject becomes a prefab: it leaves the scene, gets no messages,
+        /// and its root counts as active (build it inactive, so that no Awake runs while its fields are set).</summary>
         public static void Register(string path, Object obj)
         {
-            if (obj is GameObject go) go.SetAsset(true);
+            if (obj is GameObject go) { go.SetAsset(true); go.activeSelfFlag = true; }
             registered[path] = obj;
         }
 
