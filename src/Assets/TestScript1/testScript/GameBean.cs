@@ -178,8 +178,12 @@ public class GameBean : MonoBehaviour
     }
 
     void newHero() { 
-      
-
+        for (int i = 0; i < GameData.hero.Count; i++)
+        {
+            heroHpLv[i] = GameData.hero[i].hp[0];
+            heroAttLv[i] = GameData.hero[i].att[0];
+            heroDefenLv[i] = GameData.hero[i].defen[0];
+        }
     }
 
 
