@@ -958,6 +958,7 @@ public class MyHttp : MonoBehaviour
         }
 
         upDataHttpType();
+        SaveData.upDataTime();
     }
 
     private int httpType = -1000; //记录http的类型
