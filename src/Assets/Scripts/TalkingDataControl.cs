@@ -32,7 +32,7 @@ public static class TalkingDataControl
         log("onBegin " + level);
     }
 
-    public static void onGameOver(bool win, BattlePlayer player)
+    public static void onGameOver(bool win, Component player)
     {
         log("onGameOver " + win);
     }

@@ -3,7 +3,7 @@
 /// </summary>
 public class ActivityDetails
 {
-    public int aid;
+    public int id;
     /// <summary>
     /// 王者段位 每项[关卡, 名次]
     /// </summary>

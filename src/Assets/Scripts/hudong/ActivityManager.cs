@@ -96,12 +96,12 @@ public class ActivityManager : MonoBehaviour
     public void setActivityDetails(ActivityDetails details)
     {
         int tab = -1;
-        if (details.aid == 1)
+        if (details.id == 1)
         {
             activity_FXFL = details;
             tab = 2;
         }
-        else if (details.aid == 3)
+        else if (details.id == 3)
         {
             activity_WZDW = details;
             tab = 4;

@@ -43,18 +43,14 @@ public class InvitationManager
     }
 
     /// <summary>
-    /// 绑定成功 data为绑定的邀请码
+    /// 绑定成功 data为绑定后的邀请信息
     /// </summary>
     public void setSendFinishMsg(string data)
     {
+        setInvitationMsg(data);
         GameBean.yaoqingmaTijiao = 1;
-        if (invitationMsg != null)
-        {
-            invitationMsg.invitationKEY = data;
-        }
         SaveData.save();
         MyTips.Instance.openTips("提交成功");
-        updata();
     }
 
     public void setSendFinishMsg_Fail()

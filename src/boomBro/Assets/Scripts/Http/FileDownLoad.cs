@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -6,8 +5,7 @@ using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// 资源文件更新 挂在常驻物体上
-/// 本地文件版本保存在PlayerPrefs "fileVer": "文件名:版本,..."
+/// 资源文件更新 挂在常驻物体上 本地资源版本为GameData.oldVer
 /// </summary>
 public class FileDownLoad : MonoBehaviour
 {
@@ -30,9 +28,10 @@ public class FileDownLoad : MonoBehaviour
 
     void Start()
     {
+        GameData.oldVer = PlayerPrefs.GetString(MyHttp.GAME_FILEOLDVER, GameData.oldVer);
         JsonData json = new JsonData();
-        MyHttp.Instance.setInitMyJsonData(json);
-        json["files"] = PlayerPrefs.GetString("fileVer", string.Empty);
+        json["uid"] = MyData.myUid;
+        json["ver"] = GameData.oldVer;
         MyHttp.Instance.GetFileVersions_new(json.ToJson());
     }
 
@@ -73,17 +72,26 @@ public class FileDownLoad : MonoBehaviour
         {
             GameData.Instance.openDownLoad(files.Count);
         }
+        string ver = GameData.oldVer;
         for (int i = 0; i < files.Count; i++)
         {
             WWW w = getFile(files[i].id);
             yield return w;
-            MyHttp.downLoad(files[i].name, w);
-            if (w.error == null)
+            if (w.error != null)
             {
-                setVer(files[i].name, files[i].ver);
+                Debug.LogError("FileDownLoad " + files[i].name + " " + w.error);
+                yield break;
+            }
+            MyHttp.downLoad(files[i].name, w);
+            if (files[i].ver != null && MyHttp.getFileVerIsNew(files[i].ver, ver))
+            {
+                ver = files[i].ver;
             }
             progress = (i + 1f) / files.Count;
         }
+        GameData.oldVer = ver;
+        PlayerPrefs.SetString(MyHttp.GAME_FILEOLDVER, ver);
+        PlayerPrefs.Save();
         MyHttp.Instance.addFileDownLoadFinish_MSG();
     }
 
@@ -96,14 +104,5 @@ public class FileDownLoad : MonoBehaviour
         JsonData json = new JsonData();
         json["id"] = id;
         return new WWW(HttpDelegate.MySrvicesUrl.mDownLoadUrl + json.ToJson());
-    }
-
-    static void setVer(string name, string ver)
-    {
-        List<string> list = new List<string>(PlayerPrefs.GetString("fileVer", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
-        list.RemoveAll(s => s.StartsWith(name + ":"));
-        list.Add(name + ":" + ver);
-        PlayerPrefs.SetString("fileVer", string.Join(",", list));
-        PlayerPrefs.Save();
     }
 }

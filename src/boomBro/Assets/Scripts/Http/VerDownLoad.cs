@@ -4,7 +4,7 @@ using LitJson;
 using UnityEngine;
 
 /// <summary>
-/// 资源版本更新 挂在常驻物体上 下载新版本的文件并记录版本号
+/// 游戏版本更新 挂在常驻物体上 下载新版本的文件 版本号记在PlayerPrefs "gameVer"
 /// </summary>
 public class VerDownLoad : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class VerDownLoad : MonoBehaviour
     {
         JsonData json = new JsonData();
         MyHttp.Instance.setInitMyJsonData(json);
-        json[MyHttp.GAME_FILEOLDVER] = PlayerPrefs.GetString(MyHttp.GAME_FILEOLDVER, GameData.oldVer);
+        json[MyHttp.GAME_VER] = PlayerPrefs.GetString(MyHttp.GAME_VER, MyData.gameVer);
         MyHttp.Instance.GetVersions_new(json.ToJson());
     }
 
@@ -30,7 +30,7 @@ public class VerDownLoad : MonoBehaviour
     {
         if (files == null || files.Count == 0 || FrameworkInit.downPath == null)
         {
-            Debug.Log("资源版本已是最新");
+            Debug.Log("游戏版本已是最新");
             return;
         }
         StartCoroutine(downLoad(files));
@@ -38,12 +38,12 @@ public class VerDownLoad : MonoBehaviour
 
     public void serviceCallBack_fail()
     {
-        Debug.Log("获取资源版本失败");
+        Debug.Log("获取游戏版本失败");
     }
 
     IEnumerator downLoad(List<ServiceVerFileName> files)
     {
-        string ver = PlayerPrefs.GetString(MyHttp.GAME_FILEOLDVER, GameData.oldVer);
+        string ver = PlayerPrefs.GetString(MyHttp.GAME_VER, MyData.gameVer);
         foreach (ServiceVerFileName file in files)
         {
             WWW w = FileDownLoad.getFile(file.id);
@@ -54,13 +54,12 @@ public class VerDownLoad : MonoBehaviour
                 yield break;
             }
             MyHttp.downLoad(file.name, w);
-            if (MyHttp.getFileVerIsNew(file.ver, ver))
+            if (file.ver != null && MyHttp.getFileVerIsNew(file.ver, ver))
             {
                 ver = file.ver;
             }
         }
-        GameData.oldVer = ver;
-        PlayerPrefs.SetString(MyHttp.GAME_FILEOLDVER, ver);
+        PlayerPrefs.SetString(MyHttp.GAME_VER, ver);
         PlayerPrefs.Save();
     }
 }
