@@ -1,5 +1,6 @@
 // The host's part: what each scene and prefab of the game holds, built as Unity would load it (fields set, then Awake).
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -49,6 +50,7 @@ public static class Scenes
         tips.chengjiuTips = Prefab("chengjiuTips", typeof(Text));
         tips.downTips = Prefab("downTips", typeof(Text));
         go.SetActive(true);
+        Directory.CreateDirectory(FrameworkInit.downPath);
         return fi;
     }
 

@@ -7,10 +7,8 @@ public class LaunchTests : SceneTest
     [Fact]
     public void SplashHoldsTheSceneForThreeSecondsThenActivatesIt()
     {
-        GameObject launch = Inactive("GameStartLaunch");
-        GameObject splash = Inactive("splash", launch.transform);
-        launch.AddComponent<GameStartLaunch>().obj = splash;
-        launch.SetActive(true);
+        GameStartLaunch launch = Scenes.Launch();
+        GameObject splash = launch.obj;
 
         Host.Run(1);
         Assert.True(splash.activeSelf);

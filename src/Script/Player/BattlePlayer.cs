@@ -83,6 +83,17 @@ public class BattlePlayer : MonoBehaviour
         return lockObj != null;
     }
 
+    //被击退 dir为击退方向
+    public void UnAttack(int atk, int dir)
+    {
+        if (isDead() || unAttackCount > 0)
+        {
+            return;
+        }
+        moveDirection.x = dir * speed;
+        UnAttack(atk, HitType.none);
+    }
+
     public void UnAttack(int atk, HitType type)
     {
         if (isDead() || unAttackCount > 0)
@@ -106,6 +117,27 @@ public class BattlePlayer : MonoBehaviour
     void clearUnAttackCount()
     {
         unAttackCount = 0;
+    }
+
+    public void SetPlayerAnimation(ActionState state)
+    {
+        SetPlayerAnimation(state.ToString());
+    }
+
+    public void SetPlayerAnimation(string clip)
+    {
+        GetCurrentSkin().animation.CrossFade(clip, 0.1f);
+    }
+
+    //打败boss 过关
+    public void OnBossEnd()
+    {
+        Invoke("bossWin", 2f);
+    }
+
+    void bossWin()
+    {
+        GameHUDControl.Instance.openWin();
     }
 
     public void resetLife()

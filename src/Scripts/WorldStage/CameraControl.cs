@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 /// <summary>
 /// 关卡中的摄像机
@@ -38,6 +39,13 @@ public class CameraControl : MonoBehaviour
             this.target = target;
         }
         lookObj = look;
+    }
+
+    //剧情镜头 偏移和角度
+    public void setStoryMoveRotate(int x, int y, int z, int rx, int ry, int rz, float time)
+    {
+        offset = new Vector3(x, y, z);
+        transform.DORotate(new Vector3(rx, ry, rz), time);
     }
 
     //根据画质设置帧率

@@ -8,6 +8,7 @@ public class StageManager : MonoBehaviour
     public static StageManager Instance;
 
     public GameObject battleBear;
+    public BossBase boss;
     //场景的各层Z坐标
     public float[] Layer_Z = { 0 };
 

@@ -42,7 +42,7 @@ namespace UnityEngine.SceneManagement
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
-        internal static void ResetScene() { active = new Scene { name = "" }; }
+        internal static void ResetScene() { active = new Scene { name = "" }; sceneLoaded = null; }
     }
 }
 

@@ -10,7 +10,7 @@ public interface HitInterface
     /// Hit the specified m.
     /// </summary>
     /// <param name="m">M.</param>
-     void Hit(MyRole m);
+     void Hit(BattlePlayer m);
 }
 
 
@@ -23,7 +23,7 @@ public interface MoveInterface
     /// Move the specified role.
     /// </summary>
     /// <param name="role">Role.</param>
-    void Move(MyRole role);
+    void Move(BattlePlayer role);
 }
 
 

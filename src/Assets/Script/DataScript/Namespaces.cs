@@ -1,0 +1,2 @@
+namespace Wg4 { }
+namespace WG { }
