@@ -19,7 +19,7 @@ public class SdkControl : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(MyHttp.Instance.GetRegister());
+        MyHttp.Instance.StartCoroutine(MyHttp.Instance.GetRegister());
         MyHttp.Instance.GetCS_new();
     }
 
