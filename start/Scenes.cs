@@ -29,13 +29,17 @@ public static class Scenes
         return gsl;
     }
 
-    /// <summary>The resident object of the first scene: FrameworkInit with MyHttp, GameData, GameBean, Music, SoundRes and MyTips.</summary>
+    /// <summary>The resident object of the first scene: FrameworkInit with MyHttp and the managers it serves, GameData, GameBean, Music, SoundRes and MyTips.</summary>
     public static FrameworkInit Resident(LoadLevel.SceneName startScene)
     {
         GameObject go = Inactive("FrameworkInit");
         FrameworkInit fi = go.AddComponent<FrameworkInit>();
         fi.startScene = startScene;
         go.AddComponent<MyHttp>();
+        go.AddComponent<ActivityManager>();
+        go.AddComponent<SdkControl>();
+        go.AddComponent<FileDownLoad>();
+        go.AddComponent<VerDownLoad>();
         GameData gd = go.AddComponent<GameData>();
         gd.iconGold = Blank<Sprite>("iconGold");
         gd.iconDiamond = Blank<Sprite>("iconDiamond");
