@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>Builds each scene's objects when it loads, as Unity's scene files would hold them.</summary>
     public static void Hook(LoadLevel.SceneName startScene)
