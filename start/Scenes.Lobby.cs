@@ -2,6 +2,7 @@
 // map, the CG, and the panel prefabs the lobby opens, registered under the paths the code loads.
 using System;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -24,10 +25,10 @@ public static partial class Scenes
         hud.putong = new[] { LobbyUI("putong0", moshi), LobbyUI("putong1", moshi) };
         hud.tiaozhan = new[] { LobbyUI("tiaozhan0", moshi, typeof(Image)), LobbyUI("tiaozhan1", moshi, typeof(Image)) };
         foreach (GameObject g in new[] { hud.putong[0], hud.putong[1], hud.tiaozhan[0], hud.tiaozhan[1] }) LobbyButton(g, hud.guanqiaqiehuan);
-        hud.zongnengli = LobbyButton(LobbyUI("zongnengli", top), () => hud.openZongnengli(true));
+        hud.zongnengli = LobbyButton(LobbyUI("zongnengli", top), hud, "openZongnengli", true);
         LobbyUI("Text", hud.zongnengli.transform, typeof(Text));
         hud.juesejiesuo = LobbyBadge("juesejiesuo", top);
-        hud.wuqijiesuo = LobbyButton(LobbyBadge("wuqijiesuo", top), () => hud.openWuqijiesuo(true));
+        hud.wuqijiesuo = LobbyButton(LobbyBadge("wuqijiesuo", top), hud, "openWuqijiesuo", true);
         hud.choujiangjuanNum = LobbyUI("Text", LobbyUI("choujiangjuan", top).transform, typeof(Text)).GetComponent<Text>();
         hud.jubaopen = LobbyUI("jubaopen", top, typeof(Image));
         hud.juesejiesuoSprite = LobbySprites("juese", 7);
@@ -125,13 +126,8 @@ public static partial class Scenes
         notice.item = Inactive("NoticeItem", null, typeof(RectTransform));
         LobbyFill(notice.item.AddComponent<NoticeItem>());
         Resources.Register("Prefabs/UI/Lobby/NoticeItem", notice.item);
-        netWaitingScript wait = LobbyUI("netWaiting", c).AddComponent<netWaitingScript>();
-        wait.obj = LobbyUI("obj", wait.transform);
-        wait.dengdai = LobbyUI("dengdai", wait.obj.transform);
-        LobbyUI("quan", wait.dengdai.transform, typeof(Image));
-        wait.obj.SetActive(false);
         GameObject shezhi = LobbyShezhi(hud.parent);
-        hud.shezhi = LobbyButton(LobbyUI("shezhi", top), () => shezhi.SetActive(true));
+        hud.shezhi = LobbyButton(LobbyUI("shezhi", top), shezhi, "SetActive", true);
 
         GameObject cgRoot = Inactive("CG", null, typeof(RectTransform));
         CGControl cg = cgRoot.AddComponent<CGControl>();
@@ -160,6 +156,20 @@ public static partial class Scenes
         return hud;
     }
 
+    /// <summary>The network wait overlay on the resident object: the dimmed cover (obj) and the turning spinner (dengdai) over every scene.</summary>
+    public static netWaitingScript NetWaiting(Transform resident)
+    {
+        netWaitingScript wait = LobbyUI("netWaiting", resident).AddComponent<netWaitingScript>();
+        wait.obj = LobbyUI("obj", wait.transform);
+        wait.dengdai = LobbyUI("dengdai", wait.obj.transform);
+        LobbyUI("quan", wait.dengdai.transform, typeof(Image));
+        wait.obj.SetActive(false);
+        chongshiScript cs = LobbyPanel<chongshiScript>("Prefabs/UI/Public/chongshiPanel");
+        LobbyButton(LobbyUI("queding", cs.transform), cs.queding);
+        LobbyButton(LobbyUI("guanbi", cs.transform), cs, "close", true);
+        return wait;
+    }
+
     /// <summary>The settings panel the settings button shows: mail, code, sound, help and about tabs.</summary>
     static GameObject LobbyShezhi(Transform parent)
     {
@@ -168,7 +178,7 @@ public static partial class Scenes
         s.name = "shezhi_panel";
         Transform t = s.transform;
         s.top = new GameObject[5];
-        for (int i = 0; i < 5; i++) s.top[i] = LobbyButton(LobbyUI("top" + i, t), new Action<int>(s.setTop).Bind(i));
+        for (int i = 0; i < 5; i++) s.top[i] = LobbyUI("xuanzhong", LobbyButton(LobbyUI("top" + i, t), s, "setTop", i).transform);
         s.youjianObj = LobbyUI("youjianObj", t);
         s.listParent = LobbyUI("listParent", s.youjianObj.transform).transform;
         s.zanwuyoujian = LobbyUI("zanwuyoujian", s.youjianObj.transform);
@@ -189,10 +199,10 @@ public static partial class Scenes
         s.bangzhuInfo = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject b = LobbyButton(LobbyUI("biaoqian" + i, s.bangzhuObj.transform), new Action<int>(s.setBangzhuBiaoqian).Bind(i));
+            GameObject b = LobbyButton(LobbyUI("biaoqian" + i, s.bangzhuObj.transform), s, "setBangzhuBiaoqian", i);
             s.biaoqianName[i] = LobbyUI("Text", b.transform, typeof(Text)).GetComponent<Text>();
             s.biaoqianXuanzhong[i] = LobbyUI("xuanzhong", b.transform);
-            s.bangzhuInfo[i] = LobbyButton(LobbyUI("bangzhuInfo" + i, s.bangzhuObj.transform), new Action<int>(s.openBangzhuInfo).Bind(i));
+            s.bangzhuInfo[i] = LobbyButton(LobbyUI("bangzhuInfo" + i, s.bangzhuObj.transform), s, "openBangzhuInfo", i);
         }
         s.mailIcon = LobbySprites("mail", 2);
         LobbyFill(s);
@@ -214,7 +224,7 @@ public static partial class Scenes
         li.yd_next = LobbyButton(LobbyUI("kaishi", li.putong.transform), li.next).transform;
         LobbyButton(LobbyUI("kaishi", li.tiaozhan), li.next);
         LobbyButton(LobbyUI("paihangbang", li.tiaozhan), li.openRank);
-        LobbyButton(LobbyUI("guanbi", li.transform), () => li.close(true));
+        LobbyButton(LobbyUI("guanbi", li.transform), li, "close", true);
         LobbyFill(li, 4);
         LobbyFill(LobbyPanel<levelRank_obj_Script>("Prefabs/UI/Map/levelRank_obj"));
 
@@ -237,7 +247,7 @@ public static partial class Scenes
             typeof(shengji_panel_Script).GetField(s + "Di").SetValue(sj, di);
             typeof(shengji_panel_Script).GetField(s).SetValue(sj, pip);
             int n = Array.IndexOf(new[] { "hp", "att", "defen" }, s);
-            sj.upShuxingButton[n] = LobbyButton(LobbyUI(s + "Up", sj.shengjiPanel), new Action<int>(sj.shuxingUp).Bind(n));
+            sj.upShuxingButton[n] = LobbyButton(LobbyUI(s + "Up", sj.shengjiPanel), sj, "shuxingUp", n);
         }
         Transform jiesuo = LobbyUI("jiesuo", sj.transform).transform;
         sj.shiyongText = LobbyUI("Text", LobbyButton(LobbyUI("shiyong", jiesuo), sj.shiyong).transform, typeof(Text)).GetComponent<Text>();
@@ -245,9 +255,9 @@ public static partial class Scenes
         sj.rmbjiesuo = LobbyButton(LobbyUI("rmbjiesuo", jiesuo, typeof(Image)), sj.buy);
         sj.chuzhanButton = LobbyButton(LobbyUI("chuzhanButton", jiesuo), sj.chuzhan);
         sj.yijianmanjiButton = LobbyButton(LobbyUI("yijianmanjiButton", jiesuo), sj.yijianmanji);
-        LobbyButton(LobbyUI("zuo", sj.transform), () => sj.setHero(0));
-        LobbyButton(LobbyUI("you", sj.transform), () => sj.setHero(1));
-        sj.back = LobbyButton(LobbyUI("back", sj.transform), () => sj.close(true)).transform;
+        LobbyButton(LobbyUI("zuo", sj.transform), sj, "setHero", 0);
+        LobbyButton(LobbyUI("you", sj.transform), sj, "setHero", 1);
+        sj.back = LobbyButton(LobbyUI("back", sj.transform), sj, "close", true).transform;
         foreach (string s in new[] { "heroNameSprite", "zhuangshi1Sprite", "zhuangshi2Sprite", "typeSprite" }) typeof(shengji_panel_Script).GetField(s).SetValue(sj, LobbySprites(s, 7));
         LobbyFill(sj, 3);
         UpdateBear ub = LobbyBear<UpdateBear>("UpdateBear", null);
@@ -263,7 +273,7 @@ public static partial class Scenes
         ly.touxiang = LobbySprites("touxiang", 7);
         LobbyButton(LobbyUI("gaiming", ly.transform), ly.setName);
         LobbyButton(LobbyUI("shengji", ly.transform), ly.up);
-        LobbyButton(LobbyUI("guanbi", ly.transform), () => ly.close(true));
+        LobbyButton(LobbyUI("guanbi", ly.transform), ly, "close", true);
         LobbyFill(ly);
         rankObj_Script ro = LobbyPanel<rankObj_Script>("Prefabs/UI/Lobby/rank/rank_obj");
         ro.touxiang = new Image[3];
@@ -277,20 +287,17 @@ public static partial class Scenes
         zongnengli_panel_Script zn = LobbyPanel<zongnengli_panel_Script>("Prefabs/UI/Lobby/zongnengli_panel");
         zn.xiongSprite = LobbySprites("xiong", 7);
         LobbyFill(zn);
-        LobbyButton(zn.shengji, () => zn.up(0));
-        LobbyButton(LobbyUI("duanzao", zn.transform), () => zn.up(1));
+        LobbyButton(zn.shengji, zn, "up", 0);
+        LobbyButton(LobbyUI("duanzao", zn.transform), zn, "up", 1);
         wuqijiesuo_panel_Script wq = LobbyPanel<wuqijiesuo_panel_Script>("Prefabs/UI/Lobby/wuqijiesuo_panel");
         wq.chakanxiangqing = (RectTransform)LobbyButton(LobbyUI("chakanxiangqing", wq.transform), wq.xiangqing).transform;
         LobbyFill(wq, 4);
         LobbyFill(LobbyPanel<yindaotu_panel_Script>("Prefabs/UI/Lobby/yindaotu_panel"), 3);
         xieyi_panel_Script xy = LobbyPanel<xieyi_panel_Script>("Prefabs/UI/Lobby/xieyi_panel");
-        LobbyButton(LobbyUI("guanbi", xy.transform), () => xy.close(true));
+        LobbyButton(LobbyUI("guanbi", xy.transform), xy, "close", true);
         LobbyHUD_panel_Script lh = LobbyPanel<LobbyHUD_panel_Script>("Prefabs/UI/Lobby/LobbyHUD_panel");
         LobbyButton(LobbyUI("shangcheng", lh.transform), lh.openShop);
         LobbyButton(LobbyUI("fanhui", lh.transform), lh.exit);
-        chongshiScript cs = LobbyPanel<chongshiScript>("Prefabs/UI/Public/chongshiPanel");
-        LobbyButton(LobbyUI("queding", cs.transform), cs.queding);
-        LobbyButton(LobbyUI("guanbi", cs.transform), () => cs.close(true));
         Shop shop = LobbyPanel<Shop>("Prefabs/UI/Shop/Shop");
         shop.item = new Transform[6];
         for (int i = 0; i < 6; i++)
@@ -300,7 +307,12 @@ public static partial class Scenes
         }
         LobbyFill(shop, 5);
         LobbyFill(LobbyPanel<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj"));
-        foreach (string p in new[] { "denglujiangli_panel", "huodong1_panel", "huodong2_panel", "huodong3_panel", "juesetuijian_panel", "duanzao_panel", "guize2_panel" })
+        juesetuijian_panel_Script jt = LobbyPanel<juesetuijian_panel_Script>("Prefabs/UI/Lobby/juesetuijian_panel");
+        jt.rmb29 = LobbyUI("rmb29", jt.transform, typeof(Image));
+        jt.heroSprite = LobbySprites("xiong", 7);
+        jt.heroNameSprite = LobbySprites("xiongName", 7);
+        LobbyFill(jt, 2);
+        foreach (string p in new[] { "denglujiangli_panel", "huodong1_panel", "huodong2_panel", "huodong3_panel", "duanzao_panel", "guize2_panel" })
         {
             Transform back = LobbyPanel<RectTransform>("Prefabs/UI/Lobby/" + p).GetChild(0);
             foreach (string s in new[] { "bg", "title" }) LobbyUI(s, back);
@@ -420,8 +432,27 @@ public static partial class Scenes
         go.AddComponent<EventTrigger>().triggers.Add(e);
     }
 
-    static UnityAction Bind(this Action<int> a, int i)
+    /// <summary>A button whose inspector OnClick passes an argument; a LobbyCall holds it, so a prefab's clone calls its own copy.</summary>
+    static GameObject LobbyButton(GameObject go, UnityEngine.Object target, string method, object arg)
     {
-        return () => a(i);
+        LobbyCall call = go.AddComponent<LobbyCall>();
+        call.target = target;
+        call.method = method;
+        call.arg = arg;
+        return LobbyButton(go, call.Call);
+    }
+}
+
+/// <summary>An inspector OnClick entry with an argument, as Unity keeps it: the target object, the method's name and the value passed.</summary>
+public class LobbyCall : MonoBehaviour
+{
+    public UnityEngine.Object target;
+    public string method;
+    public object arg;
+
+    public void Call()
+    {
+        try { target.GetType().GetMethod(method, new[] { arg.GetType() }).Invoke(target, new[] { arg }); }
+        catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
     }
 }

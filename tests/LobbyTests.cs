@@ -1,5 +1,8 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
+using System.Threading;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -12,10 +15,19 @@ public class LobbyTests : SceneTest
 {
     GameServer.Server server;
 
+    // A second copy of the game, never run: it holds the static fields' first values.
+    static readonly Assembly first = new AssemblyLoadContext("first").LoadFromAssemblyPath(typeof(GameBean).Assembly.Location);
+
     public LobbyTests()
     {
-        foreach (Type t in new[] { typeof(GameBean), typeof(HUDControl), typeof(CGControl), typeof(EmailManage), typeof(chongshiScript), typeof(ButtonContol), typeof(CameraMotion), typeof(SaveData) })
-            t.TypeInitializer?.Invoke(null, null);
+        foreach (Type t in new[] { typeof(GameBean), typeof(GameData), typeof(HUDControl), typeof(CGControl), typeof(chongshiScript), typeof(ButtonContol), typeof(CameraMotion), typeof(WinScript) })
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                object v = f.IsLiteral || f.IsInitOnly ? null : first.GetType(t.FullName).GetField(f.Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+                if (v is string || (v != null && v.GetType().IsPrimitive)) f.SetValue(null, v);
+                else if (v is Array a && (a.GetType().GetElementType().IsPrimitive || a is string[])) f.SetValue(null, a.Clone());
+            }
+        EmailManage.Instant.emailList.Clear();
     }
 
     public override void Dispose()
@@ -26,12 +38,15 @@ public class LobbyTests : SceneTest
     }
 
     // The server stand-in on a free port, as the game's setting points at it.
-    GameServer.Server Server()
+    GameServer.Server Server(int port = 0)
     {
-        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
+        if (port == 0)
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+        }
         server = new GameServer.Server(port);
         server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
@@ -48,9 +63,25 @@ public class LobbyTests : SceneTest
         return HUDControl.Instance;
     }
 
+    // Frames until the server's reply has done its work: each frame also gives the reply a few real milliseconds.
+    static bool Net(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Host.Frame();
+            Thread.Sleep(5);
+        }
+        return done();
+    }
+
     static T Find<T>(string name) where T : Component
     {
         return UnityEngine.Object.FindObjectsOfType<T>().First(c => c.name == name);
+    }
+
+    static void Tab(shezhi_panel_Script sz, int i)
+    {
+        Tap.Click(sz.top[i].transform.parent.gameObject);
     }
 
     static bool Toast(string text)
@@ -64,7 +95,7 @@ public class LobbyTests : SceneTest
         GameServer.Server s = Server();
         GameBean.isNewDay = true;
         HUDControl hud = Boot();
-        Assert.True(Host.RunUntil(() => GameBean.upDataMail && GameBean.upDataMyRank, 200));
+        Assert.True(Net(() => GameBean.upDataMail && GameBean.upDataMyRank));
         Assert.Equal(7, GameBean.baoxiangBean.Count);
         Assert.True(hud.shengjishiLv[0].activeSelf);
         Assert.False(hud.shengjishiLv[1].activeSelf);
@@ -72,6 +103,246 @@ public class LobbyTests : SceneTest
         Assert.Equal("750", hud.zongnengli.GetComponentInChildren<Text>().text);
         Assert.NotNull(hud.parent.Find("denglujiangli_panel(Clone)"));
         Assert.True(hud.shezhiHongdian.activeSelf);
-        Assert.Contains(s.Received, r => r.StartsWith("OneselfWorldTop"));
+        Assert.True(s.Received.Any(r => r.StartsWith("OneselfWorldTop")), string.Join("\n", s.Received));
+    }
+
+    [Fact]
+    public void NoReplyKeepsTheWaitOverlayUpThenTheRetryPanelSendsTheRequestAgain()
+    {
+        int port = Server().Port;
+        server.Dispose();
+        Boot();
+        GameBean.levelBean[0].starTiaozhan = 1;
+        netWaitingScript wait = netWaitingScript.Instance;
+        Tap.Click(leyuanScript.Instance.gameObject);
+        Assert.True(wait.obj.activeSelf);
+        Host.RunSeconds(5);
+        Assert.True(wait.dengdai.activeSelf);
+        Host.RunSeconds(7);
+        Assert.False(wait.obj.activeSelf);
+        chongshiScript retry = wait.GetComponentInChildren<chongshiScript>();
+        Assert.NotNull(retry);
+        Server(port);
+        Tap.Click(retry.transform.Find("queding").gameObject);
+        Assert.True(Net(() => leyuan_panel_Script.Instance != null));
+        Host.RunSeconds(0.5f);
+        Assert.False(retry);
+        Assert.False(wait.obj.activeSelf);
+    }
+
+    [Fact]
+    public void TappingALevelOpensItsInfoAndStartJumpsIntoTheLevel()
+    {
+        HUDControl hud = Boot();
+        GameBean.power = 20;
+        Tap.Click(hud.bottomPanel.Find("maoxian").gameObject);
+        Host.RunSeconds(2.5f);
+        ButtonContol map = ButtonContol.Instance;
+        Assert.Equal(1, GameBean.levelBean[0].open);
+        Assert.True(map.JianTou.transform.GetChild(0).gameObject.activeSelf);
+        Assert.True(Tap.Click(map.JuQingButton.transform.GetChild(0).gameObject));
+        levelInfo_Script info = levelInfo_Script.Instance;
+        Assert.Equal("第1关", info.levelID.text);
+        Assert.Equal("雨林初探", info.levelName.text);
+        Assert.False(info.nenglibuzu.activeSelf);
+        Tap.Click(info.yd_next.gameObject);
+        Assert.Equal(14, GameBean.power);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_0", 500));
+    }
+
+    [Fact]
+    public void TrainingGroundRaisesAStatForGoldAndSendsAShortPlayerToTheShop()
+    {
+        HUDControl hud = Boot();
+        GameBean.gold = 600;
+        Tap.Click(shengjiScript.Instance.gameObject);
+        shengji_panel_Script sj = shengji_panel_Script.Instance;
+        Host.RunSeconds(2);
+        Assert.Equal("等级1", sj.lv.text);
+        Assert.Equal("500", sj.shuxingUpPrice[0].text);
+        Assert.NotNull(sj.GetComponentInChildren<UpdateBear>());
+        Tap.Click(sj.upShuxingButton[0]);
+        Assert.Equal(2, GameBean.heroHpLv[0]);
+        Assert.Equal(100, GameBean.gold);
+        Assert.Equal("900", hud.zongnengli.GetComponentInChildren<Text>().text);
+        Tap.Click(sj.upShuxingButton[0]);
+        Assert.Equal(2, GameBean.heroHpLv[0]);
+        Shop shop = hud.parent1.GetComponentInChildren<Shop>();
+        Assert.True(shop.biaoqian[0].activeSelf);
+    }
+
+    [Fact]
+    public void HonorStoneShowsMyRankInDigitsAndTheRankPanelListsTheTop()
+    {
+        GameServer.Server s = Server();
+        Boot();
+        Assert.True(Net(() => GameBean.upDataMyRank));
+        HonorStoneRank stone = HonorStoneRank.Instance;
+        Assert.True(stone.weiShangBang.activeSelf);
+        Assert.Same(stone.WeiShangBang, stone.weiShangBang.GetComponent<SpriteRenderer>().sprite);
+        for (int i = 0; i < 9; i++) s.State.worldRank.Add(new GameServer.WorldRow { uid = "b" + i, name = "熊" + i, score = 5000 + i });
+        s.State.worldRank.Find(r => r.uid == MyData.myUid).score = 100;
+        GameBean.levelBean[0].starTiaozhan = 1;
+        Tap.Click(stone.gameObject);
+        Assert.True(Net(() => leyuan_panel_Script.Instance != null));
+        Host.RunSeconds(1);
+        Assert.False(stone.weiShangBang.activeSelf);
+        Assert.Equal(new[] { "shuzi1", "shuzi3" }, stone.ScoreNumbers.Take(2).Select(r => r.sprite.name));
+        Assert.False(stone.ScoreNumbers[2].gameObject.activeSelf);
+        leyuan_panel_Script ly = leyuan_panel_Script.Instance;
+        Assert.Equal(13, ly.listParent.childCount);
+        rankObj_Script first = ly.listParent.GetChild(0).GetComponent<rankObj_Script>();
+        Assert.Equal("熊大", first.rankName.text);
+        Assert.Same(ly.rank[0], first.rankNum.sprite);
+        Assert.True(ly.weishangbang.activeSelf);
+    }
+
+    [Fact]
+    public void NicknameChangeIsCheckedThenRenamedOnTheServer()
+    {
+        GameServer.Server s = Server();
+        Boot();
+        Assert.True(Net(() => GameBean.upDataMyRank));
+        GameBean.levelBean[0].starTiaozhan = 1;
+        Tap.Click(leyuanScript.Instance.gameObject);
+        Assert.True(Net(() => leyuan_panel_Script.Instance != null));
+        leyuan_panel_Script ly = leyuan_panel_Script.Instance;
+        Tap.Click(ly.transform.Find("gaiming").gameObject);
+        Host.Run(2);
+        setName_Script sn = setName_Script.Instance;
+        Assert.Equal(GameData.myWorldRank.name, sn.myName.text);
+        Assert.Equal(800, GameBean.ui_yindao);
+        GameObject ok = sn.transform.Find("queding").gameObject;
+        foreach (var c in new[] { ("", "请输入昵称"), (GameData.myWorldRank.name, "昵称相同"), ("我是管理员", "昵称包含敏感字，无法使用！") })
+        {
+            sn.myName.text = c.Item1;
+            Tap.Click(ok);
+            Assert.True(Toast(c.Item2));
+        }
+        sn.myName.text = "熊二";
+        Tap.Click(ok);
+        Net(() => s.Received.Any(r => r.StartsWith("UpName")));
+        Host.Run(5);
+        Assert.True(sn);
+        sn.myName.text = "小熊猫";
+        Tap.Click(ok);
+        Assert.True(Net(() => ly.myName.text == "小熊猫"));
+        Assert.True(Toast("昵称修改成功"));
+        Assert.Equal("小熊猫", s.State.worldRank.Find(r => r.uid == MyData.myUid).name);
+        Host.RunSeconds(0.5f);
+        Assert.False(sn);
+    }
+
+    [Fact]
+    public void SettingsClaimAllMailAndRedeemACodeOnTheServer()
+    {
+        Server();
+        HUDControl hud = Boot();
+        Assert.True(Net(() => GameBean.upDataMail));
+        Tap.Click(hud.shezhi);
+        Host.Run(2);
+        shezhi_panel_Script sz = shezhi_panel_Script.Instance;
+        Assert.Equal(1, sz.listParent.childCount);
+        Assert.Equal("欢迎", sz.listParent.GetChild(0).GetComponent<mail_obj_Script>().mailName.text);
+        Assert.True(sz.youjianHongdian.activeSelf);
+        Tap.Click(sz.youjianObj.transform.Find("yijianlingqu").gameObject);
+        Assert.True(Net(() => Toast("领取成功")));
+        Host.RunSeconds(0.5f);
+        Assert.False(sz.youjianHongdian.activeSelf);
+        Assert.False(hud.shezhiHongdian.activeSelf);
+        Assert.Equal((1000, 50), (GameBean.gold, GameBean.diamond));
+        Tab(sz, 1);
+        sz.duihuanma.text = "BEAR2017";
+        GameObject duihuan = sz.duihuanObj.transform.Find("duihuan").gameObject;
+        Tap.Click(duihuan);
+        Assert.True(Net(() => Toast("兑换成功")));
+        Host.RunSeconds(3.5f);
+        Assert.Equal((6000, 150), (GameBean.gold, GameBean.diamond));
+        Tap.Click(duihuan);
+        Assert.True(Net(() => Toast("兑换码无效或已使用")));
+    }
+
+    [Fact]
+    public void SettingsSwitchMusicSoundAndQualityAndShowTheHelpPictures()
+    {
+        HUDControl hud = Boot();
+        GameData.setYinyue(true);
+        Tap.Click(hud.shezhi);
+        shezhi_panel_Script sz = shezhi_panel_Script.Instance;
+        Tab(sz, 2);
+        Assert.True(sz.yinyue[0].activeSelf);
+        Tap.Click(sz.yinyue[0]);
+        Assert.Equal(0, GameBean.yinyue);
+        Assert.True(sz.yinyue[1].activeSelf);
+        Assert.False(Music.Instance().MusicSource.isPlaying);
+        Tap.Click(sz.yinxiao[1]);
+        Assert.Equal(1, GameBean.yinxiao);
+        Tap.Click(sz.xiaoguo[1]);
+        Assert.True(sz.dengdai.activeSelf);
+        Host.RunSeconds(0.2f);
+        Assert.Equal((1, 1), (GameBean.xiaoguo, QualitySettings.GetQualityLevel()));
+        Assert.Contains("\"xiaoguo\":1", PlayerPrefs.GetString("GameBean"));
+        Tab(sz, 3);
+        Assert.True(sz.bangzhuInfo[0].activeSelf);
+        Tap.Click(sz.transform.Find("bangzhuObj/biaoqian2").gameObject);
+        Assert.True(sz.bangzhuInfo[2].activeSelf && !sz.bangzhuInfo[0].activeSelf);
+        Tap.Click(sz.bangzhuInfo[2]);
+        yindaotu_panel_Script help = hud.parent1.GetComponentInChildren<yindaotu_panel_Script>();
+        Assert.Same(help.sprite[2], help.image.sprite);
+    }
+
+    [Fact]
+    public void TotalPowerPanelShowsTheRecommendedPowerAndItsButtonsOpenTheUpgrades()
+    {
+        HUDControl hud = Boot();
+        Tap.Click(hud.zongnengli);
+        zongnengli_panel_Script zn = hud.parent.GetComponentInChildren<zongnengli_panel_Script>();
+        Host.Run(1);
+        Assert.Equal(("750", "600", "450", "300"), (zn.zongnengli.text, zn.tuijiannengli.text, zn.juesenengli.text, zn.wuqinengli.text));
+        Assert.False(zn.nenglibuzu.activeSelf);
+        Assert.True(zn.shengjiHongdian.activeSelf);
+        Tap.Click(zn.shengji);
+        Host.RunSeconds(0.5f);
+        Assert.False(zn);
+        Assert.NotNull(shengji_panel_Script.Instance);
+        Assert.True(hud.closeButton.activeSelf);
+    }
+
+    [Fact]
+    public void WeaponUnlockBadgeOpensThePanelAndItsDetailsNeedLevelOne()
+    {
+        HUDControl hud = Boot();
+        Tap.Click(hud.wuqijiesuo);
+        wuqijiesuo_panel_Script wq = hud.parent.GetComponentInChildren<wuqijiesuo_panel_Script>();
+        Assert.Equal("完成剧情关1获得", wq.info.text);
+        Assert.Same(wq.wuqiSprite[0], wq.wuqi.sprite);
+        Tap.Click(wq.chakanxiangqing.gameObject);
+        Assert.True(Toast("完成剧情第1关解锁"));
+        GameBean.wuqi[0] = 1;
+        GameBean.levelBean[0].star = 1;
+        hud.command = 0;
+        hud.setStage(0);
+        Tap.Click(hud.wuqijiesuo);
+        wq = hud.parent.GetComponentsInChildren<wuqijiesuo_panel_Script>().Last();
+        Assert.Equal("完成剧情关4获得", wq.info.text);
+        Tap.Click(wq.chakanxiangqing.gameObject);
+        Assert.NotNull(hud.parent.Find("duanzao_panel(Clone)"));
+    }
+
+    [Fact]
+    public void LimitedOfferCountsDownAndIsClearedWhenItRunsOut()
+    {
+        HUDControl hud = Boot();
+        GameBean.xianshilibaoTime = DateTime.Now.AddSeconds(3725).ToString();
+        Host.Run(1);
+        Assert.True(hud.xianshi.activeSelf);
+        Assert.StartsWith("01:02:0", hud.xianshiTime.text);
+        GameBean.xianshilibaoTime = DateTime.Now.AddSeconds(-1).ToString();
+        Host.Run(1);
+        Assert.False(hud.xianshi.activeSelf);
+        Assert.Equal("", GameBean.xianshilibaoTime);
+        GameBean.choujiangjuan = 9;
+        Host.Run(1);
+        Assert.Equal("9", hud.choujiangjuanNum.text);
     }
 }

@@ -13,6 +13,8 @@ public class DialogManager2D : MonoBehaviour
     private GameObject dialog;
     private int dialogId;
     private int line;
+    //打开对话时的引导步骤
+    private int step;
 
     void Awake()
     {
@@ -23,8 +25,10 @@ public class DialogManager2D : MonoBehaviour
     {
         closeDialog();
         dialogId = id;
+        step = GameBean.ui_yindao;
         line = 0;
         dialog = Instantiate(dialogPrefab, transform);
+        dialog.GetComponent<Button>().onClick.AddListener(next);
         dialog.GetComponent<DialogCanvas>().InitialDialog(new Vector3(x, y, 0), type);
         showLine();
     }
@@ -40,6 +44,11 @@ public class DialogManager2D : MonoBehaviour
         else
         {
             closeDialog();
+            //说完进入下一步引导 手指指着目标时等玩家点击目标
+            if (GameBean.ui_yindao == step && !HUDControl.Instance.yd_shouzhi.gameObject.activeSelf)
+            {
+                HUDControl.Instance.openYindao(step + 1);
+            }
         }
     }
 

@@ -59,6 +59,12 @@ public class CameraMotion : MonoBehaviour
         XuanGuanXiangJi_Script.SetActive(true);
         interfaceBear.Exit();
         chooseLevelBear.Entry();
+        //引导 点了冒险 关掉高亮 摄像机到了选关再指向关卡
+        if (GameBean.ui_yindao == 5 || GameBean.ui_yindao == 106)
+        {
+            HUDControl.Instance.openYindao(GameBean.ui_yindao + 1);
+            HUDControl.Instance.openYindao(GameBean.ui_yindao + 1);
+        }
     }
 
     public void CameraMoveToJuBaoPen(bool isChuping)
