@@ -30,7 +30,13 @@ public static partial class Scenes
         hud.juesejiesuo = LobbyBadge("juesejiesuo", top);
         hud.wuqijiesuo = LobbyButton(LobbyBadge("wuqijiesuo", top), hud, "openWuqijiesuo", true);
         hud.choujiangjuanNum = LobbyUI("Text", LobbyUI("choujiangjuan", top).transform, typeof(Text)).GetComponent<Text>();
-        hud.jubaopen = LobbyUI("jubaopen", top, typeof(Image));
+        hud.jubaopen = LobbyButton(LobbyUI("jubaopen", top, typeof(Image)), hud, "setStage", 2);
+        foreach (string p in new[] { "renwu", "chengjiu", "huodong", "fankui", "gonggao" })
+        {
+            GameObject b = LobbyButton(LobbyUI(p, top), hud, "open" + char.ToUpper(p[0]) + p.Substring(1), true);
+            typeof(HUDControl).GetField(p)?.SetValue(hud, b);
+        }
+        LobbyButton(LobbyUI("lobby", top), hud.openLobby);
         hud.juesejiesuoSprite = LobbySprites("juese", 7);
         GameObject maoxian = LobbyButton(LobbyUI("maoxian", hud.bottomPanel), hud.ClickMaoXianButton);
 
@@ -43,6 +49,7 @@ public static partial class Scenes
         cm.XuanGuanXiangJi_Script = LobbyChild("XuanGuanCamera", cam.transform, typeof(Camera), typeof(CameraInertiaMove), typeof(XuanGuanCamera), typeof(PhysicsRaycaster));
         hud.xuanGuanCamera = cm.XuanGuanXiangJi_Script.GetComponent<Camera>();
         maoxian.GetComponent<Button>().onClick.AddListener(cm.CameraMoveToXuanGuan);
+        LobbyButton(hud.jubaopen, cm, "CameraMoveToJuBaoPen", true).GetComponent<Button>().onClick.AddListener(hud.openPaomadeng);
 
         GameObject town = Inactive("ZhuCheng");
         HighLightControl hl = town.AddComponent<HighLightControl>();
@@ -306,18 +313,34 @@ public static partial class Scenes
             foreach (string s in new[] { "shuliang", "jiage", "rexiao" }) LobbyUI(s, shop.item[i], typeof(Text));
         }
         LobbyFill(shop, 5);
-        LobbyFill(LobbyPanel<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj"));
-        juesetuijian_panel_Script jt = LobbyPanel<juesetuijian_panel_Script>("Prefabs/UI/Lobby/juesetuijian_panel");
-        jt.rmb29 = LobbyUI("rmb29", jt.transform, typeof(Image));
-        jt.heroSprite = LobbySprites("xiong", 7);
-        jt.heroNameSprite = LobbySprites("xiongName", 7);
-        LobbyFill(jt, 2);
-        foreach (string p in new[] { "denglujiangli_panel", "huodong1_panel", "huodong2_panel", "huodong3_panel", "duanzao_panel", "guize2_panel" })
+        LobbyPanels();
+    }
+
+    /// <summary>The prefabs of other areas' panels the lobby opens, where no fuller one is registered yet: the real script where the opener calls it, else the panel's frame.</summary>
+    static void LobbyPanels()
+    {
+        if (!LobbyHas("Prefabs/UI/Lobby/shezhi/mail_obj")) LobbyFill(LobbyPanel<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj"));
+        if (!LobbyHas("Prefabs/UI/Lobby/jubaopen/paomadeng")) LobbyFill(LobbyPanel<paomadengScript>("Prefabs/UI/Lobby/jubaopen/paomadeng"));
+        if (!LobbyHas("Prefabs/UI/Lobby/juesetuijian_panel"))
         {
+            juesetuijian_panel_Script jt = LobbyPanel<juesetuijian_panel_Script>("Prefabs/UI/Lobby/juesetuijian_panel");
+            jt.rmb29 = LobbyUI("rmb29", jt.transform, typeof(Image));
+            jt.heroSprite = LobbySprites("xiong", 7);
+            jt.heroNameSprite = LobbySprites("xiongName", 7);
+            LobbyFill(jt, 2);
+        }
+        foreach (string p in new[] { "denglujiangli_panel", "huodong1_panel", "huodong2_panel", "huodong3_panel", "duanzao_panel", "guize2_panel", "chengjiu/renwu_panel", "chengjiu/chengjiu_panel", "huodong_panel", "fankui_panel", "gonggao_panel" })
+        {
+            if (LobbyHas("Prefabs/UI/Lobby/" + p)) continue;
             Transform back = LobbyPanel<RectTransform>("Prefabs/UI/Lobby/" + p).GetChild(0);
             foreach (string s in new[] { "bg", "title" }) LobbyUI(s, back);
             LobbyUI("time", back, typeof(Text));
         }
+    }
+
+    static bool LobbyHas(string path)
+    {
+        return Resources.Load<GameObject>(path).GetComponent<RectTransform>() != null;
     }
 
     /// <summary>A panel prefab: the root with T, and child 0 that pops it in and out (openZijiemian). Registered under path.</summary>

@@ -79,6 +79,18 @@ public class LobbyTests : SceneTest
         return UnityEngine.Object.FindObjectsOfType<T>().First(c => c.name == name);
     }
 
+    // Taps the tutorial bubble through all its lines.
+    static void Talk()
+    {
+        GameObject d = DialogManager2D.Instance.GetComponentInChildren<DialogCanvas>().gameObject;
+        for (int i = 0; i < 5 && d; i++)
+        {
+            Tap.Click(d);
+            Host.Run(1);
+        }
+        Assert.False(d);
+    }
+
     static void Tab(shezhi_panel_Script sz, int i)
     {
         Tap.Click(sz.top[i].transform.parent.gameObject);
@@ -344,5 +356,176 @@ public class LobbyTests : SceneTest
         GameBean.choujiangjuan = 9;
         Host.Run(1);
         Assert.Equal("9", hud.choujiangjuanNum.text);
+    }
+
+    [Fact]
+    public void FirstRunPlaysTheCgAndStartsOnlyOnceTheAgreementIsTicked()
+    {
+        HUDControl hud = Boot(true);
+        CGControl cg = CGControl.Instance;
+        Assert.False(hud.topPanel.gameObject.activeSelf);
+        Assert.True(cg.CG[0].activeSelf);
+        Host.RunSeconds(13);
+        Assert.True(cg.CG[2].activeSelf && !cg.CG[0].activeSelf);
+        Vector3 logo = cg.image.transform.localPosition;
+        Host.RunSeconds(9);
+        Assert.Equal(logo.y - 350, cg.image.transform.localPosition.y, 3);
+        Tap.Click(cg.jixu);
+        Assert.True(hud.next.activeSelf);
+        Host.RunSeconds(1.1f);
+        GameObject tongyi = hud.duihao.transform.parent.gameObject;
+        Tap.Click(tongyi);
+        Assert.False(hud.duihao.activeSelf);
+        Tap.Click(cg.kaishiyouxi);
+        Assert.True(Toast("请先同意用户协议"));
+        Tap.Click(hud.next.transform.Find("xieyi").gameObject);
+        xieyi_panel_Script xieyi = cg.GetComponentInChildren<xieyi_panel_Script>();
+        Tap.Click(xieyi.transform.Find("guanbi").gameObject);
+        Host.Run(1);
+        Assert.False(xieyi);
+        Tap.Click(tongyi);
+        Tap.Click(cg.kaishiyouxi);
+        Host.RunSeconds(2.6f);
+        Assert.False(cg);
+        Assert.True(hud.topPanel.gameObject.activeSelf);
+        Assert.Equal("贝肯…快到我这里来吧…我在等你…", DialogManager2D.Instance.GetComponentInChildren<Text>().text);
+    }
+
+    [Fact]
+    public void TutorialDialogsAndTapsLeadThroughTheTrainingGroundIntoLevelOne()
+    {
+        HUDControl hud = Boot(true);
+        GameBean.power = 20;
+        CGControl cg = CGControl.Instance;
+        Tap.Click(cg.NextButton);
+        Host.RunSeconds(3.5f);
+        Tap.Click(cg.jixu);
+        Host.RunSeconds(1.1f);
+        Tap.Click(cg.kaishiyouxi);
+        Host.RunSeconds(2.6f);
+        Assert.Equal(0, GameBean.ui_yindao);
+        Talk();
+        Assert.Equal(1, GameBean.ui_yindao);
+        GameObject xunlian = shengjiScript.Instance.gameObject;
+        Assert.Equal(LayerMask.NameToLayer("Highlight"), xunlian.layer);
+        Assert.True(hud.yd_shouzhi.gameObject.activeSelf && CameraMotion._instance.obj_grayImage.activeSelf);
+        Talk();
+        Assert.Equal(1, GameBean.ui_yindao);
+        Tap.Click(xunlian);
+        Assert.False(hud.yd_shouzhi.gameObject.activeSelf);
+        Assert.Equal(0, xunlian.layer);
+        Host.RunSeconds(2.5f);
+        Assert.Equal(2, GameBean.ui_yindao);
+        Talk();
+        shengji_panel_Script sj = shengji_panel_Script.Instance;
+        Assert.Same(hud.gaoloangBg.transform, sj.back.parent);
+        Tap.Click(sj.back.gameObject);
+        Assert.Same(sj.transform, sj.back.parent);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(5, GameBean.ui_yindao);
+        Tap.Click(hud.bottomPanel.Find("maoxian").gameObject);
+        Assert.Equal(7, GameBean.ui_yindao);
+        Host.RunSeconds(1.1f);
+        Talk();
+        Assert.Equal(8, GameBean.ui_yindao);
+        Tap.Click(ButtonContol.Instance.JuQingButton.transform.GetChild(0).gameObject);
+        Host.RunSeconds(0.4f);
+        Tap.Click(levelInfo_Script.Instance.yd_next.gameObject);
+        Assert.Equal(99, GameBean.ui_yindao);
+        Assert.Equal(99, PlayerPrefs.GetInt("ui_yindao"));
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_0", 500));
+    }
+
+    [Fact]
+    public void UpgradingTheTrainingGroundShowsTheScaffoldThenUnlocksTheNextBear()
+    {
+        HUDControl hud = Boot();
+        GameBean.gold = 5000;
+        Tap.Click(shengjiScript.Instance.gameObject);
+        Host.RunSeconds(2);
+        Tap.Click(shengji_panel_Script.Instance.upButton);
+        Assert.Equal(2000, GameBean.gold);
+        Host.RunSeconds(1.6f);
+        Assert.True(hud.shengjishiUp.activeSelf);
+        Assert.False(InterfaceBear.instance.gameObject.activeSelf);
+        Host.RunSeconds(3);
+        Assert.Equal((1, 1), (GameBean.heroLv, GameBean.hero[1]));
+        Assert.True(hud.shengjishiLv[1].activeSelf && !hud.shengjishiLv[0].activeSelf && !hud.shengjishiUp.activeSelf);
+        Assert.Equal("解锁<color=#00f1fa>警官熊</color>", hud.parent.GetComponentInChildren<juesetuijian_panel_Script>().tuijianInfo2.text);
+        Host.RunSeconds(1.5f);
+        Assert.True(InterfaceBear.instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PaidBearsStayUnpaidAndTrialsNeedACount()
+    {
+        Boot();
+        Tap.Click(shengjiScript.Instance.gameObject);
+        Host.RunSeconds(2);
+        shengji_panel_Script sj = shengji_panel_Script.Instance;
+        Tap.Click(sj.transform.Find("zuo").gameObject);
+        Tap.Click(sj.transform.Find("zuo").gameObject);
+        Assert.Equal(5, sj.id);
+        Assert.True(sj.rmbjiesuo.activeSelf);
+        Tap.Click(sj.rmbjiesuo);
+        Assert.True(Toast("支付失败"));
+        Assert.Equal(0, GameBean.hero[5]);
+        Tap.Click(sj.shiyongText.transform.parent.gameObject);
+        Assert.True(Toast("未拥有试用次数"));
+        GameBean.heroShiyongNum[5] = 1;
+        Tap.Click(sj.shiyongText.transform.parent.gameObject);
+        Assert.Equal(5, GameBean.bearCurrentIndexShiyong);
+        Assert.Equal("Jiemianxiong_bear5", InterfaceBear.instance.render.material.mainTexture.name);
+        Host.Run(1);
+        Assert.StartsWith("29:5", sj.shiyongText.text);
+        sj.buyOK();
+        Assert.Equal((1, 5, 0), (GameBean.hero[5], GameBean.bearCurrentIndex, GameBean.bearCurrentIndexShiyong));
+        Assert.False(sj.zhegai.activeSelf);
+    }
+
+    [Fact]
+    public void LobbyBearsIdleTrainAndWearTheChosenSkin()
+    {
+        HUDControl hud = Boot();
+        InterfaceBear bear = InterfaceBear.instance;
+        Host.RunSeconds(3.1f);
+        Assert.True(bear.animation.IsPlaying("xiuxianidle01") || bear.animation.IsPlaying("fengmianxiuxiandaiji"));
+        bearLevelup saw = UnityEngine.Object.FindObjectOfType<bearLevelup>();
+        Vector3 d = saw.bear.position - saw.transform.position;
+        Assert.Equal(saw.R, new Vector2(d.x, d.z).magnitude, 3);
+        Assert.NotEqual(saw.bear.GetChild(1).gameObject.activeSelf, saw.bear.GetChild(2).gameObject.activeSelf);
+        GameBean.hero[1] = 1;
+        Tap.Click(shengjiScript.Instance.gameObject);
+        Host.RunSeconds(2);
+        shengji_panel_Script sj = shengji_panel_Script.Instance;
+        Tap.Click(sj.transform.Find("you").gameObject);
+        UpdateBear trainee = sj.GetComponentInChildren<UpdateBear>();
+        Assert.True(trainee.animation.IsPlaying("ruchang1") && trainee.effect1.activeSelf && trainee.jHat.activeSelf);
+        Tap.Click(sj.chuzhanButton);
+        Assert.Equal(1, GameBean.bearCurrentIndex);
+        Assert.Equal("Jiemianxiong_bear1", bear.render.material.mainTexture.name);
+        Assert.True(bear.jHat.activeSelf && bear.shield.activeSelf && !bear.glass.activeSelf);
+        Tap.Click(hud.bottomPanel.Find("maoxian").gameObject);
+        ChooseLevelBear diver = CameraMotion._instance.chooseLevelBear;
+        Host.RunSeconds(1.1f);
+        Assert.Equal(diver.target.localPosition, diver.transform.localPosition);
+    }
+
+    [Fact]
+    public void LotteryButtonBringsInTheWheelBearAndShowsTheMarquee()
+    {
+        GameServer.Server s = Server();
+        s.State.awardRecords.Add("熊大|1");
+        HUDControl hud = Boot();
+        Net(() => GameBean.upDataMail);
+        Tap.Click(hud.jubaopen);
+        Assert.True(CameraMotion._instance.turntableBear.gameObject.activeSelf);
+        Assert.True(Net(() => hud.parent.GetComponentInChildren<paomadengScript>() != null));
+        Assert.Equal("<color=#c47ddb>熊大</color>获得<color=#00ff00>钻石</color>10", hud.parent.GetComponentInChildren<paomadengScript>().info.text);
+        Assert.True(hud.jubaopenName.activeSelf);
+        int asked = s.Received.Count(r => r.StartsWith("AwardMsg"));
+        Tap.Click(hud.jubaopen);
+        Host.Run(5);
+        Assert.Equal(asked, s.Received.Count(r => r.StartsWith("AwardMsg")));
     }
 }

@@ -71,9 +71,11 @@ public class CameraMotion : MonoBehaviour
     {
         type = StateType.TYPE_JuBaoPen;
         theAnimator.SetTrigger("ToJuBaoPen");
+        //转盘熊入场 抽奖时由它转转盘 界面熊出场
+        StartCoroutine(turntableBear.PlayRuping());
         if (isChuping)
         {
-            turntableBear.PlayChuping();
+            interfaceBear.PlayChuping();
         }
     }
 
