@@ -113,6 +113,7 @@ public static partial class Scenes
         bc.JianTou = LobbyChild("JianTou", map.transform, typeof(ChooseLevelArrowInstance));
         LobbyChild("jiantou", bc.JianTou.transform);
         bc.XuanGuanHuoDong = hud.activity = LobbyChild("XuanGuanHuoDong", map.transform);
+        LobbyClick(hud.activity, hud.ClickParty);
         bc.OpenNewLevelEffect = Inactive("TX_OpenNewLevel");
         Resources.Register("Prefabs/Effect/TX_OpenNewLevel", bc.OpenNewLevelEffect);
         cm.chooseLevelBear = LobbyBear<ChooseLevelBear>("ChooseLevelBear", map.transform);
@@ -132,6 +133,8 @@ public static partial class Scenes
         NoticePlat notice = LobbyUI("NoticePlat", top).AddComponent<NoticePlat>();
         notice.item = Inactive("NoticeItem", null, typeof(RectTransform));
         LobbyFill(notice.item.AddComponent<NoticeItem>());
+        objMove slide = notice.gameObject.AddComponent<objMove>();
+        slide.startX = -300;
         Resources.Register("Prefabs/UI/Lobby/NoticeItem", notice.item);
         GameObject shezhi = LobbyShezhi(hud.parent);
         hud.shezhi = LobbyButton(LobbyUI("shezhi", top), shezhi, "SetActive", true);
@@ -328,6 +331,11 @@ public static partial class Scenes
             jt.heroSprite = LobbySprites("xiong", 7);
             jt.heroNameSprite = LobbySprites("xiongName", 7);
             LobbyFill(jt, 2);
+        }
+        if (!LobbyHas("Prefabs/UI/GameHUD/tips3"))
+        {
+            Transform tips = LobbyPanel<RectTransform>("Prefabs/UI/GameHUD/tips3");
+            LobbyUI("Text", tips, typeof(Text));
         }
         foreach (string p in new[] { "denglujiangli_panel", "huodong1_panel", "huodong2_panel", "huodong3_panel", "duanzao_panel", "guize2_panel", "chengjiu/renwu_panel", "chengjiu/chengjiu_panel", "huodong_panel", "fankui_panel", "gonggao_panel" })
         {

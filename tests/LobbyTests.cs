@@ -28,6 +28,7 @@ public class LobbyTests : SceneTest
                 else if (v is Array a && (a.GetType().GetElementType().IsPrimitive || a is string[])) f.SetValue(null, a.Clone());
             }
         EmailManage.Instant.emailList.Clear();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
     }
 
     public override void Dispose()
@@ -63,14 +64,10 @@ public class LobbyTests : SceneTest
         return HUDControl.Instance;
     }
 
-    // Frames until the server's reply has done its work: each frame also gives the reply a few real milliseconds.
+    // Frames until the server's reply has done its work (at most 10 s of real time): each frame also gives the reply a few real milliseconds.
     static bool Net(Func<bool> done)
     {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Host.Frame();
-            Thread.Sleep(5);
-        }
+        for (DateTime end = DateTime.Now.AddSeconds(10); !done() && DateTime.Now < end; Thread.Sleep(5)) Host.Frame();
         return done();
     }
 
@@ -106,6 +103,8 @@ public class LobbyTests : SceneTest
     {
         GameServer.Server s = Server();
         GameBean.isNewDay = true;
+        GameBean.gold = 3000;
+        GameBean.choujiangjuan = 8;
         HUDControl hud = Boot();
         Assert.True(Net(() => GameBean.upDataMail && GameBean.upDataMyRank));
         Assert.Equal(7, GameBean.baoxiangBean.Count);
@@ -115,6 +114,8 @@ public class LobbyTests : SceneTest
         Assert.Equal("750", hud.zongnengli.GetComponentInChildren<Text>().text);
         Assert.NotNull(hud.parent.Find("denglujiangli_panel(Clone)"));
         Assert.True(hud.shezhiHongdian.activeSelf);
+        Assert.True(hud.jianzhuHongdian[1].activeSelf && hud.jubaopenHongdian.activeSelf);
+        Assert.False(hud.jianzhuHongdian[2].activeSelf || hud.zongnengliHongdian.activeSelf);
         Assert.True(s.Received.Any(r => r.StartsWith("OneselfWorldTop")), string.Join("\n", s.Received));
     }
 
@@ -527,5 +528,124 @@ public class LobbyTests : SceneTest
         Tap.Click(hud.jubaopen);
         Host.Run(5);
         Assert.Equal(asked, s.Received.Count(r => r.StartsWith("AwardMsg")));
+    }
+
+    [Fact]
+    public void ChallengeLevelInfoShowsTheLevelRankAndTheActivityMarkerExplainsItself()
+    {
+        Server();
+        GameBean.ui_yindaoTiaozhan = 1;
+        HUDControl.gameBack = true;
+        HUDControl hud = Boot();
+        for (int i = 0; i < 6; i++) GameBean.levelBean[i].star = 1;
+        GameBean.levelBean[0].starTiaozhan = 0;
+        Assert.True(Net(() => ActivityManager.Instance.activity_WZDW != null));
+        Host.RunSeconds(0.2f);
+        Tap.Click(hud.tiaozhan[1]);
+        Assert.Equal(1, GameBean.levelType);
+        Host.RunSeconds(1.1f);
+        Tap.Click(ButtonContol.Instance.TiaoZhanButton.transform.GetChild(0).gameObject);
+        levelInfo_Script info = levelInfo_Script.Instance;
+        Assert.Equal(("第1关", "12", "1200"), (info.levelID_T.text, info.tiliText_T.text, info.tiaozhanxuqiuPower.text));
+        Assert.True(info.nenglibuzu_T.activeSelf);
+        Assert.True(Net(() => info.listParent.childCount == 2));
+        levelRank_obj_Script row = info.listParent.GetChild(0).GetComponent<levelRank_obj_Script>();
+        Assert.Equal(("熊大", "3000"), (row.rankName.text, row.jifen.text));
+        Assert.Same(info.rank[0], row.rankNum.sprite);
+        Assert.Same(info.heroSprite[0], row.touxiang.sprite);
+        Assert.Equal("未通关", info.zuigaoCount.text);
+        Tap.Click(info.tiaozhan.Find("paihangbang").gameObject);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(-23, info.paihang.rectTransform().anchoredPosition.y, 3);
+        Host.RunSeconds(1);
+        Tap.Click(hud.activity);
+        Assert.True(Toast("活动关卡，详情点击主界面活动按钮"));
+        Host.RunSeconds(3.1f);
+        Assert.False(Toast("活动关卡，详情点击主界面活动按钮"));
+    }
+
+    [Fact]
+    public void LevelsStayShutUntilTheirTurnAndAWeakBearIsOfferedHelpFirst()
+    {
+        HUDControl hud = Boot();
+        Transform row = ButtonContol.Instance.JuQingButton.transform;
+        Tap.Click(row.GetChild(1).gameObject);
+        Assert.True(Toast("请先通关上一关"));
+        for (int i = 0; i < 13; i++) GameBean.levelBean[i].star = 1;
+        Tap.Click(row.GetChild(12).gameObject);
+        Assert.True(Toast("请先通关挑战模式第8关"));
+        Assert.False(levelInfo_Script.Instance);
+        Tap.Click(row.GetChild(3).gameObject);
+        levelInfo_Script info = levelInfo_Script.Instance;
+        Assert.True(info.nenglibuzu.activeSelf);
+        Tap.Click(info.yd_next.gameObject);
+        Assert.True(hud.parent.GetComponentInChildren<juesetuijian_panel_Script>().rmb15.activeSelf);
+        Tap.Click(info.yd_next.gameObject);
+        Assert.True(hud.parent1.GetComponentInChildren<Shop>().biaoqian[2].activeSelf);
+        Assert.Equal(0, GameBean.power);
+    }
+
+    [Fact]
+    public void MapOpensOnTheCurrentLevelWhenItIsPastTheFirstScreen()
+    {
+        Boot();
+        for (int i = 0; i < 13; i++) GameBean.levelBean[i].star = 1;
+        GameBean.levelBean[13].star = 0;
+        HUDControl.gameBack = true;
+        LoadLevel.loadLevel("Ui_HUD");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD" && ButtonContol.Instance, 500));
+        Host.RunSeconds(1);
+        Assert.False(InterfaceBear.instance.gameObject.activeSelf);
+        Assert.True(HUDControl.Instance.fanhui.activeSelf);
+        Assert.Equal(26, CameraInertiaMove.Instance.transform.localPosition.x, 3);
+        Assert.Equal(26, ButtonContol.Instance.JianTou.transform.position.x - ButtonContol.Instance.JuQingButton.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void HudButtonsOpenTheirPanelsAndFeedbackAsksTheServerFirst()
+    {
+        GameServer.Server s = Server();
+        HUDControl hud = Boot();
+        Net(() => GameBean.upDataMail);
+        Tap.Click(hud.huodong);
+        Assert.NotNull(hud.parent.Find("huodong_panel(Clone)"));
+        Assert.Contains("\"gameNum\":1", PlayerPrefs.GetString("GameBean"));
+        Tap.Click(hud.fankui);
+        Assert.Null(hud.parent.Find("fankui_panel(Clone)"));
+        Assert.True(Net(() => hud.parent.Find("fankui_panel(Clone)") != null));
+        Assert.Single(s.Received, r => r.StartsWith("QueryFeedback"));
+        Tap.Click(hud.topPanel.Find("lobby").gameObject);
+        Transform lobby = hud.parent.Find("LobbyHUD_panel(Clone)");
+        Tap.Click(lobby.Find("shangcheng").gameObject);
+        Assert.True(hud.parent1.GetComponentInChildren<Shop>().biaoqian[0].activeSelf);
+        Tap.Click(lobby.Find("fanhui").gameObject);
+        Host.Run(1);
+        Assert.False(lobby);
+    }
+
+    [Fact]
+    public void SmallHelpersShowPrizeDigitsLevelNumbersLocksAndLotteryNotices()
+    {
+        GameBean.jubaopenBean.Add(new jubaopenBean { time = "05月01日", num = 10, type = 1 });
+        GameBean.jubaopenBean.Add(new jubaopenBean { time = "05月02日", num = 0, type = -1 });
+        HUDControl.updateJubaopenInfo = false;
+        HUDControl hud = Boot();
+        PriceNum prize = UnityEngine.Object.FindObjectOfType<PriceNum>();
+        Assert.Equal(new[] { "shuzi1", "shuzi0", "shuzi0", "shuzi0" }, Enumerable.Range(1, 4).Select(i => prize.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite.name));
+        Assert.False(prize.transform.GetChild(5).gameObject.activeSelf);
+        Transform level12 = ButtonContol.Instance.JuQingButton.transform.GetChild(11).Find("num");
+        Assert.Equal(("shuzi1", "shuzi2"), (level12.GetComponent<SpriteRenderer>().sprite.name, level12.GetChild(0).GetComponent<SpriteRenderer>().sprite.name));
+        Assert.Equal("shuzi2", UnityEngine.Object.FindObjectsOfType<ChooseLevelModleNumInitial>().Single(n => n.transform.parent.name == "zhang2").GetComponent<SpriteRenderer>().sprite.name);
+        LockSprite_mc[] locks = UnityEngine.Object.FindObjectsOfType<LockSprite_mc>();
+        Assert.Equal(4, locks.Length);
+        Assert.All(locks, l => Assert.True(l.gameObject.activeSelf && !l.lockedSprites.activeSelf));
+        Transform notices = NoticePlat.Instance.transform;
+        Assert.Equal(2, notices.childCount);
+        Assert.Equal("<color=#FFFFFFFF>05月02日</color><color=#00FF00FF>获得</color>谢谢参与", notices.GetChild(0).GetComponent<NoticeItem>().info.text);
+        NoticeItem diamonds = notices.GetChild(1).GetComponent<NoticeItem>();
+        Assert.Equal("zuanshi", diamonds.sprite.overrideSprite.name);
+        Assert.EndsWith("x10</color>", diamonds.info.text);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(0, notices.rectTransform().anchoredPosition.x, 3);
     }
 }

@@ -293,6 +293,7 @@ public class ButtonContol : MonoBehaviour {
 		JianTou.transform.position = new Vector3(buttonList[i].transform.position.x, 
 		buttonList[i].transform.position.y + 0.65f, buttonList[i].transform.position.z); 
 		btnID = i;
+		currentBtnPointTo = i;
 	}
 	/// <summary>
 	/// 设置箭头位置，参数为：（箭头指向的某个关卡的位置， 具体的当前按钮属于剧情按钮还是挑战按钮）
