@@ -15,6 +15,7 @@ public static partial class Scenes
         {
             if (scene.name == LoadLevel.SceneName.GameStart.ToString()) Resident(startScene);
             else if (scene.name == LoadLevel.SceneName.Loading.ToString()) Loading();
+            else if (scene.name.StartsWith("Level0_")) Level();
         };
     }
 
@@ -43,6 +44,8 @@ public static partial class Scenes
         GameData gd = go.AddComponent<GameData>();
         gd.iconGold = Blank<Sprite>("iconGold");
         gd.iconDiamond = Blank<Sprite>("iconDiamond");
+        gd.baoxiang = Sprites("baoxiang", 3);
+        gd.baoxiangIcon = Sprites("baoxiangIcon", 21);
         go.AddComponent<GameBean>();
         Music music = go.AddComponent<Music>();
         foreach (FieldInfo f in typeof(Music).GetFields())

@@ -239,6 +239,7 @@ public class GameHUDControl : MonoBehaviour
 		setWuqi(0);
 		setJiantouType(-1,0);
 		StartCoroutine(initBaoxiang(0));
+		StartCoroutine(startTime());
 		
 		if(GameBean.guanID == 11 || GameBean.guanID == 23)
 		{

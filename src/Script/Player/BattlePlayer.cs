@@ -16,35 +16,22 @@ public class BattlePlayer : MonoBehaviour
     public float speed = 8;
     public float jumpSpeed = 16;
     public float gravity;
+    //二段跳
+    public bool isCanJump2;
     public int curWeapon;
     //各武器对应的熊 0木棍 1爪子 2雨伞 3吸尘器
-    public BearSkin[] skins;
+    public BearSkin[] weapons;
     public CharacterController characterController;
 
     private int direction = 1;
-    private MonoBehaviour lockObj;
     private int unAttackCount;
-    private bool playItemNiao;
+    private bool isInThePathDoTween;
 
     void Awake()
     {
         gravity = FrameworkInit.gravity;
         characterController = GetComponent<CharacterController>();
-    }
-
-    void Update()
-    {
-        if (isDead() || characterController == null)
-        {
-            return;
-        }
-        moveDirection.y -= gravity * Time.deltaTime;
-        characterController.Move(moveDirection * Time.deltaTime);
-        if (characterController.isGrounded && moveDirection.y < 0)
-        {
-            moveDirection.y = 0;
-            lockObj = null;
-        }
+        isCanJump2 = GameRunSetting.getBearID() == (int)BearType.umbrella;
     }
 
     public int GetWeapon()
@@ -54,7 +41,7 @@ public class BattlePlayer : MonoBehaviour
 
     public BearSkin GetCurrentSkin()
     {
-        return skins[curWeapon];
+        return weapons[curWeapon];
     }
 
     public bool isDead()
@@ -67,30 +54,73 @@ public class BattlePlayer : MonoBehaviour
         return direction;
     }
 
+    //1朝右 -1朝左
     public void SetDirection(int dir)
     {
         direction = dir;
+        transform.eulerAngles = new Vector3(0, 90 * dir, 0);
     }
 
-    //被机关锁定 落地前不受控制
+    public int GetMoveDirectionX(float x)
+    {
+        return x > 0 ? 1 : x < 0 ? -1 : 0;
+    }
+
+    public bool IsOnGround()
+    {
+        return characterController.isGrounded;
+    }
+
+    //脚下不远处有地面
+    public bool IsNearGround()
+    {
+        RaycastHit hit;
+        return Physics.Raycast(transform.position + Vector3.up * 0.5f, Vector3.down, out hit, 1f, 1 << LayerMask.NameToLayer("Map"));
+    }
+
+    public bool GetIsInThePathDoTween()
+    {
+        return isInThePathDoTween;
+    }
+
+    //被机关弹起 落地前不能转向
     public void Locking(MonoBehaviour obj)
     {
-        lockObj = obj;
+        IState jump = GetCurrentSkin().FSM.GetState(U_STATE.JUMP);
+        if (jump is StateJump)
+        {
+            ((StateJump)jump).LockTurnning = true;
+        }
+        else
+        {
+            ((StateUmbrellaJump)jump).LockTurnning = true;
+        }
     }
 
-    public bool IsLocked()
+    public void OnGoTizi(Tizicontrol t)
     {
-        return lockObj != null;
+        ((StateXiaTizi)GetCurrentSkin().FSM.GetState(U_STATE.XIATZ)).tizi = t;
     }
 
-    //被击退 dir为击退方向
+    public void Drill(Jg_XiaChanDong d)
+    {
+        ((StateXiadun)GetCurrentSkin().FSM.GetState(U_STATE.XIADUN)).Drill = d;
+    }
+
+    //吊环
+    public void setInDiaoHuan()
+    {
+        GetCurrentSkin().FSM.ChangeState(U_STATE.DIAOHUAN);
+    }
+
+    //dir 攻击者所在的一侧 主角转向它
     public void UnAttack(int atk, int dir)
     {
         if (isDead() || unAttackCount > 0)
         {
             return;
         }
-        moveDirection.x = dir * speed;
+        SetDirection(dir);
         UnAttack(atk, HitType.none);
     }
 
@@ -104,6 +134,8 @@ public class BattlePlayer : MonoBehaviour
         if (GameHUDControl.Instance.getHeroHp() <= 0)
         {
             roleInfo.roleState = RoleState.Death;
+            moveDirection = Vector3.zero;
+            SetPlayerAnimation(ActionState.guankashibai01);
         }
     }
 
@@ -140,11 +172,13 @@ public class BattlePlayer : MonoBehaviour
         GameHUDControl.Instance.openWin();
     }
 
+    //复活
     public void resetLife()
     {
         roleInfo.roleState = RoleState.Idel;
         GameHUDControl.Instance.setHeroHp(int.MaxValue / 2);
         setUnAttackCount();
+        GetCurrentSkin().FSM.ChangeState(U_STATE.IDLE);
     }
 
     //只有待机状态可以使用道具
@@ -157,14 +191,21 @@ public class BattlePlayer : MonoBehaviour
     {
         if (type == 0)
         {
-            return playItemNiao;
+            return Object.FindObjectOfType<Organ_CameraBrowseMap>().getPathPlay();
         }
         return Organ_GemAuxiliary.Instance != null && Organ_GemAuxiliary.Instance.isPlaying();
     }
 
+    //引路鸽 镜头沿路径飞一遍地图
     public void setItem_niao()
     {
-        playItemNiao = true;
+        Object.FindObjectOfType<Organ_CameraBrowseMap>().PathPlay();
+    }
+
+    //引路鸽飞完后 多功能按钮恢复
+    public int getDuoGongNeng()
+    {
+        return GameHUDControl.Instance.getDuogongnengType();
     }
 }
 
@@ -175,5 +216,10 @@ public class RoleInfo
 
 public class TriggerData
 {
+    public bool teiggerAttack;
+    public bool triggerDaPao;
+    public bool triggerRings;
+    public bool triggerLadder;
+    public bool xiatizi;
     public bool insideChuanSongMen;
 }

@@ -1,12 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// 熊的皮肤基类 木棍熊 爪子熊 雨伞熊 吸尘器熊
+/// 熊的皮肤基类 木棍熊 爪子熊 雨伞熊 吸尘器熊 各自带动画和状态机
 /// </summary>
 public class BearSkin : MonoBehaviour
 {
     public Animation animation;
     public UnitFSM FSM;
+    public BattlePlayer battlePlayer;
+    //武器的攻击判定 攻击时打开
+    public GameObject attackBox;
 
     public virtual void Awake()
     {
@@ -14,11 +17,33 @@ public class BearSkin : MonoBehaviour
         {
             animation = GetComponent<Animation>();
         }
-        FSM = new UnitFSM(transform.parent != null ? transform.parent.gameObject : gameObject);
+        battlePlayer = GetComponentInParent<BattlePlayer>();
+        FSM = new UnitFSM(battlePlayer.gameObject);
+        FSM.AddState(U_STATE.IDLE, new StateIdle(FSM));
+        FSM.AddState(U_STATE.XXDJ, new StateXiuxian(FSM));
+        FSM.AddState(U_STATE.RUN, new StateRun(FSM));
+        FSM.AddState(U_STATE.JUMP, GameRunSetting.getBearID() == (int)BearType.umbrella ? (IState)new StateUmbrellaJump(FSM) : new StateJump(FSM));
+        FSM.AddState(U_STATE.ATTACK, new StateAttack(FSM));
+        FSM.AddState(U_STATE.JUMP_ATTACK, new StateJumpAttack(FSM));
+        FSM.AddState(U_STATE.YUSAN, new StateYuSan(FSM));
+        FSM.AddState(U_STATE.XIADUN, new StateXiadun(FSM));
+        FSM.AddState(U_STATE.XIADUNCHONGCHU, new StateXiachan(FSM));
+        FSM.AddState(U_STATE.TIZI, new StateTizi(FSM));
+        FSM.AddState(U_STATE.XIATZ, new StateXiaTizi(FSM));
+        FSM.AddState(U_STATE.DAPAO, new StateDaPao(FSM));
+        FSM.AddState(U_STATE.DO_PATH, new StateDoPath(FSM));
+        FSM.AddState(U_STATE.PQ, new StatePQ(FSM));
+        FSM.AddState(U_STATE.SL, new StateSL(FSM));
+        FSM.AddState(U_STATE.CHUANSONGMEN, new StateChuanSongMen(FSM));
+        FSM.AddState(U_STATE.STORY, new StateStory(FSM));
+        FSM.ChangeState(U_STATE.IDLE);
     }
 
     public virtual void Update()
     {
-        FSM.Update();
+        if (!battlePlayer.isDead())
+        {
+            FSM.Update();
+        }
     }
 }

@@ -7,6 +7,7 @@ public abstract class IState
 {
     protected UnitFSM unitFSM;
     protected BattlePlayer battlePlayer;
+    protected StickBearWeapon stickBearWeapon;
 
     public IState(UnitFSM fsm)
     {
@@ -16,6 +17,7 @@ public abstract class IState
     public virtual void EnterState(GameObject go)
     {
         battlePlayer = go.GetComponentInParent<BattlePlayer>();
+        stickBearWeapon = battlePlayer.GetCurrentSkin().GetComponent<StickBearWeapon>();
         switch (battlePlayer.GetWeapon())
         {
             case 0: StickBearEnter(); break;

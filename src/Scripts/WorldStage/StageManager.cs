@@ -15,6 +15,8 @@ public class StageManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        //进入关卡 开始战斗
+        BattleManage.Instant.AlterBattleData(false);
     }
 
     public BattlePlayer GetPlayer()
@@ -26,11 +28,11 @@ public class StageManager : MonoBehaviour
     public void SwitchBearEvent(int weaponId)
     {
         BattlePlayer player = GetPlayer();
-        for (int i = 0; i < player.skins.Length; i++)
-        {
-            player.skins[i].gameObject.SetActive(i == weaponId);
-        }
         player.curWeapon = weaponId;
+        for (int i = 0; i < player.weapons.Length; i++)
+        {
+            player.weapons[i].gameObject.SetActive(i == weaponId);
+        }
         player.GetCurrentSkin().FSM.ChangeState(U_STATE.IDLE);
     }
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// 吸尘器熊
+/// </summary>
+public class CleanerBear : BearSkin
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// 爪子熊
+/// </summary>
+public class FalculaBear : BearSkin
+{
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// 被大炮打出去 落地前不受控制
+/// </summary>
+public class StateDaPao : IState {
+    public StateDaPao (UnitFSM fsm)
+        : base (fsm) {
+    }
+    public override void EnterState (GameObject go) {
+        base.EnterState (go);
+        battlePlayer.SetPlayerAnimation (ActionState.jump01);
+    }
+    public override void UpdateState (GameObject go) {
+        base.UpdateState (go);
+        battlePlayer.moveDirection.y -= battlePlayer.gravity * Time.deltaTime;
+        battlePlayer.characterController.Move (battlePlayer.moveDirection * Time.deltaTime);
+        if (battlePlayer.moveDirection.y <= 0 && battlePlayer.IsOnGround ()) {
+            unitFSM.ChangeState (U_STATE.IDLE);
+        }
+    }
+    public override void ExitState (GameObject go) {
+        base.ExitState (go);
+        battlePlayer.triggerData.triggerDaPao = false;
+    }
+    protected override void StickBearEnter() { }
+    protected override void StickBearUpdate() { }
+    protected override void StickBearExit() { }
+    protected override void FalculaBearEnter() { }
+    protected override void FalculaBearUpdate() { }
+    protected override void FalculaBearExit() { }
+    protected override void UmbrellaBearEnter() { }
+    protected override void UmbrellaBearUpdate() { }
+    protected override void UmbrellaBearExit() { }
+    protected override void CleanerBearEnter() { }
+    protected override void CleanerBearUpdate() { }
+    protected override void CleanerBearExit() { }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// 沿路径移动 路径走完后下落
+/// </summary>
+public class StateDoPath : IState {
+    public StateDoPath (UnitFSM fsm)
+        : base (fsm) {
+    }
+    public override void EnterState (GameObject go) {
+        base.EnterState (go);
+        battlePlayer.moveDirection = Vector3.zero;
+        battlePlayer.SetPlayerAnimation (ActionState.jump01);
+    }
+    public override void UpdateState (GameObject go) {
+        base.UpdateState (go);
+        if (!battlePlayer.GetIsInThePathDoTween ()) {
+            unitFSM.ChangeState (U_STATE.JUMP);
+        }
+    }
+    protected override void StickBearEnter() { }
+    protected override void StickBearUpdate() { }
+    protected override void StickBearExit() { }
+    protected override void FalculaBearEnter() { }
+    protected override void FalculaBearUpdate() { }
+    protected override void FalculaBearExit() { }
+    protected override void UmbrellaBearEnter() { }
+    protected override void UmbrellaBearUpdate() { }
+    protected override void UmbrellaBearExit() { }
+    protected override void CleanerBearEnter() { }
+    protected override void CleanerBearUpdate() { }
+    protected override void CleanerBearExit() { }
+}

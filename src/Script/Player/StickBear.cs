@@ -1,0 +1,6 @@
+/// <summary>
+/// 木棍熊
+/// </summary>
+public class StickBear : BearSkin
+{
+}

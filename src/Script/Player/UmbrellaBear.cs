@@ -1,0 +1,6 @@
+/// <summary>
+/// 雨伞熊
+/// </summary>
+public class UmbrellaBear : BearSkin
+{
+}
