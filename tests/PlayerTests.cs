@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -32,12 +33,17 @@ public class PlayerTests : SceneTest
 
     U_STATE State => bear.GetCurrentSkin().FSM.CurrentStateName;
 
+    // The profile's values as the process started, put back after each test.
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
     public override void Dispose()
     {
-        GameBean.wuqi = new int[4];
-        GameBean.guanID = GameBean.levelType = GameBean.ui_yindao = 0;
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
+        LoadingHUDControl.shibai = false;
         InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;
+        InputManager.joystickPlay();
         base.Dispose();
     }
 
@@ -70,6 +76,19 @@ public class PlayerTests : SceneTest
         Tap.Up(hud.jump.gameObject);
         Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 100));
         Assert.True(bear.IsOnGround());
+    }
+
+    void Attack(int frames)
+    {
+        Tap.Down(hud.att.gameObject);
+        Host.Run(frames);
+        Tap.Up(hud.att.gameObject);
+    }
+
+    void Wuqi(int id)
+    {
+        Tap.Click(hud.setWuqiPanel.GetChild(id).gameObject);
+        Host.Run(1);
     }
 
     void Jump()
@@ -108,5 +127,265 @@ public class PlayerTests : SceneTest
         Host.Run(10);
         Assert.Equal("jumpdown01", Clip);
         Assert.True(bear.moveDirection.y < -bear.gravity * 0.2f);
+    }
+
+    [Fact]
+    public void DownCrouchesAndDownWhileRunningSlides()
+    {
+        Enter();
+        Input.SetAxis("Vertical", -1);
+        Host.Run(2);
+        Assert.Equal(U_STATE.XIADUN, State);
+        Input.SetAxis("Vertical", 0);
+        Host.Run(2);
+        Assert.Equal(U_STATE.IDLE, State);
+
+        Input.SetAxis("Horizontal", 1);
+        Host.Run(5);
+        Input.SetAxis("Horizontal", 0);
+        Input.SetAxis("Vertical", -1);
+        Host.Run(2);
+        Assert.Equal(U_STATE.XIADUNCHONGCHU, State);
+        Assert.Equal(0.3f, bear.characterController.height);
+        float x = bear.transform.position.x;
+        Assert.True(Host.RunUntil(() => State == U_STATE.XIADUN, 200));
+        Assert.True(bear.transform.position.x > x + 2);
+        Input.SetAxis("Vertical", 0);
+        Host.Run(2);
+        Assert.Equal(U_STATE.IDLE, State);
+        Assert.Equal(1.35f, bear.characterController.height);
+    }
+
+    [Fact]
+    public void LongIdleFidgetsThenIdlesAgain()
+    {
+        Enter();
+        Host.RunSeconds(4);
+        Assert.Equal(U_STATE.IDLE, State);
+        Host.RunSeconds(1.5f);
+        Assert.Equal(U_STATE.XXDJ, State);
+        Assert.StartsWith("tiaoxi0", Clip);
+        Host.RunSeconds(1.1f);
+        Assert.Equal(U_STATE.IDLE, State);
+    }
+
+    [Fact]
+    public void UmbrellaAttackThrowsTheUmbrellaForward()
+    {
+        Enter();
+        Tap.Click(hud.setWuqiPanel.GetChild(2).gameObject);
+        Host.Run(1);
+        UmbrellaBearWeapon uw = bear.GetCurrentSkin().GetComponent<UmbrellaBearWeapon>();
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Tap.Up(hud.att.gameObject);
+        Assert.Equal(U_STATE.YUSAN, State);
+        Assert.Equal("rengyusan01", Clip);
+        Assert.False(uw.backUmbrella.activeSelf);
+        GameObject thrown = uw.handUmbrella;
+        Vector3 from = thrown.transform.position;
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 100));
+        Host.RunSeconds(0.5f);
+        Assert.Null(thrown.transform.parent);
+        Assert.True(thrown.activeSelf);
+        Assert.True(Vector3.Distance(from + new Vector3(5, 1, 0), thrown.transform.position) < 0.1f);
+    }
+
+    [Fact]
+    public void EachWeaponAttacksWithItsBoxAndTheSlotsSwitchSkins()
+    {
+        Enter();
+        StickBearWeapon stick = bear.GetCurrentSkin().GetComponent<StickBearWeapon>();
+        Attack(2);
+        Assert.Equal(U_STATE.ATTACK, State);
+        Assert.Equal("attack01", Clip);
+        Assert.True(stick.handBat.activeSelf && stick.handBat.CompareTag("PlayerAttack"));
+        Assert.False(stick.backBat.activeSelf);
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 100));
+        Assert.False(stick.handBat.activeSelf);
+
+        Wuqi(1);
+        Assert.IsType<FalculaBear>(bear.GetCurrentSkin());
+        Assert.False(bear.weapons[0].gameObject.activeSelf);
+        Assert.Same(hud.att_Sprite[1], hud.att.sprite);
+        Assert.True(hud.wuqiYishiyong[1].activeSelf && !hud.wuqiYishiyong[0].activeSelf);
+        Attack(2);
+        Assert.Equal("gouzhuaattack01", Clip);
+        Assert.True(bear.GetCurrentSkin().attackBox.activeSelf);
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 100));
+        Assert.False(bear.GetCurrentSkin().attackBox.activeSelf);
+
+        Wuqi(3);
+        Tap.Down(hud.att.gameObject);
+        Host.RunSeconds(2);
+        Assert.Equal(U_STATE.ATTACK, State);
+        Assert.Equal("xichenqiidle01", Clip);
+        Assert.True(bear.GetCurrentSkin().attackBox.CompareTag("weaponXiChenQi") && bear.GetCurrentSkin().attackBox.activeSelf);
+        Tap.Up(hud.att.gameObject);
+        Host.Run(2);
+        Assert.Equal(U_STATE.IDLE, State);
+        Assert.False(bear.GetCurrentSkin().attackBox.activeSelf);
+
+        Wuqi(0);
+        Jump();
+        Host.Run(5);
+        Attack(1);
+        Host.Run(1);
+        Assert.Equal(U_STATE.JUMP_ATTACK, State);
+        Assert.Equal("jump_attack", Clip);
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 200));
+        Assert.False(stick.handBat.activeSelf);
+    }
+
+    [Fact]
+    public void WeaponSwitchNeedsTheWeaponAndAFreeState()
+    {
+        Enter();
+        GameBean.wuqi[2] = 0;
+        Wuqi(2);
+        Assert.Equal(0, bear.GetWeapon());
+        Input.SetAxis("Vertical", -1);
+        Host.Run(2);
+        Wuqi(1);
+        Assert.Equal(0, bear.GetWeapon());
+        Input.SetAxis("Vertical", 0);
+        Host.Run(2);
+        Wuqi(1);
+        Assert.Equal(1, bear.GetWeapon());
+        Assert.Equal(1, GameBean.wuqiCurrentIndex);
+    }
+
+    [Fact]
+    public void HitsLowerTheBarAndDeathOpensTheRevivePanel()
+    {
+        Enter();
+        int max = GameBean.heroHpLv[0] * 50;
+        Assert.Equal(max, hud.getHeroHp());
+        bear.UnAttack(10, -1);
+        bear.setUnAttackCount();
+        bear.UnAttack(10, BattlePlayer.HitType.none);
+        Host.RunSeconds(0.3f);
+        Assert.Equal(max - 10, hud.getHeroHp());
+        Assert.Equal((max - 10) / 500f, hud.hp[1].fillAmount, 3);
+        Assert.True(hud.shoushangObj.gameObject.activeSelf);
+        Assert.Equal(-1, bear.GetDirection());
+        Host.RunSeconds(1);
+        bear.UnAttack(max, BattlePlayer.HitType.none);
+        Assert.True(bear.isDead());
+        Assert.Equal("guankashibai01", Clip);
+        Input.SetAxis("Horizontal", 1);
+        Host.RunSeconds(1);
+        Assert.NotEqual(U_STATE.RUN, State);
+        Assert.Null(Object.FindObjectOfType<fuhuoScript>());
+        Host.RunSeconds(0.6f);
+        fuhuoScript fuhuo = Object.FindObjectOfType<fuhuoScript>();
+        Assert.Equal(1, hud.pause);
+        Assert.Equal("20", fuhuo.fuhuoPrice.text);
+
+        GameBean.diamond = 25;
+        Tap.Click(fuhuo.transform.Find("bg/fuhuo").gameObject);
+        Host.RunSeconds(0.5f);
+        Assert.False(bear.isDead());
+        Assert.Equal(max, hud.getHeroHp());
+        Assert.Equal(5, GameBean.diamond);
+        Assert.Equal(0, hud.pause);
+        Assert.False(fuhuo);
+        Assert.Equal(U_STATE.RUN, State);
+    }
+
+    [Fact]
+    public void GivingUpOnReviveOpensTheLosePanel()
+    {
+        Enter();
+        bear.UnAttack(10000, BattlePlayer.HitType.none);
+        Host.RunSeconds(1.6f);
+        Tap.Click(Object.FindObjectOfType<fuhuoScript>().transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.5f);
+        Assert.NotNull(Object.FindObjectOfType<LoseScript>());
+        Assert.True(LoadingHUDControl.shibai);
+    }
+
+    [Fact]
+    public void ChallengeCountersAndTimerFollowThePlay()
+    {
+        Enter(0, 1);
+        Assert.Equal("<color=#f01515ff>0</color>/16", hud.shaguai.text);
+        Assert.Equal("00:00", hud.guanqiaTime.text);
+        hud.setKillEnemy(1);
+        hud.setCount(0, 20);
+        Assert.Equal("<color=#f01515ff>1</color>/16", hud.shaguai.text);
+        Assert.Equal("<color=#f01515ff>1</color>/33", hud.shouji.text);
+        Assert.Equal("20", hud.countText.text);
+        Host.RunSeconds(2.05f);
+        Assert.Equal("00:02", hud.guanqiaTime.text);
+        Assert.Equal(2, GameBean.levelBean[3].tiaozhanTime[1]);
+        Assert.Equal(1, GameBean.levelBean[3].kill[1]);
+        hud.pause = 1;
+        Host.RunSeconds(2);
+        Assert.Equal("00:02", hud.guanqiaTime.text);
+    }
+
+    [Fact]
+    public void PigeonFliesTheCameraAndDetectorPointsAtGems()
+    {
+        Enter();
+        Assert.Equal("2", hud.itemText[0].text);
+        Transform bird = Object.FindObjectOfType<Organ_CameraBrowseMap>().item_niao;
+        Tap.Click(hud.item0);
+        Assert.Equal("1", hud.itemText[0].text);
+        Assert.Contains("\"itemNum\":[5,5,1,2]", PlayerPrefs.GetString("GameBean"));
+        Assert.True(bird.gameObject.activeSelf);
+        Assert.Equal(1, hud.pause);
+        Assert.Equal(CameraLookType.Type_DoTweenPath, CameraControl.Instance.cameraType);
+        Tap.Click(hud.item0);
+        Assert.Equal(1, GameBean.itemNum[2]);
+        Host.RunSeconds(3.5f);
+        Assert.False(bird.gameObject.activeSelf);
+        Assert.Equal(0, hud.pause);
+
+        Tap.Click(hud.item1);
+        Assert.Equal(1, GameBean.itemNum[3]);
+        Assert.True(Organ_GemAuxiliary.Instance.isPlaying() && hud.tanceyiTexiao.activeSelf);
+        Host.RunSeconds(3);
+        Assert.InRange(hud.itemCD.fillAmount, 0.75f, 0.85f);
+        Tap.Click(hud.item1);
+        Assert.Equal(1, GameBean.itemNum[3]);
+        Host.RunSeconds(8.5f);
+        Assert.False(hud.itemCD.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void NoItemLeftOpensTheItemPackAndNotIdleSpendsNothing()
+    {
+        Enter();
+        Input.SetAxis("Horizontal", 1);
+        Host.Run(2);
+        Tap.Click(hud.item0);
+        Assert.Equal(2, GameBean.itemNum[2]);
+        GameBean.itemNum[3] = 0;
+        Tap.Click(hud.item1);
+        LibaoScript libao = Object.FindObjectOfType<LibaoScript>();
+        Assert.True(libao.libao[2].activeSelf && !libao.libao[0].activeSelf);
+    }
+
+    [Fact]
+    public void ChestGoesToAFreeSlotAndAFullBarOpensTheChestPanel()
+    {
+        Enter();
+        Transform slots = hud.baoxiang;
+        Assert.True(slots.GetChild(0).GetChild(0).gameObject.activeSelf);
+        Assert.False(slots.GetChild(1).GetChild(0).gameObject.activeSelf);
+        hud.StartCoroutine(hud.initBaoxiang(1, 2));
+        Host.Run(1);
+        Assert.Equal(1, GameBean.baoxiangBean[0].type);
+        Assert.Equal(2, GameBean.baoxiangBean[0].baoxiangID);
+        Assert.Same(GameData.Instance.baoxiang[2], slots.GetChild(0).GetChild(1).GetComponent<Image>().sprite);
+        Assert.True(slots.GetChild(0).GetChild(1).gameObject.activeSelf);
+        Host.RunSeconds(3.1f);
+        Assert.Equal(58, slots.rectTransform().anchoredPosition.y);
+        hud.StartCoroutine(hud.initBaoxiang(1, 1));
+        Host.Run(1);
+        Assert.Equal(1, huodebaoxiangScript.baoxiangID);
+        Assert.Equal(1, hud.pause);
     }
 }
