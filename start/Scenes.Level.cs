@@ -252,6 +252,11 @@ public static partial class Scenes
         hud.shoushangObj = UI<Image>("shoushang", c);
         Btn("pause", hud.topPanel.transform, hud.openPause);
         hud.winPanel = WinPanel();
+        netWaitingScript wait = UI<netWaitingScript>("netWaiting", c);
+        wait.obj = UI("obj", wait.transform);
+        wait.dengdai = UI("dengdai", wait.obj.transform);
+        UI("quan", wait.dengdai.transform);
+        wait.obj.SetActive(false);
         canvas.SetActive(true);
         return hud;
     }

@@ -22,7 +22,7 @@ public class PlayerTests : SceneTest
         GameBean.wuqi = new[] { 1, 1, 1, 1 };
         GameBean.guanID = 3;
         GameBean.levelType = levelType;
-        GameBean.ui_yindao = 500;
+        GameBean.ui_yindao = 300;
         GameRunSetting.setBearID(bearID, false);
         LoadLevel.LoadScene("Level0_3");
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
@@ -42,6 +42,7 @@ public class PlayerTests : SceneTest
         for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
         LoadingHUDControl.shibai = false;
+        chongshiScript.type = -1;
         InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;
         InputManager.joystickPlay();
         base.Dispose();
@@ -387,5 +388,203 @@ public class PlayerTests : SceneTest
         Host.Run(1);
         Assert.Equal(1, huodebaoxiangScript.baoxiangID);
         Assert.Equal(1, hud.pause);
+    }
+
+    T Open<T>(GameObject button) where T : Component
+    {
+        Tap.Click(button);
+        Host.Run(1);
+        return Object.FindObjectOfType<T>();
+    }
+
+    [Fact]
+    public void PausePanelStopsTheBattleTogglesSoundAndResumes()
+    {
+        Enter();
+        PauseScript ps = Open<PauseScript>(hud.topPanel.transform.Find("pause").gameObject);
+        Assert.Equal(1, hud.pause);
+        Assert.Equal(BattleState.None, BattleManage.Instant.battleData.battleState);
+        Assert.Equal("6", ps.powerNum.text);
+        Tap.Click(ps.yinxiao[0]);
+        Assert.Equal(0, GameBean.yinxiao);
+        Assert.True(ps.yinxiao[1].activeSelf);
+        Tap.Click(ps.jixu);
+        Host.RunSeconds(0.4f);
+        Assert.False(ps);
+        Assert.Equal(0, hud.pause);
+        Assert.Equal(BattleState.Battle, BattleManage.Instant.battleData.battleState);
+    }
+
+    [Fact]
+    public void ReplaySpendsPowerOrOpensTheShopAndExitGoesToTheLobby()
+    {
+        Enter();
+        GameBean.power = 5;
+        PauseScript ps = Open<PauseScript>(hud.topPanel.transform.Find("pause").gameObject);
+        Tap.Click(ps.replay);
+        Host.Run(1);
+        Assert.Equal(5, GameBean.power);
+        Assert.True(Object.FindObjectOfType<Shop>().biaoqian[2].activeSelf);
+        GameBean.power = 10;
+        Tap.Click(ps.replay);
+        Assert.Equal(4, GameBean.power);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 50));
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
+        Host.Run(2);
+        hud = Object.FindObjectOfType<GameHUDControl>();
+        Tap.Click(Open<PauseScript>(hud.topPanel.transform.Find("pause").gameObject).exit);
+        Assert.True(HUDControl.gameBack);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+    }
+
+    [Fact]
+    public void LosePanelReplaysForPowerAndTheMaxLevelOfferStaysUnpaid()
+    {
+        Enter();
+        hud.openLose();
+        Host.Run(1);
+        LoseScript lose = Object.FindObjectOfType<LoseScript>();
+        Assert.Equal("6", lose.powerNum.text);
+        Assert.True(lose.yijianmanji.activeSelf);
+        int hp = GameBean.heroHpLv[0];
+        Tap.Click(lose.yijianmanji);
+        Host.Run(1);
+        Assert.Equal(hp, GameBean.heroHpLv[0]);
+        Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "支付失败");
+        GameBean.power = 0;
+        Tap.Click(lose.transform.Find("chongxinkaishi").gameObject);
+        Host.Run(1);
+        Assert.NotNull(Object.FindObjectOfType<Shop>());
+        Assert.Equal("Level0_3", SceneManager.GetActiveScene().name);
+        GameBean.power = 6;
+        Tap.Click(lose.transform.Find("chongxinkaishi").gameObject);
+        Assert.Equal(0, GameBean.power);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3" && Object.FindObjectOfType<LoseScript>() == null, 500));
+    }
+
+    [Fact]
+    public void StoryWinPaysGoldUnlocksTheNextLevelAndShowsTheInfo()
+    {
+        Enter();
+        int gold = GameBean.gold;
+        GameBean.levelBean[3].star = 0;
+        GameBean.levelBean[4].star = -1;
+        bear.OnBossEnd();
+        Host.RunSeconds(2.5f);
+        WinScript win = Object.FindObjectOfType<WinScript>();
+        Assert.True(win.juqing.activeSelf && !win.tiaozhan.activeSelf);
+        Assert.Equal("50", win.goldNum.text);
+        Assert.Equal(gold + 50, GameBean.gold);
+        Assert.Equal(3, GameBean.levelBean[3].star);
+        Assert.Equal(0, GameBean.levelBean[4].star);
+        Assert.Equal(400, GameBean.ui_yindao);
+        Host.RunSeconds(5);
+        Assert.True(win.juqing2.activeSelf);
+        Assert.Equal(-186, win.juqing2.transform.GetChild(0).rectTransform().anchoredPosition.x, 1);
+        Tap.Click(win.transform.Find("tuichu").gameObject);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+    }
+
+    [Fact]
+    public void ChallengeWinUploadsTheScoreAndShowsTheRank()
+    {
+        using GameServer.Server server = new GameServer.Server(GameServer.Server.PortSetting());
+        server.Start();
+        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        try
+        {
+            Enter(0, 1);
+            hud.setKillEnemy(2);
+            hud.openWin();
+            Assert.True(Host.RunUntil(() => Object.FindObjectOfType<WinScript>()?.paiming.text.Length > 0, 1000));
+            WinScript win = Object.FindObjectOfType<WinScript>();
+            Assert.Equal("1", win.paiming.text);
+            Assert.False(win.weilianwangText.activeSelf);
+            Assert.Contains(server.Received, r => r.Contains("Uploading") && r.Contains("\"kill\":2"));
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        }
+    }
+
+    [Fact]
+    public void OfflineChallengeWinPaysTheLevelRewardOnce()
+    {
+        Enter(0, 1);
+        GameBean.levelBean[3].starTiaozhan = 0;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        int gold = GameBean.gold, diamond = GameBean.diamond;
+        hud.openWin();
+        Host.RunSeconds(2);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        WinScript win = Object.FindObjectOfType<WinScript>();
+        Assert.Equal("未联网", win.bencidefen.text);
+        Assert.Equal(gold + 260, GameBean.gold);
+        Assert.Equal(diamond + 2, GameBean.diamond);
+        Assert.Equal(3, GameBean.levelBean[3].starTiaozhan);
+    }
+
+    // Stands in for an enemy of the enemies area: it counts the damage it takes.
+    class Target : EnemyBase
+    {
+        public int hurt;
+
+        public override void UnAttack(int attack) { hurt += attack; }
+    }
+
+    Target Enemy(float x)
+    {
+        GameObject go = new GameObject("enemy", typeof(BoxCollider));
+        go.tag = "Enemy";
+        go.transform.position = new Vector3(x, 0.7f, 0);
+        new GameObject("model").transform.SetParent(go.transform, false);
+        return go.AddComponent<Target>();
+    }
+
+    [Fact]
+    public void PooledBulletsHitEnemiesAndGoBackToThePool()
+    {
+        Enter();
+        Target a = Enemy(5), b = Enemy(8);
+        GameObject dan = BulletPoolMananger.instance.addEnemyBullet(new Vector3(0, 0.7f, 0), BulletType.Bullet_bear_Attackdan_Pre);
+        dan.GetComponent<Bullet_bear_Attackdan>().init(5, 10, 0, 2);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(5, a.hurt);
+        Assert.Equal(0, a.transform.childCount);
+        Host.RunSeconds(1.5f);
+        Assert.Equal(5, b.hurt);
+        Assert.False(dan.activeSelf);
+
+        GameObject xi = BulletPoolMananger.instance.addPlayerBullet(new Vector3(0, 0.7f, 0), BulletType_Player.Bullet_Player_XiChenQi_Pre);
+        xi.GetComponent<BulletBasePlayer>().init(0, 7, true);
+        Host.RunSeconds(0.9f);
+        Assert.Equal(12, a.hurt);
+        Assert.Equal(12, b.hurt);
+        Assert.True(xi.activeSelf);
+        xi = BulletPoolMananger.instance.addPlayerBullet(new Vector3(0, 0.7f, 0), BulletType_Player.Bullet_Player_XiChenQi_Pre);
+        xi.GetComponent<BulletBasePlayer>().init(0, 7);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(19, a.hurt);
+        Assert.False(xi.activeSelf);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(12, b.hurt);
+    }
+
+    [Fact]
+    public void EffectsPlayForTheirTimeAndFollowUntilTheTargetHides()
+    {
+        Enter();
+        GameObject eff = EffectConsole.instance.addEff(new Vector3(3, 1, 0), EffType.EFF_enemy_shouji_Pre, 0.5f);
+        Assert.True(eff.activeSelf);
+        Assert.Equal(new Vector3(3, 1, 0), eff.transform.position);
+        FollowObjectEffect follow = EffectConsole.instance.addFollowEff(bear.gameObject, FollowEffect.Follow_None, 5);
+        Input.SetAxis("Horizontal", 1);
+        Host.RunSeconds(0.6f);
+        Assert.False(eff.activeSelf);
+        Assert.Equal(bear.transform.position, follow.transform.position);
+        bear.gameObject.SetActive(false);
+        Host.Run(2);
+        Assert.False(follow.gameObject.activeSelf);
     }
 }

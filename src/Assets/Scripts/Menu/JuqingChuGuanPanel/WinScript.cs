@@ -540,7 +540,6 @@ public class WinScript : MonoBehaviour
                 }
 
                 this.jiangli[a].transform.GetChild(0).GetComponent<Text>().text = data.jiangliNum[a] + "";
-                StartCoroutine(GameData.addItem(data.jiangliType[a], data.jiangliNum[a], a * 0.2f, false));
             }
             setChaoyueInfo(0, "", 0);
         }
