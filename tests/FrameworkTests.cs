@@ -104,27 +104,18 @@ public class FrameworkTests : SceneTest
     }
 
     [Fact]
-    public void TaskProgressStopsAtItsGoal()
+    public void TaskProgressAddsAndAchievementProgressTakesTheValueBothUpToTheGoal()
     {
         Boot();
-        int i = GameData.renwu.FindIndex(r => r.type == 4);
-        GameBean.renwuBean[i].jindu = 0;
+        int r = GameData.renwu.FindIndex(x => x.type == 4), c = GameData.chengjiu.FindIndex(x => x.type == 8);
         GameData.Instance.setRenwu(4, 15);
-        Assert.Equal(15, GameBean.renwuBean[i].jindu);
-        GameData.Instance.setRenwu(4, 15);
-        Assert.Equal(GameData.renwu[i].xuqiu[0], GameBean.renwuBean[i].jindu);
-    }
-
-    [Fact]
-    public void AchievementProgressTakesTheNewValueUpToItsGoal()
-    {
-        Boot();
-        int i = GameData.chengjiu.FindIndex(c => c.type == 8);
-        GameBean.chengjiuBean[i].jindu = 0;
         GameData.Instance.setChengjiu(8, 1);
-        Assert.Equal(1, GameBean.chengjiuBean[i].jindu);
+        Assert.Equal(15, GameBean.renwuBean[r].jindu);
+        Assert.Equal(1, GameBean.chengjiuBean[c].jindu);
+        GameData.Instance.setRenwu(4, 15);
         GameData.Instance.setChengjiu(8, 100000);
-        Assert.Equal(GameData.chengjiu[i].xuqiu, GameBean.chengjiuBean[i].jindu);
+        Assert.Equal(GameData.renwu[r].xuqiu[0], GameBean.renwuBean[r].jindu);
+        Assert.Equal(GameData.chengjiu[c].xuqiu, GameBean.chengjiuBean[c].jindu);
     }
 
     [Fact]
