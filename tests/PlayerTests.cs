@@ -17,8 +17,11 @@ public class PlayerTests : SceneTest
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
         Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
-        GameBean.setbaoxiangType(0);
+        if (GameBean.baoxiangBean.Count < 1)
+        {
+            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
+            GameBean.setbaoxiangType(0);
+        }
         GameBean.wuqi = new[] { 1, 1, 1, 1 };
         GameBean.guanID = 3;
         GameBean.levelType = levelType;
@@ -48,7 +51,7 @@ public class PlayerTests : SceneTest
         base.Dispose();
     }
 
-    string Clip => new[] { "" }.Concat(System.Enum.GetNames(typeof(ActionState))).First(n => n != "" && bear.GetCurrentSkin().animation.IsPlaying(n));
+    string Clip => System.Enum.GetNames(typeof(ActionState)).FirstOrDefault(n => bear.GetCurrentSkin().animation.IsPlaying(n));
 
     [Fact]
     public void JoystickRunsAndTheJumpButtonJumpsAndLands()
