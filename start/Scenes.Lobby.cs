@@ -61,7 +61,7 @@ public static partial class Scenes
         bearLevelup saw = LobbyChild("bearLevelup", xunlian.transform, typeof(Animation)).AddComponent<bearLevelup>();
         saw.animation = saw.GetComponent<Animation>();
         saw.bear = LobbyChild("bear", saw.transform).transform;
-        for (int i = 0; i < 3; i++) LobbyChild(new[] { "body", "juzi", "langtou" }[i], saw.bear);
+        foreach (string s in new[] { "body", "juzi", "langtou" }) LobbyChild(s, saw.bear);
         GameObject duanzao = LobbyBuilding("duanzaoshi", town.transform, new Vector3(6, 0, 10), hud, "duanzao");
         hl.obj_3_duanZaoShi = duanzao;
         LobbyClick(duanzao, duanzao.AddComponent<duanzaoScript>().click);
@@ -136,6 +136,11 @@ public static partial class Scenes
         objMove slide = notice.gameObject.AddComponent<objMove>();
         slide.startX = -300;
         Resources.Register("Prefabs/UI/Lobby/NoticeItem", notice.item);
+        jubaopen_panel_Script lottery = LobbyUI("jubaopen_panel", hud.parent).AddComponent<jubaopen_panel_Script>();
+        typeof(jubaopen_panel_Script).GetField("chouJiangEff", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lottery, LobbyUI("choujiangEff", lottery.transform).AddComponent<ParticleSystem>());
+        LobbyButton(LobbyUI("choujiang", lottery.transform), lottery, "choujiang1", true);
+        LobbyFill(lottery).gameObject.SetActive(false);
+        LobbyButton(hud.jubaopen, lottery.gameObject, "SetActive", true);
         GameObject shezhi = LobbyShezhi(hud.parent);
         hud.shezhi = LobbyButton(LobbyUI("shezhi", top), shezhi, "SetActive", true);
 
@@ -178,6 +183,19 @@ public static partial class Scenes
         LobbyButton(LobbyUI("queding", cs.transform), cs.queding);
         LobbyButton(LobbyUI("guanbi", cs.transform), cs, "close", true);
         return wait;
+    }
+
+    /// <summary>A level's guide arrow (organ 24): the board, the post with its plate, and the pointer it turns to the angle.</summary>
+    public static GuideArrow GuideArrow(Transform parent, int angle)
+    {
+        GameObject go = Inactive("GuideArrow", parent);
+        LobbyChild("ban", go.transform, typeof(MeshRenderer));
+        LobbyChild("ban", LobbyChild("gan", go.transform).transform, typeof(MeshRenderer));
+        GuideArrow arrow = go.AddComponent<GuideArrow>();
+        arrow.angle = angle;
+        arrow.obj = LobbyChild("jiantou", go.transform);
+        go.SetActive(true);
+        return arrow;
     }
 
     /// <summary>The settings panel the settings button shows: mail, code, sound, help and about tabs.</summary>

@@ -71,11 +71,6 @@ public class LobbyTests : SceneTest
         return done();
     }
 
-    static T Find<T>(string name) where T : Component
-    {
-        return UnityEngine.Object.FindObjectsOfType<T>().First(c => c.name == name);
-    }
-
     // Taps the tutorial bubble through all its lines.
     static void Talk()
     {
@@ -116,7 +111,7 @@ public class LobbyTests : SceneTest
         Assert.True(hud.shezhiHongdian.activeSelf);
         Assert.True(hud.jianzhuHongdian[1].activeSelf && hud.jubaopenHongdian.activeSelf);
         Assert.False(hud.jianzhuHongdian[2].activeSelf || hud.zongnengliHongdian.activeSelf);
-        Assert.True(s.Received.Any(r => r.StartsWith("OneselfWorldTop")), string.Join("\n", s.Received));
+        Assert.Contains(s.Received, r => r.StartsWith("OneselfWorldTop"));
     }
 
     [Fact]
@@ -125,6 +120,7 @@ public class LobbyTests : SceneTest
         int port = Server().Port;
         server.Dispose();
         Boot();
+        Assert.False(HonorStoneRank.Instance.weiShangBang.activeSelf);
         GameBean.levelBean[0].starTiaozhan = 1;
         netWaitingScript wait = netWaitingScript.Instance;
         Tap.Click(leyuanScript.Instance.gameObject);
@@ -518,7 +514,8 @@ public class LobbyTests : SceneTest
         GameServer.Server s = Server();
         s.State.awardRecords.Add("熊大|1");
         HUDControl hud = Boot();
-        Net(() => GameBean.upDataMail);
+        Assert.True(Net(() => GameBean.upDataMail && GameBean.severTime != "01/01/2016"));
+        Host.RunSeconds(6);
         Tap.Click(hud.jubaopen);
         Assert.True(CameraMotion._instance.turntableBear.gameObject.activeSelf);
         Assert.True(Net(() => hud.parent.GetComponentInChildren<paomadengScript>() != null));
@@ -647,5 +644,40 @@ public class LobbyTests : SceneTest
         Assert.EndsWith("x10</color>", diamonds.info.text);
         Host.RunSeconds(0.5f);
         Assert.Equal(0, notices.rectTransform().anchoredPosition.x, 3);
+    }
+
+    [Fact]
+    public void GuideArrowWearsItsSectionsTextureAndPointsAtItsAngle()
+    {
+        Boot();
+        GameBean.guanID = 14;
+        GuideArrow arrow = Scenes.GuideArrow(null, 45);
+        Host.Run(1);
+        Assert.Equal("jg_jiantou_2", arrow.transform.GetChild(0).GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Equal("jg_jiantou_2", arrow.transform.GetChild(1).GetChild(0).GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Equal(135, arrow.obj.transform.eulerAngles.z, 3);
+    }
+
+    [Fact]
+    public void LotterySpinTurnsTheWheelWithTheBearAndPaysThePrize()
+    {
+        GameServer.Server s = Server();
+        s.State.prizes = new System.Collections.Generic.List<GameServer.Prize> { new GameServer.Prize { id = 1 } };
+        HUDControl hud = Boot();
+        Net(() => GameBean.upDataMail);
+        GameBean.choujiangjuan = 8;
+        Tap.Click(hud.jubaopen);
+        jubaopen_panel_Script wheel = jubaopen_panel_Script.Instance;
+        TurntableBear bear = CameraMotion._instance.turntableBear;
+        Host.RunSeconds(1.2f);
+        Tap.Click(wheel.transform.Find("choujiang").gameObject);
+        Assert.True(Net(() => bear.animation.IsPlaying("zhuanpan")));
+        Host.RunSeconds(0.6f);
+        Assert.Equal(0, GameBean.choujiangjuan);
+        Host.RunSeconds(3.7f);
+        Assert.Equal(10, GameBean.diamond);
+        Assert.True(bear.animation.IsPlaying("tanshou"));
+        Assert.Equal(320, wheel.zhuanpan1.localEulerAngles.z, 1);
+        Assert.EndsWith("x10</color>", NoticePlat.Instance.transform.GetChild(0).GetComponent<NoticeItem>().info.text);
     }
 }
