@@ -31,6 +31,7 @@ public static partial class Scenes
         cc.radius = 0.3f;
         bear.transform.eulerAngles = new Vector3(0, 90, 0);
         BattlePlayer bp = bear.AddComponent<BattlePlayer>();
+        bear.AddComponent<StoryObjBear>();
         bp.weapons = new BearSkin[] { Skin<StickBear>(bear), Skin<FalculaBear>(bear), Skin<UmbrellaBear>(bear), Skin<CleanerBear>(bear) };
         bp.weapons[0].gameObject.SetActive(true);
         StickBearWeapon stick = bp.weapons[0].gameObject.AddComponent<StickBearWeapon>();
@@ -47,6 +48,7 @@ public static partial class Scenes
         GameObject cam = new GameObject("Main Camera", typeof(Camera));
         cam.tag = "MainCamera";
         cam.AddComponent<CameraControl>().target = bear.transform;
+        Story();
         bear.SetActive(true);
 
         GameObject bullet = Asset("Bullet_bear_Attackdan_Pre", typeof(SphereCollider), typeof(Bullet_bear_Attackdan));

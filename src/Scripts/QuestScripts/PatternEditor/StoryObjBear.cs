@@ -29,6 +29,7 @@ public class StoryObjBear : StoryObjBase
         {
             battlePlayer = GetComponent<BattlePlayer>();
             id = 0;
+            StoryObjManager.instance.addBattleBear(this);
         }
         catch (Exception)
         {
