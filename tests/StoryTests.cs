@@ -93,4 +93,85 @@ public class StoryTests : SceneTest
         Assert.Equal(200, GameBean.game_yindao);
         Assert.Equal(1, InputManager.GetAxis("Horizontal"));
     }
+
+    // Boss02 starts it once the boss of level 23 is down: a bubble over the bear, the black-screen caption, then the win panel.
+    [Fact]
+    public void BubbleAndCaptionTypeOutSkipOnATapAndAdvanceOnTheNext()
+    {
+        Enter(23);
+        StoryManager.instance.startStory("s_23_1", true);
+        Assert.True(Host.RunUntil(() => Find<ChineseCharacterConsole>() != null, 10));
+        Text t = Find<ChineseCharacterConsole>().GetComponent<Text>();
+        Assert.True(Host.RunUntil(() => t.text != "", 20));
+        Assert.Equal("终", t.text);
+        Touch();
+        Assert.Equal("终于打败了外星人首领！", t.text);
+        Touch();
+        Host.RunSeconds(0.4f);
+        Assert.False(t);
+        BlackBGCtr cap = Find<BlackBGCtr>();
+        Assert.Same(BlackBgDialogCtr.Instance.transform, cap.transform.parent);
+        Assert.Equal("旁白", cap.transform.GetChild(0).GetComponent<Text>().text);
+        t = cap.GetComponentInChildren<BGCharacterCtr>().GetComponent<Text>();
+        Assert.True(Host.RunUntil(() => t.text != "", 20));
+        Touch();
+        Assert.Equal("外星人的飞船飞走了……", t.text);
+        Touch();
+        Touch();
+        Assert.Equal("小镇又恢复了平静。", t.text);
+        Assert.Null(Find<WinScript>());
+        Touch();
+        Host.RunSeconds(0.6f);
+        Assert.False(cap);
+        Assert.NotNull(Find<WinScript>());
+    }
+
+    // The F4 debug story: an alien is made, talks, is hit, moves and is removed while the hero runs, attacks and jumps.
+    [Fact]
+    public void StoryActorsMoveJumpAndActAsTheCommandsSay()
+    {
+        Enter(3);
+        StoryManager.instance.startStory("s_test4", true);
+        Assert.True(Host.RunUntil(() => Find<ChineseCharacterConsole>() != null, 10));
+        StoryObjBase alien = StoryObjManager.instance.getObj("story_alien", 1);
+        Assert.Equal(new Vector3(6, 0, 0), alien.transform.position);
+        Assert.Equal(180, alien.transform.eulerAngles.y);
+        Transform bubble = Find<DialogCanvas>().transform;
+        Assert.Equal(new Vector3(6, 3, 0), bubble.position);
+        Assert.Equal(180, bubble.GetChild(0).eulerAngles.y);
+        Assert.Equal("qipao2", bubble.GetChild(0).GetComponent<Image>().sprite.name);
+        Host.RunSeconds(1);
+        Touch();
+        StoryObjBear hero = bear.GetComponent<StoryObjBear>();
+        StickBearWeapon bat = bear.GetComponentInChildren<StickBearWeapon>();
+        Assert.True(Host.RunUntil(() => hero.state == StoryObjBase.ObjState.run, 30));
+        Assert.True(Host.RunUntil(() => alien.state == StoryObjBase.ObjState.otherall, 10));
+        Assert.Equal(StoryObjBase.ObjState.attack, hero.state);
+        Assert.True(bat.handBat.activeSelf);
+        Assert.False(bat.backBat.activeSelf);
+        Assert.True(alien.GetComponent<Animation>().IsPlaying("hit"));
+        Host.RunSeconds(1);
+        Assert.Equal(StoryObjBase.ObjState.idle, hero.state);
+        Assert.False(bat.handBat.activeSelf);
+        Assert.Equal(StoryObjBase.ObjState.idle, alien.state);
+        Assert.Equal(2, bear.transform.position.x, 3);
+        float maxY = 0;
+        Assert.True(Host.RunUntil(() => (maxY = Mathf.Max(maxY, bear.transform.position.y)) > 0 && StoryManager.instance.currentStory.sType == ScritType.size, 200));
+        Assert.True(maxY > 0.5f);
+        Assert.Equal(0, bear.transform.position.y, 1);
+        Assert.Equal(StoryObjBase.ObjState.idle, hero.state);
+        Vector3 at = alien.transform.position;
+        Assert.Equal(9, at.x, 0);
+        Assert.Equal(1, at.y, 0);
+        Assert.Equal(0, alien.transform.eulerAngles.y);
+        Assert.True(Host.RunUntil(() => StoryManager.instance.currentStory.sType == ScritType.remove, 20));
+        Assert.Equal(Vector3.one * 0.5f, alien.transform.localScale);
+        Assert.True(Host.RunUntil(() => !StoryManager.isPlayStory, 20));
+        Assert.False(alien);
+        Assert.Null(StoryObjManager.instance.getObj("story_alien", 1));
+        StoryObjBase box = StoryObjManager.instance.getObj("story_box", 1);
+        Assert.Equal(at + Vector3.up, box.transform.position);
+        Assert.False(box.gameObject.activeSelf);
+        Assert.Equal(U_STATE.IDLE, State);
+    }
 }
