@@ -63,7 +63,8 @@ public static partial class Scenes
         DialogManager2D dm = UI<DialogManager2D>("DialogManager2D", parent);
         GameObject bubble = Inactive("DialogCanvas", null, typeof(RectTransform), typeof(Image), typeof(Button));
         bubble.AddComponent<DialogCanvas>().qiPao = Sprites("qipao2D", 3);
-        Typer(UI<Image>("qipao", bubble.transform).transform).AddComponent<ChineseCharacterConsole2D>();
+        ChineseCharacterConsole2D console = Typer(UI<Image>("qipao", bubble.transform).transform).AddComponent<ChineseCharacterConsole2D>();
+        bubble.GetComponent<Button>().onClick.AddListener(console.HandlePrintNextClicked);
         Resources.Register("Prefabs/Dialog/DialogCanvas", bubble);
         dm.dialogPrefab = bubble;
         return dm;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -173,5 +174,32 @@ public class StoryTests : SceneTest
         Assert.Equal(at + Vector3.up, box.transform.position);
         Assert.False(box.gameObject.activeSelf);
         Assert.Equal(U_STATE.IDLE, State);
+    }
+
+    // A story downloaded over the packaged one: a blank line is skipped, a second ':' cuts the line there, the weapon lesson
+    // waits for the attack button, and an unknown command never finishes.
+    [Fact]
+    public void ADownloadedStoryWaitsForTheAttackButtonAndStallsOnAnUnknownCommand()
+    {
+        Enter(3);
+        File.WriteAllText(FrameworkInit.downPath + "s_0_1.txt", "start:\n\ntips:小心:前面有敌人\notheraction:uistudyattack\nwaitactionend:\nfly:away\nend:\n");
+        GameBean.game_yindao = 300;
+        StoryManager.instance.startStory("s_0_1", true);
+        Host.RunSeconds(1);
+        Assert.Contains(Object.FindObjectsOfType<Text>(), x => x.text == "小心");
+        StoryRunScript wait = StoryManager.instance.currentStory;
+        Assert.Equal(ScritType.waitactionend, wait.sType);
+        Assert.Equal(301, GameBean.game_yindao);
+        Assert.Equal(2, bear.curWeapon);
+        Assert.Same(hud.gaoliangBg.transform, hud.att.transform.parent);
+        Tap.Down(hud.att.gameObject);
+        Tap.Up(hud.att.gameObject);
+        Host.Run(2);
+        Assert.Equal(320, GameBean.game_yindao);
+        Assert.False(wait);
+        Assert.Equal(ScritType.empty, StoryManager.instance.currentStory.sType);
+        Host.RunSeconds(1);
+        Assert.Equal(ScritType.empty, StoryManager.instance.currentStory.sType);
+        Assert.True(StoryManager.isPlayStory);
     }
 }

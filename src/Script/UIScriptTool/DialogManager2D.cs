@@ -11,8 +11,11 @@ public class DialogManager2D : MonoBehaviour
     //DialogCanvas气泡
     public GameObject dialogPrefab;
     private GameObject dialog;
+    private ChineseCharacterConsole2D console;
     private int dialogId;
     private int line;
+    //打开对话时的引导步骤
+    private int step;
 
     void Awake()
     {
@@ -23,9 +26,11 @@ public class DialogManager2D : MonoBehaviour
     {
         closeDialog();
         dialogId = id;
+        step = GameBean.ui_yindao;
         line = 0;
         dialog = Instantiate(dialogPrefab, transform);
         dialog.GetComponent<DialogCanvas>().InitialDialog(new Vector3(x, y, 0), type);
+        console = dialog.GetComponentInChildren<ChineseCharacterConsole2D>();
         showLine();
     }
 
@@ -40,12 +45,24 @@ public class DialogManager2D : MonoBehaviour
         else
         {
             closeDialog();
+            //说完进入下一步引导 手指指着目标时等玩家点击目标
+            if (GameBean.ui_yindao == step)
+            {
+                if (DiaoyuHUDControl.Instance != null)
+                {
+                    if (!DiaoyuHUDControl.Instance.yd_shouzhi.gameObject.activeSelf) DiaoyuHUDControl.Instance.openYindao(step + 1);
+                }
+                else if (!HUDControl.Instance.yd_shouzhi.gameObject.activeSelf)
+                {
+                    HUDControl.Instance.openYindao(step + 1);
+                }
+            }
         }
     }
 
     private void showLine()
     {
-        dialog.GetComponentInChildren<Text>().text = GameData.dialog[dialogId].info[line];
+        console.TypeText(GameData.dialog[dialogId].info[line]);
     }
 
     public void closeDialog()

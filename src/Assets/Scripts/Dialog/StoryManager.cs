@@ -45,6 +45,11 @@ public class StoryManager : MonoBehaviour
     //执行下一行脚本 每行一个短命的执行类
     public void nextScript()
     {
+        //等外部操作的行(waitactionend)自己不会结束 由这里销毁
+        if (currentStory != null)
+        {
+            Destroy(currentStory.gameObject);
+        }
         index++;
         if (index >= scripts.Count)
         {
