@@ -19,7 +19,9 @@ public static partial class Scenes
         DialogManager dm = new GameObject("DialogManager").AddComponent<DialogManager>();
         GameObject bubble = Inactive("Dialog_Pre", null, typeof(RectTransform), typeof(Canvas));
         bubble.AddComponent<DialogCanvas>().qiPao = Sprites("qipao", 3);
-        bubble.AddComponent<DOTweenAnimation>().duration = 0.3f;
+        DOTweenAnimation pop = bubble.AddComponent<DOTweenAnimation>();
+        pop.duration = 0.3f;
+        pop.isFrom = true;
         Typer(UI<Image>("qipao", bubble.transform).transform).AddComponent<ChineseCharacterConsole>();
         Resources.Register("Prefabs/Dialog/Dialog_Pre", bubble);
         dm.Dialog_Pre = bubble;

@@ -107,7 +107,10 @@ public class StoryTests : SceneTest
         Assert.Equal("终", t.text);
         Touch();
         Assert.Equal("终于打败了外星人首领！", t.text);
+        Assert.Equal(Vector3.one, t.transform.root.localScale);
         Touch();
+        Host.Run(5);
+        Assert.True(t.transform.root.localScale.x < 1);
         Host.RunSeconds(0.4f);
         Assert.False(t);
         BlackBGCtr cap = Find<BlackBGCtr>();
