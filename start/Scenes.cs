@@ -43,6 +43,8 @@ public static partial class Scenes
         GameData gd = go.AddComponent<GameData>();
         gd.iconGold = Blank<Sprite>("iconGold");
         gd.iconDiamond = Blank<Sprite>("iconDiamond");
+        gd.baoxiang = Kids<Sprite>(null, "baoxiang", 3);
+        gd.baoxiangIcon = Kids<Sprite>(null, "baoxiangIcon", 21);
         go.AddComponent<GameBean>();
         Music music = go.AddComponent<Music>();
         foreach (FieldInfo f in typeof(Music).GetFields())

@@ -75,7 +75,7 @@ public class choujiangScript : MonoBehaviour {
         {
             if (i != fanpaiID)
             {
-                StartCoroutine(GameData.addItem(itemType[i], itemNum[i], i * 0.2f, true));
+                GameHUDControl.Instance.StartCoroutine(GameData.addItem(itemType[i], itemNum[i], i * 0.2f, true));
             }
         }
         tuichu();

@@ -1,0 +1,241 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PanelTests : SceneTest
+{
+    GameServer.Server server;
+
+    public override void Dispose()
+    {
+        server?.Dispose();
+        chongshiScript.type = -1;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        base.Dispose();
+    }
+
+    // The server stand-in on a free port, which the client reaches through GAME_SERVER_URL; not started, the requests find nobody.
+    GameServer.Server Server(bool start = true)
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        server = new GameServer.Server(((IPEndPoint)l.LocalEndpoint).Port);
+        l.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        if (start) server.Start();
+        return server;
+    }
+
+    // The first scene's resident object, run until the server's first answers (time, switches, activities) are in.
+    static void Boot()
+    {
+        GameData.kaiguan_4Gdownload = -1;
+        GameBean.severTime = "01/01/2016";
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Answered(() => GameData.kaiguan_4Gdownload >= 0 && GameBean.severTime != "01/01/2016" && ActivityManager.Instance.activity_WZDW != null));
+    }
+
+    GameHUDControl Level(int guan = 0, int type = 0)
+    {
+        Server();
+        Boot();
+        GameBean.guanID = guan;
+        GameBean.levelType = type;
+        for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
+        GameBean.setbaoxiangType(0);
+        GameHUDControl h = Scenes.PanelLevel();
+        Host.Run(1);
+        return h;
+    }
+
+    // Frames until an answer from the server (a thread) has been handled.
+    static bool Answered(Func<bool> done) { return Host.RunUntil(() => { System.Threading.Thread.Sleep(2); return done(); }, 1000); }
+
+    static GameObject Btn(string name) { return GameObject.Find(name); }
+
+    static T Open<T>() where T : Component { return Object.FindObjectOfType<T>(); }
+
+    [Fact]
+    public void ReviveTakesTheDiamondsAndGivesTheBearItsLifeBack()
+    {
+        GameHUDControl h = Level();
+        GameBean.diamond = 30;
+        StageManager.Instance.GetPlayer().UnAttack(10000, BattlePlayer.HitType.none);
+        Assert.Equal(1, h.pause);
+        Host.RunSeconds(1.6f);
+        fuhuoScript f = Open<fuhuoScript>();
+        Assert.Equal("20", f.fuhuoPrice.text);
+        Assert.Equal("30", f.zuanshiNum.text);
+        Tap.Click(Btn("fuhuo"));
+        Assert.Equal(10, GameBean.diamond);
+        Assert.Equal(1, h.fuhuoNum);
+        Assert.Equal(0, h.pause);
+        Host.RunSeconds(0.4f);
+        Assert.False(f);
+        Assert.True(h.hp[1].fillAmount > 0);
+    }
+
+
+    [Fact]
+    public void DecliningTheReviveStartsGrabGoldWhoseFastTapsEndInAPaidDiamondOffer()
+    {
+        GameHUDControl h = Level();
+        GameData.kaiguan_qiangzuanshi = 1;
+        GameData.kaiguan_loseTuijian = 0;
+        StageManager.Instance.GetPlayer().UnAttack(10000, BattlePlayer.HitType.none);
+        Host.RunSeconds(1.6f);
+        Tap.Click(Btn("close"));
+        Host.Run(1);
+        qiangjinbiScript q = Open<qiangjinbiScript>();
+        Assert.Equal(1, qiangjinbiScript.type);
+        for (int i = 0; i < 3; i++) Tap.Click(Btn("qiangjinbi"));
+        Assert.Equal("x60", q.goldNumText.text);
+        Host.RunSeconds(1.1f);
+        Assert.True(q.goldPrice.activeSelf && q.goldQueding.activeSelf);
+        Assert.Equal("x2300", q.goldNumText.text);
+        int d = GameBean.diamond;
+        Tap.Click(q.goldQueding);
+        Host.Run(1);
+        Assert.True(q);
+        Assert.Equal(d, GameBean.diamond);
+        q.buyOK();
+        Host.Run(1);
+        Assert.False(q);
+        Assert.Equal(d + GameData.diamond[2].num, GameBean.diamond);
+        Assert.NotNull(Open<LoseScript>());
+    }
+
+    [Fact]
+    public void AChestFoundWithTheBarFullOpensForFiftyDiamondsAndPaysOut()
+    {
+        GameHUDControl h = Level();
+        GameBean.baoxiangBean.ForEach(b => b.type = 1);
+        GameBean.diamond = 60;
+        GameBean.ui_yindao = 0;
+        int gold = GameBean.gold, yuer = GameBean.yuer;
+        h.StartCoroutine(h.initBaoxiang(1, 2));
+        Host.Run(2);
+        huodebaoxiangScript p = Open<huodebaoxiangScript>();
+        Assert.Equal(1, h.pause);
+        Assert.True(p.baoxiang[2].activeSelf && !p.baoxiang[0].activeSelf);
+        Assert.Equal("50", p.openPrice.text);
+        Tap.Click(Btn("open"));
+        Assert.Equal(10, GameBean.diamond);
+        Host.RunSeconds(2.5f);
+        Assert.False(p);
+        baoxiangOpen_panel_Script o = Open<baoxiangOpen_panel_Script>();
+        Assert.Equal(4, o.parent.childCount);
+        Assert.Equal(new[] { 20, gold + 450, yuer + 10 }, new[] { GameBean.diamond, GameBean.gold, GameBean.yuer });
+        Tap.Click(o.queding);
+        Host.Run(1);
+        Assert.False(o);
+        Assert.Equal(0, h.pause);
+    }
+
+    [Fact]
+    public void ANewWeaponIsOwnedAndFliesIntoItsSlotWhenThePanelCloses()
+    {
+        GameHUDControl h = Level();
+        GameBean.wuqi[2] = 0;
+        h.openXinwuqi(2);
+        Host.Run(1);
+        Assert.Equal(1, GameBean.wuqi[2]);
+        Assert.Equal(1, h.pause);
+        Tap.Click(Btn("close"));
+        Assert.Equal(0, h.pause);
+        Assert.True(h.xinwuqi[2].activeSelf);
+        Host.RunSeconds(1.4f);
+        Assert.False(h.xinwuqi[2].activeSelf);
+        Assert.True(h.wuqiYiyongyou[2].activeSelf && h.jiesuotexiao[2].activeSelf);
+    }
+
+    [Fact]
+    public void StoryCountersAddUpKillsAndGoldByKind()
+    {
+        Level();
+        juqingScript j = juqingScript.Instance;
+        j.setEnemy(0);
+        j.setEnemy(0);
+        j.setEnemy(2);
+        j.setGold(1);
+        Assert.Equal("3", j.enemyText.text);
+        Assert.Equal("1", j.goldText.text);
+        Assert.Equal(25, j.getEnemyCount());
+        Assert.Equal(3, j.getGoldCount());
+    }
+
+    [Fact]
+    public void LevelStatisticsShowTheRunsKillsAndScores()
+    {
+        GameHUDControl h = Level(3, 1);
+        for (int i = 0; i < 5; i++) h.setKillEnemy(1);
+        h.setCount(0, 1);
+        levelBean bean = GameBean.levelBean[3];
+        bean.getCount();
+        GameData.openHUD("Prefabs/UI/GameHUD/date_panel", h.parent, 0);
+        Host.Run(1);
+        date_panel_Script p = Open<date_panel_Script>();
+        Assert.Equal(new[] { "00:00", "5", "1" }, p.time.Select(t => t.text));
+        Assert.Equal(new[] { "得分：1000", "得分：250", "得分：20" }, p.defen.Select(t => t.text));
+        Assert.Equal(5f / GameData.level[3].renwuXuqiu[1], p.jindutiao[0].fillAmount, 3);
+        Assert.Equal((int)(500f / GameData.level[3].renwuXuqiu[1]) + "%", p.jindu[0].text);
+    }
+
+    [Fact]
+    public void FlipCardPaysTheRolledCardAndBuyingAllPaysTheRestThenShowsTheWin()
+    {
+        GameHUDControl h = Level();
+        GameData.openHUD("Prefabs/UI/GameHUD/choujiangPanel", h.parent, 0);
+        Host.Run(1);
+        int gold = GameBean.gold, diamond = GameBean.diamond;
+        Tap.Click(Btn("card2"));
+        Host.Run(1);
+        Assert.True(GameBean.gold > gold || GameBean.diamond > diamond || Object.FindObjectsOfType<Text>().Any(t => t.text.Contains("+")));
+        Host.RunSeconds(3.5f);
+        Tap.Click(Btn("buyAll"));
+        Host.RunSeconds(1.1f);
+        Assert.Equal(5, Object.FindObjectsOfType<Text>().Count(t => t.text.Contains("</color>+")));
+        Assert.False(Open<choujiangScript>());
+        Assert.NotNull(Open<WinScript>());
+    }
+
+    [Fact]
+    public void ShareAfterAWinShowsTheRunTakesAScreenshotAndSharesToMoments()
+    {
+        GameHUDControl h = Level(4);
+        GameData.myWorldRank.name = "熊大";
+        GameObject obj = GameData.openHUD("Prefabs/UI/Public/fenxiangPanel", h.parent, 0);
+        obj.GetComponent<fenxiangScript>().init(3, 4500);
+        fenxiangScript f = obj.GetComponent<fenxiangScript>();
+        Assert.Equal(new[] { "熊大", "5", "4500", "3" }, new[] { f.myName.text, f.levelID.text, f.count.text, f.rank.text });
+        Host.Run(2);
+        Assert.True(System.IO.File.Exists(FrameworkInit.downPath + "/WXGame.png"));
+        Host.RunSeconds(1.6f);
+        Assert.Equal(40, f.fenxiangButton[1].anchoredPosition.y, 3);
+        Tap.Click(f.fenxiangButton[1].gameObject);
+    }
+
+    [Fact]
+    public void TheBearRecommendedAfterALossIsForSaleAndClosesInTheLevel()
+    {
+        GameHUDControl h = Level();
+        GameData.kaiguan_loseTuijian = 1;
+        GameBean.hero[5] = 1;
+        GameBean.hero[6] = 0;
+        GameBean.heroShiyongNum[6] = 0;
+        h.openLose();
+        juesetuijian_panel_Script j = Open<juesetuijian_panel_Script>();
+        Assert.True(j.rmb29.activeSelf && !j.rmb15.activeSelf && !j.shiyongtuijian.activeSelf);
+        Tap.Click(j.rmb29);
+        Assert.Equal(0, GameBean.hero[6]);
+        Tap.Click(Btn("close"));
+        Host.Run(20);
+        Assert.False(j);
+    }
+}
