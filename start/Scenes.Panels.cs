@@ -1,5 +1,6 @@
 // The host's part for the lobby and level panels: each panel prefab as the project's assets hold it, and the least of the lobby, level and fishing scenes they open under.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -145,6 +146,194 @@ public static partial class Scenes
     static void LobbyPanels()
     {
         Shops();
+        ChestOpening();
+        Panel<denglujiangli_panel_Script>("Prefabs/UI/Lobby/denglujiangli_panel", (p, bg) => p.huodongObj = Days(Ui("days", bg), p));
+        for (int i = 1; i <= 3; i++)
+            Panel<huodong1_panel_Script>("Prefabs/UI/Lobby/huodong" + i + "_panel", (p, bg) =>
+            {
+                Wired(Ui("canyu", bg), p, "canyu", 0);
+                Wired(Ui("close", bg), p, "close", true);
+                Ui("time", bg, typeof(Text));
+            });
+        Panel<huodong_panel_Script>("Prefabs/UI/Lobby/huodong_panel", (p, bg) =>
+        {
+            p.biaoqianObj = Kids<GameObject>(bg, "biaoqian", 5);
+            p.huodongObj = Kids<GameObject>(bg, "huodong", 5);
+            for (int i = 0; i < 5; i++)
+            {
+                Children(p.biaoqianObj[i], null, typeof(Text), typeof(Image), null);
+                Wired(p.biaoqianObj[i], p, "clickBiaoqian", i);
+            }
+            Days(p.huodongObj[0], p);
+            p.chongzhifanliObj = Kids<GameObject>(p.huodongObj[1].transform, "chongzhi", 2);
+            p.fenxiangfanliObj = Kids<GameObject>(p.huodongObj[2].transform, "fenxiang", 2);
+            p.wangzheduanweiObj = Kids<GameObject>(p.huodongObj[4].transform, "wangzhe", 2);
+            for (int i = 0; i < 2; i++)
+            {
+                Children(Children(p.chongzhifanliObj[i], typeof(Text), typeof(Text), null, null, null, typeof(Text))[2], typeof(Text), null);
+                Wired(p.chongzhifanliObj[i].transform.GetChild(3).gameObject, p, "chongzhifanliLingqu", i);
+                GameObject[] f = Children(p.fenxiangfanliObj[i], typeof(Image), typeof(Image), null, typeof(Image), typeof(Text), null);
+                Wired(f[3], p, "fenxiangfanliLingqu", i);
+                GameObject[] w = Children(p.wangzheduanweiObj[i], typeof(Image), typeof(Image), typeof(Text), typeof(Text), null, null, null);
+                Wired(w[4], p, "wangzheduanweiLingqu", i);
+                foreach (GameObject o in new[] { f[0], f[1], w[0], w[1] }) Children(o, typeof(Text));
+            }
+            Transform yaoqing = Ui("yaoqing", p.huodongObj[3].transform).transform;
+            p.yaoqingma = Ui("yaoqingma", yaoqing, typeof(InputField)).GetComponent<InputField>();
+            Ui("hint", yaoqing);
+            Wired(Ui("fuzhi", p.huodongObj[3].transform), p, "fuzhi");
+            p.tijiaoButton = Ui("tijiao", p.huodongObj[3].transform);
+            Wired(p.tijiaoButton, p, "tijiao");
+            Wired(Ui("close", bg), p, "close", true);
+        });
+        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel", (p, bg) => Wired(Ui("tijiao", bg), p, "tijiao"));
+        Prefab<fankuiItem_Script>("Prefabs/UI/Lobby/fankuiItem", (p, bg) => Ui("id", p.transform, typeof(Text)), 5, typeof(Text)).gameObject.AddComponent<Text>();
+        Panel<gonggao_panel_Script>("Prefabs/UI/Lobby/gonggao_panel", (p, bg) => Wired(Ui("close", bg), p, "close", true));
+        Panel<huoqutujing_panel_Script>("Prefabs/UI/Lobby/huoqutujing_panel", (p, bg) => Wired(Ui("close", bg), p, "close", true));
+        Prefab<huoqutujingItemScript>("Prefabs/UI/Lobby/huoqutujingItem", (p, bg) => { Ui("go", p.transform); Wired(p.gameObject, p, "qianwang"); });
+        Prefab<paomadengScript>("Prefabs/UI/Lobby/jubaopen/paomadeng", null);
+        Panel<chengjiu_panel_Script>("Prefabs/UI/Lobby/chengjiu/chengjiu_panel", (p, bg) => p.chengjiuListParent = Ui("list", bg, typeof(VerticalLayoutGroup)).transform, 12);
+        Prefab<chengjiu_obj_Script>("Prefabs/UI/Lobby/chengjiu/chengjiu_obj", (p, bg) =>
+        {
+            p.gameObject.AddComponent<Image>();
+            p.itemContent = Ui("itemContent", bg, typeof(Image)).GetComponent<Image>();
+            Ui("list", Ui("view", Ui("scroll", p.itemContent.transform).transform).transform);
+            p.qianwangButton = Ui("qianwang", bg);
+            p.lingquButton = Ui("lingqu", bg);
+            Wired(p.qianwangButton, p, "qianwang");
+            Wired(p.lingquButton, p, "lingqu");
+            p.jiangliType = Kids<Image>(bg, "jiangliType", 2);
+            p.jiangliNum = Kids<Text>(bg, "jiangliNum", 2);
+        }, 2);
+        GameObject row = Inactive("chengjiu_obj1", null, typeof(RectTransform));
+        foreach (GameObject o in Children(row, typeof(Text), typeof(Text), null, null, null, null).Skip(2).Take(2)) Children(o, typeof(Image), typeof(Text));
+        Resources.Register("Prefabs/UI/Lobby/chengjiu/chengjiu_obj1", row);
+        Panel<renwu_panel_Script>("Prefabs/UI/Lobby/chengjiu/renwu_panel", (p, bg) =>
+        {
+            p.libaoSprite = Kids<Sprite>(null, "libao", 2);
+            p.libao = Kids<Image>(bg, "libao", 5);
+            for (int i = 0; i < 5; i++)
+            {
+                Children(p.libao[i].gameObject, typeof(Text), null);
+                Wired(p.libao[i].gameObject, p, "huoyuelingqu", i);
+            }
+            p.texiao = Ui("texiao", bg);
+        });
+        Prefab<renwu_obj_Script>("Prefabs/UI/Lobby/chengjiu/renwu_obj", (p, bg) =>
+        {
+            p.qianwangButton = Ui("qianwang", bg);
+            p.lingquButton = Ui("lingqu", bg);
+            Wired(p.qianwangButton, p, "qianwang");
+            Wired(p.lingquButton, p, "lingqu");
+        });
+        Panel<shezhi_panel_Script>("Prefabs/UI/Lobby/shezhi/shezhi_panel", (p, bg) =>
+        {
+            p.mailIcon = Kids<Sprite>(null, "mailIcon", 2);
+            p.youjianObj = Ui("youjian", bg);
+            Children(p.youjianObj, null, null, null, null);
+            p.listParent = Ui("list", p.youjianObj.transform).transform;
+            Wired(p.youjianObj.transform.GetChild(2).gameObject, p, "yijianshanchu");
+            Wired(p.youjianObj.transform.GetChild(3).gameObject, p, "yijianlingqu");
+        });
+        Prefab<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj", (p, bg) => Wired(p.gameObject, p, "open"));
+        Panel<mailInfo_Script>("Prefabs/UI/Lobby/shezhi/mailInfo_panel", (p, bg) =>
+        {
+            p.fujianObj = Kids<Image>(bg, "fujian", 2);
+            foreach (Image i in p.fujianObj) Children(i.gameObject, null, null, null);
+            p.shanchuButton = Ui("shanchu", bg);
+            Wired(p.shanchuButton, p, "shanchu");
+            Wired(Ui("close", bg), p, "close", true);
+        });
+        Panel<shanchuMail_panel_Script>("Prefabs/UI/Lobby/shezhi/shanchuMail_panel", (p, bg) => Wired(Ui("queding", bg), p, "queding"));
+        Prefab<baoxiang_panel_Script>("Prefabs/UI/Lobby/baowuku/baoxiang_panel", (p, bg) =>
+        {
+            p.baoxiang = Boxes(bg, 3);
+            p.shengjiPanel = Children(Ui("shengjiParent", bg), null, null, null)[0].transform;
+            p.info = Kids<Text>(bg, "info", 3);
+            p.upButton = Ui("up", bg);
+            Wired(p.upButton, p, "up");
+            p.baoxiangInfoOpen = Ui("baoxiangInfoOpen", bg);
+            Wired(p.baoxiangInfoOpen, p, "openBaoxiang");
+            p.baoxiangInfoLijiOpen = Ui("lijiOpen1", bg);
+            Wired(p.baoxiangInfoLijiOpen, p, "lijiOpenBaoxiang", 1);
+            p.baoxiangInfoLijiOpen1 = Ui("lijiOpen0", bg);
+            Wired(p.baoxiangInfoLijiOpen1, p, "lijiOpenBaoxiang", 0);
+            Wired(Ui("close", bg), p, "close", true);
+        });
+        Resources.Register("Prefabs/UI/Lobby/baowuku/baowuku_baoxiang", Inactive("baowuku_baoxiang", null, typeof(RectTransform)));
+        Prefab<duanzao_panel_Script>("Prefabs/UI/Lobby/duanzao_panel", (p, bg) =>
+        {
+            p.infoText = Kids<Text>(bg, "infoText", 4);
+            p.upButton = Ui("up", bg);
+            Wired(p.upButton, p, "up");
+            Wired(Ui("close", bg), p, "close", true);
+        });
+        Panel<baoshixiangqianScript>("Prefabs/UI/GameHUD/baoshixiangqianPanel", (p, bg) => Wired(Ui("close", bg), p, "close", true));
+    }
+
+    /// <summary>The wheel 聚宝盆 as the lobby holds it: the wheel, its count and draw button, and the winners' list.</summary>
+    public static jubaopen_panel_Script PanelWheel()
+    {
+        GameObject go = Inactive("jubaopen", HUDControl.Instance.transform, typeof(RectTransform));
+        jubaopen_panel_Script w = go.AddComponent<jubaopen_panel_Script>();
+        Wired(Ui("choujiang", go.transform), w, "choujiang1", true);
+        Fill(w, go.transform);
+        NoticePlat plat = Ui("NoticePlat", go.transform).AddComponent<NoticePlat>();
+        plat.item = Prefab<NoticeItem>("Prefabs/UI/Lobby/jubaopen/noticeItem", null).gameObject;
+        go.SetActive(true);
+        return w;
+    }
+
+    /// <summary>The fishing scene as far as its bait panel needs it: the HUD with DiaoyuHUDControl, the rod and the fish.</summary>
+    public static DiaoyuHUDControl PanelFishing()
+    {
+        GameObject fish = Inactive("Fish");
+        fish.AddComponent<FishCtr>().enabled = false;
+        GameObject rod = Inactive("DiaoYuGan");
+        Inactive("gan", rod.transform, typeof(Animation)).SetActive(true);
+        Fill(rod.AddComponent<DiaoYuGan>(), rod.transform);
+        GameObject canvas = Inactive("DiaoyuHUD", null, typeof(RectTransform));
+        DiaoyuHUDControl h = canvas.AddComponent<DiaoyuHUDControl>();
+        h.parent = Ui("parent", canvas.transform).transform;
+        h.yuHpBgObj = Kids<GameObject>(canvas.transform, "yuHpBg", 6);
+        h.yuHpObj = Kids<GameObject>(canvas.transform, "yuHp", 6);
+        h.xinsui = Kids<GameObject>(canvas.transform, "xinsui", 6);
+        Fill(h, canvas.transform);
+        Shops();
+        Panel<toufangyuer_panel_Script>("Prefabs/UI/Lobby/diaoyutan/toufangyuer_panel", (p, bg) =>
+        {
+            p.button = Kids<Transform>(bg, "spot", 5);
+            for (int i = 0; i < 5; i++)
+            {
+                Children(p.button[i].gameObject, null, null);
+                Wired(p.button[i].gameObject, p, "toufang", i);
+            }
+        });
+        fish.SetActive(true);
+        rod.SetActive(true);
+        canvas.SetActive(true);
+        return h;
+    }
+
+    /// <summary>The seven days of the sign-in: days 1-6 hold the icon (with its count), the claimed mark, the day and the glow; day 7 the claimed mark and the glow.</summary>
+    static GameObject Days(GameObject days, MonoBehaviour panel)
+    {
+        for (int i = 0; i < 7; i++)
+        {
+            GameObject d = Ui("day" + i, days.transform, typeof(Image));
+            GameObject[] k = i < 6 ? Children(d, typeof(Image), null, typeof(Text), null) : Children(d, null, null);
+            if (i < 6) Children(k[0], typeof(Text));
+            Wired(d, panel, "qiandao", i);
+        }
+        return days;
+    }
+
+    /// <summary>One child of go per type (null: a plain object), in order.</summary>
+    static GameObject[] Children(GameObject go, params Type[] types)
+    {
+        GameObject[] res = new GameObject[types.Length];
+        for (int i = 0; i < types.Length; i++) res[i] = types[i] == null ? Ui("c" + i, go.transform) : Ui("c" + i, go.transform, types[i]);
+        return res;
     }
 
     /// <summary>The shop and the gift pack the not-enough cases open.</summary>

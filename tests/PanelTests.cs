@@ -16,6 +16,10 @@ public class PanelTests : SceneTest
     {
         server?.Dispose();
         chongshiScript.type = -1;
+        InvitationManager.Instance.invitationMsg = null;
+        FeedbackMagager.Instance.list_feedbackMsg.Clear();
+        EmailManage.Instant.emailList.Clear();
+        GameBean.upDataFankui = GameBean.upDataMail = false;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         base.Dispose();
     }
@@ -51,6 +55,20 @@ public class PanelTests : SceneTest
         GameBean.setbaoxiangType(0);
         GameHUDControl h = Scenes.PanelLevel();
         Host.Run(1);
+        return h;
+    }
+
+    // The lobby on a booted game; profile sets what the player's save holds before the lobby starts.
+    HUDControl Lobby(bool newDay = false, Action profile = null)
+    {
+        Server();
+        Boot();
+        GameBean.isNewDay = newDay;
+        GameBean.ui_yindao = 999;
+        HUDControl.huodongIndex = 99;
+        profile?.Invoke();
+        HUDControl h = Scenes.PanelLobby();
+        Host.Run(2);
         return h;
     }
 
@@ -237,5 +255,129 @@ public class PanelTests : SceneTest
         Tap.Click(Btn("close"));
         Host.Run(20);
         Assert.False(j);
+    }
+
+    [Fact]
+    public void OnANewDayTheLoginRewardOpensAndTodaysClaimPaysAndCloses()
+    {
+        Lobby(true, () =>
+        {
+            GameBean.qiandaoNum = 1;
+            GameBean.hero[5] = 0;
+            GameBean.heroShiyongNum[5] = 0;
+        });
+        denglujiangli_panel_Script p = Open<denglujiangli_panel_Script>();
+        Transform days = p.huodongObj.transform;
+        Assert.True(days.GetChild(0).GetChild(1).gameObject.activeSelf);
+        Assert.True(days.GetChild(1).GetChild(3).gameObject.activeSelf);
+        Assert.Equal("x1", days.GetChild(1).GetChild(0).GetChild(0).GetComponent<Text>().text);
+        Tap.Click(days.GetChild(2).gameObject);
+        Assert.Equal(0, GameBean.jinriqiandao);
+        Tap.Click(days.GetChild(1).gameObject);
+        Host.RunSeconds(0.4f);
+        Assert.Equal(new[] { 1, 2, 1 }, new[] { GameBean.jinriqiandao, GameBean.qiandaoNum, GameBean.heroShiyongNum[5] });
+        Assert.Equal(1, GameBean.renwuBean[GameData.renwu.FindIndex(r => r.type == 8)].jindu);
+        Assert.False(p);
+    }
+
+    [Fact]
+    public void ActivityPopupsFollowOneAnotherAndTakingPartOpensTheCentreAtThatActivity()
+    {
+        Lobby(false, () => HUDControl.huodongIndex = 0);
+        huodong1_panel_Script p = Open<huodong1_panel_Script>();
+        Assert.Equal("huodong1_panel(Clone)", p.name);
+        Assert.Equal(ActivityManager.Instance.list_activityTime[0].time, p.GetComponentInChildren<Text>().text);
+        Tap.Click(Btn("close"));
+        Host.RunSeconds(0.4f);
+        Assert.False(p);
+        p = Open<huodong1_panel_Script>();
+        Assert.Equal("huodong2_panel(Clone)", p.name);
+        Tap.Click(Btn("canyu"));
+        Assert.True(Answered(() => Btn("yaoqing") && Open<huodong_panel_Script>().myYaoqingma.text.Length == 6));
+        Assert.Equal(2, HUDControl.huodongIndex);
+        Tap.Click(Open<huodong_panel_Script>().transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.4f);
+        Assert.Equal("huodong3_panel(Clone)", Open<huodong1_panel_Script>().name);
+    }
+
+    [Fact]
+    public void ActivityCentreTabsFetchTheirDetailsPayTheShareRebateAndCopyTheInviteCode()
+    {
+        HUDControl h = Lobby(false, () => { GameBean.fenxianghaoyouNum = 5; GameBean.fenxianghaoyouLingqu = 0; });
+        h.openHuodong(true);
+        Host.Run(2);
+        huodong_panel_Script p = Open<huodong_panel_Script>();
+        Assert.Equal(new[] { "分享返利", "邀请好友", "王者段位" }, p.biaoqianObj.Skip(2).Select(b => b.GetComponentInChildren<Text>().text));
+        Assert.True(p.huodongObj[0].activeSelf);
+        Tap.Click(p.biaoqianObj[2]);
+        Assert.True(Answered(() => ActivityManager.Instance.activity_FXFL != null));
+        Host.Run(1);
+        Assert.Equal("x2000", p.fenxiangfanliObj[0].transform.GetChild(1).GetComponentInChildren<Text>().text);
+        int d = GameBean.diamond, g = GameBean.gold;
+        Tap.Click(p.fenxiangfanliObj[0].transform.GetChild(3).gameObject);
+        Host.RunSeconds(0.3f);
+        Assert.Equal(new[] { d + 20, g + 2000, 1 }, new[] { GameBean.diamond, GameBean.gold, GameBean.fenxianghaoyouLingqu });
+        Tap.Click(p.biaoqianObj[3]);
+        Assert.True(Answered(() => p.myYaoqingma.text.Length == 6));
+        Tap.Click(Btn("fuzhi"));
+        Assert.Equal(p.myYaoqingma.text, UniClipboard.GetText());
+        p.yaoqingma.text = p.myYaoqingma.text;
+        Tap.Click(Btn("tijiao"));
+        Assert.DoesNotContain(server.Received, r => r.StartsWith("UpdateInvition"));
+        server.State.invitations["bot1"] = new GameServer.Invitation { myKEY = "BEAR01" };
+        p.yaoqingma.text = "BEAR01";
+        Tap.Click(Btn("tijiao"));
+        Assert.True(Answered(() => p.yaoqingma1.gameObject.activeSelf));
+        Assert.Equal("BEAR01", p.yaoqingma1.text);
+        Assert.False(p.tijiaoButton.activeSelf);
+    }
+
+    [Fact]
+    public void FeedbackListsTheAnswersSendsANewQuestionAndHoldsOffTheNext()
+    {
+        HUDControl h = Lobby();
+        server.State.feedback[MyData.myUid] = new System.Collections.Generic.List<GameServer.Feedback> { new GameServer.Feedback { question = "怎么钓鱼", answer = "去钓鱼滩", questionTime = "2017-01-01" } };
+        h.openFankui(true);
+        Assert.True(Answered(() => Open<fankui_panel_Script>() && Open<fankuiItem_Script>()));
+        fankui_panel_Script p = Open<fankui_panel_Script>();
+        Assert.Equal("怎么钓鱼\n去钓鱼滩", Open<fankuiItem_Script>().GetComponent<Text>().text);
+        p.info.text = "宝箱打不开";
+        Tap.Click(Btn("tijiao"));
+        Assert.True(Answered(() => FeedbackMagager.Instance.list_feedbackMsg.Count == 2));
+        Host.Run(1);
+        Assert.Equal("2.", p.listParent.GetChild(1).GetChild(1).GetComponent<Text>().text);
+        Tap.Click(Btn("tijiao"));
+        Assert.Single(server.Received, r => r.StartsWith("CreationFeedback"));
+        Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "请勿频繁提交");
+    }
+
+    [Fact]
+    public void NoticeAndGemInlayOnlyClose()
+    {
+        HUDControl h = Lobby();
+        h.openGonggao(true);
+        GameData.openHUD("Prefabs/UI/GameHUD/baoshixiangqianPanel", h.parent, 0);
+        Host.Run(1);
+        Tap.Click(Open<gonggao_panel_Script>().transform.Find("bg/close").gameObject);
+        Tap.Click(Open<baoshixiangqianScript>().transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.4f);
+        Assert.False(Open<gonggao_panel_Script>());
+        Assert.False(Open<baoshixiangqianScript>());
+    }
+
+    [Fact]
+    public void ItemSourcesListTheWaysAndTheGiftPackRowOpensTheItemPack()
+    {
+        HUDControl h = Lobby();
+        GameObject obj = GameData.openHUD("Prefabs/UI/Lobby/huoqutujing_panel", h.parent1, 0);
+        obj.GetComponent<huoqutujing_panel_Script>().init(0);
+        Host.Run(1);
+        huoqutujingItemScript[] rows = Object.FindObjectsOfType<huoqutujingItemScript>();
+        Assert.Equal(new[] { "道具礼包", "闯关", "宝物库", "兑换" }, rows.OrderBy(r => r.name).Select(r => r.info.text));
+        Assert.Equal(1, rows.Count(r => r.transform.GetChild(1).gameObject.activeSelf));
+        Tap.Click(rows.First(r => r.name == "1").gameObject);
+        Assert.Null(Open<LibaoScript>());
+        Tap.Click(rows.First(r => r.name == "0").gameObject);
+        Assert.True(Open<LibaoScript>().libao[2].activeSelf);
     }
 }
