@@ -27,7 +27,7 @@ public static partial class Scenes
         Fill(h.juqingrenwu.AddComponent<juqingScript>(), h.juqingrenwu.transform);
         h.winPanel = Prefab<WinScript>("Prefabs/UI/GameHUD/winPanel", null).gameObject;
         Fill(h, canvas.transform, 9);
-        Kids<GameObject>(h.bottomPanel.transform, "b", 2);
+        Children(h.bottomPanel, null, null);
         NetWaiting(canvas.transform);
         GameObject stage = Inactive("StageManager");
         stage.AddComponent<StageManager>().battleBear = Inactive("bear", stage.transform);
@@ -206,7 +206,9 @@ public static partial class Scenes
             p.jiangliNum = Kids<Text>(bg, "jiangliNum", 2);
         }, 2);
         GameObject row = Inactive("chengjiu_obj1", null, typeof(RectTransform));
-        foreach (GameObject o in Children(row, typeof(Text), typeof(Text), null, null, null, null).Skip(2).Take(2)) Children(o, typeof(Image), typeof(Text));
+        GameObject[] c = Children(row, typeof(Text), typeof(Text), null, null, null, null);
+        Children(c[2], typeof(Image), typeof(Text));
+        foreach (GameObject o in Children(c[3], typeof(Image), typeof(Image))) Children(o, typeof(Text));
         Resources.Register("Prefabs/UI/Lobby/chengjiu/chengjiu_obj1", row);
         Panel<renwu_panel_Script>("Prefabs/UI/Lobby/chengjiu/renwu_panel", (p, bg) =>
         {
@@ -343,7 +345,7 @@ public static partial class Scenes
         Panel<Shop>("Prefabs/UI/Shop/Shop", (p, bg) =>
         {
             p.item = Kids<Transform>(bg, "item", 5);
-            foreach (Transform t in p.item) Kids<Text>(t, "t", 3);
+            foreach (Transform t in p.item) Children(t.gameObject, typeof(Text), typeof(Text), null);
         });
         Panel<LibaoScript>("Prefabs/UI/Shop/Libao", (p, bg) =>
         {

@@ -27,6 +27,7 @@ public class PanelTests : SceneTest
     // The server stand-in on a free port, which the client reaches through GAME_SERVER_URL; not started, the requests find nobody.
     GameServer.Server Server(bool start = true)
     {
+        if (server != null) return server;
         TcpListener l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();
         server = new GameServer.Server(((IPEndPoint)l.LocalEndpoint).Port);
@@ -378,6 +379,142 @@ public class PanelTests : SceneTest
         Tap.Click(rows.First(r => r.name == "1").gameObject);
         Assert.Null(Open<LibaoScript>());
         Tap.Click(rows.First(r => r.name == "0").gameObject);
+        Assert.True(Open<LibaoScript>().libao[2].activeSelf);
+    }
+
+    [Fact]
+    public void AchievementsListClaimableFirstPayAClaimMoveOnAndGoToTheTreasureHouse()
+    {
+        HUDControl h = Lobby(false, () =>
+        {
+            for (int i = 8; i < 12; i++) GameBean.chengjiuBean[i].jindu = 5;
+            GameBean.levelBean[2].star = 1;
+        });
+        h.openChengjiu(true);
+        Host.Run(2);
+        chengjiu_panel_Script p = Open<chengjiu_panel_Script>();
+        Assert.Equal(12, p.chengjiuListParent.childCount);
+        chengjiu_obj_Script row = p.chengjiuListParent.GetChild(0).GetComponent<chengjiu_obj_Script>();
+        Assert.Equal("8", row.name);
+        Assert.True(row.lingquButton.activeSelf && !row.qianwangButton.activeSelf);
+        int gold = GameBean.gold;
+        Tap.Click(row.lingquButton);
+        Host.RunSeconds(0.1f);
+        Assert.Equal(gold + 1000, GameBean.gold);
+        Assert.Equal(1, GameBean.chengjiuBean[8].lingqu);
+        Assert.Equal("9", row.name);
+        Assert.Equal("5/20", row.jindu.text);
+        Tap.Click(row.btnDetail.gameObject);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(235, row.GetComponent<RectTransform>().sizeDelta.y);
+        Assert.True(row.itemContent.gameObject.activeSelf);
+        Tap.Click(row.qianwangButton);
+        Host.RunSeconds(1f);
+        Assert.False(p);
+        Assert.Equal(1, HUDControl.isOpenChengjiu);
+        Tap.Click(Open<baoxiang_panel_Script>().transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.6f);
+        Assert.NotNull(Open<chengjiu_panel_Script>());
+    }
+
+    [Fact]
+    public void DailyTaskClaimAddsActivityAndTheActivityChestsPayOnlyWhenReached()
+    {
+        HUDControl h = Lobby(false, () => GameBean.renwuBean[0].jindu = 1);
+        GameBean.huoyuedu = 15;
+        h.openRenwu(true);
+        Host.Run(2);
+        renwu_panel_Script p = Open<renwu_panel_Script>();
+        renwu_obj_Script row = p.renwuListParent.GetChild(0).GetComponent<renwu_obj_Script>();
+        Assert.Equal("0", row.name);
+        Tap.Click(row.lingquButton);
+        Host.Run(1);
+        Assert.Equal(25, GameBean.huoyuedu);
+        Assert.Equal(1, GameBean.renwuBean[0].lingqu);
+        Assert.Equal("0", p.renwuListParent.GetChild(GameData.renwu.Count - 1).name);
+        Host.RunSeconds(2.4f);
+        Assert.Equal(0.25f, p.huoyuetiao.fillAmount, 3);
+        Assert.False(p.texiao);
+        int gold = GameBean.gold;
+        Tap.Click(p.libao[1].gameObject);
+        Assert.Equal(0, GameBean.huoyuelingqu[1]);
+        Tap.Click(p.libao[0].gameObject);
+        Tap.Click(p.libao[0].gameObject);
+        Host.Run(1);
+        Assert.Equal(gold + 500, GameBean.gold);
+        Assert.Equal(1, GameBean.huoyuelingqu[0]);
+        Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "已领取");
+        Tap.Click(p.renwuListParent.Cast<Transform>().First(r => r.name == "7").GetComponent<renwu_obj_Script>().qianwangButton);
+        Host.RunSeconds(0.4f);
+        Assert.False(p);
+        Assert.True(Open<Shop>().biaoqian[0].activeSelf);
+    }
+
+    [Fact]
+    public void MailFromTheServerPaysItsAttachmentOnOpeningAndIsDeletedOneOrAll()
+    {
+        Server();
+        server.State.welcomeMails.Add(new GameServer.Mail { account = "公告", content = "维护", addresser = "系统", sendtime = 1483257600000 });
+        HUDControl h = Lobby();
+        Assert.True(Answered(() => EmailManage.Instant.emailList.Count == 2));
+        Assert.True(h.shezhiHongdian.activeSelf);
+        GameData.openHUD("Prefabs/UI/Lobby/shezhi/shezhi_panel", h.parent1, 0);
+        Host.Run(1);
+        shezhi_panel_Script s = Open<shezhi_panel_Script>();
+        mail_obj_Script row = s.listParent.GetChild(0).GetComponent<mail_obj_Script>();
+        Assert.True(row.hongdian.activeSelf);
+        Assert.Equal("欢迎", row.mailName.text);
+        int d = GameBean.diamond, g = GameBean.gold;
+        Tap.Click(row.gameObject);
+        mailInfo_Script info = Open<mailInfo_Script>();
+        Assert.Equal("50", info.fujianNum[0].text);
+        Assert.True(Answered(() => EmailManage.Instant.emailList[0].adjunctType == 1));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(new[] { d + 50, g + 1000 }, new[] { GameBean.diamond, GameBean.gold });
+        Assert.True(info.fujianObj[0].transform.GetChild(1).gameObject.activeSelf);
+        Assert.False(s.listParent.GetChild(0).GetComponent<mail_obj_Script>().hongdian.activeSelf);
+        Tap.Click(info.transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.4f);
+        Tap.Click(s.listParent.GetChild(1).gameObject);
+        info = Open<mailInfo_Script>();
+        Assert.Equal(new[] { "公告", "维护", "系统", "2017-01-01" }, new[] { info.biaoti.text, info.info.text, info.fajianren.text, info.time.text });
+        Tap.Click(info.shanchuButton);
+        Assert.True(Answered(() => EmailManage.Instant.emailList.Count == 1));
+        Host.RunSeconds(0.4f);
+        Assert.False(info);
+        Assert.Equal(1, s.listParent.childCount);
+        Tap.Click(s.youjianObj.transform.GetChild(2).gameObject);
+        Host.Run(1);
+        Tap.Click(Btn("queding"));
+        Assert.True(Answered(() => EmailManage.Instant.emailList.Count == 0));
+        Host.RunSeconds(0.4f);
+        Assert.False(Open<shanchuMail_panel_Script>());
+        Assert.True(s.zanwuyoujian.activeSelf);
+        Assert.Empty(server.State.mails[MyData.myUid]);
+    }
+
+    [Fact]
+    public void WheelDrawSpinsToTheServersPrizeAndPaysItWithTicketsOrTheFreeSpin()
+    {
+        HUDControl h = Lobby();
+        server.State.prizes = new System.Collections.Generic.List<GameServer.Prize> { new GameServer.Prize { id = 1 } };
+        jubaopen_panel_Script w = Scenes.PanelWheel();
+        GameBean.choujiangjuan = 10;
+        int d = GameBean.diamond;
+        Host.Run(1);
+        CameraMotion._instance.CameraMoveToJuBaoPen(false);
+        h.StartCoroutine(CameraMotion._instance.turntableBear.PlayRuping());
+        Assert.Equal("x8", w.num.text);
+        Tap.Click(Btn("choujiang"));
+        Assert.True(Answered(() => w.ZhuanPanEffAnimator.GetBool("Start")));
+        Assert.Equal(2, GameBean.choujiangjuan);
+        Host.RunSeconds(3.6f);
+        Assert.Equal(d + 10, GameBean.diamond);
+        Assert.Equal(320, w.zhuanpan1.localEulerAngles.z, 1);
+        Assert.Equal(10, GameBean.jubaopenBean.Last().num);
+        Assert.Contains("x10", Object.FindObjectOfType<NoticePlat>().GetComponentInChildren<NoticeItem>().info.text);
+        Assert.Equal(1, GameBean.renwuBean[GameData.renwu.FindIndex(r => r.type == 5)].jindu);
+        Tap.Click(Btn("choujiang"));
         Assert.True(Open<LibaoScript>().libao[2].activeSelf);
     }
 }

@@ -89,5 +89,6 @@ public class netWaitingScript : MonoBehaviour {
 	}
 	
 	public void openChongshi(){
+		GameData.openHUD("Prefabs/UI/Public/chongshiPanel", transform, 0);
 	}
 }

@@ -66,6 +66,8 @@ public class mailInfo_Script : MonoBehaviour
         {
             fujian.SetActive(false);
             shanchuButton.SetActive(true);
+            fajianren.text = data.addresser;
+            time.text = data.getEmailTime();
         }
         else
         {

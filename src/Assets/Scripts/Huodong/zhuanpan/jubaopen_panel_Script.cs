@@ -67,6 +67,7 @@ public class jubaopen_panel_Script : MonoBehaviour
             else
             {
                 MyTips.Instance.openTips("网络不可用，请联网后再试！");
+                boo1 = false;
             }
         }
         else
