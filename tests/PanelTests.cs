@@ -78,6 +78,9 @@ public class PanelTests : SceneTest
 
     static GameObject Btn(string name) { return GameObject.Find(name); }
 
+    // The tab each open shop shows: 0 gold, 1 diamonds.
+    static int[] ShopTabs() { return Object.FindObjectsOfType<Shop>().Select(s => Array.FindIndex(s.biaoqian, b => b.activeSelf)).OrderBy(i => i).ToArray(); }
+
     static T Open<T>() where T : Component { return Object.FindObjectOfType<T>(); }
 
     [Fact]
@@ -272,6 +275,7 @@ public class PanelTests : SceneTest
         Assert.True(days.GetChild(0).GetChild(1).gameObject.activeSelf);
         Assert.True(days.GetChild(1).GetChild(3).gameObject.activeSelf);
         Assert.Equal("x1", days.GetChild(1).GetChild(0).GetChild(0).GetComponent<Text>().text);
+        Assert.Same(p.denglujiangliIconSprite2[13], days.GetChild(1).GetChild(0).GetComponent<Image>().sprite);
         Tap.Click(days.GetChild(2).gameObject);
         Assert.Equal(0, GameBean.jinriqiandao);
         Tap.Click(days.GetChild(1).gameObject);
@@ -447,7 +451,7 @@ public class PanelTests : SceneTest
         Tap.Click(p.renwuListParent.Cast<Transform>().First(r => r.name == "7").GetComponent<renwu_obj_Script>().qianwangButton);
         Host.RunSeconds(0.4f);
         Assert.False(p);
-        Assert.True(Open<Shop>().biaoqian[0].activeSelf);
+        Assert.Equal(new[] { 0 }, ShopTabs());
     }
 
     [Fact]
@@ -516,5 +520,242 @@ public class PanelTests : SceneTest
         Assert.Equal(1, GameBean.renwuBean[GameData.renwu.FindIndex(r => r.type == 5)].jindu);
         Tap.Click(Btn("choujiang"));
         Assert.True(Open<LibaoScript>().libao[2].activeSelf);
+    }
+
+    // The wheel screen as the lobby's camera shows it: the wheel panel, and the wheel bear walked in.
+    static jubaopen_panel_Script Wheel(HUDControl h)
+    {
+        jubaopen_panel_Script w = Scenes.PanelWheel();
+        Host.Run(1);
+        h.setStage(2);
+        CameraMotion._instance.CameraMoveToJuBaoPen(false);
+        h.StartCoroutine(CameraMotion._instance.turntableBear.PlayRuping());
+        return w;
+    }
+
+    [Fact]
+    public void AnUnansweredDrawOpensTheRetryDialogWhichSendsItAgainOnceTheNetIsBack()
+    {
+        HUDControl h = Lobby();
+        jubaopen_panel_Script w = Wheel(h);
+        GameBean.choujiangjuan = 8;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Tap.Click(Btn("choujiang"));
+        Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "网络不可用，请联网后再试！");
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        server.Stop();
+        Tap.Click(Btn("choujiang"));
+        netWaitingScript n = Open<netWaitingScript>();
+        Assert.True(n.obj.activeSelf);
+        Assert.True(Host.RunUntil(() => Open<chongshiScript>(), 1000));
+        Assert.False(n.obj.activeSelf);
+        Assert.Equal(8, GameBean.choujiangjuan);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Tap.Click(Btn("queding"));
+        Host.RunSeconds(0.4f);
+        Assert.NotNull(Open<chongshiScript>());
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        server.Start();
+        Tap.Click(Btn("queding"));
+        Assert.True(Answered(() => w.ZhuanPanEffAnimator.GetBool("Start")));
+        Assert.Equal(0, GameBean.choujiangjuan);
+        Host.RunSeconds(0.4f);
+        Assert.False(Open<chongshiScript>());
+    }
+
+    [Fact]
+    public void MarqueeShowsTheWheelsLatestWinnersScrollsByAndAsksAgainOnlyAfterTwoMinutes()
+    {
+        HUDControl h = Lobby();
+        server.State.awardRecords.AddRange(new[] { "熊大|1", "熊二|7" });
+        h.setStage(2);
+        h.openPaomadeng();
+        Assert.True(Answered(() => Open<paomadengScript>()));
+        paomadengScript m = Open<paomadengScript>();
+        Assert.Equal("<color=#c47ddb>熊大</color>获得<color=#00ff00>钻石</color>10          <color=#c47ddb>熊二</color>获得<color=#00ff00>再来一次</color>", m.info.text);
+        Host.Run(10);
+        float x = m.info.rectTransform.anchoredPosition.x;
+        Host.Run(10);
+        Assert.Equal(x - 20, m.info.rectTransform.anchoredPosition.x);
+        Assert.True(Host.RunUntil(() => !m, 600));
+        h.openPaomadeng();
+        Assert.Single(server.Received, r => r.StartsWith("AwardMsg"));
+    }
+
+    [Fact]
+    public void TreasureHouseUnlocksAChestOpensItForDiamondsAndPaysOutAFewKinds()
+    {
+        HUDControl h = Lobby(false, () =>
+        {
+            GameBean.levelBean[2].star = 1;
+            GameBean.baoxiangLv = 0;
+            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
+            GameBean.baoxiangBean[0].type = 1;
+            GameBean.baoxiangBean[0].baoxiangID = 1;
+        });
+        Vector3 cam = CameraMotion._instance.transform.localPosition;
+        baoxiangScript.Instance.click();
+        Assert.False(CameraMotion._instance.GetComponent<Animator>().enabled);
+        Host.RunSeconds(1f);
+        baoxiang_panel_Script p = Open<baoxiang_panel_Script>();
+        Assert.Equal("3000", p.upPriceText.text);
+        Assert.True(p.baoxiang[1].activeSelf && p.baoxiangInfoOpen.activeSelf);
+        Tap.Click(p.baoxiangInfoOpen);
+        Host.Run(1);
+        Assert.StartsWith("02:59:5", p.baoxiangInfoTime.text);
+        Assert.Equal("30", p.openPrice.text);
+        GameBean.diamond = 40;
+        int items = GameBean.gold + GameBean.yuer + GameBean.choujiangjuan + GameBean.power + GameBean.powerMax + GameBean.itemNum[2] + GameBean.itemNum[3];
+        Tap.Click(p.baoxiangInfoLijiOpen);
+        Assert.Equal(10, GameBean.diamond);
+        Host.RunSeconds(2.5f);
+        baoxiangOpen_panel_Script o = Open<baoxiangOpen_panel_Script>();
+        Assert.InRange(o.parent.childCount, 2, 3);
+        Assert.True(GameBean.diamond > 10 || GameBean.gold + GameBean.yuer + GameBean.choujiangjuan + GameBean.power + GameBean.powerMax + GameBean.itemNum[2] + GameBean.itemNum[3] > items);
+        Assert.Equal(1, GameBean.renwuBean[GameData.renwu.FindIndex(r => r.type == 3)].jindu);
+        Assert.Equal(0, GameBean.baoxiangBean[0].type);
+        Assert.False(p.baoxiangInfo.activeSelf);
+        Tap.Click(o.queding);
+        Tap.Click(p.transform.Find("bg/close").gameObject);
+        Host.RunSeconds(1f);
+        Assert.False(p);
+        Assert.Equal(cam, CameraMotion._instance.transform.localPosition);
+        Assert.True(CameraMotion._instance.GetComponent<Animator>().enabled);
+    }
+
+    [Fact]
+    public void ForgeShowsTheNextLevelsGainsAndUpgradesForGold()
+    {
+        HUDControl h = Lobby(false, () =>
+        {
+            GameBean.levelBean[0].star = 1;
+            GameBean.duanzaoLv = 0;
+            GameBean.gold = 2500;
+        });
+        duanzaoScript.Instance.click();
+        Host.RunSeconds(1f);
+        duanzao_panel_Script p = Open<duanzao_panel_Script>();
+        Assert.Equal("等级1", p.lv.text);
+        Assert.Equal("攻击力 10<color=#07ff18>+5</color>", p.infoText[0].text);
+        Assert.Equal("2000", p.upPriceText.text);
+        Assert.True(p.upHongdian.activeSelf);
+        Tap.Click(p.upButton);
+        Assert.Equal(500, GameBean.gold);
+        Host.RunSeconds(4.1f);
+        Assert.False(p);
+        Assert.Equal(1, GameBean.duanzaoLv);
+        Assert.True(h.duanzaoLv[1].activeSelf && !h.duanzaoLv[0].activeSelf);
+        Assert.Equal(2, GameBean.chengjiuBean[GameData.chengjiu.FindIndex(c => c.type == 9)].jindu);
+    }
+
+    [Fact]
+    public void BaitThrownOnAnOpenSpotCastsTheRodAndPicksTheFishesPace()
+    {
+        Server();
+        Boot();
+        GameBean.ui_yindao = 999;
+        GameBean.diaoyutanLv = 0;
+        GameBean.yuer = 3;
+        DiaoyuHUDControl h = Scenes.PanelFishing();
+        Host.Run(2);
+        toufangyuer_panel_Script p = Open<toufangyuer_panel_Script>();
+        Assert.Equal("3", p.yuerNum.text);
+        Assert.True(p.button[1].GetChild(0).gameObject.activeSelf && !p.button[0].GetChild(0).gameObject.activeSelf);
+        Tap.Click(p.button[1].gameObject);
+        Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "请先升级钓鱼滩");
+        GameBean.yuer = 0;
+        Tap.Click(p.button[0].gameObject);
+        Assert.True(h.parent.GetComponentInChildren<LibaoScript>().libao[2].activeSelf);
+        GameBean.yuer = 3;
+        Tap.Click(p.button[0].gameObject);
+        Assert.Equal(2, GameBean.yuer);
+        Assert.Equal(DiaoYuGan.YuGanState.shuaiGan, DiaoYuGan.Instance.state);
+        Assert.Equal(0, h.zhongyuID);
+        Assert.Contains(h.spd, new[] { 2, 4, 8, 10, 16 });
+        Assert.InRange(h.yuHpMax, 2, 6);
+        Assert.Equal(h.yuHpMax, h.yuHpObj.Count(o => o.activeSelf));
+        Host.RunSeconds(0.4f);
+        Assert.False(p);
+    }
+
+    [Fact]
+    public void OnTheSeventhDayTheFirstSixShowClaimedAndDaySevenPaysAndStartsOver()
+    {
+        Lobby(true, () => GameBean.qiandaoNum = 6);
+        Transform days = Open<denglujiangli_panel_Script>().huodongObj.transform;
+        Assert.All(Enumerable.Range(0, 6), i => Assert.True(days.GetChild(i).GetChild(1).gameObject.activeSelf));
+        Assert.True(days.GetChild(6).GetChild(1).gameObject.activeSelf);
+        int d = GameBean.diamond;
+        Tap.Click(days.GetChild(6).gameObject);
+        Assert.True(days.GetChild(6).GetChild(0).gameObject.activeSelf);
+        Host.RunSeconds(0.4f);
+        Assert.Equal(d + 50, GameBean.diamond);
+        Assert.Equal(0, GameBean.qiandaoNum);
+    }
+
+    [Fact]
+    public void SigningInFromTheActivityCentreCountsForTheDailyTaskAndHotBadgesFollowTheActivityIds()
+    {
+        Server().State.activities.RemoveAll(a => a.id != 3);
+        HUDControl h = Lobby(false, () => GameBean.qiandaoNum = 0);
+        h.openHuodong(true);
+        Host.Run(2);
+        huodong_panel_Script p = Open<huodong_panel_Script>();
+        Assert.True(p.biaoqianObj[4].activeSelf && p.biaoqianObj[4].transform.GetChild(2).gameObject.activeSelf);
+        Assert.False(p.biaoqianObj[2].transform.GetChild(2).gameObject.activeSelf);
+        int gold = GameBean.gold;
+        Tap.Click(p.huodongObj[0].transform.GetChild(0).gameObject);
+        Host.Run(1);
+        Assert.Equal(gold + 500, GameBean.gold);
+        Assert.Equal(1, GameBean.qiandaoNum);
+        Assert.Equal(1, GameBean.renwuBean[GameData.renwu.FindIndex(r => r.type == 8)].jindu);
+    }
+
+    [Fact]
+    public void LobbyPricesShortOfMoneyOpenTheShopAtTheMissingCurrencyAndChangeNothing()
+    {
+        HUDControl h = Lobby(false, () =>
+        {
+            GameBean.levelBean[0].star = GameBean.levelBean[2].star = 1;
+            GameBean.baoxiangLv = 0;
+            GameBean.duanzaoLv = 2;
+            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
+            GameBean.baoxiangBean[0].type = GameBean.baoxiangBean[0].isOpen = 1;
+            GameBean.baoxiangBean[0].time = DateTime.Now.AddHours(3).ToString();
+            GameBean.gold = GameBean.diamond = 0;
+        });
+        baoxiangScript.Instance.click();
+        Host.RunSeconds(1f);
+        baoxiang_panel_Script p = Open<baoxiang_panel_Script>();
+        Tap.Click(p.baoxiangInfoLijiOpen);
+        Tap.Click(p.upButton);
+        Assert.Equal(new[] { 0, 1 }, ShopTabs());
+        Assert.Equal(new[] { 1, 0 }, new[] { GameBean.baoxiangBean[0].type, GameBean.baoxiangLv });
+        Tap.Click(p.transform.Find("bg/close").gameObject);
+        Host.RunSeconds(1f);
+        duanzaoScript.Instance.click();
+        Host.RunSeconds(1f);
+        Tap.Click(Open<duanzao_panel_Script>().upButton);
+        Assert.Equal(new[] { 0, 1, 1 }, ShopTabs());
+        Assert.Equal(2, GameBean.duanzaoLv);
+    }
+
+    [Fact]
+    public void LevelPricesShortOfDiamondsOpenTheShopAndKeepTheOfferOpen()
+    {
+        GameHUDControl h = Level();
+        GameBean.diamond = 10;
+        StageManager.Instance.GetPlayer().UnAttack(10000, BattlePlayer.HitType.none);
+        Host.RunSeconds(1.6f);
+        Tap.Click(Btn("fuhuo"));
+        GameBean.baoxiangBean.ForEach(b => b.type = 1);
+        h.StartCoroutine(h.initBaoxiang(1, 0));
+        Host.Run(2);
+        Tap.Click(Btn("open"));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(new[] { 1, 1 }, ShopTabs());
+        Assert.NotNull(Open<fuhuoScript>());
+        Assert.NotNull(Open<huodebaoxiangScript>());
+        Assert.Equal(new[] { 10, 0 }, new[] { GameBean.diamond, h.fuhuoNum });
     }
 }

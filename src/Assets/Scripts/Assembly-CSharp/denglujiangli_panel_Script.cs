@@ -34,6 +34,7 @@ public class denglujiangli_panel_Script : MonoBehaviour {
         denglujiangliYilingqu[6] = huodongObj.transform.GetChild(6).GetChild(0).gameObject;
 		denglujiangliYilingqu [6].SetActive (false);
         qiandaotexiao[6] = huodongObj.transform.GetChild(6).GetChild(1).gameObject;
+        denglujiangliBg[6] = huodongObj.transform.GetChild(6).GetComponent<Image>();
 		qiandaotexiao [6].SetActive (false);
 
         if (GameBean.qiandaoNum == 6 )
@@ -42,8 +43,8 @@ public class denglujiangli_panel_Script : MonoBehaviour {
             {
                 denglujiangliYilingqu[6].SetActive(false);
             }
+            qiandaotexiao[6].SetActive(GameBean.jinriqiandao < 1);
         }
-        else
         {
             for (int i = 0; i < 6; i++)
             {
@@ -102,12 +103,10 @@ public class denglujiangli_panel_Script : MonoBehaviour {
                 }
                 if (i == 1 && GameBean.hero[5] < 1)
                 {
-                    denglujiangliIcon[i].sprite = denglujiangliIconSprite1[13];
                     denglujiangliNum[i].text = "x" + 1;
                 }
                 else if (i == 5 && GameBean.hero[6] < 1)
                 {
-                    denglujiangliIcon[i].sprite = denglujiangliIconSprite1[14];
                     denglujiangliNum[i].text = "x" + 1;
                 }
                 else

@@ -112,6 +112,7 @@ public class huodong_panel_Script : MonoBehaviour
         }
         denglujiangliYilingqu[6] = huodongObj[0].transform.GetChild(6).GetChild(0).gameObject;
         qiandaotexiao[6] = huodongObj[0].transform.GetChild(6).GetChild(1).gameObject;
+        denglujiangliBg[6] = huodongObj[0].transform.GetChild(6).GetComponent<Image>();
         denglujiangliYilingqu[6].SetActive(false);
         qiandaotexiao[6].SetActive(false);
 
@@ -121,8 +122,8 @@ public class huodong_panel_Script : MonoBehaviour
             {
                 denglujiangliYilingqu[6].SetActive(false);
             }
+            qiandaotexiao[6].SetActive(GameBean.jinriqiandao < 1);
         }
-        else
         {
             for (int i = 0; i < 6; i++)
             {
@@ -187,12 +188,10 @@ public class huodong_panel_Script : MonoBehaviour
 
                 if (i == 1 && GameBean.hero[5] < 1)
                 {
-                    denglujiangliIcon[i].sprite = denglujiangliIconSprite1[13];
                     denglujiangliNum[i].text = "x" + 1;
                 }
                 else if (i == 5 && GameBean.hero[6] < 1)
                 {
-                    denglujiangliIcon[i].sprite = denglujiangliIconSprite1[14];
                     denglujiangliNum[i].text = "x" + 1;
                 }
                 else
@@ -231,12 +230,12 @@ public class huodong_panel_Script : MonoBehaviour
 
             if (ActivityManager.Instance.list_activityTime[i].hotType < 0)
             {
-                biaoqianObj[i + 2].transform.GetChild(2).gameObject.SetActive(false);
+                biaoqianObj[ActivityManager.Instance.list_activityTime[i].id + 1].transform.GetChild(2).gameObject.SetActive(false);
             }
             else
             {
-                biaoqianObj[i + 2].transform.GetChild(2).gameObject.SetActive(true);
-                biaoqianObj[i + 2].transform.GetChild(2).GetComponent<Image>().sprite =
+                biaoqianObj[ActivityManager.Instance.list_activityTime[i].id + 1].transform.GetChild(2).gameObject.SetActive(true);
+                biaoqianObj[ActivityManager.Instance.list_activityTime[i].id + 1].transform.GetChild(2).GetComponent<Image>().sprite =
                     biaoqianSprite[ActivityManager.Instance.list_activityTime[i].hotType];
             }
         }
@@ -592,6 +591,7 @@ public class huodong_panel_Script : MonoBehaviour
 
         if (id == GameBean.qiandaoNum)
         {
+            GameData.Instance.setRenwu(8, 1);
             GameBean.jinriqiandao = 1;
             SaveData.saveQiandaoTime();
 
