@@ -95,7 +95,8 @@ public static partial class Scenes
         return w;
     }
 
-    static void LevelPanels()
+    /// <summary>The panel prefabs a level opens.</summary>
+    public static void LevelPanels()
     {
         Shops();
         Panel<fuhuoScript>("Prefabs/UI/GameHUD/fuhuoPanel", (p, bg) => { Wired(Ui("fuhuo", bg), p, "fuhuo"); Wired(Ui("close", bg), p, "close"); });
@@ -143,7 +144,8 @@ public static partial class Scenes
         });
     }
 
-    static void LobbyPanels()
+    /// <summary>The panel prefabs the lobby opens.</summary>
+    public static void LobbyPanels()
     {
         Shops();
         ChestOpening();
