@@ -7,38 +7,6 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>The level scene as far as its panels need it: the HUD canvas with GameHUDControl and its parent, StageManager with the bear, and the panels the HUD opens.</summary>
-    public static GameHUDControl PanelLevel()
-    {
-        GameObject canvas = Inactive("GameHUD", null, typeof(RectTransform));
-        GameHUDControl h = canvas.AddComponent<GameHUDControl>();
-        h.parent = Ui("parent", canvas.transform).transform;
-        h.wuqiWeiyongyou = Kids<GameObject>(canvas.transform, "wuqiWeiyongyou", 4);
-        h.wuqiYiyongyou = Kids<GameObject>(canvas.transform, "wuqiYiyongyou", 4);
-        h.wuqiYishiyong = Kids<GameObject>(canvas.transform, "wuqiYishiyong", 4);
-        h.baoxiang = Ui("baoxiang", canvas.transform).transform;
-        for (int i = 0; i < 7; i++)
-        {
-            GameObject slot = Ui("slot" + i, h.baoxiang);
-            Ui("bg", slot.transform);
-            Ui("box", slot.transform, typeof(Image));
-        }
-        h.juqingrenwu = Ui("juqingrenwu", canvas.transform);
-        Fill(h.juqingrenwu.AddComponent<juqingScript>(), h.juqingrenwu.transform);
-        h.winPanel = Prefab<WinScript>("Prefabs/UI/GameHUD/winPanel", null).gameObject;
-        Fill(h, canvas.transform, 9);
-        Children(h.bottomPanel, null, null);
-        NetWaiting(canvas.transform);
-        GameObject stage = Inactive("StageManager");
-        stage.AddComponent<StageManager>().battleBear = Inactive("bear", stage.transform);
-        stage.GetComponent<StageManager>().battleBear.AddComponent<BattlePlayer>();
-        stage.transform.GetChild(0).gameObject.SetActive(true);
-        LevelPanels();
-        stage.SetActive(true);
-        canvas.SetActive(true);
-        return h;
-    }
-
     /// <summary>The lobby scene as far as its panels need it: the HUD canvas with HUDControl and its parents, the camera with the wheel bear and the interface bear, and the panels the lobby opens.</summary>
     public static HUDControl PanelLobby()
     {
@@ -95,11 +63,11 @@ public static partial class Scenes
         return w;
     }
 
-    /// <summary>The panel prefabs a level opens.</summary>
-    public static void LevelPanels()
+    /// <summary>The panel prefabs a level opens besides those Level() registers: grab gold, the chest found, new weapon, flip-card,
+    /// statistics, share, the bear recommendation and the retry dialog.</summary>
+    public static void InLevelPanels()
     {
-        Shops();
-        Panel<fuhuoScript>("Prefabs/UI/GameHUD/fuhuoPanel", (p, bg) => { Wired(Ui("fuhuo", bg), p, "fuhuo"); Wired(Ui("close", bg), p, "close"); });
+        Chongshi();
         Prefab<qiangjinbiScript>("Prefabs/UI/GameHUD/qiangjinbiPanel", (p, bg) =>
         {
             Wired(Ui("qiangjinbi", bg), p, "qiangjinbi");
@@ -107,7 +75,6 @@ public static partial class Scenes
             Wired(p.goldQueding, p, "buyGold");
             p.baojinbi = Ui("baojinbi", bg).AddComponent<ParticleSystem>();
         });
-        Prefab<LoseScript>("Prefabs/UI/GameHUD/losePanel", (p, bg) => p.yijianmanji = Ui("yijianmanji", bg, typeof(Image)));
         Panel<huodebaoxiangScript>("Prefabs/UI/GameHUD/huodebaoxiangPanel", (p, bg) =>
         {
             p.baoxiang = Boxes(bg, 3);

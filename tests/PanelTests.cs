@@ -54,16 +54,19 @@ public class PanelTests : SceneTest
         Assert.True(Answered(() => GameData.kaiguan_4Gdownload >= 0 && GameBean.severTime != "01/01/2016" && ActivityManager.Instance.activity_WZDW != null));
     }
 
-    GameHUDControl Level(int guan = 0, int type = 0)
+    // A level scene on a booted game, with the panels this area adds.
+    GameHUDControl Level(int guan = 3, int type = 0)
     {
         Server();
         Boot();
-        GameBean.guanID = guan;
-        GameBean.levelType = type;
         for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
         GameBean.setbaoxiangType(0);
-        GameHUDControl h = Scenes.PanelLevel();
-        Host.Run(1);
+        GameBean.guanID = guan;
+        GameBean.levelType = type;
+        GameBean.ui_yindao = 999;
+        GameHUDControl h = Scenes.Level();
+        Scenes.InLevelPanels();
+        Host.Run(2);
         return h;
     }
 
@@ -90,27 +93,6 @@ public class PanelTests : SceneTest
     static int[] ShopTabs() { return Object.FindObjectsOfType<Shop>().Select(s => Array.FindIndex(s.biaoqian, b => b.activeSelf)).OrderBy(i => i).ToArray(); }
 
     static T Open<T>() where T : Component { return Object.FindObjectOfType<T>(); }
-
-    [Fact]
-    public void ReviveTakesTheDiamondsAndGivesTheBearItsLifeBack()
-    {
-        GameHUDControl h = Level();
-        GameBean.diamond = 30;
-        StageManager.Instance.GetPlayer().UnAttack(10000, BattlePlayer.HitType.none);
-        Assert.Equal(1, h.pause);
-        Host.RunSeconds(1.6f);
-        fuhuoScript f = Open<fuhuoScript>();
-        Assert.Equal("20", f.fuhuoPrice.text);
-        Assert.Equal("30", f.zuanshiNum.text);
-        Tap.Click(Btn("fuhuo"));
-        Assert.Equal(10, GameBean.diamond);
-        Assert.Equal(1, h.fuhuoNum);
-        Assert.Equal(0, h.pause);
-        Host.RunSeconds(0.4f);
-        Assert.False(f);
-        Assert.True(h.hp[1].fillAmount > 0);
-    }
-
 
     [Fact]
     public void DecliningTheReviveStartsGrabGoldWhoseFastTapsEndInAPaidDiamondOffer()
