@@ -78,6 +78,7 @@ public class PanelTests : SceneTest
         GameBean.isNewDay = newDay;
         GameBean.ui_yindao = 999;
         HUDControl.huodongIndex = 99;
+        HUDControl.gameBack = HUDControl.upHero = HUDControl.upWuqi = HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
         profile?.Invoke();
         HUDControl h = Scenes.PanelLobby();
         Host.Run(2);
