@@ -1,6 +1,5 @@
 // The host's part for the lobby and level panels: each panel prefab as the project's assets hold it, and the least of the lobby, level and fishing scenes they open under.
 using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,7 +34,8 @@ public static partial class Scenes
         cm.interfaceBear = Bear<InterfaceBear>("InterfaceBear", cam.transform);
         cm.chooseLevelBear = Bear<ChooseLevelBear>("ChooseLevelBear", cam.transform);
         cm.XuanGuanXiangJi_Script = Inactive("XuanGuanXiangJi", cam.transform);
-        foreach (string s in new[] { "baoxiangScript", "duanzaoScript" }) Inactive(s, cam.transform).AddComponent(Type.GetType(s + ",Game")).gameObject.SetActive(true);
+        Inactive("baowuku", cam.transform).AddComponent<baoxiangScript>().gameObject.SetActive(true);
+        Inactive("duanzao", cam.transform).AddComponent<duanzaoScript>().gameObject.SetActive(true);
         LobbyPanels();
         cam.SetActive(true);
         canvas.SetActive(true);

@@ -32,8 +32,8 @@ public class PanelTests : SceneTest
         base.Dispose();
     }
 
-    // The server stand-in on a free port, which the client reaches through GAME_SERVER_URL; not started, the requests find nobody.
-    GameServer.Server Server(bool start = true)
+    // The server stand-in on a free port, which the client reaches through GAME_SERVER_URL.
+    GameServer.Server Server()
     {
         if (server != null) return server;
         TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -41,7 +41,7 @@ public class PanelTests : SceneTest
         server = new GameServer.Server(((IPEndPoint)l.LocalEndpoint).Port);
         l.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-        if (start) server.Start();
+        server.Start();
         return server;
     }
 
@@ -98,7 +98,7 @@ public class PanelTests : SceneTest
     [Fact]
     public void DecliningTheReviveStartsGrabGoldWhoseFastTapsEndInAPaidDiamondOffer()
     {
-        GameHUDControl h = Level();
+        Level();
         GameData.kaiguan_qiangzuanshi = 1;
         GameData.kaiguan_loseTuijian = 0;
         StageManager.Instance.GetPlayer().UnAttack(10000, BattlePlayer.HitType.none);
@@ -705,7 +705,7 @@ public class PanelTests : SceneTest
     [Fact]
     public void LobbyPricesShortOfMoneyOpenTheShopAtTheMissingCurrencyAndChangeNothing()
     {
-        HUDControl h = Lobby(false, () =>
+        Lobby(false, () =>
         {
             GameBean.levelBean[0].star = GameBean.levelBean[2].star = 1;
             GameBean.baoxiangLv = 0;
