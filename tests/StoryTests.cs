@@ -28,6 +28,7 @@ public class StoryTests : SceneTest
         LoadLevel.LoadScene("Level0_" + guan);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
         Host.Run(5);
+        Scenes.InLevelPanels();
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
     }
@@ -179,17 +180,20 @@ public class StoryTests : SceneTest
         Assert.Equal(U_STATE.IDLE, State);
     }
 
-    // A story downloaded over the packaged one: a blank line is skipped, a second ':' cuts the line there, the weapon lesson
-    // waits for the attack button, and an unknown command never finishes.
+    // A story downloaded over the packaged one: a blank line is skipped, a second ':' cuts the line there, the new-weapon panel
+    // waits for its close and the weapon lesson for the attack button, and an unknown command never finishes.
     [Fact]
     public void ADownloadedStoryWaitsForTheAttackButtonAndStallsOnAnUnknownCommand()
     {
         Enter(3);
-        File.WriteAllText(FrameworkInit.downPath + "s_0_1.txt", "start:\n\ntips:小心:前面有敌人\notheraction:uistudyattack\nwaitactionend:\nfly:away\nend:\n");
+        File.WriteAllText(FrameworkInit.downPath + "s_0_1.txt", "start:\n\ntips:小心:前面有敌人\nuiweapon:2\notheraction:uistudyattack\nwaitactionend:\nfly:away\nend:\n");
         GameBean.game_yindao = 300;
         StoryManager.instance.startStory("s_0_1", true);
         Host.RunSeconds(1);
         Assert.Contains(Object.FindObjectsOfType<Text>(), x => x.text == "小心");
+        Assert.Equal(ScritType.uiweapon, StoryManager.instance.currentStory.sType);
+        Tap.Click(Find<xinwuqiScript>().transform.GetChild(0).Find("close").gameObject);
+        Host.RunSeconds(0.3f);
         StoryRunScript wait = StoryManager.instance.currentStory;
         Assert.Equal(ScritType.waitactionend, wait.sType);
         Assert.Equal(301, GameBean.game_yindao);
