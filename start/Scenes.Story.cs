@@ -44,7 +44,7 @@ public static partial class Scenes
     {
         GameObject a = Inactive(name, parent);
         Animation anim = a.AddComponent<Animation>();
-        foreach (string n in System.Enum.GetNames(typeof(StoryObjBase.ObjState)).Append("wave"))
+        foreach (string n in System.Enum.GetNames(typeof(StoryObjBase.ObjState)))
             anim.AddClip(new AnimationClip { name = n, length = 0.5f, wrapMode = n == "idle" || n == "run" ? WrapMode.Loop : WrapMode.Once }, n);
         a.AddComponent<StoryObjBase>();
         return a;
