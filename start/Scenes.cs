@@ -15,6 +15,7 @@ public static partial class Scenes
         {
             if (scene.name == LoadLevel.SceneName.GameStart.ToString()) Resident(startScene);
             else if (scene.name == LoadLevel.SceneName.Loading.ToString()) Loading();
+            else if (scene.name == LoadLevel.SceneName.DiaoyuHUD.ToString()) DiaoyuHUD();
         };
     }
 

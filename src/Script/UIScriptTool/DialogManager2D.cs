@@ -40,6 +40,9 @@ public class DialogManager2D : MonoBehaviour
         else
         {
             closeDialog();
+            //钓鱼引导 对话说完进入下一步
+            if (GameBean.ui_yindao == 404 || GameBean.ui_yindao == 407 || GameBean.ui_yindao == 409) DiaoyuHUDControl.Instance.openYindao(GameBean.ui_yindao + 1);
+            else if (GameBean.ui_yindao == 415) HUDControl.Instance.openYindao(416);
         }
     }
 

@@ -78,7 +78,7 @@ namespace UnityEngine
             bool end = !loop && (speed >= 0 ? time >= l : time <= 0);
             if (end) time = speed >= 0 ? l : 0;
             if (speed > 0) clip.Fire(owner.gameObject, from, time, loop);
-            if (end && wrap != WrapMode.ClampForever) enabled = false;
+            if (end && wrap != WrapMode.ClampForever) { enabled = false; time = 0; }
         }
     }
 
