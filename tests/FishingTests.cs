@@ -9,6 +9,7 @@ public class FishingTests : SceneTest
 {
     static void Boot()
     {
+        HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
         Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
@@ -106,5 +107,164 @@ public class FishingTests : SceneTest
         Tap.Click(win.closeButton.gameObject);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
         Assert.True(HUDControl.isOpenDiaoyu);
+    }
+
+    [Fact]
+    public void PondOpensFromTheLobbyBuildingShowsThePondAndClosesBackToTheCamera()
+    {
+        Boot();
+        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        CameraMotion cm = CameraMotion._instance;
+        Host.Run(1);
+        GameBean.levelBean[3].star = 0;
+        Tap.Click(pond.gameObject);
+        Assert.True(Tip("完成剧情第4关解锁"));
+        Assert.Null(Find<diaoyutan_panel_Script>());
+
+        Player(499, 1);
+        GameBean.yuBean[0].count = 7;
+        GameBean.yuBean[0].shiyongNum = 2;
+        GameBean.gold = 5000;
+        Tap.Click(pond.gameObject);
+        Assert.False(cm.GetComponent<Animator>().enabled);
+        Assert.True(HUDControl.Instance.closeButton.activeSelf);
+        Host.RunSeconds(3);
+        diaoyutan_panel_Script p = Find<diaoyutan_panel_Script>();
+        Assert.Equal(new Vector3(10, 3, 5), cm.transform.localPosition);
+        Assert.Equal("3", p.yuerNum.text);
+        Assert.Equal("X7<color=#19fb14ff>（可用5）</color>", p.yuObj[0].transform.GetChild(2).GetComponent<Text>().text);
+        Assert.True(p.yuObj[1].transform.GetChild(2).gameObject.activeSelf);
+        Assert.True(p.yuObj[2].transform.GetChild(3).gameObject.activeSelf);
+        Assert.Equal("等级2", p.lv.text);
+        Assert.Equal("可投放2级鱼饵", p.info[1].text);
+        Assert.Equal("6000", p.upPriceText.text);
+        Assert.False(p.upHongdian.activeSelf);
+        Assert.True(p.diaoyuHongdian.activeSelf && p.duihuanHongdian.activeSelf);
+        Assert.Equal(-229, p.shengjiPanel.rectTransform().anchoredPosition.y, 1);
+        Assert.Equal(new Vector2(200, 83), p.shengjiPanel.parent.GetChild(2).rectTransform().anchoredPosition);
+        Assert.False(HUDControl.Instance.closeButton.activeSelf);
+
+        Tap.Click(p.top.Find("close").gameObject);
+        Host.RunSeconds(1);
+        Assert.False(p);
+        Assert.Equal(new Vector3(0, 5, -20), cm.transform.localPosition);
+        Assert.True(cm.GetComponent<Animator>().enabled);
+    }
+
+    [Fact]
+    public void PondUpgradeOpensTheShopWhenGoldIsShortAndOtherwiseTakesThePriceAndRaisesThePond()
+    {
+        Boot();
+        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Host.Run(1);
+        Player(499);
+        GameBean.gold = 1500;
+        Tap.Click(pond.gameObject);
+        Host.RunSeconds(3);
+        diaoyutan_panel_Script p = Find<diaoyutan_panel_Script>();
+        Tap.Click(p.upButton);
+        Shop shop = HUDControl.Instance.parent1.GetComponentInChildren<Shop>();
+        Assert.True(shop.biaoqian[0].activeSelf);
+        Assert.Equal(1500, GameBean.gold);
+        Assert.True(p);
+
+        GameBean.gold = 2500;
+        Tap.Click(p.upButton);
+        Assert.Equal(500, GameBean.gold);
+        Host.RunSeconds(1.6f);
+        Assert.False(p);
+        Assert.True(HUDControl.Instance.diaoyutanUp.activeSelf);
+        Assert.Equal(0, GameBean.diaoyutanLv);
+        Host.RunSeconds(3);
+        Assert.Equal(1, GameBean.diaoyutanLv);
+        Assert.False(HUDControl.Instance.diaoyutanUp.activeSelf);
+        Assert.True(HUDControl.Instance.diaoyutanLv[1].activeSelf && !HUDControl.Instance.diaoyutanLv[0].activeSelf);
+        Assert.Contains("\"diaoyutanLv\":1", PlayerPrefs.GetString("GameBean"));
+    }
+
+    [Fact]
+    public void FishShopExchangesUsableFishForTheRewardOrSaysMaterialsAreShort()
+    {
+        Boot();
+        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Host.Run(1);
+        Player(499);
+        GameBean.yuBean[0].count = 7;
+        GameBean.yuBean[0].shiyongNum = 2;
+        GameBean.yuBean[1].count = 3;
+        int gold = GameBean.gold;
+        Tap.Click(pond.gameObject);
+        Host.RunSeconds(3);
+        diaoyutan_panel_Script p = Find<diaoyutan_panel_Script>();
+        Tap.Click(p.shop.gameObject);
+        Host.Run(2);
+        diaoyutanShop_panel_Script shop = Find<diaoyutanShop_panel_Script>();
+        diaoyutanShopItemScript[] items = shop.GetComponentsInChildren<diaoyutanShopItemScript>();
+        Assert.Equal("5", shop.yuNum[0].text);
+        Assert.Equal("2000", items[0].jiangliNum.text);
+        Text need = items[0].listParent.GetChild(0).GetChild(0).GetComponent<Text>();
+        Assert.Equal("5", need.text);
+        Assert.Equal(new Color(12f / 255f, 244f / 255f, 127f / 255f), need.color);
+        Assert.Same(shop.duihuanxuyaoIcon[0], items[0].listParent.GetChild(0).GetComponent<Image>().sprite);
+        Assert.True(items[0].duihuanButton.activeSelf);
+        Assert.Equal(2, items[1].listParent.childCount);
+        Assert.True(items[2].qudiaoyuButton.activeSelf && !items[2].duihuanButton.activeSelf);
+
+        Tap.Click(items[0].duihuanButton);
+        Host.Run(2);
+        Assert.Equal(7, GameBean.yuBean[0].shiyongNum);
+        Assert.Equal(gold + 2000, GameBean.gold);
+        Assert.Equal("0", shop.yuNum[0].text);
+        Assert.True(items[0].qudiaoyuButton.activeSelf);
+        Assert.Equal(new Color(1, 91f / 255f, 149f / 255f), items[0].listParent.GetChild(0).GetChild(0).GetComponent<Text>().color);
+        Assert.False(p.duihuanHongdian.activeSelf);
+
+        Tap.Click(items[1].duihuanButton);
+        Assert.True(Tip("材料不足"));
+        Assert.Equal(0, GameBean.yuBean[1].shiyongNum);
+        Assert.Equal(gold + 2000, GameBean.gold);
+
+        Tap.Click(items[0].qudiaoyuButton);
+        Assert.True(Scene("DiaoyuHUD"));
+        Host.Run(2);
+        Assert.NotNull(Find<toufangyuer_panel_Script>());
+    }
+
+    [Fact]
+    public void AMissCostsFiveSecondsAndWhenTimeRunsOutTheLosePanelCountsTheLossAndAsksForThePondUpgrade()
+    {
+        Boot();
+        Player(499, 1);
+        int lost = GameBean.diaoyuLoseNum;
+        LoadLevel.loadLevel("DiaoyuHUD");
+        Assert.True(Scene("DiaoyuHUD"));
+        Host.Run(2);
+        DiaoyuHUDControl hud = DiaoyuHUDControl.Instance;
+        DiaoYuGan gan = DiaoYuGan.Instance;
+        Tap.Click(Find<toufangyuer_panel_Script>().button[1].gameObject);
+        Assert.Equal(1, GameBean.yuer);
+        Assert.True(Host.RunUntil(() => gan.state == DiaoYuGan.YuGanState.yuYaoGan, 300));
+        int hp = hud.yuHp;
+        Assert.True(Host.RunUntil(() => Mathf.Abs(Dian(hud) - Xian(hud)) > 100, 200));
+        float time = gan.FishTime;
+        Tap.Click(hud.diaoyuButton.gameObject);
+        Assert.True(hud.shiwu.gameObject.activeSelf);
+        Assert.Equal(time - 5, gan.FishTime, 3);
+        Assert.Equal(hp, hud.yuHp);
+        Host.RunSeconds(16);
+        Assert.True(hud.doudong);
+        Assert.False(hud.shiwu.gameObject.activeSelf);
+        Assert.True(Host.RunUntil(() => Find<diaoyutanLose_Script>() != null, 600));
+        diaoyutanLose_Script lose = Find<diaoyutanLose_Script>();
+        Host.Run(1);
+        Assert.False(gan.startCountTime);
+        Assert.Equal(lost + 1, GameBean.diaoyuLoseNum);
+        Assert.Equal(GameData.diaoyuLose[hud.zhongyuID].price.ToString(), lose.huodePrice.text);
+        Assert.Same(lose.nameSprite[hud.zhongyuID], lose.yuName.sprite);
+
+        Tap.Click(Child(lose, "body/up"));
+        Assert.True(HUDControl.upDiaoyutan);
+        Assert.False(HUDControl.isOpenDiaoyu);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
     }
 }

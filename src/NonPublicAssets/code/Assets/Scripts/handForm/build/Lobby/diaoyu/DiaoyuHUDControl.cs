@@ -336,7 +336,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 		if (boo) {
 						Music.Instance ().playSound ("sg_click");
 		}
-		HUDControl.isOpenDiaoyu = true;
+		HUDControl.isOpenDiaoyu = !HUDControl.upDiaoyutan;
 		//退出钓鱼潭
 		LoadLevel.loadLevel ("Ui_HUD");
 	}
