@@ -267,4 +267,63 @@ public class FishingTests : SceneTest
         Assert.False(HUDControl.isOpenDiaoyu);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
     }
+
+    [Fact]
+    public void ANewPlayerIsLedThroughFishingAsEachTutorialDialogIsTappedAway()
+    {
+        Boot();
+        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Host.Run(1);
+        Player(401, 0, 0);
+        Tap.Click(pond.gameObject);
+        Host.RunSeconds(4);
+        Assert.Equal(402, GameBean.ui_yindao);
+        Assert.Equal(GameData.dialog[12].info[0], Find<DialogCanvas>().GetComponentInChildren<Text>().text);
+        Tap.Click(Find<diaoyutan_panel_Script>().qudiaoyu.gameObject);
+        Assert.Equal(1, GameBean.ui_yindaoDiaoyu);
+        Assert.True(Scene("DiaoyuHUD"));
+        Host.RunSeconds(0.5f);
+        DiaoyuHUDControl hud = DiaoyuHUDControl.Instance;
+        Assert.Equal(404, GameBean.ui_yindao);
+        Assert.False(hud.biao.gameObject.activeSelf);
+        Assert.Equal(GameData.dialog[17].info[0], Find<DialogCanvas>().GetComponentInChildren<Text>().text);
+        SayAll();
+        Assert.Equal(405, GameBean.ui_yindao);
+        Assert.Same(hud.gaoloangBg.transform, Find<toufangyuer_panel_Script>().toufangButton.parent);
+
+        Tap.Click(Find<toufangyuer_panel_Script>().toufangButton.gameObject);
+        Assert.Equal(406, GameBean.ui_yindao);
+        Assert.Equal(0, GameBean.yuer);
+        Assert.True(Host.RunUntil(() => GameBean.ui_yindao == 407, 300));
+        Host.Run(1);
+        float x = Dian(hud);
+        Host.Run(3);
+        Assert.Equal(x, Dian(hud));
+        SayAll();
+        Assert.Equal(408, GameBean.ui_yindao);
+        Assert.True(Host.RunUntil(() => GameBean.ui_yindao == 409, 300));
+        Assert.InRange(Dian(hud), -10, 10);
+        SayAll();
+        Assert.Equal(410, GameBean.ui_yindao);
+        Assert.Same(hud.diaoyuButton, hud.yd_shouzhi.parent);
+
+        Tap.Click(hud.diaoyuButton.gameObject);
+        Assert.Equal(411, GameBean.ui_yindao);
+        Assert.Equal(0, hud.yuHp);
+        Assert.True(Host.RunUntil(() => GameBean.ui_yindao == 412, 500));
+        Tap.Click(Find<diaoyutanWin_Script>().closeButton.gameObject);
+        Assert.Equal(413, GameBean.ui_yindao);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+
+        pond = Scenes.DiaoyuLobby();
+        Host.Run(1);
+        Tap.Click(pond.gameObject);
+        Host.RunSeconds(4);
+        Assert.Equal(414, GameBean.ui_yindao);
+        Tap.Click(Find<diaoyutan_panel_Script>().shop.gameObject);
+        Host.Run(10);
+        Assert.Equal(415, GameBean.ui_yindao);
+        SayAll();
+        Assert.Equal(499, GameBean.ui_yindao);
+    }
 }
