@@ -290,7 +290,7 @@ public static partial class Scenes
     }
 
     [Serializable]
-    public class Call
+    class Call
     {
         public MonoBehaviour target;
         public string method;

@@ -12,7 +12,7 @@ public class FishingTests : SceneTest
         HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
         Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Assert.True(In("Ui_HUD"));
     }
 
     static void Player(int yindao, int lv = 0, int yuer = 3)
@@ -24,11 +24,17 @@ public class FishingTests : SceneTest
         GameBean.yuer = yuer;
     }
 
-    static bool Scene(string name) { return Host.RunUntil(() => SceneManager.GetActiveScene().name == name && Object.FindObjectOfType<Camera>() != null, 500); }
+    static bool In(string scene) { return Host.RunUntil(() => SceneManager.GetActiveScene().name == scene, 500); }
+
+    // Waits for the fishing scene, as LoadLevel reaches it through the loading scene.
+    static DiaoyuHUDControl Fishing()
+    {
+        Assert.True(In("DiaoyuHUD"));
+        Host.Run(2);
+        return DiaoyuHUDControl.Instance;
+    }
 
     static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
-    static GameObject Child(Component c, string path) { return c.transform.Find(path).gameObject; }
 
     static bool Tip(string s) { return Object.FindObjectsOfType<Text>().Any(t => t.text == s); }
 
@@ -50,9 +56,7 @@ public class FishingTests : SceneTest
         Player(499);
         int count = GameBean.yuBean.Sum(y => y.count);
         LoadLevel.loadLevel("DiaoyuHUD");
-        Assert.True(Scene("DiaoyuHUD"));
-        Host.Run(2);
-        DiaoyuHUDControl hud = DiaoyuHUDControl.Instance;
+        DiaoyuHUDControl hud = Fishing();
         DiaoYuGan gan = DiaoYuGan.Instance;
         Camera cam = Find<Camera>();
         toufangyuer_panel_Script bait = hud.parent.GetComponentInChildren<toufangyuer_panel_Script>();
@@ -62,6 +66,8 @@ public class FishingTests : SceneTest
         Host.Run(3);
         Assert.NotEqual(x0, Dian(hud));
 
+        Tap.Click(bait.button[1].gameObject);
+        Assert.True(Tip("请先升级钓鱼滩"));
         Tap.Click(bait.button[0].gameObject);
         Assert.Equal(2, GameBean.yuer);
         Assert.Equal(DiaoYuGan.YuGanState.shuaiGan, gan.state);
@@ -105,7 +111,7 @@ public class FishingTests : SceneTest
         Assert.True(win.texiao.activeSelf);
         Assert.Equal("2000", win.upPrice.text);
         Tap.Click(win.closeButton.gameObject);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Assert.True(In("Ui_HUD"));
         Assert.True(HUDControl.isOpenDiaoyu);
     }
 
@@ -225,8 +231,7 @@ public class FishingTests : SceneTest
         Assert.Equal(gold + 2000, GameBean.gold);
 
         Tap.Click(items[0].qudiaoyuButton);
-        Assert.True(Scene("DiaoyuHUD"));
-        Host.Run(2);
+        Fishing();
         Assert.NotNull(Find<toufangyuer_panel_Script>());
     }
 
@@ -237,9 +242,7 @@ public class FishingTests : SceneTest
         Player(499, 1);
         int lost = GameBean.diaoyuLoseNum;
         LoadLevel.loadLevel("DiaoyuHUD");
-        Assert.True(Scene("DiaoyuHUD"));
-        Host.Run(2);
-        DiaoyuHUDControl hud = DiaoyuHUDControl.Instance;
+        DiaoyuHUDControl hud = Fishing();
         DiaoYuGan gan = DiaoYuGan.Instance;
         Tap.Click(Find<toufangyuer_panel_Script>().button[1].gameObject);
         Assert.Equal(1, GameBean.yuer);
@@ -262,10 +265,10 @@ public class FishingTests : SceneTest
         Assert.Equal(GameData.diaoyuLose[hud.zhongyuID].price.ToString(), lose.huodePrice.text);
         Assert.Same(lose.nameSprite[hud.zhongyuID], lose.yuName.sprite);
 
-        Tap.Click(Child(lose, "body/up"));
+        Tap.Click(lose.transform.Find("body/up").gameObject);
         Assert.True(HUDControl.upDiaoyutan);
         Assert.False(HUDControl.isOpenDiaoyu);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Assert.True(In("Ui_HUD"));
     }
 
     [Fact]
@@ -281,9 +284,8 @@ public class FishingTests : SceneTest
         Assert.Equal(GameData.dialog[12].info[0], Find<DialogCanvas>().GetComponentInChildren<Text>().text);
         Tap.Click(Find<diaoyutan_panel_Script>().qudiaoyu.gameObject);
         Assert.Equal(1, GameBean.ui_yindaoDiaoyu);
-        Assert.True(Scene("DiaoyuHUD"));
+        DiaoyuHUDControl hud = Fishing();
         Host.RunSeconds(0.5f);
-        DiaoyuHUDControl hud = DiaoyuHUDControl.Instance;
         Assert.Equal(404, GameBean.ui_yindao);
         Assert.False(hud.biao.gameObject.activeSelf);
         Assert.Equal(GameData.dialog[17].info[0], Find<DialogCanvas>().GetComponentInChildren<Text>().text);
@@ -313,7 +315,7 @@ public class FishingTests : SceneTest
         Assert.True(Host.RunUntil(() => GameBean.ui_yindao == 412, 500));
         Tap.Click(Find<diaoyutanWin_Script>().closeButton.gameObject);
         Assert.Equal(413, GameBean.ui_yindao);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Assert.True(In("Ui_HUD"));
 
         pond = Scenes.DiaoyuLobby();
         Host.Run(1);
