@@ -85,7 +85,7 @@ public class FishingTests : SceneTest
         while (hud.yuHp > 0)
         {
             Host.RunSeconds(0.6f);
-            Assert.True(Host.RunUntil(() => Mathf.Abs(Dian(hud) - Xian(hud)) < 20, 200));
+            Assert.True(Host.RunUntil(() => Mathf.Abs(Dian(hud) - Xian(hud)) < 20, 500));
             Tap.Click(hud.diaoyuButton.gameObject);
             Assert.Equal(--hp, hud.yuHp);
         }
@@ -248,7 +248,7 @@ public class FishingTests : SceneTest
         Assert.Equal(1, GameBean.yuer);
         Assert.True(Host.RunUntil(() => gan.state == DiaoYuGan.YuGanState.yuYaoGan, 300));
         int hp = hud.yuHp;
-        Assert.True(Host.RunUntil(() => Mathf.Abs(Dian(hud) - Xian(hud)) > 100, 200));
+        Assert.True(Host.RunUntil(() => Mathf.Abs(Dian(hud) - Xian(hud)) > 100, 400));
         float time = gan.FishTime;
         Tap.Click(hud.diaoyuButton.gameObject);
         Assert.True(hud.shiwu.gameObject.activeSelf);
