@@ -1,8 +1,6 @@
 // The host's part for fishing: the fishing scene, the pond's panels and the lobby objects the pond reaches.
-using System;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -42,12 +40,12 @@ public static partial class Scenes
         hud.zhen = UI<RectTransform>("zhen", hud.biao);
         Field(gan, "uiTime", UI<Text>("uiTime", hud.biao));
         Field(gan, "Camera", cam.transform);
-        Btn("exit", hud.topPanel, hud, "exit", true);
+        Wired(UI("exit", hud.topPanel), hud, "exit", true);
         hud.shiwu = UI<RectTransform>("shiwu", c);
         hud.texiao = UI<Image>("texiao", c).transform;
         hud.yuSprite = Sprites("yu", 5);
         hud.parent = UI<RectTransform>("parent", c);
-        hud.gaoloangBg = Obj("gaoloangBg", c);
+        hud.gaoloangBg = UI("gaoloangBg", c);
         hud.yd_shouzhi = UI<RectTransform>("yd_shouzhi", c);
         hud.yd_shouzhi.gameObject.SetActive(false);
         Dialogs(c);
@@ -58,46 +56,38 @@ public static partial class Scenes
     /// <summary>The panels the fishing scene opens: the bait panel, and the win and lose panels.</summary>
     public static void DiaoyuPanels()
     {
-        Transform body;
-        GameObject tf = Panel("toufangyuer_panel", out body);
-        toufangyuer_panel_Script t = tf.AddComponent<toufangyuer_panel_Script>();
-        t.yuerNum = UI<Text>("yuerNum", body);
-        t.button = new Transform[5];
-        for (int i = 0; i < 5; i++)
+        Panel<toufangyuer_panel_Script>("Prefabs/UI/Lobby/diaoyutan/toufangyuer_panel", (t, body) =>
         {
-            t.button[i] = Btn("yuer" + i, body, t, "toufang", i).transform;
-            Obj("lock", t.button[i]);
-            Obj("lockText", t.button[i]);
-        }
-        t.toufangButton = t.button[0];
-        Btn("close", body, t, "close", true);
-        Resources.Register("Prefabs/UI/Lobby/diaoyutan/toufangyuer_panel", tf);
-
-        GameObject win = Panel("diaoyutanWin_panel", out body);
-        diaoyutanWin_Script w = win.AddComponent<diaoyutanWin_Script>();
-        w.nameSprite = Sprites("name", 5);
-        w.yuIcon = UI<Image>("yuIcon", body);
-        w.yuName = UI<Image>("yuName", body);
-        w.jixuButton = (RectTransform)Btn("jixu", body, w.jixu).transform;
-        w.upButton = Btn("up", body, w.up).gameObject;
-        w.upType = UI<Image>("upType", w.upButton.transform);
-        w.upPrice = UI<Text>("upPrice", w.upButton.transform);
-        w.texiao = Obj("texiao", body);
-        w.closeButton = Btn("close", body, w, "close", true).transform;
-        Resources.Register("Prefabs/UI/Lobby/diaoyutan/diaoyutanWin_panel", win);
-
-        GameObject lose = Panel("diaoyutanLose_panel", out body);
-        diaoyutanLose_Script l = lose.AddComponent<diaoyutanLose_Script>();
-        l.nameSprite = Sprites("name", 5);
-        l.yuIcon = UI<Image>("yuIcon", body);
-        l.yuName = UI<Image>("yuName", body);
-        Btn("jixu", body, l.jixu);
-        Transform get = Btn("zhijiehuode", body, l.zhijiehuode).transform;
-        l.huodeType = UI<Image>("huodeType", get);
-        l.huodePrice = UI<Text>("huodePrice", get);
-        Btn("up", body, l.up);
-        Btn("close", body, l, "close", true);
-        Resources.Register("Prefabs/UI/Lobby/diaoyutan/diaoyutanLose_panel", lose);
+            t.yuerNum = UI<Text>("yuerNum", body);
+            t.button = new Transform[5];
+            for (int i = 0; i < 5; i++)
+            {
+                t.button[i] = Wired(UI("yuer" + i, body), t, "toufang", i).transform;
+                UI("lock", t.button[i]);
+                UI("lockText", t.button[i]);
+            }
+            t.toufangButton = t.button[0];
+            Wired(UI("close", body), t, "close", true);
+        });
+        Panel<diaoyutanWin_Script>("Prefabs/UI/Lobby/diaoyutan/diaoyutanWin_panel", (w, body) =>
+        {
+            w.yuIcon = UI<Image>("yuIcon", body);
+            w.yuName = UI<Image>("yuName", body);
+            w.jixuButton = (RectTransform)Btn("jixu", body, w.jixu).transform;
+            w.upButton = Btn("up", body, w.up);
+            w.upType = UI<Image>("upType", w.upButton.transform);
+            w.upPrice = UI<Text>("upPrice", w.upButton.transform);
+            w.closeButton = Wired(UI("close", body), w, "close", true).transform;
+        });
+        Panel<diaoyutanLose_Script>("Prefabs/UI/Lobby/diaoyutan/diaoyutanLose_panel", (l, body) =>
+        {
+            Btn("jixu", body, l.jixu);
+            Transform get = Btn("zhijiehuode", body, l.zhijiehuode).transform;
+            l.huodeType = UI<Image>("huodeType", get);
+            l.huodePrice = UI<Text>("huodePrice", get);
+            Btn("up", body, l.up);
+            Wired(UI("close", body), l, "close", true);
+        });
     }
 
     /// <summary>The pond's lobby panels: the pond panel, the fish-exchange shop and its need icon.</summary>
@@ -115,11 +105,11 @@ public static partial class Scenes
         RectTransform lvPanel = UI<RectTransform>("lvPanel", mid), infoPanel = UI<RectTransform>("infoPanel", mid);
         lvPanel.anchoredPosition = new Vector2(-200, 0);
         infoPanel.anchoredPosition = new Vector2(200, 0);
-        p.upButton = Btn("upButton", p.shengjiPanel, p.up).gameObject;
+        p.upButton = Btn("upButton", p.shengjiPanel, p.up);
         p.upType = UI<Image>("upType", p.upButton.transform);
         p.upPriceText = UI<Text>("upPriceText", p.upButton.transform);
-        p.upHongdian = Obj("upHongdian", p.upButton.transform);
-        p.manjiButton = Obj("manjiButton", p.shengjiPanel);
+        p.upHongdian = UI("upHongdian", p.upButton.transform);
+        p.manjiButton = UI("manjiButton", p.shengjiPanel);
         p.lv = UI<Text>("lv", lvPanel);
         p.lvxx = Objs("lvxx", lvPanel, 5);
         p.info = new Text[3];
@@ -127,19 +117,19 @@ public static partial class Scenes
         p.yuObj = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            p.yuObj[i] = Obj("yu" + i, p.left);
-            Obj("yu", Obj("icon", p.yuObj[i].transform).transform);
-            Obj("bg", p.yuObj[i].transform);
+            p.yuObj[i] = UI("yu" + i, p.left);
+            UI("yu", UI("icon", p.yuObj[i].transform).transform);
+            UI("bg", p.yuObj[i].transform);
             UI<Text>("num", p.yuObj[i].transform);
-            Obj("lock", p.yuObj[i].transform);
-            Obj("lockText", p.yuObj[i].transform);
+            UI("lock", p.yuObj[i].transform);
+            UI("lockText", p.yuObj[i].transform);
         }
         p.yuerNum = UI<Text>("yuerNum", p.bottom);
         p.qudiaoyu = Btn("qudiaoyu", p.bottom, p.next).transform;
-        p.diaoyuHongdian = Obj("diaoyuHongdian", p.qudiaoyu);
+        p.diaoyuHongdian = UI("diaoyuHongdian", p.qudiaoyu);
         p.shop = Btn("shop", p.bottom, p.openDiaoyutanShop).transform;
-        p.duihuanHongdian = Obj("duihuanHongdian", p.shop);
-        Btn("close", p.top, p, "close", true);
+        p.duihuanHongdian = UI("duihuanHongdian", p.shop);
+        Wired(UI("close", p.top), p, "close", true);
         Resources.Register("Prefabs/UI/Lobby/diaoyutan/diaoyutan_panel", root);
 
         GameObject shop = Inactive("diaoyutanShop_panel", null, typeof(RectTransform));
@@ -150,13 +140,13 @@ public static partial class Scenes
         Transform list = UI<RectTransform>("list", shop.transform);
         for (int i = 0; i < 6; i++)
         {
-            diaoyutanShopItemScript it = Obj(i.ToString(), list).AddComponent<diaoyutanShopItemScript>();
+            diaoyutanShopItemScript it = UI(i.ToString(), list).AddComponent<diaoyutanShopItemScript>();
             it.jiangliNum = UI<Text>("jiangliNum", it.transform);
             it.listParent = UI<RectTransform>("xuyao", it.transform);
-            it.duihuanButton = Btn("duihuan", it.transform, it.duihuan).gameObject;
-            it.qudiaoyuButton = Btn("qudiaoyu", it.transform, it.qudiaoyu).gameObject;
+            it.duihuanButton = Btn("duihuan", it.transform, it.duihuan);
+            it.qudiaoyuButton = Btn("qudiaoyu", it.transform, it.qudiaoyu);
         }
-        Btn("close", shop.transform, s, "close", true);
+        Wired(UI("close", shop.transform), s, "close", true);
         Resources.Register("Prefabs/UI/Lobby/diaoyutan/diaoyutanShop_panel", shop);
 
         GameObject need = Inactive("duihuanxuyao", null, typeof(RectTransform));
@@ -165,56 +155,12 @@ public static partial class Scenes
         Resources.Register("Prefabs/UI/Lobby/diaoyutan/duihuanxuyao", need);
     }
 
-    /// <summary>The lobby objects the pond reaches: the pond building, the lobby camera (CameraMotion), the menu bear, the HUD's panel parents,
-    /// tutorial pointer, red dots and pond level marks, the dialogs and the shop. HUDControl stays disabled: the lobby HUD's own start-up is the lobby scene's.</summary>
+    /// <summary>The lobby as far as the pond needs it: PanelLobby's HUD, camera and bears, with the pond building, the dialogs and the pond's panels.</summary>
     public static diaoyutanScript DiaoyuLobby()
     {
+        HUDControl hud = PanelLobby();
         DiaoyutanPanels();
-        GameObject canvas = Inactive("Canvas", null, typeof(RectTransform));
-        Transform c = canvas.transform;
-        HUDControl hud = canvas.AddComponent<HUDControl>();
-        hud.enabled = false;
-        foreach (FieldInfo f in typeof(HUDControl).GetFields())
-            if (f.Name.EndsWith("Hongdian") && f.FieldType == typeof(GameObject)) f.SetValue(hud, Obj(f.Name, c));
-        hud.jianzhuHongdian = Objs("jianzhuHongdian", c, 5);
-        hud.diaoyutanLv = Objs("diaoyutanLv", c, 5);
-        hud.diaoyutanUp = Obj("diaoyutanUp", c);
-        hud.closeButton = Obj("closeButton", c);
-        hud.parent = UI<RectTransform>("parent", c);
-        hud.parent1 = UI<RectTransform>("parent1", c);
-        hud.gaoloangBg = Obj("gaoloangBg", c);
-        hud.yd_shouzhi = UI<RectTransform>("yd_shouzhi", c);
-        Dialogs(c);
-
-        GameObject shop = Inactive("Shop", null, typeof(RectTransform));
-        Shop sh = shop.AddComponent<Shop>();
-        Obj("body", shop.transform).AddComponent<openZijiemian>();
-        sh.biaoqian = Objs("biaoqian", shop.transform, 5);
-        sh.item = new Transform[6];
-        for (int i = 0; i < 6; i++)
-        {
-            sh.item[i] = Obj("item" + i, shop.transform).transform;
-            for (int j = 0; j < 3; j++) UI<Text>("t" + j, sh.item[i]);
-        }
-        sh.goldNum = UI<Text>("goldNum", shop.transform);
-        sh.diamondNum = UI<Text>("diamondNum", shop.transform);
-        sh.goumaiNum = UI<Text>("goumaiNum", shop.transform);
-        Resources.Register("Prefabs/UI/Shop/Shop", shop);
-
-        GameObject cam = Inactive("Main Camera");
-        cam.AddComponent<Camera>();
-        cam.AddComponent<Animator>();
-        cam.AddComponent<PhysicsRaycaster>();
-        cam.AddComponent<CameraMotion>();
-        cam.transform.localPosition = new Vector3(0, 5, -20);
-        GameObject bear = Inactive("InterfaceBear");
-        InterfaceBear ib = bear.AddComponent<InterfaceBear>();
-        ib.animation = bear.AddComponent<Animation>();
-        ib.render = Inactive("body", bear.transform).AddComponent<SkinnedMeshRenderer>();
-        ib.render.material = new Material("bear");
-        foreach (FieldInfo f in typeof(MenuBearBase).GetFields())
-            if (f.FieldType == typeof(GameObject)) f.SetValue(ib, Inactive(f.Name, bear.transform));
-        ib.tx_haqi_position = bear.transform;
+        Dialogs(hud.transform);
         GameObject building = Inactive("diaoyutan");
         building.AddComponent<BoxCollider>();
         building.transform.localPosition = new Vector3(10, 0, 5);
@@ -222,7 +168,8 @@ public static partial class Scenes
         EventTrigger.Entry e = new EventTrigger.Entry();
         e.callback.AddListener(x => d.click());
         building.AddComponent<EventTrigger>().triggers.Add(e);
-        foreach (GameObject go in new[] { canvas, cam, bear, building }) go.SetActive(true);
+        CameraMotion._instance.gameObject.AddComponent<PhysicsRaycaster>();
+        building.SetActive(true);
         return d;
     }
 
@@ -237,66 +184,6 @@ public static partial class Scenes
         Resources.Register("DialogCanvas", bubble);
         dm.dialogPrefab = bubble;
         return dm;
-    }
-
-    // A panel prefab whose body (child 0) scales in and out with openZijiemian.
-    static GameObject Panel(string name, out Transform body)
-    {
-        GameObject root = Inactive(name, null, typeof(RectTransform));
-        body = Obj("body", root.transform).transform;
-        body.gameObject.AddComponent<openZijiemian>();
-        return root;
-    }
-
-    static GameObject Obj(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    static GameObject[] Objs(string name, Transform parent, int n)
-    {
-        GameObject[] a = new GameObject[n];
-        for (int i = 0; i < n; i++) a[i] = Obj(name + i, parent);
-        return a;
-    }
-
-    static T UI<T>(string name, Transform parent) where T : Component
-    {
-        GameObject go = Obj(name, parent);
-        T c = go.GetComponent<T>();
-        return c != null ? c : go.AddComponent<T>();
-    }
-
-    static Sprite[] Sprites(string name, int n)
-    {
-        Sprite[] a = new Sprite[n];
-        for (int i = 0; i < n; i++) a[i] = Blank<Sprite>(name + i);
-        return a;
-    }
-
-    static Button Btn(string name, Transform parent, UnityAction call)
-    {
-        Button b = UI<Button>(name, parent);
-        b.onClick.AddListener(call);
-        return b;
-    }
-
-    // A button wired in the inspector to a method that takes an argument.
-    static Button Btn(string name, Transform parent, MonoBehaviour target, string method, object arg)
-    {
-        return Btn(name, parent, new Call { target = target, method = method, arg = arg }.Run);
-    }
-
-    [Serializable]
-    class Call
-    {
-        public MonoBehaviour target;
-        public string method;
-        public object arg;
-
-        public void Run() { target.GetType().GetMethod(method).Invoke(target, new[] { arg }); }
     }
 
     static void Field(object o, string name, object value)

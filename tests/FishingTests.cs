@@ -9,7 +9,8 @@ public class FishingTests : SceneTest
 {
     static void Boot()
     {
-        HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
+        HUDControl.gameBack = HUDControl.upHero = HUDControl.upWuqi = HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
+        HUDControl.huodongIndex = 99;
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
         Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
         Assert.True(In("Ui_HUD"));
@@ -112,7 +113,10 @@ public class FishingTests : SceneTest
         Assert.Equal("2000", win.upPrice.text);
         Tap.Click(win.closeButton.gameObject);
         Assert.True(In("Ui_HUD"));
-        Assert.True(HUDControl.isOpenDiaoyu);
+        Scenes.DiaoyuLobby();
+        Host.RunSeconds(1);
+        Assert.False(HUDControl.isOpenDiaoyu);
+        Assert.NotNull(Find<diaoyutan_panel_Script>());
     }
 
     [Fact]
@@ -153,7 +157,7 @@ public class FishingTests : SceneTest
         Tap.Click(p.top.Find("close").gameObject);
         Host.RunSeconds(1);
         Assert.False(p);
-        Assert.Equal(new Vector3(0, 5, -20), cm.transform.localPosition);
+        Assert.Equal(cm.cameraInitPos, cm.transform.localPosition);
         Assert.True(cm.GetComponent<Animator>().enabled);
     }
 
@@ -265,10 +269,13 @@ public class FishingTests : SceneTest
         Assert.Equal(GameData.diaoyuLose[hud.zhongyuID].price.ToString(), lose.huodePrice.text);
         Assert.Same(lose.nameSprite[hud.zhongyuID], lose.yuName.sprite);
 
-        Tap.Click(lose.transform.Find("body/up").gameObject);
-        Assert.True(HUDControl.upDiaoyutan);
-        Assert.False(HUDControl.isOpenDiaoyu);
+        Tap.Click(lose.transform.Find("bg/up").gameObject);
         Assert.True(In("Ui_HUD"));
+        Scenes.DiaoyuLobby();
+        Host.RunSeconds(5);
+        Assert.Equal(2, GameBean.diaoyutanLv);
+        Assert.False(HUDControl.upDiaoyutan);
+        Assert.Null(Find<diaoyutan_panel_Script>());
     }
 
     [Fact]
@@ -317,9 +324,7 @@ public class FishingTests : SceneTest
         Assert.Equal(413, GameBean.ui_yindao);
         Assert.True(In("Ui_HUD"));
 
-        pond = Scenes.DiaoyuLobby();
-        Host.Run(1);
-        Tap.Click(pond.gameObject);
+        Scenes.DiaoyuLobby();
         Host.RunSeconds(4);
         Assert.Equal(414, GameBean.ui_yindao);
         Tap.Click(Find<diaoyutan_panel_Script>().shop.gameObject);
