@@ -209,4 +209,70 @@ public class StoryTests : SceneTest
         Assert.Equal(ScritType.empty, StoryManager.instance.currentStory.sType);
         Assert.True(StoryManager.isPlayStory);
     }
+
+    static void Lobby(int yindao)
+    {
+        HUDControl.gameBack = HUDControl.isOpenDiaoyu = false;
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        GameBean.ui_yindao = yindao;
+        GameBean.levelBean[3].star = 1;
+    }
+
+    static GameObject Bubble => Find<DialogCanvas>() ? Find<DialogCanvas>().gameObject : null;
+
+    // The bait panel of the fishing scene opens tutorial step 404 with its two-line dialog; each line types out, a tap on the
+    // bubble shows it whole, the next tap goes on; the last closes the bubble and leads to step 405, the bait button.
+    [Fact]
+    public void TutorialDialogTypesSkipsAdvancesAndLeadsToTheNextStep()
+    {
+        Lobby(403);
+        GameBean.ui_yindaoDiaoyu = 1;
+        LoadLevel.loadLevel("DiaoyuHUD");
+        Assert.True(Host.RunUntil(() => Bubble != null, 500));
+        Text t = Bubble.GetComponentInChildren<Text>();
+        Assert.True(Host.RunUntil(() => t.text != "", 20));
+        Assert.Equal("欢", t.text);
+        Tap.Click(Bubble);
+        Assert.Equal("欢迎来到钓鱼潭！", t.text);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Equal("先", t.text);
+        Tap.Click(Bubble);
+        Assert.Equal("先投放鱼饵，等鱼儿上钩吧！", t.text);
+        Assert.Equal(404, GameBean.ui_yindao);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Null(Bubble);
+        Assert.Equal(405, GameBean.ui_yindao);
+        Assert.Same(Find<toufangyuer_panel_Script>().toufangButton, DiaoyuHUDControl.Instance.yd_shouzhi.parent);
+    }
+
+    // A dialog said after its step moved on (400 sets 401), or while the finger points at the step's target (402), leaves the
+    // step to the target's tap.
+    [Fact]
+    public void TutorialDialogLeavesAStepThatWaitsForItsTarget()
+    {
+        Lobby(400);
+        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Host.RunSeconds(1);
+        Assert.Equal(401, GameBean.ui_yindao);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Null(Bubble);
+        Assert.Equal(401, GameBean.ui_yindao);
+        Tap.Click(pond.gameObject);
+        Host.RunSeconds(4);
+        Assert.Equal(402, GameBean.ui_yindao);
+        Transform qudiaoyu = Find<diaoyutan_panel_Script>().qudiaoyu;
+        Assert.Equal(qudiaoyu.rectTransform().anchoredPosition.x + 140, Bubble.transform.position.x);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Null(Bubble);
+        Assert.Equal(402, GameBean.ui_yindao);
+        Assert.Same(qudiaoyu, HUDControl.Instance.yd_shouzhi.parent);
+        Tap.Click(qudiaoyu.gameObject);
+        Assert.Equal(403, GameBean.ui_yindao);
+    }
 }
