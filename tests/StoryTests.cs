@@ -33,7 +33,9 @@ public class StoryTests : SceneTest
         bear = StageManager.Instance.GetPlayer();
     }
 
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    // The profile and lobby flags these tests set go back as they were.
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Concat(typeof(HUDControl).GetFields(BindingFlags.Public | BindingFlags.Static))
+        .Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.IsGenericType).ToArray();
     readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
 
     public override void Dispose()
