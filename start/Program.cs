@@ -14,7 +14,7 @@ public static class Program
         Scenes.Launch();
         bool ok = Host.RunUntil(() => SceneManager.GetActiveScene().name == startScene.ToString(), 3000);
         Host.RunSeconds(5);
-        Debug.Log("Active scene: " + SceneManager.GetActiveScene().name + " after " + Time.time.ToString("F2") + " s");
+        Console.WriteLine("Active scene: " + SceneManager.GetActiveScene().name + " after " + Time.time.ToString("F2") + " s, " + Host.Exceptions.Count + " script exceptions");
         return ok ? 0 : 1;
     }
 }

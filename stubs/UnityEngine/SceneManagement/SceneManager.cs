@@ -38,7 +38,7 @@ namespace UnityEngine.SceneManagement
             Host.ClearScene();
             active = new Scene { name = sceneName };
             Time.levelLoadTime = Time.time;
-            Debug.Log("Scene loaded: " + sceneName);
+            Console.WriteLine("Scene loaded: " + sceneName);
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
