@@ -3,14 +3,14 @@ using System;
 namespace HttpDelegate
 {
     /// <summary>
-    /// 服务器地址 取自环境变量GAME_SERVER_URL
+    /// 服务器地址 取自环境变量GAME_SERVER_URL 没有时为本机的GAME_SERVER_PORT端口
     /// </summary>
     public static class MySrvicesUrl
     {
         static string url(string name)
         {
             string s = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-            if (string.IsNullOrEmpty(s)) s = "http://127.0.0.1:8130/";
+            if (string.IsNullOrEmpty(s)) s = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "8130") + "/";
             return (s.EndsWith("/") ? s : s + "/") + name + "?";
         }
 
