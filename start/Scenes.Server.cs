@@ -7,13 +7,13 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>Fills each empty inspector field of an engine type with a placeholder (arrays hold 9), each object under a holder named after the field, as a prefab's references would.</summary>
+    /// <summary>Fills each empty inspector field of an engine type with a placeholder (arrays hold 9), each object under a holder named after the field, as a prefab's references would; a GameObject placeholder is an Image with a Text and an Image child.</summary>
     public static T Fill<T>(T c) where T : Component
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
         {
             Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (f.DeclaringType.Assembly == typeof(Component).Assembly || !t.Namespace.StartsWith("UnityEngine") || !typeof(UnityEngine.Object).IsAssignableFrom(t)
+            if (f.DeclaringType.Assembly == typeof(Component).Assembly || !(t.Namespace ?? "").StartsWith("UnityEngine") || !typeof(UnityEngine.Object).IsAssignableFrom(t)
                 || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(c) is UnityEngine.Object o && o || f.FieldType.IsArray && f.GetValue(c) != null) continue;
             Transform holder = typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject) ? Child(f.Name, c.transform).transform : null;
             if (!f.FieldType.IsArray) { f.SetValue(c, Holder(t, f.Name, holder)); continue; }
@@ -28,7 +28,11 @@ public static partial class Scenes
     {
         if (holder == null) return Activator.CreateInstance(t);
         GameObject go = Child(name, holder);
-        return t == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(t) ? go.transform : (object)(go.GetComponent(t) ?? go.AddComponent(t));
+        if (t != typeof(GameObject)) return typeof(Transform).IsAssignableFrom(t) ? go.transform : (object)go.AddComponent(t);
+        go.AddComponent<Image>();
+        Child("text", go.transform, typeof(Text));
+        Child("icon", go.transform, typeof(Image));
+        return go;
     }
 
     public static GameObject Child(string name, Transform parent, params Type[] types)
@@ -117,8 +121,9 @@ public static partial class Scenes
                 Child("yilingqu", p.fujianObj[i].transform);
                 Child("duigou", p.fujianObj[i].transform);
             }
+            p.shanchuButton = Button(p.transform, "shanchu", p.shanchu).gameObject;
         });
-        Panel<shanchuMail_panel_Script>("Prefabs/UI/Lobby/shezhi/shanchuMail_panel");
+        Panel<shanchuMail_panel_Script>("Prefabs/UI/Lobby/shezhi/shanchuMail_panel", p => Button(p.transform, "queding", p.queding));
         Panel<leyuan_panel_Script>("Prefabs/UI/Lobby/rank/leyuan_panel");
         Panel<rankObj_Script>("Prefabs/UI/Lobby/rank/rank_obj");
         Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel");

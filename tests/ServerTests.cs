@@ -21,6 +21,7 @@ public class ServerTests : SceneTest
         server = new GameServer.Server(((IPEndPoint)l.LocalEndpoint).Port);
         l.Stop();
         server.Start();
+        server.State.switches = "1" + server.State.switches.Substring(1);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
         chongshiScript.type = -1;
         GameBean.upDataMail = GameBean.upDataMyRank = GameBean.upDataRank = GameBean.upDataFankui = false;
@@ -126,5 +127,78 @@ public class ServerTests : SceneTest
         Assert.Equal("0.00.002", GameData.oldVer);
         Assert.Equal("id\ttype\tinfo\n", File.ReadAllText(FrameworkInit.downPath + "tipsTxt.txt"));
         Assert.Equal("new game", File.ReadAllText(FrameworkInit.downPath + "game.bin"));
+    }
+
+    [Fact]
+    public void MyWorldRankReachesGameDataTheHonourStoneAndTheRankAchievement()
+    {
+        server.State.worldRank.Add(new GameServer.WorldRow { uid = MyData.myUid, name = "小熊", score = 15000, level = 6 });
+        Boot();
+        Scenes.NetLobby();
+        Assert.True(Until(() => GameBean.upDataMyRank));
+        Assert.Equal(2, GameData.myWorldRank.rank);
+        Assert.Equal("小熊", GameData.myWorldRank.name);
+        HonorStoneRank hs = HonorStoneRank.Instance;
+        Assert.Same(hs.NumSprites[3], hs.ScoreNumbers[0].sprite);
+        Assert.False(hs.weiShangBang.activeSelf);
+        int top10 = GameData.chengjiu.FindIndex(c => c.type == 3 && c.xuqiu == 10), top1 = GameData.chengjiu.FindIndex(c => c.type == 3 && c.xuqiu == 1);
+        Assert.Equal(10, GameBean.chengjiuBean[top10].jindu);
+        Assert.Equal(3, GameBean.chengjiuBean[top1].jindu);
+    }
+
+    static bool Tip(string text)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Text>().Any(t => t.text == text);
+    }
+
+    static GameObject Find(Component root, string name)
+    {
+        return root.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+    }
+
+    [Fact]
+    public void MailListOpenClaimDeleteOpenAllAndDeleteAllGoThroughEmailManage()
+    {
+        server.State.welcomeMails.Add(new GameServer.Mail { account = "公告", content = "没有附件" });
+        server.State.welcomeMails.Add(new GameServer.Mail { account = "补偿", content = "补偿", adjunct = "8:0:2" });
+        Boot();
+        HUDControl hud = Scenes.NetLobby();
+        Assert.True(Until(() => EmailManage.Instant.emailList.Count == 3));
+        Assert.True(hud.shezhiHongdian.activeSelf);
+        shezhi_panel_Script shezhi = Scenes.Shezhi();
+        Host.Run(1);
+        Assert.True(shezhi.youjianHongdian.activeSelf);
+        Assert.Equal(3, shezhi.listParent.childCount);
+
+        int gold = GameBean.gold, diamond = GameBean.diamond;
+        Assert.True(Tap.Click(shezhi.listParent.GetChild(0).gameObject));
+        mailInfo_Script info = mailInfo_Script.Instance;
+        Assert.True(Until(() => EmailManage.Instant.emailList[0].adjunctType == 1));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(gold + 1000, GameBean.gold);
+        Assert.Equal(diamond + 50, GameBean.diamond);
+        Assert.Equal("欢迎", info.biaoti.text);
+        Assert.True(info.fujianObj[0].transform.GetChild(1).gameObject.activeSelf);
+        Assert.True(Tap.Click(info.shanchuButton));
+        Assert.True(Until(() => EmailManage.Instant.emailList.Count == 2));
+        Assert.True(Tip("删除成功"));
+        Host.RunSeconds(0.5f);
+        Assert.False(info);
+
+        int juan = GameBean.choujiangjuan;
+        Assert.True(Tap.Click(Find(shezhi, "yijianlingqu")));
+        Assert.True(Until(() => EmailManage.Instant.emailList.All(m => m.adjunctType == 1)));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(juan + 2, GameBean.choujiangjuan);
+        Assert.True(Tip("领取成功"));
+        Assert.False(shezhi.youjianHongdian.activeSelf);
+        Assert.False(hud.shezhiHongdian.activeSelf);
+
+        Assert.True(Tap.Click(Find(shezhi, "yijianshanchu")));
+        Host.Run(1);
+        Assert.True(Tap.Click(Find(shanchuMail_panel_Script.Instance, "queding")));
+        Assert.True(Until(() => EmailManage.Instant.emailList.Count == 0));
+        Assert.True(shezhi.zanwuyoujian.activeSelf);
+        Assert.Empty(server.State.mails[MyData.myUid]);
     }
 }
