@@ -124,9 +124,9 @@ public static partial class Scenes
             p.shanchuButton = Button(p.transform, "shanchu", p.shanchu).gameObject;
         });
         Panel<shanchuMail_panel_Script>("Prefabs/UI/Lobby/shezhi/shanchuMail_panel", p => Button(p.transform, "queding", p.queding));
-        Panel<leyuan_panel_Script>("Prefabs/UI/Lobby/rank/leyuan_panel");
+        Panel<leyuan_panel_Script>("Prefabs/UI/Lobby/rank/leyuan_panel", p => Button(p.transform, "setName", p.setName));
         Panel<rankObj_Script>("Prefabs/UI/Lobby/rank/rank_obj");
-        Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel");
+        Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel", p => Button(p.transform, "queding", p.queding));
         Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel");
         GameObject item = Inactive("fankuiItem", null, typeof(RectTransform), typeof(Text), typeof(fankuiItem_Script));
         Child("time", item.transform, typeof(Text));

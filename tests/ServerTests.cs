@@ -201,4 +201,88 @@ public class ServerTests : SceneTest
         Assert.True(shezhi.zanwuyoujian.activeSelf);
         Assert.Empty(server.State.mails[MyData.myUid]);
     }
+
+    [Fact]
+    public void CdkRedeemsOnceThenIsRefused()
+    {
+        Boot();
+        Scenes.NetLobby();
+        shezhi_panel_Script shezhi = Scenes.Shezhi();
+        Host.Run(1);
+        int gold = GameBean.gold, diamond = GameBean.diamond;
+        shezhi.duihuanma.text = "BEAR2017";
+        shezhi.setTop(1);
+        Assert.True(Tap.Click(Find(shezhi, "queding")));
+        Assert.True(Until(() => Tip("兑换成功")));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(diamond + 100, GameBean.diamond);
+        Assert.Equal(gold + 5000, GameBean.gold);
+        Assert.True(Tap.Click(Find(shezhi, "queding")));
+        Assert.True(Until(() => Tip("兑换码无效或已使用")));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(gold + 5000, GameBean.gold);
+    }
+
+    leyuan_panel_Script WorldRank()
+    {
+        server.State.worldRank.Add(new GameServer.WorldRow { uid = MyData.myUid, name = "小熊", score = 15000, level = 6, bears = "1~0~1~0~0~0~1" });
+        Boot();
+        GameBean.levelBean[0].starTiaozhan = 1;
+        GameBean.ui_yindaoLeyuan = 1;
+        Scenes.NetLobby();
+        Assert.True(Until(() => GameBean.upDataMyRank));
+        leyuanScript.Instance.click();
+        Assert.True(Until(() => leyuan_panel_Script.Instance != null));
+        Host.RunSeconds(1);
+        return leyuan_panel_Script.Instance;
+    }
+
+    [Fact]
+    public void WorldRankFillsGameDataAndTheRankPanel()
+    {
+        leyuan_panel_Script panel = WorldRank();
+        Assert.Equal(new[] { "熊大", "熊二", "小熊", "光头强" }, GameData.worldRank.Select(r => r.name));
+        Assert.True(GameBean.upDataRank);
+        Assert.Equal("3", panel.myRank.text);
+        Assert.Equal("15000", panel.myCount.text);
+        Assert.Equal(4, panel.listParent.childCount);
+        rankObj_Script first = panel.listParent.GetChild(0).GetComponent<rankObj_Script>(), last = panel.listParent.GetChild(3).GetComponent<rankObj_Script>();
+        Assert.Same(panel.rank[0], first.rankNum.sprite);
+        Assert.Equal("4", last.rankNum1.text);
+        rankObj_Script mine = panel.listParent.GetChild(2).GetComponent<rankObj_Script>();
+        Assert.Equal(new[] { panel.touxiang[6], panel.touxiang[2] }, mine.touxiang.Take(2).Select(i => i.sprite));
+        Assert.False(mine.touxiang[2].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RenameRefusesEmptySameAndSensitiveNamesThenRenamesEverywhere()
+    {
+        leyuan_panel_Script leyuan = WorldRank();
+        Assert.True(Tap.Click(Find(leyuan, "setName")));
+        Host.Run(2);
+        setName_Script panel = setName_Script.Instance;
+        Assert.Equal("小熊", panel.myName.text);
+        GameObject ok = Find(panel, "queding");
+        foreach (var c in new[] { ("", "请输入昵称"), ("小熊", "昵称相同"), ("管理员熊", "昵称包含敏感字，无法使用！") })
+        {
+            panel.myName.text = c.Item1;
+            Tap.Click(ok);
+            Assert.True(Tip(c.Item2));
+        }
+        panel.myName.text = "熊大";
+        Tap.Click(ok);
+        Assert.True(Until(() => server.Received.Count(r => r.StartsWith("UpName")) == 1));
+        Host.Run(20);
+        Assert.Equal("小熊", GameData.myWorldRank.name);
+        panel.myName.text = "熊三";
+        Tap.Click(ok);
+        Assert.True(Until(() => GameData.myWorldRank.name == "熊三"));
+        Assert.True(Tip("昵称修改成功"));
+        Assert.Equal("熊三", GameData.worldRank[2].name);
+        Assert.Equal("熊三", leyuan.myName.text);
+        Assert.Equal("熊三", leyuan.listParent.GetChild(2).GetComponent<rankObj_Script>().rankName.text);
+        Host.RunSeconds(0.5f);
+        Assert.False(panel);
+        Assert.Equal("熊三", server.State.worldRank.Find(r => r.uid == MyData.myUid).name);
+    }
 }
