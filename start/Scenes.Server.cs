@@ -69,18 +69,23 @@ public static partial class Scenes
         return panel;
     }
 
-    /// <summary>The lobby objects the server's replies land in: the HUD with its wait overlay, the honour stone, the lobby camera with the wheel bear, the lottery notice list and the rank building; and the panel prefabs they open.</summary>
+    /// <summary>The network wait overlay the resident object holds: the dimmed cover with its spinner.</summary>
+    public static netWaitingScript NetWaiting(Transform parent)
+    {
+        netWaitingScript wait = Child("netWaiting", parent).AddComponent<netWaitingScript>();
+        wait.obj = Child("obj", wait.transform);
+        wait.dengdai = Child("dengdai", wait.obj.transform);
+        Child("quan", wait.dengdai.transform);
+        wait.obj.SetActive(false);
+        return wait;
+    }
+
+    /// <summary>The lobby objects the server's replies land in: the HUD, the honour stone, the lobby camera with the wheel bear, the lottery notice list and the rank building; and the panel prefabs they open.</summary>
     public static HUDControl NetLobby()
     {
         GameObject canvas = Inactive("Canvas", null, typeof(RectTransform));
         HUDControl hud = Fill(canvas.AddComponent<HUDControl>());
         hud.topPanel.gameObject.SetActive(false);
-
-        netWaitingScript wait = Child("netWaiting", canvas.transform).AddComponent<netWaitingScript>();
-        wait.obj = Child("obj", wait.transform);
-        wait.dengdai = Child("dengdai", wait.obj.transform);
-        Child("quan", wait.dengdai.transform);
-        wait.obj.SetActive(false);
 
         GameObject stone = Inactive("HonorStone");
         HonorStoneRank hs = stone.AddComponent<HonorStoneRank>();
@@ -171,10 +176,10 @@ public static partial class Scenes
         return Show(p, HUDControl.Instance.parent);
     }
 
-    /// <summary>The level's win panel (GameHUDControl.winPanel) and the stage manager the level holds.</summary>
+    /// <summary>The level's win panel (the prefab in GameHUDControl.winPanel) and the stage manager the level holds.</summary>
     public static GameObject WinPanel()
     {
         new GameObject("StageManager").AddComponent<StageManager>();
-        return Panel<WinScript>(null, w => w.chaoyuepaiming = Child("chaoyuepaiming", Child("chaoyue", Child("chaoyuePanel", w.transform).transform).transform, typeof(Text)).GetComponent<Text>()).gameObject;
+        return Panel<WinScript>("Prefabs/UI/GameHUD/winPanel", w => w.chaoyuepaiming = Child("chaoyuepaiming", Child("chaoyue", Child("chaoyuePanel", w.transform).transform).transform, typeof(Text)).GetComponent<Text>()).gameObject;
     }
 }

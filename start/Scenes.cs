@@ -29,7 +29,7 @@ public static partial class Scenes
         return gsl;
     }
 
-    /// <summary>The resident object of the first scene: FrameworkInit with MyHttp and the managers it serves, GameData, GameBean, Music, SoundRes and MyTips.</summary>
+    /// <summary>The resident object of the first scene: FrameworkInit with MyHttp and the managers it serves, GameData, GameBean, Music, SoundRes, MyTips and the network wait overlay.</summary>
     public static FrameworkInit Resident(LoadLevel.SceneName startScene)
     {
         GameObject go = Inactive("FrameworkInit");
@@ -53,6 +53,7 @@ public static partial class Scenes
         tips.tips = Prefab("tips", typeof(Text));
         tips.chengjiuTips = Prefab("chengjiuTips", typeof(Text));
         tips.downTips = Prefab("downTips", typeof(Text));
+        NetWaiting(go.transform);
         go.SetActive(true);
         Directory.CreateDirectory(FrameworkInit.downPath);
         return fi;

@@ -285,4 +285,61 @@ public class ServerTests : SceneTest
         Assert.False(panel);
         Assert.Equal("熊三", server.State.worldRank.Find(r => r.uid == MyData.myUid).name);
     }
+
+    [Fact]
+    public void LevelRankAndMyLevelEntryFillGameDataAndTheLevelPanel()
+    {
+        server.State.worldRank.Add(new GameServer.WorldRow { uid = MyData.myUid, name = "小熊", score = 15000 });
+        server.State.levelRank["1"].Add(new GameServer.LevelRow { uid = MyData.myUid, name = "小熊", score = 2500, time = 75, kill = 9, collect = 12, bear = 2 });
+        Boot();
+        HUDControl hud = Scenes.NetLobby();
+        Assert.True(Until(() => GameBean.upDataMyRank));
+        GameBean.levelType = 1;
+        GameBean.guanID = 0;
+        // HUDControl.openLevelInfo_New(0) in challenge mode: the level panel and its two requests
+        levelInfo_Script info = GameData.openHUD("Prefabs/UI/Map/levelInfo_panel", hud.parent, 0).GetComponent<levelInfo_Script>();
+        hud.StartCoroutine(info.init());
+        MyHttp.Instance.GetQurGkTop_new(0);
+        MyHttp.Instance.GetOneselfGkMsg_new(0);
+        Assert.True(Until(() => GameData.levelRank.Count == 3 && GameData.myLevelRank.count == 2500));
+        Host.Run(1);
+        Assert.Equal("2", info.myRank.text);
+        Assert.Equal("小熊", info.myName.text);
+        Assert.Equal("1分15秒", info.time[0].text);
+        Assert.Equal("得分：2050", info.jifen[0].text);
+        Assert.Equal("60%", info.jindu[0].text);
+        Assert.Same(info.heroSprite[2], info.hero.sprite);
+        info.openRank();
+        Assert.Equal(3, info.listParent.childCount);
+        levelRank_obj_Script top = info.listParent.GetChild(0).GetComponent<levelRank_obj_Script>();
+        Assert.Equal("熊大", top.rankName.text);
+        Assert.Same(info.rank[0], top.rankNum.sprite);
+    }
+
+    [Fact]
+    public void ChallengeWinUploadsTheScoreAndShowsRankRewardAndTheNextToBeat()
+    {
+        Boot();
+        Assert.True(Until(() => ActivityManager.Instance.activity_WZDW != null));
+        GameBean.levelType = 1;
+        GameBean.guanID = 0;
+        GameBean.heroDefenLv[0] = 0;
+        GameBean.wangzheduanweiRank = -1;
+        levelBean bean = GameBean.levelBean[0];
+        bean.tiaozhanTime[1] = 100;
+        bean.kill[1] = 20;
+        bean.baoshi[1] = 25;
+        int diamond = GameBean.diamond;
+        WinScript win = GameData.openHUD(Scenes.WinPanel(), null, 0).GetComponent<WinScript>();
+        Assert.True(Until(() => win.paiming.text == "2"));
+        Assert.Equal("2500", win.zongdefen2.text);
+        Assert.Equal("2500", win.zuigaodefen.text);
+        Assert.Equal(new[] { "1", "熊大", "3000" }, new[] { win.chaoyuepaiming.text, win.nicheng.text, win.jifen.text });
+        Assert.True(win.jiangli[0].activeSelf);
+        Assert.Equal("10", win.jiangli[0].transform.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal(1, GameBean.wangzheduanweiRank);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(diamond + 10, GameBean.diamond);
+        Assert.Contains(server.State.levelRank["1"], r => r.uid == MyData.myUid && r.score == 2500 && r.kill == 20);
+    }
 }
