@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>Fills each empty inspector field of an engine type with a placeholder (arrays hold 9), each object under a holder named after the field, as a prefab's references would; a GameObject placeholder is an Image with a Text and an Image child.</summary>
+    /// <summary>Fills each empty inspector field of an engine type with a placeholder (arrays hold 5 objects or 9 assets), each object under a holder named after the field, as a prefab's references would; a GameObject placeholder is an Image with a Text and an Image child.</summary>
     public static T Fill<T>(T c) where T : Component
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
@@ -17,7 +17,7 @@ public static partial class Scenes
                 || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(c) is UnityEngine.Object o && o || f.FieldType.IsArray && f.GetValue(c) != null) continue;
             Transform holder = typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject) ? Child(f.Name, c.transform).transform : null;
             if (!f.FieldType.IsArray) { f.SetValue(c, Holder(t, f.Name, holder)); continue; }
-            Array a = Array.CreateInstance(t, 9);
+            Array a = Array.CreateInstance(t, holder == null ? 9 : 5);
             for (int i = 0; i < a.Length; i++) a.SetValue(Holder(t, f.Name + i, holder), i);
             f.SetValue(c, a);
         }
@@ -110,8 +110,7 @@ public static partial class Scenes
         Fill(cm.turntableBear);
 
         NoticePlat np = Child("NoticePlat", canvas.transform).AddComponent<NoticePlat>();
-        np.item = Inactive("NoticeItem", null, typeof(RectTransform));
-        Fill(np.item.AddComponent<NoticeItem>());
+        np.item = Panel<NoticeItem>("Prefabs/UI/Lobby/jubaopen/NoticeItem").gameObject;
 
         leyuanScript leyuan = Inactive("leyuan").AddComponent<leyuanScript>();
 
@@ -132,7 +131,7 @@ public static partial class Scenes
         Panel<leyuan_panel_Script>("Prefabs/UI/Lobby/rank/leyuan_panel", p => Button(p.transform, "setName", p.setName));
         Panel<rankObj_Script>("Prefabs/UI/Lobby/rank/rank_obj");
         Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel", p => Button(p.transform, "queding", p.queding));
-        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel");
+        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel", p => Button(p.transform, "tijiao", p.tijiao));
         GameObject item = Inactive("fankuiItem", null, typeof(RectTransform), typeof(Text), typeof(fankuiItem_Script));
         Child("time", item.transform, typeof(Text));
         Child("id", item.transform, typeof(Text));
@@ -180,6 +179,11 @@ public static partial class Scenes
     public static GameObject WinPanel()
     {
         new GameObject("StageManager").AddComponent<StageManager>();
-        return Panel<WinScript>("Prefabs/UI/GameHUD/winPanel", w => w.chaoyuepaiming = Child("chaoyuepaiming", Child("chaoyue", Child("chaoyuePanel", w.transform).transform).transform, typeof(Text)).GetComponent<Text>()).gameObject;
+        return Panel<WinScript>("Prefabs/UI/GameHUD/winPanel", w =>
+        {
+            w.chaoyuepaiming = Child("chaoyuepaiming", Child("chaoyue", Child("chaoyuePanel", w.transform).transform).transform, typeof(Text)).GetComponent<Text>();
+            w.tiaozhan2 = Child("tiaozhan2", w.transform);
+            for (int i = 0; i < 9; i++) Child("line" + i, w.tiaozhan2.transform);
+        }).gameObject;
     }
 }

@@ -35,15 +35,15 @@ public class ServerTests : SceneTest
         base.Dispose();
     }
 
-    // Frames run until the reply has come back over real HTTP: each frame waits 2 ms, at most 2500 frames.
+    // Frames run at real-time pace until the reply has come back over real HTTP, at most 5 s.
     static bool Until(Func<bool> done)
     {
-        return Host.RunUntil(() => done() || Sleep(), 2500);
+        return Host.RunUntil(() => done() || Sleep(), 250);
     }
 
     static bool Sleep()
     {
-        System.Threading.Thread.Sleep(2);
+        System.Threading.Thread.Sleep(20);
         return false;
     }
 
@@ -341,5 +341,156 @@ public class ServerTests : SceneTest
         Host.RunSeconds(0.5f);
         Assert.Equal(diamond + 10, GameBean.diamond);
         Assert.Contains(server.State.levelRank["1"], r => r.uid == MyData.myUid && r.score == 2500 && r.kill == 20);
+    }
+
+    [Fact]
+    public void LotteryDrawSpinsTheWheelPaysThePrizeAndListsIt()
+    {
+        server.State.prizes = new System.Collections.Generic.List<GameServer.Prize> { new GameServer.Prize { id = 6 } };
+        Boot();
+        Scenes.NetLobby();
+        jubaopen_panel_Script wheel = Scenes.Jubaopen();
+        Host.Run(1);
+        GameBean.choujiangjuan = 10;
+        int diamond = GameBean.diamond, notices = NoticePlat.Instance.transform.childCount;
+        Assert.True(Tap.Click(Find(wheel, "choujiang")));
+        Assert.True(wheel.boo1);
+        Assert.True(Until(() => GameBean.choujiangjuan == 2));
+        Host.RunSeconds(3.6f);
+        Assert.Equal(diamond + 50, GameBean.diamond);
+        Assert.False(wheel.boo1);
+        Assert.Equal(notices + 1, NoticePlat.Instance.transform.childCount);
+        Assert.Equal(1, GameBean.jubaopenBean[GameBean.jubaopenBean.Count - 1].type);
+        Assert.EndsWith("|6", server.State.awardRecords.Last());
+    }
+
+    [Fact]
+    public void MarqueeOnTheLotteryScreenShowsTheLatestPrizes()
+    {
+        server.State.awardRecords.AddRange(new[] { "熊大|0", "熊二|4" });
+        Boot();
+        HUDControl hud = Scenes.NetLobby();
+        Host.Run(1);
+        hud.setStage(2);
+        hud.openPaomadeng();
+        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<paomadengScript>() != null));
+        Assert.Equal("<color=#c47ddb>熊大</color>获得<color=#00ff00>金币</color>1000          <color=#c47ddb>熊二</color>获得<color=#00ff00>谢谢参与</color>",
+            UnityEngine.Object.FindObjectOfType<paomadengScript>().info.text);
+        hud.openPaomadeng();
+        Host.Run(20);
+        Assert.Equal(1, server.Received.Count(r => r.StartsWith("AwardMsg")));
+    }
+
+    [Fact]
+    public void FeedbackListOpensThePanelAndASubmissionIsAddedThenThrottled()
+    {
+        server.State.feedback[MyData.myUid] = new System.Collections.Generic.List<GameServer.Feedback> { new GameServer.Feedback { question = "闪退", answer = "已修复", questionTime = "2017-01-01 10:00:00" } };
+        GameBean.fankuiTime = string.Empty;
+        Boot();
+        HUDControl hud = Scenes.NetLobby();
+        hud.openFankui(true);
+        Assert.True(Until(() => fankui_panel_Script.Instance != null));
+        fankui_panel_Script panel = fankui_panel_Script.Instance;
+        Host.Run(1);
+        Assert.Equal("闪退\n已修复", panel.listParent.GetChild(0).GetComponent<Text>().text);
+        Assert.Equal("2017-01-01 10:00:00", panel.listParent.GetChild(0).GetChild(0).GetComponent<Text>().text);
+        GameObject send = Find(panel, "tijiao");
+        Tap.Click(send);
+        Assert.True(Tip("请输入信息"));
+        panel.info.text = "能加个关卡吗";
+        Tap.Click(send);
+        Assert.True(Until(() => Tip("提交成功")));
+        Host.Run(2);
+        Assert.Equal(2, panel.listParent.childCount);
+        Assert.Equal("能加个关卡吗\n", panel.listParent.GetChild(1).GetComponent<Text>().text);
+        Assert.Equal("2.", panel.listParent.GetChild(1).GetChild(1).GetComponent<Text>().text);
+        Tap.Click(send);
+        Assert.True(Tip("请勿频繁提交"));
+        Assert.Equal(2, server.State.feedback[MyData.myUid].Count);
+    }
+
+    [Fact]
+    public void NoticesComeAtStartWithTildesAsLineBreaks()
+    {
+        server.State.notices = new System.Collections.Generic.List<string> { "停服维护~今晚10点", "新活动" };
+        Boot();
+        Assert.True(Until(() => GameData.noitce.Count == 2));
+        Assert.Equal("停服维护\n今晚10点", GameData.noitce[0]);
+    }
+
+    [Fact]
+    public void InvitationShowsMyCodeRefusesABadCodeAndBindsAGoodOne()
+    {
+        server.State.invitations["friend"] = new GameServer.Invitation { myKEY = "ABC234" };
+        InvitationManager.Instance.invitationMsg = null;
+        GameBean.yaoqingmaTijiao = 0;
+        Boot();
+        // huodong_panel_Script: tab 3 asks for the invitation, tijiao sends the code typed
+        MyHttp.Instance.GetQueryInvition_new();
+        Assert.True(Until(() => InvitationManager.Instance.invitationMsg != null));
+        Assert.Equal(6, InvitationManager.Instance.invitationMsg.myKEY.Length);
+        Assert.Equal("", InvitationManager.Instance.invitationMsg.invitationKEY);
+        MyHttp.Instance.GetUpdateInvition_new("ZZZZZZ");
+        Assert.True(Until(() => Tip("无效的邀请码")));
+        MyHttp.Instance.GetUpdateInvition_new("ABC234");
+        Assert.True(Until(() => GameBean.yaoqingmaTijiao == 1));
+        Assert.Equal("ABC234", InvitationManager.Instance.invitationMsg.invitationKEY);
+        Assert.True(Tip("提交成功"));
+        Assert.Equal(1, server.State.invitations["friend"].invitationNum);
+    }
+
+    [Fact]
+    public void ServerDownGivesMinusOneAndTheWaitOverlayGivesUpAfterTenSeconds()
+    {
+        Boot();
+        Assert.True(Until(() => ActivityManager.Instance.activity_WZDW != null));
+        Host.Run(20);
+        GameBean.levelType = 1;
+        GameBean.guanID = 0;
+        GameObject cover = netWaitingScript.Instance.obj;
+        server.Stop();
+        WinScript win = GameData.openHUD(Scenes.WinPanel(), null, 0).GetComponent<WinScript>();
+        Host.Run(2);
+        Assert.True(cover.activeSelf);
+        int n = 0;
+        Until(() => ++n > 25);
+        Host.RunSeconds(3.5f);
+        Assert.True(cover.activeSelf);
+        Assert.True(netWaitingScript.Instance.dengdai.activeSelf);
+        Assert.Equal("", win.bencidefen.text);
+        Host.RunSeconds(6.5f);
+        Assert.Equal("未联网", win.bencidefen.text);
+        Assert.Equal("未联网", win.chaoyuepaiming.text);
+        Assert.True(win.weilianwang[0].activeSelf);
+        Host.RunSeconds(1);
+        Assert.False(cover.activeSelf);
+
+        Scenes.NetLobby();
+        shezhi_panel_Script shezhi = Scenes.Shezhi();
+        Host.Run(1);
+        shezhi.setTop(1);
+        Tap.Click(Find(shezhi, "queding"));
+        Assert.True(cover.activeSelf);
+        Assert.True(Until(() => Tip("网络不可用，请联网后再试！")));
+        Assert.False(cover.activeSelf);
+    }
+
+    [Fact]
+    public void NoNetworkGivesMinusTwoWithoutARequest()
+    {
+        Boot();
+        HUDControl hud = Scenes.NetLobby();
+        Assert.True(Until(() => GameBean.upDataMyRank));
+        int sent = server.Received.Count;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        hud.openFankui(true);
+        Assert.True(GameBean.upDataFankui);
+        Assert.True(Until(() => !GameBean.upDataFankui));
+        Assert.True(Tip("网络不可用，请联网后再试！"));
+        GameBean.severTime = "01/01/2016";
+        MyHttp.Instance.StartCoroutine(MyHttp.Instance.GetSeverTime());
+        Host.Run(2);
+        Assert.Equal("01/01/2016", GameBean.severTime);
+        Assert.Equal(sent, server.Received.Count);
     }
 }

@@ -21,6 +21,7 @@ public class SdkControl : MonoBehaviour
     {
         MyHttp.Instance.StartCoroutine(MyHttp.Instance.GetRegister());
         MyHttp.Instance.GetCS_new();
+        MyHttp.Instance.StartCoroutine(MyHttp.Instance.GetNotice());
     }
 
     /// <summary>
