@@ -15,7 +15,7 @@ public static partial class Scenes
             Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
             if (f.DeclaringType.Assembly == typeof(Component).Assembly || !(t.Namespace ?? "").StartsWith("UnityEngine") || !typeof(UnityEngine.Object).IsAssignableFrom(t)
                 || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(c) is UnityEngine.Object o && o || f.FieldType.IsArray && f.GetValue(c) != null) continue;
-            Transform holder = typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject) ? Child(f.Name, c.transform).transform : null;
+            Transform holder = typeof(Component).IsAssignableFrom(t) || t == typeof(GameObject) ? UI(f.Name, c.transform).transform : null;
             if (!f.FieldType.IsArray) { f.SetValue(c, Holder(t, f.Name, holder)); continue; }
             Array a = Array.CreateInstance(t, holder == null ? 9 : 5);
             for (int i = 0; i < a.Length; i++) a.SetValue(Holder(t, f.Name + i, holder), i);
@@ -27,19 +27,11 @@ public static partial class Scenes
     static object Holder(Type t, string name, Transform holder)
     {
         if (holder == null) return Activator.CreateInstance(t);
-        GameObject go = Child(name, holder);
+        GameObject go = UI(name, holder);
         if (t != typeof(GameObject)) return typeof(Transform).IsAssignableFrom(t) ? go.transform : (object)go.AddComponent(t);
         go.AddComponent<Image>();
-        Child("text", go.transform, typeof(Text));
-        Child("icon", go.transform, typeof(Image));
-        return go;
-    }
-
-    public static GameObject Child(string name, Transform parent, params Type[] types)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        foreach (Type t in types) go.AddComponent(t);
+        UI("text", go.transform, typeof(Text));
+        UI("icon", go.transform, typeof(Image));
         return go;
     }
 
@@ -47,19 +39,12 @@ public static partial class Scenes
     public static T Panel<T>(string path, Action<T> before = null) where T : Component
     {
         GameObject root = Inactive(typeof(T).Name, null, typeof(RectTransform));
-        Child("bg", root.transform, typeof(openZijiemian));
+        UI("bg", root.transform, typeof(openZijiemian));
         T panel = root.AddComponent<T>();
         if (before != null) before(panel);
         Fill(panel);
         if (path != null) Resources.Register(path, root);
         return panel;
-    }
-
-    public static Button Button(Transform parent, string name, UnityAction onClick)
-    {
-        Button b = Child(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
-        b.onClick.AddListener(onClick);
-        return b;
     }
 
     static T Show<T>(T panel, Transform parent) where T : Component
@@ -69,23 +54,17 @@ public static partial class Scenes
         return panel;
     }
 
-    /// <summary>The network wait overlay the resident object holds: the dimmed cover with its spinner.</summary>
-    public static netWaitingScript NetWaiting(Transform parent)
-    {
-        netWaitingScript wait = Child("netWaiting", parent).AddComponent<netWaitingScript>();
-        wait.obj = Child("obj", wait.transform);
-        wait.dengdai = Child("dengdai", wait.obj.transform);
-        Child("quan", wait.dengdai.transform);
-        wait.obj.SetActive(false);
-        return wait;
-    }
-
-    /// <summary>The lobby objects the server's replies land in: the HUD, the honour stone, the lobby camera with the wheel bear, the lottery notice list and the rank building; and the panel prefabs they open.</summary>
+    /// <summary>The lobby objects the server's replies land in: the HUD with its network wait overlay, the honour stone, the lobby camera with the wheel bear, the lottery notice list and the rank building; and the panel prefabs they open.</summary>
     public static HUDControl NetLobby()
     {
         GameObject canvas = Inactive("Canvas", null, typeof(RectTransform));
         HUDControl hud = Fill(canvas.AddComponent<HUDControl>());
         hud.topPanel.gameObject.SetActive(false);
+        netWaitingScript wait = UI("netWaiting", canvas.transform).AddComponent<netWaitingScript>();
+        wait.obj = UI("obj", wait.transform);
+        wait.dengdai = UI("dengdai", wait.obj.transform);
+        UI("quan", wait.dengdai.transform);
+        wait.obj.SetActive(false);
 
         GameObject stone = Inactive("HonorStone");
         HonorStoneRank hs = stone.AddComponent<HonorStoneRank>();
@@ -109,7 +88,7 @@ public static partial class Scenes
             cm.turntableBear.animation.AddClip(new AnimationClip { name = s, length = 2 }, s);
         Fill(cm.turntableBear);
 
-        NoticePlat np = Child("NoticePlat", canvas.transform).AddComponent<NoticePlat>();
+        NoticePlat np = UI("NoticePlat", canvas.transform).AddComponent<NoticePlat>();
         np.item = Panel<NoticeItem>("Prefabs/UI/Lobby/jubaopen/NoticeItem").gameObject;
 
         leyuanScript leyuan = Inactive("leyuan").AddComponent<leyuanScript>();
@@ -120,21 +99,21 @@ public static partial class Scenes
             p.fujianObj = new Image[2];
             for (int i = 0; i < 2; i++)
             {
-                p.fujianObj[i] = Child("fujian" + i, p.transform, typeof(Image)).GetComponent<Image>();
-                Child("num", p.fujianObj[i].transform);
-                Child("yilingqu", p.fujianObj[i].transform);
-                Child("duigou", p.fujianObj[i].transform);
+                p.fujianObj[i] = UI<Image>("fujian" + i, p.transform);
+                UI("num", p.fujianObj[i].transform);
+                UI("yilingqu", p.fujianObj[i].transform);
+                UI("duigou", p.fujianObj[i].transform);
             }
-            p.shanchuButton = Button(p.transform, "shanchu", p.shanchu).gameObject;
+            p.shanchuButton = Btn("shanchu", p.transform, p.shanchu);
         });
-        Panel<shanchuMail_panel_Script>("Prefabs/UI/Lobby/shezhi/shanchuMail_panel", p => Button(p.transform, "queding", p.queding));
-        Panel<leyuan_panel_Script>("Prefabs/UI/Lobby/rank/leyuan_panel", p => Button(p.transform, "setName", p.setName));
+        Panel<shanchuMail_panel_Script>("Prefabs/UI/Lobby/shezhi/shanchuMail_panel", p => Btn("queding", p.transform, p.queding));
+        Panel<leyuan_panel_Script>("Prefabs/UI/Lobby/rank/leyuan_panel", p => Btn("setName", p.transform, p.setName));
         Panel<rankObj_Script>("Prefabs/UI/Lobby/rank/rank_obj");
-        Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel", p => Button(p.transform, "queding", p.queding));
-        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel", p => Button(p.transform, "tijiao", p.tijiao));
+        Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel", p => Btn("queding", p.transform, p.queding));
+        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel", p => Btn("tijiao", p.transform, p.tijiao));
         GameObject item = Inactive("fankuiItem", null, typeof(RectTransform), typeof(Text), typeof(fankuiItem_Script));
-        Child("time", item.transform, typeof(Text));
-        Child("id", item.transform, typeof(Text));
+        UI("time", item.transform, typeof(Text));
+        UI("id", item.transform, typeof(Text));
         Resources.Register("Prefabs/UI/Lobby/fankuiItem", item);
         Panel<paomadengScript>("Prefabs/UI/Lobby/jubaopen/paomadeng");
         Panel<levelInfo_Script>("Prefabs/UI/Map/levelInfo_panel");
@@ -153,17 +132,17 @@ public static partial class Scenes
     {
         shezhi_panel_Script p = Panel<shezhi_panel_Script>(null, s =>
         {
-            GameObject content = Child("content", s.transform);
-            s.youjianObj = Child("youjian", Child("mail", content.transform).transform);
-            s.listParent = Child("list", s.youjianObj.transform).transform;
-            Child("zanwu", s.youjianObj.transform);
-            Button(s.youjianObj.transform, "yijianshanchu", s.yijianshanchu);
-            Button(s.youjianObj.transform, "yijianlingqu", s.yijianlingqu);
-            s.duihuanObj = Child("duihuan", Child("cdk", content.transform).transform);
-            s.duihuanma = Child("duihuanma", s.duihuanObj.transform, typeof(InputField)).GetComponent<InputField>();
-            Button(s.duihuanObj.transform, "queding", s.duihuan);
-            s.shezhiObj = Child("shezhi", Child("set", content.transform).transform);
-            s.guanyuObj = Child("guanyu", Child("about", content.transform).transform);
+            GameObject content = UI("content", s.transform);
+            s.youjianObj = UI("youjian", UI("mail", content.transform).transform);
+            s.listParent = UI("list", s.youjianObj.transform).transform;
+            UI("zanwu", s.youjianObj.transform);
+            Btn("yijianshanchu", s.youjianObj.transform, s.yijianshanchu);
+            Btn("yijianlingqu", s.youjianObj.transform, s.yijianlingqu);
+            s.duihuanObj = UI("duihuan", UI("cdk", content.transform).transform);
+            s.duihuanma = UI<InputField>("duihuanma", s.duihuanObj.transform);
+            Btn("queding", s.duihuanObj.transform, s.duihuan);
+            s.shezhiObj = UI("shezhi", UI("set", content.transform).transform);
+            s.guanyuObj = UI("guanyu", UI("about", content.transform).transform);
         });
         return Show(p, HUDControl.Instance.parent1);
     }
@@ -171,19 +150,7 @@ public static partial class Scenes
     /// <summary>The lottery wheel panel of the lobby.</summary>
     public static jubaopen_panel_Script Jubaopen()
     {
-        jubaopen_panel_Script p = Panel<jubaopen_panel_Script>(null, j => Button(j.transform, "choujiang", () => j.choujiang1(true)));
+        jubaopen_panel_Script p = Panel<jubaopen_panel_Script>(null, j => Btn("choujiang", j.transform, () => j.choujiang1(true)));
         return Show(p, HUDControl.Instance.parent);
-    }
-
-    /// <summary>The level's win panel (the prefab in GameHUDControl.winPanel) and the stage manager the level holds.</summary>
-    public static GameObject WinPanel()
-    {
-        new GameObject("StageManager").AddComponent<StageManager>();
-        return Panel<WinScript>("Prefabs/UI/GameHUD/winPanel", w =>
-        {
-            w.chaoyuepaiming = Child("chaoyuepaiming", Child("chaoyue", Child("chaoyuePanel", w.transform).transform).transform, typeof(Text)).GetComponent<Text>();
-            w.tiaozhan2 = Child("tiaozhan2", w.transform);
-            for (int i = 0; i < 9; i++) Child("line" + i, w.tiaozhan2.transform);
-        }).gameObject;
     }
 }

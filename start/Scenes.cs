@@ -30,7 +30,7 @@ public static partial class Scenes
         return gsl;
     }
 
-    /// <summary>The resident object of the first scene: FrameworkInit with MyHttp and the managers it serves, GameData, GameBean, Music, SoundRes, MyTips and the network wait overlay.</summary>
+    /// <summary>The resident object of the first scene: FrameworkInit with MyHttp and the managers it serves, GameData, GameBean, Music, SoundRes and MyTips.</summary>
     public static FrameworkInit Resident(LoadLevel.SceneName startScene)
     {
         GameObject go = Inactive("FrameworkInit");
@@ -56,7 +56,6 @@ public static partial class Scenes
         tips.tips = Prefab("tips", typeof(Text));
         tips.chengjiuTips = Prefab("chengjiuTips", typeof(Text));
         tips.downTips = Prefab("downTips", typeof(Text));
-        NetWaiting(go.transform);
         go.SetActive(true);
         Directory.CreateDirectory(FrameworkInit.downPath);
         return fi;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -28,11 +29,17 @@ public class ServerTests : SceneTest
         state = server.State;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
         chongshiScript.type = -1;
+        HUDControl.gameBack = false;
         GameBean.upDataMail = GameBean.upDataMyRank = GameBean.upDataRank = GameBean.upDataFankui = false;
     }
 
+    // The profile's values as the process started, put back after each test.
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
     public override void Dispose()
     {
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -307,21 +314,32 @@ public class ServerTests : SceneTest
         Assert.Same(info.rank[0], rows[0].rankNum.sprite);
     }
 
+    // From the lobby, enters level 1 in challenge mode as the lobby does, and wins it with the given time, kills and gems.
+    static WinScript Win(int time, int kill, int gems)
+    {
+        Assert.True(Until(() => ActivityManager.Instance.activity_WZDW != null));
+        Host.Run(20);
+        GameBean.levelType = 1;
+        GameBean.guanID = 0;
+        LoadLevel.LoadScene("Level0_0");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_0", 500));
+        Host.Run(5);
+        levelBean b = GameBean.levelBean[0];
+        b.tiaozhanTime[1] = time;
+        b.kill[1] = kill;
+        b.baoshi[1] = gems;
+        GameBean.heroDefenLv[0] = 0;
+        UnityEngine.Object.FindObjectOfType<GameHUDControl>().openWin();
+        return WinScript.Instance;
+    }
+
     [Fact]
     public void ChallengeWinUploadsTheScoreAndShowsRankRewardAndTheNextToBeat()
     {
-        Boot();
-        Assert.True(Until(() => ActivityManager.Instance.activity_WZDW != null));
-        GameBean.levelType = 1;
-        GameBean.guanID = 0;
-        GameBean.heroDefenLv[0] = 0;
         GameBean.wangzheduanweiRank = -1;
-        levelBean bean = GameBean.levelBean[0];
-        bean.tiaozhanTime[1] = 100;
-        bean.kill[1] = 20;
-        bean.baoshi[1] = 25;
+        Lobby();
         int diamond = GameBean.diamond;
-        WinScript win = GameData.openHUD(Scenes.WinPanel(), null, 0).GetComponent<WinScript>();
+        WinScript win = Win(100, 20, 25);
         Assert.True(Until(() => win.paiming.text == "2"));
         Assert.Equal(new[] { "2500", "2500", "1", "熊大", "3000" }, Texts(win.zongdefen2, win.zuigaodefen, win.chaoyuepaiming, win.nicheng, win.jifen));
         Assert.Equal("10", win.jiangli[0].GetComponentInChildren<Text>().text);
@@ -412,14 +430,20 @@ public class ServerTests : SceneTest
     [Fact]
     public void ServerDownGivesMinusOneAndTheWaitOverlayGivesUpAfterTenSeconds()
     {
-        Boot();
-        Assert.True(Until(() => ActivityManager.Instance.activity_WZDW != null));
+        Lobby();
         Host.Run(20);
-        GameBean.levelType = 1;
-        GameBean.guanID = 0;
-        GameObject cover = netWaitingScript.Instance.obj;
         server.Stop();
-        WinScript win = GameData.openHUD(Scenes.WinPanel(), null, 0).GetComponent<WinScript>();
+        shezhi_panel_Script shezhi = Scenes.Shezhi();
+        Host.Run(1);
+        shezhi.setTop(1);
+        Tap.Click(Find(shezhi, "queding"));
+        GameObject cover = netWaitingScript.Instance.obj;
+        Assert.True(cover.activeSelf);
+        Assert.True(Until(() => Tip("网络不可用，请联网后再试！")));
+        Assert.False(cover.activeSelf);
+
+        WinScript win = Win(100, 20, 25);
+        cover = netWaitingScript.Instance.obj;
         int n = 0;
         Until(() => ++n > 25);
         Host.RunSeconds(3.5f);
@@ -429,15 +453,6 @@ public class ServerTests : SceneTest
         Assert.Equal(new[] { "未联网", "未联网" }, Texts(win.bencidefen, win.chaoyuepaiming));
         Assert.True(win.weilianwang[0].activeSelf);
         Host.RunSeconds(1);
-        Assert.False(cover.activeSelf);
-
-        Scenes.NetLobby();
-        shezhi_panel_Script shezhi = Scenes.Shezhi();
-        Host.Run(1);
-        shezhi.setTop(1);
-        Tap.Click(Find(shezhi, "queding"));
-        Assert.True(cover.activeSelf);
-        Assert.True(Until(() => Tip("网络不可用，请联网后再试！")));
         Assert.False(cover.activeSelf);
     }
 
