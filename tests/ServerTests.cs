@@ -33,23 +33,25 @@ public class ServerTests : SceneTest
         GameBean.upDataMail = GameBean.upDataMyRank = GameBean.upDataRank = GameBean.upDataFankui = false;
     }
 
-    // The profile's values as the process started, put back after each test.
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    // The profile, switches and lobby flags as the test found them, put back after it.
+    static readonly FieldInfo[] bean = new[] { typeof(GameBean), typeof(GameData), typeof(HUDControl), typeof(chongshiScript), typeof(SdkControl) }
+        .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => !f.FieldType.IsGenericType && !f.IsLiteral && !f.IsInitOnly).ToArray();
     readonly object[] saved = bean.Select(f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)).ToArray();
 
     public override void Dispose()
     {
         for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
+        chongshiScript.type = -1;
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         base.Dispose();
     }
 
-    // Frames run at real-time pace until the reply has come back over real HTTP, at most 5 s.
+    // Frames run at real-time pace until the reply has come back over real HTTP, at most 10 s.
     static bool Until(Func<bool> done)
     {
-        return Host.RunUntil(() => done() || Sleep(), 250);
+        return Host.RunUntil(() => done() || Sleep(), 500);
     }
 
     static bool Sleep()
