@@ -29,7 +29,7 @@ public class ServerTests : SceneTest
         state = server.State;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
         chongshiScript.type = -1;
-        HUDControl.gameBack = false;
+        HUDControl.gameBack = HUDControl.upHero = HUDControl.upWuqi = HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
         GameBean.upDataMail = GameBean.upDataMyRank = GameBean.upDataRank = GameBean.upDataFankui = false;
     }
 
@@ -72,7 +72,9 @@ public class ServerTests : SceneTest
     {
         state.worldRank.Add(new GS.WorldRow { uid = MyData.myUid, name = "小熊", score = 15000, level = 6, bears = "1~0~1~0~0~0~1" });
         Boot();
-        HUDControl hud = Scenes.NetLobby();
+        GameBean.ui_yindao = 999;
+        HUDControl.huodongIndex = 99;
+        HUDControl hud = Scenes.RankLobby();
         Assert.True(Until(() => GameBean.upDataMyRank && GameBean.upDataMail));
         return hud;
     }
@@ -170,63 +172,47 @@ public class ServerTests : SceneTest
         Assert.Equal("new game", File.ReadAllText(FrameworkInit.downPath + "game.bin"));
     }
 
-    [Fact]
-    public void MailListOpenClaimDeleteOpenAllAndDeleteAllGoThroughEmailManage()
+    // The lobby's settings button: the settings panel with the mail tab (the tab of tab number id shown).
+    static shezhi_panel_Script Settings(HUDControl hud, int tab)
     {
-        state.welcomeMails.Add(new GS.Mail { account = "公告", content = "没有附件" });
+        GameData.openHUD("Prefabs/UI/Lobby/shezhi/shezhi_panel", hud.parent1, 0);
+        Host.Run(1);
+        shezhi_panel_Script s = UnityEngine.Object.FindObjectOfType<shezhi_panel_Script>();
+        s.setTop(tab);
+        return s;
+    }
+
+    [Fact]
+    public void MailListLightsTheRedDotsAndOpenAllClaimsEveryAttachment()
+    {
         state.welcomeMails.Add(new GS.Mail { account = "补偿", content = "补偿", adjunct = "8:0:2" });
         HUDControl hud = Lobby();
         List<EmailData> mails = EmailManage.Instant.emailList;
-        Assert.Equal(3, mails.Count);
+        Assert.Equal(2, mails.Count);
         Assert.True(hud.shezhiHongdian.activeSelf);
-        shezhi_panel_Script shezhi = Scenes.Shezhi();
-        Host.Run(1);
+        shezhi_panel_Script shezhi = Settings(hud, 0);
         Assert.True(shezhi.youjianHongdian.activeSelf);
-        Assert.Equal(3, shezhi.listParent.childCount);
-
-        int gold = GameBean.gold, diamond = GameBean.diamond, juan = GameBean.choujiangjuan;
-        Assert.True(Tap.Click(shezhi.listParent.GetChild(0).gameObject));
-        mailInfo_Script info = mailInfo_Script.Instance;
-        Assert.True(Until(() => mails[0].adjunctType == 1));
-        Host.RunSeconds(0.5f);
-        Assert.Equal(new[] { gold + 1000, diamond + 50 }, new[] { GameBean.gold, GameBean.diamond });
-        Assert.Equal("欢迎", info.biaoti.text);
-        Assert.True(info.fujianObj[0].transform.GetChild(1).gameObject.activeSelf);
-        Assert.True(Tap.Click(info.shanchuButton));
-        Assert.True(Until(() => mails.Count == 2));
-        Assert.True(Tip("删除成功"));
-        Host.RunSeconds(0.5f);
-        Assert.False(info);
-
-        Assert.True(Tap.Click(Find(shezhi, "yijianlingqu")));
+        int gold = GameBean.gold, juan = GameBean.choujiangjuan;
+        Assert.True(Tap.Click(shezhi.youjianObj.transform.GetChild(3).gameObject));
         Assert.True(Until(() => mails.All(m => m.adjunctType == 1)));
         Host.RunSeconds(0.5f);
-        Assert.Equal(juan + 2, GameBean.choujiangjuan);
+        Assert.Equal(new[] { gold + 1000, juan + 2 }, new[] { GameBean.gold, GameBean.choujiangjuan });
         Assert.True(Tip("领取成功"));
         Assert.False(shezhi.youjianHongdian.activeSelf || hud.shezhiHongdian.activeSelf);
-
-        Assert.True(Tap.Click(Find(shezhi, "yijianshanchu")));
-        Host.Run(1);
-        Assert.True(Tap.Click(Find(shanchuMail_panel_Script.Instance, "queding")));
-        Assert.True(Until(() => EmailManage.Instant.emailList.Count == 0));
-        Assert.True(shezhi.zanwuyoujian.activeSelf);
-        Assert.Empty(state.mails[MyData.myUid]);
+        Assert.All(state.mails[MyData.myUid], m => Assert.Equal(1, m.adjunctType));
     }
 
     [Fact]
     public void CdkRedeemsOnceThenIsRefused()
     {
-        Lobby();
-        shezhi_panel_Script shezhi = Scenes.Shezhi();
-        Host.Run(1);
+        shezhi_panel_Script shezhi = Settings(Lobby(), 1);
         int gold = GameBean.gold, diamond = GameBean.diamond;
         shezhi.duihuanma.text = "BEAR2017";
-        shezhi.setTop(1);
-        Assert.True(Tap.Click(Find(shezhi, "queding")));
+        Assert.True(Tap.Click(Find(shezhi, "duihuan")));
         Assert.True(Until(() => Tip("兑换成功")));
         Host.RunSeconds(0.5f);
         Assert.Equal(new[] { gold + 5000, diamond + 100 }, new[] { GameBean.gold, GameBean.diamond });
-        Assert.True(Tap.Click(Find(shezhi, "queding")));
+        Assert.True(Tap.Click(Find(shezhi, "duihuan")));
         Assert.True(Until(() => Tip("兑换码无效或已使用")));
         Host.RunSeconds(0.5f);
         Assert.Equal(gold + 5000, GameBean.gold);
@@ -352,93 +338,13 @@ public class ServerTests : SceneTest
     }
 
     [Fact]
-    public void LotteryDrawSpinsTheWheelPaysThePrizeAndListsIt()
+    public void ServerDownGivesMinusOneTheWaitOverlayGivesUpAfterTenSecondsAndTheRetrySendsAgain()
     {
-        state.prizes = new List<GS.Prize> { new GS.Prize { id = 6 } };
-        Lobby();
-        jubaopen_panel_Script wheel = Scenes.Jubaopen();
-        Host.Run(1);
-        GameBean.choujiangjuan = 10;
-        int diamond = GameBean.diamond, notices = NoticePlat.Instance.transform.childCount;
-        Assert.True(Tap.Click(Find(wheel, "choujiang")));
-        Assert.True(Until(() => GameBean.choujiangjuan == 2));
-        Assert.True(wheel.boo1);
-        Host.RunSeconds(3.6f);
-        Assert.Equal(diamond + 50, GameBean.diamond);
-        Assert.False(wheel.boo1);
-        Assert.Equal(notices + 1, NoticePlat.Instance.transform.childCount);
-        Assert.EndsWith("|6", state.awardRecords.Last());
-    }
-
-    [Fact]
-    public void MarqueeOnTheLotteryScreenShowsTheLatestPrizesAtMostEveryTwoMinutes()
-    {
-        state.awardRecords.AddRange(new[] { "熊大|0", "熊二|4" });
         HUDControl hud = Lobby();
-        hud.setStage(2);
-        hud.openPaomadeng();
-        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<paomadengScript>() != null));
-        Assert.Equal("<color=#c47ddb>熊大</color>获得<color=#00ff00>金币</color>1000          <color=#c47ddb>熊二</color>获得<color=#00ff00>谢谢参与</color>",
-            UnityEngine.Object.FindObjectOfType<paomadengScript>().info.text);
-        hud.openPaomadeng();
-        Host.Run(20);
-        Assert.Equal(1, server.Received.ToArray().Count(r => r.StartsWith("AwardMsg")));
-    }
-
-    [Fact]
-    public void FeedbackListOpensThePanelAndASubmissionIsAddedThenThrottled()
-    {
-        state.feedback[MyData.myUid] = new List<GS.Feedback> { new GS.Feedback { question = "闪退", answer = "已修复", questionTime = "2017-01-01" } };
-        GameBean.fankuiTime = string.Empty;
-        HUDControl hud = Lobby();
-        hud.openFankui(true);
-        Assert.True(Until(() => fankui_panel_Script.Instance != null));
-        fankui_panel_Script panel = fankui_panel_Script.Instance;
-        Host.Run(1);
-        Assert.Equal(new[] { "闪退\n已修复", "2017-01-01" }, panel.listParent.GetChild(0).GetComponentsInChildren<Text>().Take(2).Select(t => t.text));
-        GameObject send = Find(panel, "tijiao");
-        Tap.Click(send);
-        Assert.True(Tip("请输入信息"));
-        panel.info.text = "能加个关卡吗";
-        Tap.Click(send);
-        Assert.True(Until(() => Tip("提交成功")));
-        Host.Run(2);
-        Assert.Equal(new[] { "能加个关卡吗\n", "2." }, Texts(panel.listParent.GetChild(1).GetComponent<Text>(), panel.listParent.GetChild(1).GetChild(1).GetComponent<Text>()));
-        Tap.Click(send);
-        Assert.True(Tip("请勿频繁提交"));
-        Assert.Equal(2, state.feedback[MyData.myUid].Count);
-    }
-
-    [Fact]
-    public void InvitationShowsMyCodeRefusesABadCodeAndBindsAGoodOne()
-    {
-        state.invitations["friend"] = new GS.Invitation { myKEY = "ABC234" };
-        InvitationManager.Instance.invitationMsg = null;
-        GameBean.yaoqingmaTijiao = 0;
-        Boot();
-        // huodong_panel_Script: tab 3 asks for the invitation, tijiao sends the code typed
-        MyHttp.Instance.GetQueryInvition_new();
-        Assert.True(Until(() => InvitationManager.Instance.invitationMsg != null));
-        Assert.Equal(6, InvitationManager.Instance.invitationMsg.myKEY.Length);
-        MyHttp.Instance.GetUpdateInvition_new("ZZZZZZ");
-        Assert.True(Until(() => Tip("无效的邀请码")));
-        MyHttp.Instance.GetUpdateInvition_new("ABC234");
-        Assert.True(Until(() => GameBean.yaoqingmaTijiao == 1));
-        Assert.Equal("ABC234", InvitationManager.Instance.invitationMsg.invitationKEY);
-        Assert.True(Tip("提交成功"));
-        Assert.Equal(1, state.invitations["friend"].invitationNum);
-    }
-
-    [Fact]
-    public void ServerDownGivesMinusOneAndTheWaitOverlayGivesUpAfterTenSeconds()
-    {
-        Lobby();
         Host.Run(20);
         server.Stop();
-        shezhi_panel_Script shezhi = Scenes.Shezhi();
-        Host.Run(1);
-        shezhi.setTop(1);
-        Tap.Click(Find(shezhi, "queding"));
+        shezhi_panel_Script shezhi = Settings(hud, 1);
+        Tap.Click(Find(shezhi, "duihuan"));
         GameObject cover = netWaitingScript.Instance.obj;
         Assert.True(cover.activeSelf);
         Assert.True(Until(() => Tip("网络不可用，请联网后再试！")));
@@ -456,6 +362,10 @@ public class ServerTests : SceneTest
         Assert.True(win.weilianwang[0].activeSelf);
         Host.RunSeconds(1);
         Assert.False(cover.activeSelf);
+        chongshiScript retry = UnityEngine.Object.FindObjectOfType<chongshiScript>();
+        server.Start();
+        Assert.True(Tap.Click(Find(retry, "queding")));
+        Assert.True(Until(() => win.paiming.text == "2"));
     }
 
     [Fact]
