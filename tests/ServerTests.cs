@@ -42,6 +42,7 @@ public class ServerTests : SceneTest
     {
         for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         chongshiScript.type = -1;
+        EmailManage.Instant.emailList.Clear();
         server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
