@@ -61,6 +61,25 @@ public class BattlePlayer : MonoBehaviour
         transform.eulerAngles = new Vector3(0, 90 * dir, 0);
     }
 
+    //t在主角右边返回1 左边返回-1
+    public int CheckHorizontal(Transform t)
+    {
+        return t.position.x > transform.position.x ? 1 : -1;
+    }
+
+    //踩怪的伤害
+    public int GetAttack2()
+    {
+        return GameBean.heroAttLv[GameRunSetting.getBearID()] * 10;
+    }
+
+    //踩到怪物头顶后弹起
+    public void Stampede()
+    {
+        moveDirection.y = jumpSpeed;
+        GetCurrentSkin().FSM.ChangeState(U_STATE.JUMP);
+    }
+
     public int GetMoveDirectionX(float x)
     {
         return x > 0 ? 1 : x < 0 ? -1 : 0;
