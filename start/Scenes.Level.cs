@@ -39,6 +39,7 @@ public static partial class Scenes
         stick.handBat = Hit("handBat", stick.transform, "PlayerAttack");
         bp.weapons[1].attackBox = Hit("gouzhua", bp.weapons[1].transform, "weaponGouZhua");
         bp.weapons[3].attackBox = Hit("xichenqi", bp.weapons[3].transform, "weaponXiChenQi");
+        (((CleanerBear)bp.weapons[3]).boxFirePoint = Part("boxFirePoint", bp.weapons[3].transform).transform).localPosition = new Vector3(0, 0.7f, 0.5f);
         for (int i = 0; i < 4; i++)
             if (i == 2 || GameRunSetting.getBearID() == (int)BearType.umbrella) Umbrella(bp.weapons[i]);
         StageManager sm = new GameObject("StageManager").AddComponent<StageManager>();
@@ -52,7 +53,7 @@ public static partial class Scenes
         GameObject bullet = Asset("Bullet_bear_Attackdan_Pre", typeof(SphereCollider), typeof(Bullet_bear_Attackdan));
         GameObject xichen = Asset("Bullet_Player_XiChenQi_Pre", typeof(SphereCollider), typeof(BulletBasePlayer));
         xichen.GetComponent<BulletBasePlayer>().speed = 10;
-        Pool("bullet_pool", bullet, xichen).gameObject.AddComponent<BulletPoolMananger>();
+        Pool("bullet_pool", EnemyBullets().Prepend(xichen).Prepend(bullet).ToArray()).gameObject.AddComponent<BulletPoolMananger>();
         GameObject[] effs = Enum.GetNames(typeof(EffType)).Select(n => Asset(n)).ToArray();
         Pool("eff_pool", effs.Append(Asset("Follow_None", typeof(FollowObjectEffect))).ToArray()).gameObject.AddComponent<EffectConsole>();
 

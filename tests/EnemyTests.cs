@@ -1,0 +1,110 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class EnemyTests : SceneTest
+{
+    GameHUDControl hud;
+    BattlePlayer bear;
+
+    // Boots, then enters level guan through the loading scene as the lobby does; the bear stands at x 0 facing right.
+    void Enter(int guan = 3, int bearID = 0)
+    {
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
+        GameBean.setbaoxiangType(0);
+        GameBean.wuqi = new[] { 1, 1, 1, 1 };
+        GameBean.guanID = guan;
+        GameBean.levelType = 0;
+        GameBean.ui_yindao = 300;
+        GameRunSetting.setBearID(bearID, false);
+        LoadLevel.LoadScene("Level0_" + guan);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
+        Host.Run(5);
+        hud = GameHUDControl.Instance;
+        bear = StageManager.Instance.GetPlayer();
+        max = Hp;
+    }
+
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
+    public override void Dispose()
+    {
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
+        GameRunSetting.reset();
+        Input.SetAxis("Horizontal", 0);
+        InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;
+        base.Dispose();
+    }
+
+    int max;
+    int Hp => hud.getHeroHp();
+
+    static bool Till(System.Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
+
+    [Fact]
+    public void DaiMengPatrolsNoticesTheBearRunsAtItAndStrikes()
+    {
+        Enter();
+        Random.InitState(2);
+        Enemy_DaiMeng d = Scenes.DaiMeng(new Vector3(7, 0, 0));
+        Assert.True(Till(() => d.GetEnemyDir() == -1));
+        Assert.InRange(d.transform.position.x, 11.8f, 12.3f);
+        Assert.Equal(180, d.transform.eulerAngles.y, 1);
+        Assert.True(Till(() => d.state == ActionStateEnemy.faxian01));
+        Assert.True(d.bq_eff.obj_AllBQ[1].activeSelf);
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(ActionStateEnemy.attack01, d.state);
+        Assert.Equal(max - 10, Hp);
+        Assert.True(d.obj_effAll.transform.GetChild(0).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BurrowedDaiMengIgnoresHitsAndComesOutWhenTheBearLeaves()
+    {
+        Enter();
+        Random.InitState(1);
+        Enemy_DaiMeng d = Scenes.DaiMeng(new Vector3(7, 0, 0));
+        Assert.True(Till(() => d.state == ActionStateEnemy.taozouidle01, 15));
+        Assert.False(d.DaiMengHealthUI.activeSelf || d.caitaBox.gameObject.activeSelf);
+        Assert.True(d.obj_effAll.transform.GetChild(1).gameObject.activeSelf);
+        Host.Run(1);
+        d.UnAttack(30);
+        Assert.Equal(d.hpMax, d.hp);
+        Input.SetAxis("Horizontal", -1);
+        Assert.True(Till(() => d.state == ActionStateEnemy.zuanchulai01));
+        Input.SetAxis("Horizontal", 0);
+        Assert.True(Till(() => d.state == ActionStateEnemy.run01));
+        Host.Run(1);
+        Assert.True(d.caitaBox.gameObject.activeSelf && d.DaiMengHealthUI.activeSelf);
+        Assert.Equal(max, Hp);
+    }
+
+    Bullet_enemy_duqidan Bubble() => Object.FindObjectsOfType<Bullet_enemy_duqidan>().SingleOrDefault(b => b.isPlay);
+
+    [Fact]
+    public void MoguPatrolsSeesTheBearAndItsPoisonBubbleBurstsOnIt()
+    {
+        Enter();
+        Enemy_Mogu m = Scenes.Mogu(new Vector3(8, 0, 0));
+        Assert.True(Till(() => m.state == ActionStateEnemy.faxian01));
+        Assert.InRange(m.transform.position.x, 5.5f, 6.4f);
+        Assert.True(Till(() => Bubble() != null));
+        Assert.Equal(ActionStateEnemy.attack01, m.state);
+        Bullet_enemy_duqidan b = Bubble();
+        Assert.Equal(-1, b.dir);
+        Assert.True(Till(() => b.bullet_animation.isPlaying));
+        Assert.InRange(b.transform.position.x, 0, 1);
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(max - 8, Hp);
+        Assert.Equal(1, bear.GetDirection());
+        Assert.True(Till(() => !b.gameObject.activeSelf));
+        Assert.True(Till(() => !m.animation.IsPlaying("attack01") && !m.animation.IsPlaying("faxian01")));
+    }
+}
