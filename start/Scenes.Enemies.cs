@@ -88,7 +88,7 @@ public static partial class Scenes
 
     static GameObject Touch(string name, Transform root) { return Box(name, root, new Vector3(0, 0.5f, 0), new Vector3(1.1f, 0.9f, 1.1f), typeof(EnemyAttack)); }
 
-    static EnemyTriggerBox Eye(Transform root, float reach) { return Box("EnemyTriggerBox", root, new Vector3(reach / 2, 0.5f, 0), new Vector3(reach, 2, 1)).AddComponent<EnemyTriggerBox>(); }
+    static EnemyTriggerBox Eye(Transform root, float reach) { return Box("EnemyTriggerBox", root, new Vector3(reach / 2 - 0.25f, 0.5f, 0), new Vector3(reach + 0.5f, 2, 1)).AddComponent<EnemyTriggerBox>(); }
 
     static FaXianBox FarEye(Transform root) { return Box("FaXianBox", root, new Vector3(2.5f, 0.5f, 0), new Vector3(7, 2, 1)).AddComponent<FaXianBox>(); }
 

@@ -107,4 +107,82 @@ public class EnemyTests : SceneTest
         Assert.True(Till(() => !b.gameObject.activeSelf));
         Assert.True(Till(() => !m.animation.IsPlaying("attack01") && !m.animation.IsPlaying("faxian01")));
     }
+
+    [Fact]
+    public void CiWeiNoticesTheBearChargesIntoItAndChargesAgainWhileItStays()
+    {
+        Enter();
+        Enemy_CiWei c = Scenes.CiWei(new Vector3(9, 0, 0));
+        Assert.True(Till(() => c.state == ActionStateEnemy.attack01));
+        Assert.InRange(c.transform.position.x, 5, 5.6f);
+        Host.Run(1);
+        Assert.True(c.EffObj[0].isPlaying);
+        c.UnAttack(10);
+        Assert.Equal(c.hpMax, c.hp);
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(max - 12, Hp);
+        Assert.Equal(1, bear.GetDirection());
+        Assert.True(Till(() => c.state == ActionStateEnemy.faxian01));
+        Assert.True(Till(() => Hp < max - 12));
+    }
+
+    [Fact]
+    public void RabbitNoticesTheBearRunsAtItAndStrikes()
+    {
+        Enter();
+        Enemy_Rabbit r = Scenes.Rabbit(new Vector3(-7.5f, 0, 0));
+        Assert.True(Till(() => r.bq_eff.obj_AllBQ[2].activeSelf));
+        Assert.True(Till(() => r.state == ActionStateEnemy.idle));
+        Assert.True(Till(() => r.state == ActionStateEnemy.faxian));
+        Assert.True(r.bq_eff.obj_AllBQ[1].activeSelf);
+        Assert.True(Till(() => r.state == ActionStateEnemy.run));
+        Assert.True(r.bq_eff.obj_AllBQ[0].activeSelf);
+        Assert.True(Till(() => Hp < max, 15));
+        Assert.Equal(ActionStateEnemy.attack, r.state);
+        Assert.True(r.attEff.isPlaying);
+        Assert.Equal(max - 10, Hp);
+        Assert.Equal(-1, bear.GetDirection());
+    }
+
+    [Fact]
+    public void PigIdlesRunsSeesTheBearAndCharges()
+    {
+        Enter();
+        Enemy_Pig p = Scenes.Pig(new Vector3(9, 0, 0));
+        Host.RunSeconds(1.5f);
+        Assert.True(p.bq_eff.obj_AllBQ[2].activeSelf);
+        Assert.Equal(9, p.transform.position.x, 2);
+        Assert.True(Till(() => p.state == ActionStateEnemy.run));
+        Assert.True(Till(() => p.state == ActionStateEnemy.faxian));
+        Assert.True(p.bq_eff.obj_AllBQ[1].activeSelf && p.pigEff[1].isPlaying);
+        Assert.True(Till(() => p.state == ActionStateEnemy.attack));
+        Host.Run(1);
+        Assert.True(p.pigEff[2].isPlaying && !p.attBox.gameObject.activeSelf);
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(max - 12, Hp);
+        Assert.Equal(1, bear.GetDirection());
+        Host.Run(1);
+        Assert.Equal(ActionStateEnemy.idle, p.state);
+        Assert.True(p.attBox.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void IceDragonHoversSeesTheBearAndItsAttackClipThrowsAnIceBomb()
+    {
+        Enter();
+        Enemy_IceDragon d = Scenes.IceDragon(new Vector3(9, 0, 0));
+        Host.RunSeconds(1.5f);
+        Assert.Equal(1, d.transform.position.y, 1);
+        Assert.True(Till(() => d.state == ActionStateEnemy.faxian));
+        Assert.True(Till(() => d.state == ActionStateEnemy.attack));
+        Assert.True(Till(() => d.AttackEff.isPlaying));
+        Assert.True(Till(() => Object.FindObjectOfType<Bullet_enemy_iceBomb>() != null));
+        Bullet_enemy_iceBomb b = Object.FindObjectOfType<Bullet_enemy_iceBomb>();
+        Assert.Equal(-1, b.dir);
+        Host.Run(1);
+        Assert.Equal(ActionStateEnemy.idle, d.state);
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(max - 15, Hp);
+        Assert.False(b.isPlay);
+    }
 }

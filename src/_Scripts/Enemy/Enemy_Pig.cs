@@ -451,7 +451,7 @@ public partial class Enemy_Pig : EnemyBase
                 if (hit.collider.tag == MyData.Tag.Player.ToString())
                 {
                     Debug.Log("<color=red>玩家受伤</color>");
-                      battlePlayer.UnAttack(getATK(), GetEnemyDir() * (-1));
+                      battlePlayer.UnAttack(getATK(), GetEnemyDir());
                      battlePlayer.setUnAttackCount();
                 }
             }
