@@ -128,7 +128,7 @@ public static partial class Scenes
         m.MoGuHealthUI = HealthUI(r, out m.canvas, out m.MoGuHealth);
         m.attbox = Touch("attbox", r);
         m.caitaBox = Head(r);
-        m.enemyEye = Eye(r, 6);
+        m.enemyEye = Eye(r, 4.5f);
         m.attEffObj = Eff("attEff", r);
         m.dieEffObj = Eff("dieEff", r);
         return Wake(m);
@@ -142,7 +142,7 @@ public static partial class Scenes
         m.Mogu_Modle = model;
         m.MoGuHealthUI = HealthUI(r, out m.canvas, out m.MoGuHealth);
         m.caitaBox = Head(r);
-        Eye(r, 6);
+        Eye(r, 4.5f);
         m.dieEffObj = Eff("dieEff", r);
         return Wake(m);
     }
@@ -253,6 +253,7 @@ public static partial class Scenes
         a.playAutomatically = false;
         du.GetComponent<Bullet_enemy_duqidan>().bullet_animation = a;
         GameObject ice = Asset(BulletType.bullet_iceBomb_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_enemy_iceBomb));
+        du.GetComponent<Bullet_enemy_duqidan>().speed = 2.2f;
         foreach (GameObject g in new[] { du, ice }) g.GetComponent<SphereCollider>().radius = 0.3f;
         return new[] { du, ice };
     }

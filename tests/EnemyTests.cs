@@ -94,7 +94,7 @@ public class EnemyTests : SceneTest
         Enter();
         Enemy_Mogu m = Scenes.Mogu(new Vector3(8, 0, 0));
         Assert.True(Till(() => m.state == ActionStateEnemy.faxian01));
-        Assert.InRange(m.transform.position.x, 5.5f, 6.4f);
+        Assert.InRange(m.transform.position.x, 4.2f, 4.9f);
         Assert.True(Till(() => Bubble() != null));
         Assert.Equal(ActionStateEnemy.attack01, m.state);
         Bullet_enemy_duqidan b = Bubble();
@@ -184,5 +184,65 @@ public class EnemyTests : SceneTest
         Assert.True(Till(() => Hp < max));
         Assert.Equal(max - 15, Hp);
         Assert.False(b.isPlay);
+    }
+
+    void WalkTo(float x)
+    {
+        Input.SetAxis("Horizontal", Mathf.Sign(x - bear.transform.position.x));
+        Assert.True(Till(() => Mathf.Abs(bear.transform.position.x - x) < 0.2f));
+        Input.SetAxis("Horizontal", 0);
+    }
+
+    [Fact]
+    public void XianRenZhangTurnsRoundWhenTheBearComesNearAndStrikesWhileItStays()
+    {
+        Enter();
+        Enemy_XianRenZhang x = Scenes.XianRenZhang(new Vector3(5, 0, 0));
+        Host.Run(2);
+        Assert.True(x.animation.IsPlaying("fuhuo"));
+        WalkTo(4.2f);
+        Assert.True(Till(() => x.state == ActionStateEnemy.attack));
+        Assert.True(x.xianRenZhang_modle.transform.eulerAngles.y > 175);
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(max - 12, Hp);
+        Assert.True(Till(() => x.state == ActionStateEnemy.idle));
+        Assert.False(x.attbox.activeSelf);
+        Host.RunSeconds(2.5f);
+        Assert.Equal(max - 12, Hp);
+        Assert.True(Till(() => Hp < max - 12, 2));
+    }
+
+    [Fact]
+    public void TutorialMushroomPatrolsSeesTheBearAndShootsAndStaysOnlyInTheTutorial()
+    {
+        Enter(0);
+        EnemyExample m = Scenes.MoguExample(new Vector3(8, 0, 0));
+        Assert.True(Till(() => m.state == ActionStateEnemy.faxian01));
+        Assert.True(Till(() => Bubble() != null));
+        Assert.True(Till(() => Hp < max));
+        Assert.Equal(max - 10, Hp);
+        FreshProcess();
+        Enter(3);
+        m = Scenes.MoguExample(new Vector3(8, 0, 0));
+        Host.Run(1);
+        Assert.False(m);
+    }
+
+    [Fact]
+    public void EtFliesInAboveTheBearCirclesAndThenKeepsAboveIt()
+    {
+        Enter();
+        Enemy_ET et = Scenes.ET();
+        Host.Run(1);
+        Assert.True(et.transform.position.y > 9);
+        Host.RunSeconds(1);
+        Assert.Equal(new Vector3(0, 6, 0), et.transform.position);
+        Transform ufo = et.transform.GetChild(0);
+        Host.RunSeconds(0.5f);
+        Assert.NotEqual(Vector3.zero, ufo.localPosition);
+        Host.RunSeconds(2.6f);
+        WalkTo(4);
+        Host.Run(1);
+        Assert.Equal(bear.transform.position + new Vector3(0, 6, 0), et.transform.position);
     }
 }

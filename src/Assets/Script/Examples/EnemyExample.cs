@@ -325,6 +325,14 @@ public class EnemyExample : EnemyBase
         RayCast();
     }
 
+    public override void PlayerEnterTriggerBox()
+    {
+        if (bState == BehaviourState.B_Run)
+        {
+            setBState(BehaviourState.B_FaXian);
+        }
+    }
+
     public override void PlayerExitTriggerBox()
     {
     }
