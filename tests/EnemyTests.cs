@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Reflection;
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -244,5 +246,97 @@ public class EnemyTests : SceneTest
         WalkTo(4);
         Host.Run(1);
         Assert.Equal(bear.transform.position + new Vector3(0, 6, 0), et.transform.position);
+    }
+
+    // Holds right and jumps; lets go of right over x, so the bear comes down there.
+    void JumpOnto(float x)
+    {
+        Input.SetAxis("Horizontal", 1);
+        Tap.Down(hud.jump.gameObject);
+        Assert.True(Till(() => bear.transform.position.x >= x));
+        Input.SetAxis("Horizontal", 0);
+        Tap.Up(hud.jump.gameObject);
+    }
+
+    [Fact]
+    public void StompingAnEnemysHeadHurtsItAndTheBearBouncesOff()
+    {
+        Enter();
+        Enemy_Rabbit r = Scenes.Rabbit(new Vector3(2.5f, 0, 0));
+        Host.RunSeconds(2);
+        JumpOnto(r.transform.position.x - 0.1f);
+        Assert.True(Till(() => r.hp < r.hpMax));
+        Assert.Equal(r.hpMax - 10, r.hp);
+        Assert.Equal(r.hp, r.RabbitHealth.GetComponent<Slider>().value);
+        Assert.Equal("-10", r.canvas.GetComponentInChildren<Text>().text);
+        Assert.True(bear.moveDirection.y > 10);
+        Assert.Equal("jump01", bear.GetCurrentSkin().animation.IsPlaying("jump01") ? "jump01" : null);
+        Assert.Equal(ActionStateEnemy.run, r.state);
+        Host.Run(1);
+        Assert.False(r.GetComponentInChildren<FaXianBox>());
+        Host.RunSeconds(2);
+        Assert.True(r.GetComponentInChildren<FaXianBox>());
+        Assert.Equal(max, Hp);
+    }
+
+    [Fact]
+    public void AKilledEnemyCountsOnTheHudAndTheTaskAndGoes()
+    {
+        Enter();
+        GameBean.heroAttLv[0] = 10;
+        int task = GameData.renwu.FindIndex(t => t.type == 4), done = GameBean.renwuBean[task].jindu;
+        Enemy_Mogu m = Scenes.Mogu(new Vector3(2.5f, 0, 0));
+        Host.Run(2);
+        JumpOnto(2.4f);
+        Assert.True(Till(() => m.hp <= 0));
+        Assert.Equal(ActionStateEnemy.die01, m.state);
+        Assert.Equal(1, hud.getKillEnemy());
+        Assert.Contains(">1<", hud.shaguai.text);
+        Assert.Equal("1", juqingScript.Instance.enemyText.text);
+        Assert.Equal(10, juqingScript.Instance.getEnemyCount());
+        Assert.Equal(done + 1, GameBean.renwuBean[task].jindu);
+        Assert.True(Till(() => m.dieEffObj.isPlaying));
+        Assert.True(m);
+        Host.RunSeconds(0.55f);
+        Assert.False(m);
+    }
+
+    [Fact]
+    public void TheCleanerBearSucksEnemiesUpAndTheyCountAsKills()
+    {
+        Enter(3, 6);
+        Tap.Click(hud.setWuqiPanel.GetChild(3).gameObject);
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Enemy_Rabbit r = Scenes.Rabbit(new Vector3(1.5f, 0, 0.3f));
+        Enemy_Pig p = Scenes.Pig(new Vector3(1.5f, 0, -0.3f));
+        Enemy_IceDragon d = Scenes.IceDragon(new Vector3(1.5f, 0.2f, 0));
+        Host.Run(2);
+        Assert.False(r.ShadowCaster.activeSelf || p.ShadowCaster.activeSelf || d.ShadowCaster.activeSelf || p.pigEye.gameObject.activeSelf);
+        Assert.False(r.caitaBox.gameObject.activeSelf);
+        Host.RunSeconds(0.2f);
+        Assert.True(r.transform.localScale.x < 1 && p.transform.localScale.x < 1 && d.transform.localScale.x < 1);
+        Assert.True(Till(() => !r && !p && !d, 2));
+        Assert.Equal("3", juqingScript.Instance.enemyText.text);
+        Assert.Equal(25, juqingScript.Instance.getEnemyCount());
+    }
+
+    [Fact]
+    public void ARollingRockThrowsEnemiesOffTheMapAndCountsTheKills()
+    {
+        Enter();
+        Enemy_DaiMeng d = Scenes.DaiMeng(new Vector3(4, 0, 0));
+        Enemy_Pig p = Scenes.Pig(new Vector3(7, 0, 0));
+        Host.Run(2);
+        GameObject rock = new GameObject("gunqiu", typeof(SphereCollider), typeof(Jg_GQ_attack));
+        rock.GetComponent<SphereCollider>().isTrigger = true;
+        rock.transform.position = new Vector3(-2, 0.5f, 0);
+        rock.transform.DOMove(new Vector3(12, 0.5f, 0), 1);
+        Assert.True(Till(() => hud.getKillEnemy() == 2, 2));
+        Host.RunSeconds(0.5f);
+        Assert.True(d.transform.position.x > 4 && d.transform.position.z < 0);
+        Assert.True(p.transform.position.x > 7 && p.transform.position.z < 0);
+        Host.RunSeconds(2.5f);
+        Assert.False(d || p);
     }
 }

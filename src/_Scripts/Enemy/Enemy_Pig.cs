@@ -629,7 +629,7 @@ public partial class Enemy_Pig : EnemyBase
         }
         else
         {
-            juqingScript.Instance.setEnemy(id);
+            juqingScript.Instance.setEnemy(1);
         }
         this.StopAllCoroutines();
         SetDie(DieType.byCleaner);

@@ -493,7 +493,7 @@ public class Enemy_IceDragon : EnemyBase
         }
         else
         {
-            juqingScript.Instance.setEnemy(this.id);
+            juqingScript.Instance.setEnemy(1);
         }
         base.StopAllCoroutines();
         this.SetDie(Enemy_IceDragon.DieType.byCleaner);

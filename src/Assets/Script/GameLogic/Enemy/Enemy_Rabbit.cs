@@ -730,7 +730,7 @@ public class Enemy_Rabbit : EnemyBase
         }
         else
         {
-            juqingScript.Instance.setEnemy(id);
+            juqingScript.Instance.setEnemy(0);
         }
         StopAllCoroutines();
         attbox.SetActive(false);
