@@ -9,7 +9,7 @@ public static partial class Scenes
 {
     static readonly string[] EnemyLoops = { "run01", "run02", "run", "idle01", "idle", "taozouidle01" };
 
-    static GameObject Part(string name, Transform parent, params Type[] types)
+    static GameObject Sub(string name, Transform parent, params Type[] types)
     {
         GameObject go = new GameObject(name, types);
         go.transform.SetParent(parent, false);
@@ -17,9 +17,9 @@ public static partial class Scenes
     }
 
     // A trigger box on the enemy with the given scripts.
-    static GameObject Box(string name, Transform parent, Vector3 center, Vector3 size, params Type[] types)
+    static GameObject Trig(string name, Transform parent, Vector3 center, Vector3 size, params Type[] types)
     {
-        GameObject go = Part(name, parent, types.Prepend(typeof(BoxCollider)).ToArray());
+        GameObject go = Sub(name, parent, types.Prepend(typeof(BoxCollider)).ToArray());
         BoxCollider b = go.GetComponent<BoxCollider>();
         b.isTrigger = true;
         b.center = center;
@@ -28,7 +28,7 @@ public static partial class Scenes
     }
 
     // Clips "name" or "name/seconds"; the first plays when the enemy wakes.
-    static Animation Clips(GameObject go, params string[] clips)
+    static Animation Anim(GameObject go, params string[] clips)
     {
         Animation a = go.AddComponent<Animation>();
         foreach (string c in clips)
@@ -52,45 +52,45 @@ public static partial class Scenes
         cc.center = new Vector3(0, 0.5f, 0);
         cc.height = 1;
         cc.radius = 0.4f;
-        model = Part("Modle", root.transform);
-        Clips(model, clips);
-        Part("bone", model.transform);
-        Part("mesh", model.transform, typeof(MeshRenderer));
+        model = Sub("Modle", root.transform);
+        Anim(model, clips);
+        Sub("bone", model.transform);
+        Sub("mesh", model.transform, typeof(MeshRenderer));
         T e = root.AddComponent<T>();
-        e.ShadowCaster = Part("ShadowCaster", root.transform);
+        e.ShadowCaster = Sub("ShadowCaster", root.transform);
         return e;
     }
 
-    static Renderer Mesh(GameObject model) { return model.transform.GetChild(1).GetComponent<Renderer>(); }
+    static Renderer Look(GameObject model) { return model.transform.GetChild(1).GetComponent<Renderer>(); }
 
     // The health bar: a canvas holding the slider, under the UI object the enemy keeps upright.
     static GameObject HealthUI(Transform root, out Canvas canvas, out GameObject slider)
     {
-        GameObject ui = Part("EnemyUI", root);
+        GameObject ui = Sub("EnemyUI", root);
         ui.transform.localPosition = new Vector3(0, 1.6f, 0);
-        canvas = Part("Canvas", ui.transform, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
-        slider = Part("Health", canvas.transform, typeof(RectTransform), typeof(Slider));
+        canvas = Sub("Canvas", ui.transform, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
+        slider = Sub("Health", canvas.transform, typeof(RectTransform), typeof(Slider));
         return ui;
     }
 
     static BQ_Effect Emotes(Transform root)
     {
-        BQ_Effect bq = Part("bq", root).AddComponent<BQ_Effect>();
-        bq.obj_AllBQ = Enumerable.Range(0, 3).Select(i => Part("bq" + i, bq.transform)).ToArray();
+        BQ_Effect bq = Sub("bq", root).AddComponent<BQ_Effect>();
+        bq.obj_AllBQ = Enumerable.Range(0, 3).Select(i => Sub("bq" + i, bq.transform)).ToArray();
         foreach (GameObject b in bq.obj_AllBQ) b.SetActive(false);
         return bq;
     }
 
-    static ParticleSystem Eff(string name, Transform parent) { return Part(name, parent, typeof(ParticleSystem)).GetComponent<ParticleSystem>(); }
+    static ParticleSystem Eff(string name, Transform parent) { return Sub(name, parent, typeof(ParticleSystem)).GetComponent<ParticleSystem>(); }
 
     // The head the bear stomps, the body that hurts on touch, and the eyes: the near one (attack) and the far one (notice).
-    static GameObject Head(Transform root) { return Box("caitaBox", root, new Vector3(0, 1.15f, 0), new Vector3(0.8f, 0.3f, 0.8f), typeof(BearStampedeAttack)); }
+    static GameObject Head(Transform root) { return Trig("caitaBox", root, new Vector3(0, 1.15f, 0), new Vector3(0.8f, 0.3f, 0.8f), typeof(BearStampedeAttack)); }
 
-    static GameObject Touch(string name, Transform root) { return Box(name, root, new Vector3(0, 0.5f, 0), new Vector3(1.1f, 0.9f, 1.1f), typeof(EnemyAttack)); }
+    static GameObject Touch(string name, Transform root) { return Trig(name, root, new Vector3(0, 0.5f, 0), new Vector3(1.1f, 0.9f, 1.1f), typeof(EnemyAttack)); }
 
-    static EnemyTriggerBox Eye(Transform root, float reach) { return Box("EnemyTriggerBox", root, new Vector3(reach / 2 - 0.25f, 0.5f, 0), new Vector3(reach + 0.5f, 2, 1)).AddComponent<EnemyTriggerBox>(); }
+    static EnemyTriggerBox Eye(Transform root, float reach) { return Trig("EnemyTriggerBox", root, new Vector3(reach / 2 - 0.25f, 0.5f, 0), new Vector3(reach + 0.5f, 2, 1)).AddComponent<EnemyTriggerBox>(); }
 
-    static FaXianBox FarEye(Transform root) { return Box("FaXianBox", root, new Vector3(2.5f, 0.5f, 0), new Vector3(7, 2, 1)).AddComponent<FaXianBox>(); }
+    static FaXianBox FarEye(Transform root) { return Trig("FaXianBox", root, new Vector3(2.5f, 0.5f, 0), new Vector3(7, 2, 1)).AddComponent<FaXianBox>(); }
 
     static T Wake<T>(T e) where T : Component
     {
@@ -104,11 +104,11 @@ public static partial class Scenes
         Enemy_DaiMeng d = Body<Enemy_DaiMeng>(pos, out GameObject model, "run01/0.767", "attack01/0.633", "die01", "faxian01", "taozou01", "taozouidle01", "zuanchulai01");
         Transform r = d.transform;
         d.DaiMeng_Modle = model;
-        d._mRender = Mesh(model);
+        d._mRender = Look(model);
         d.DaiMengHealthUI = HealthUI(r, out d.canvas, out d.DaiMengHealth);
-        d.obj_effAll = Part("eff", r);
-        foreach (string n in new[] { "attack", "taozou", "die" }) Part(n, d.obj_effAll.transform).SetActive(false);
-        d.attbox = Box("attbox", r, new Vector3(1, 0.5f, 0), new Vector3(1.2f, 1, 1), typeof(EnemyAttack));
+        d.obj_effAll = Sub("eff", r);
+        foreach (string n in new[] { "attack", "taozou", "die" }) Sub(n, d.obj_effAll.transform).SetActive(false);
+        d.attbox = Trig("attbox", r, new Vector3(1, 0.5f, 0), new Vector3(1.2f, 1, 1), typeof(EnemyAttack));
         d.attbox.SetActive(false);
         d.selfattbox = Touch("selfattbox", r);
         d.caitaBox = Head(r).GetComponent<BearStampedeAttack>();
@@ -124,7 +124,7 @@ public static partial class Scenes
         Enemy_Mogu m = Body<Enemy_Mogu>(pos, out GameObject model, "run01/0.5", "idle01", "faxian01", "attack01/1.3", "die01", "hit01");
         Transform r = m.transform;
         m.Mogu_Modle = model;
-        m._mRender = Mesh(model);
+        m._mRender = Look(model);
         m.MoGuHealthUI = HealthUI(r, out m.canvas, out m.MoGuHealth);
         m.attbox = Touch("attbox", r);
         m.caitaBox = Head(r);
@@ -153,7 +153,7 @@ public static partial class Scenes
         Enemy_CiWei c = Body<Enemy_CiWei>(pos, out GameObject model, "run01", "run02", "idle01", "faxian01", "attack01", "die01");
         Transform r = c.transform;
         c.CiWei_Modle = model;
-        c._mRender = Mesh(model);
+        c._mRender = Look(model);
         c.CiWeiHealthUI = HealthUI(r, out c.canvas, out c.ciWeiHealth);
         c.attbox = Touch("attbox", r);
         c.caiTaBox = Head(r);
@@ -168,9 +168,9 @@ public static partial class Scenes
         Enemy_Rabbit b = Body<Enemy_Rabbit>(pos, out GameObject model, "run/0.633", "idle", "attack/0.633", "die", "faxian");
         Transform r = b.transform;
         b.Rabbit_Modle = model;
-        b._mRender = Mesh(model);
+        b._mRender = Look(model);
         b.RabbitHealthUI = HealthUI(r, out b.canvas, out b.RabbitHealth);
-        b.attbox = Box("attbox", r, new Vector3(1, 0.5f, 0), new Vector3(1.2f, 1, 1), typeof(EnemyAttack));
+        b.attbox = Trig("attbox", r, new Vector3(1, 0.5f, 0), new Vector3(1.2f, 1, 1), typeof(EnemyAttack));
         b.attbox.SetActive(false);
         b.selfattbox = Touch("selfattbox", r);
         b.caitaBox = Head(r).GetComponent<BearStampedeAttack>();
@@ -190,7 +190,7 @@ public static partial class Scenes
         p.pigHead = Head(r).GetComponent<BearStampedeAttack>();
         p.pigEye = Eye(r, 5);
         p.attBox = Touch("attBox", r).GetComponent<EnemyAttack>();
-        Transform eff = Part("eff", r).transform;
+        Transform eff = Sub("eff", r).transform;
         p.pigEff = new[] { Eff("idle", eff), Eff("faxian", eff), Eff("attack", eff) };
         p.bq_eff = Emotes(r);
         return Wake(p);
@@ -207,7 +207,7 @@ public static partial class Scenes
         Transform r = d.transform;
         d.EnemyUI = HealthUI(r, out Canvas canvas, out d.health);
         d.iceDragonHead = Head(r).GetComponent<BearStampedeAttack>();
-        d.iceDragonEye = Box("EnemyTriggerBox", r, new Vector3(3, -0.5f, 0), new Vector3(6, 3, 1)).AddComponent<EnemyTriggerBox>();
+        d.iceDragonEye = Trig("EnemyTriggerBox", r, new Vector3(3, -0.5f, 0), new Vector3(6, 3, 1)).AddComponent<EnemyTriggerBox>();
         d.attBox = Touch("attBox", r).GetComponent<EnemyAttack>();
         d.bq_eff = Emotes(r);
         d.AttackEff = Eff("AttackEff", r);
@@ -225,9 +225,9 @@ public static partial class Scenes
         range.center = new Vector3(0, 0.5f, 0);
         range.size = new Vector3(4, 2, 1);
         Enemy_XianRenZhang x = root.AddComponent<Enemy_XianRenZhang>();
-        x.xianRenZhang_modle = Part("Modle", root.transform);
-        Clips(x.xianRenZhang_modle, "fuhuo", "attack", "idle", "hit", "huifu", "die");
-        x.attbox = Box("attbox", root.transform, new Vector3(0, 0.5f, 0), new Vector3(2.4f, 1.5f, 1), typeof(EnemyAttack));
+        x.xianRenZhang_modle = Sub("Modle", root.transform);
+        Anim(x.xianRenZhang_modle, "fuhuo", "attack", "idle", "hit", "huifu", "die");
+        x.attbox = Trig("attbox", root.transform, new Vector3(0, 0.5f, 0), new Vector3(2.4f, 1.5f, 1), typeof(EnemyAttack));
         x.attbox.SetActive(false);
         return Wake(x);
     }
@@ -237,7 +237,7 @@ public static partial class Scenes
     {
         GameObject root = Inactive("Enemy_ET");
         Enemy_ET et = root.AddComponent<Enemy_ET>();
-        DOTweenPath path = Part("UFO", root.transform).AddComponent<DOTweenPath>();
+        DOTweenPath path = Sub("UFO", root.transform).AddComponent<DOTweenPath>();
         path.autoPlay = false;
         path.isLocal = true;
         path.duration = 2;
@@ -249,7 +249,7 @@ public static partial class Scenes
     static GameObject[] EnemyBullets()
     {
         GameObject du = Asset(BulletType.bullet_enemy_0_duqidan_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_enemy_duqidan));
-        Animation a = Clips(du, "baozha01/0.867");
+        Animation a = Anim(du, "baozha01/0.867");
         a.playAutomatically = false;
         du.GetComponent<Bullet_enemy_duqidan>().bullet_animation = a;
         GameObject ice = Asset(BulletType.bullet_iceBomb_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_enemy_iceBomb));

@@ -39,7 +39,7 @@ public static partial class Scenes
         stick.handBat = Hit("handBat", stick.transform, "PlayerAttack");
         bp.weapons[1].attackBox = Hit("gouzhua", bp.weapons[1].transform, "weaponGouZhua");
         bp.weapons[3].attackBox = Hit("xichenqi", bp.weapons[3].transform, "weaponXiChenQi");
-        (((CleanerBear)bp.weapons[3]).boxFirePoint = Part("boxFirePoint", bp.weapons[3].transform).transform).localPosition = new Vector3(0, 0.7f, 0.5f);
+        (((CleanerBear)bp.weapons[3]).boxFirePoint = Sub("boxFirePoint", bp.weapons[3].transform).transform).localPosition = new Vector3(0, 0.7f, 0.5f);
         for (int i = 0; i < 4; i++)
             if (i == 2 || GameRunSetting.getBearID() == (int)BearType.umbrella) Umbrella(bp.weapons[i]);
         StageManager sm = new GameObject("StageManager").AddComponent<StageManager>();

@@ -270,7 +270,7 @@ public class EnemyTests : SceneTest
         Assert.Equal(r.hp, r.RabbitHealth.GetComponent<Slider>().value);
         Assert.Equal("-10", r.canvas.GetComponentInChildren<Text>().text);
         Assert.True(bear.moveDirection.y > 10);
-        Assert.Equal("jump01", bear.GetCurrentSkin().animation.IsPlaying("jump01") ? "jump01" : null);
+        Assert.True(bear.GetCurrentSkin().animation.IsPlaying("jump01"));
         Assert.Equal(ActionStateEnemy.run, r.state);
         Host.Run(1);
         Assert.False(r.GetComponentInChildren<FaXianBox>());
@@ -319,6 +319,21 @@ public class EnemyTests : SceneTest
         Assert.True(Till(() => !r && !p && !d, 2));
         Assert.Equal("3", juqingScript.Instance.enemyText.text);
         Assert.Equal(25, juqingScript.Instance.getEnemyCount());
+    }
+
+    [Fact]
+    public void TheCleanerInAnotherBearsHandsSucksNothingUp()
+    {
+        Enter();
+        Tap.Click(hud.setWuqiPanel.GetChild(3).gameObject);
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Enemy_Rabbit r = Scenes.Rabbit(new Vector3(1.5f, 0, 0.3f));
+        Enemy_Pig p = Scenes.Pig(new Vector3(1.5f, 0, -0.3f));
+        Host.RunSeconds(1);
+        Assert.True(r.ShadowCaster.activeSelf && p.ShadowCaster.activeSelf);
+        Assert.Equal(Vector3.one, r.transform.localScale);
+        Assert.Equal(Vector3.one, p.transform.localScale);
     }
 
     [Fact]
