@@ -12,9 +12,11 @@ public class EnemyTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    // Boots, then enters level guan through the loading scene as the lobby does; the bear stands at x 0 facing right.
+    // Boots (the joystick on, as a new process has it), then enters level guan through the loading scene as the lobby does;
+    // the bear stands at x 0 facing right.
     void Enter(int guan = 3, int bearID = 0)
     {
+        InputManager.joystickPlay();
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
         Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
