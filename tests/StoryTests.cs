@@ -60,21 +60,29 @@ public class StoryTests : SceneTest
         Host.Run(1);
     }
 
-    // EnemyExample starts it when the tutorial mushroom dies; the bubble waits for the player's taps, the lesson for the attack button.
+    // The tutorial mushroom of level 0, stomped dead, starts it; the bubble waits for the player's taps, the lesson for the attack button.
     [Fact]
     public void TheMushroomsDeathPlaysTheTutorialStoryToTheAttackLesson()
     {
         Enter(0);
         GameBean.game_yindao = 100;
+        GameBean.heroAttLv[0] = 10;
+        Scenes.MoguExample(new Vector3(2.5f, 0, 0));
+        Host.Run(2);
         Input.SetAxis("Horizontal", 1);
-        StoryManager.instance.startStory("s_0_1", true);
+        Tap.Down(hud.jump.gameObject);
+        Assert.True(Host.RunUntil(() => bear.transform.position.x >= 2.4f, 100));
+        Input.SetAxis("Horizontal", 0);
+        Tap.Up(hud.jump.gameObject);
+        Assert.True(Host.RunUntil(() => StoryManager.isPlayStory, 200));
+        Input.SetAxis("Horizontal", 1);
         Host.Run(3);
-        Assert.True(StoryManager.isPlayStory);
         Assert.Equal(U_STATE.STORY, State);
+        float x = bear.transform.position.x;
         Host.RunSeconds(1);
         Assert.Equal(ScritType.talk4obj, StoryManager.instance.currentStory.sType);
         ChineseCharacterConsole box = Find<ChineseCharacterConsole>();
-        Assert.Equal(new Vector3(0, 3, 0), box.transform.root.position);
+        Assert.Equal(bear.transform.position + new Vector3(0, 3, 0), box.transform.root.position);
         Text t = box.GetComponent<Text>();
         Assert.Equal("蘑菇被打倒了！", t.text);
         Touch();
@@ -89,8 +97,8 @@ public class StoryTests : SceneTest
         Assert.Equal(101, GameBean.game_yindao);
         Assert.Equal(1, bear.curWeapon);
         Assert.Same(hud.gaoliangBg.transform, hud.att.transform.parent);
-        Assert.Equal(U_STATE.IDLE, State);
-        Assert.Equal(0, bear.transform.position.x, 1);
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 100));
+        Assert.Equal(x, bear.transform.position.x, 3);
         Assert.Equal(0, InputManager.GetAxis("Horizontal"));
         Tap.Down(hud.att.gameObject);
         Tap.Up(hud.att.gameObject);
