@@ -42,8 +42,9 @@ public class StoryTests : SceneTest
     {
         for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
-        InputManager.isUIAttackButtonDown = false;
+        InputManager.isUIAttackButtonDown = InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = false;
         InputManager.joystickPlay();
+        StoryManager.isPlayStory = StoryManager.isLockOnCamera = false;
         base.Dispose();
     }
 
