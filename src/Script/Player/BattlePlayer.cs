@@ -207,11 +207,229 @@ public class BattlePlayer : MonoBehaviour
     {
         return GameHUDControl.Instance.getDuogongnengType();
     }
+
+    #region 机关
+    //大炮的动画
+    public Animation dapao_animation;
+    //所在的机关
+    public Jg_ChuanSongMen chuanSongMen;
+    public GangsiControl gangsi;
+    public NeiceControl neice;
+    public Jg_CengjiControl cengji;
+    public Jg_PaQiang_new paQiang;
+    public BearPath bearPath;
+    public BearPathDoTween bearPathDoTween;
+    public Organ_BaoshiControl baoShi;
+    public Organ_DiaoHuan diaoHuan;
+    //推着的箱子(或滚球)
+    public TuiXiangziControl xiangzi;
+    public CharacterController pushBody;
+    private New_Huamian1 huamian1;
+    private New_Huamian2 huamian2;
+    private Huamian1control mian1;
+    private Huamian2Control mian2;
+    private bool isInThePath;
+
+    //t在右边1 左边-1
+    public int CheckHorizontal(Transform t)
+    {
+        return t.position.x > transform.position.x ? 1 : -1;
+    }
+
+    //弹床/弹簧 按机关算好的速度和重力飞向目标 落地前不受控制
+    public void OnEnterJumpbed(Jg_TanChuang t)
+    {
+        Launch(t.FixedJumpForce, t.Gravity);
+    }
+
+    public void OnEnterJumpbed(Organ_JumpBed t)
+    {
+        Launch(t.FixedJumpForce, t.Gravity);
+    }
+
+    void Launch(Vector3 force, float g)
+    {
+        GetCurrentSkin().FSM.ChangeState(U_STATE.DAPAO);
+        moveDirection = force;
+        gravity = g;
+    }
+
+    //进大炮 跳跃转为被打出去 炮口播放发射
+    public void LockingPao(Jiguan_Dapao pao)
+    {
+        triggerData.triggerDaPao = pao != null;
+        if (pao != null)
+        {
+            dapao_animation.CrossFade(ActionStatePao.attack01.ToString());
+        }
+    }
+
+    //推球
+    public void OnPushBox(PlayerBall ball)
+    {
+        if (GetCurrentSkin().FSM.CurrentStateName == U_STATE.RUN)
+        {
+            SetPlayerAnimation(ActionState.tuixiangzi01);
+        }
+    }
+
+    public void OnExitBox()
+    {
+        if (GetCurrentSkin().FSM.CurrentStateName == U_STATE.RUN)
+        {
+            SetPlayerAnimation(ActionState.run01);
+        }
+    }
+
+    public void OnNearBox(TuiXiangziControl box)
+    {
+        xiangzi = box;
+        Push(box.xiangzicharactercontrol);
+    }
+
+    public void OnNearGunqiu(Jg_Gunqiu_xin gunqiu)
+    {
+        xiangzi = null;
+        Push(gunqiu.xiangzicharactercontrol);
+    }
+
+    public void OnPushBox_wai(Jg_TuiGunqiu t)
+    {
+        OnNearGunqiu(t.GetComponentInParent<Jg_Gunqiu_xin>());
+    }
+
+    //跑着碰到就推
+    void Push(CharacterController body)
+    {
+        pushBody = body;
+        if (GetCurrentSkin().FSM.CurrentStateName == U_STATE.RUN)
+        {
+            GetCurrentSkin().FSM.ChangeState(U_STATE.TXZ);
+        }
+    }
+
+    //钢丝 跳起抓住
+    public void OnGoGuangsi(GangsiControl g)
+    {
+        gangsi = g;
+        if (GetCurrentSkin().FSM.CurrentStateName == U_STATE.JUMP)
+        {
+            GetCurrentSkin().FSM.ChangeState(U_STATE.GANGSI);
+        }
+    }
+
+    public void OnGoNeice(NeiceControl n)
+    {
+        neice = n;
+    }
+
+    //所在的换层区域 1画面1 2画面2 0不在
+    public int Huamian()
+    {
+        if (huamian1 != null || mian1 != null)
+        {
+            return 1;
+        }
+        return huamian2 != null || mian2 != null ? 2 : 0;
+    }
+
+    public void Huamian1(New_Huamian1 h)
+    {
+        huamian1 = h;
+    }
+
+    public void Huamian2(New_Huamian2 h)
+    {
+        huamian2 = h;
+    }
+
+    public void Mian1(Huamian1control h)
+    {
+        mian1 = h;
+    }
+
+    public void Mian2(Huamian2Control h)
+    {
+        mian2 = h;
+    }
+
+    public void Cengji(Jg_CengjiControl c)
+    {
+        cengji = c;
+    }
+
+    public void OnClimbWall(Jg_PaQiang_new q)
+    {
+        paQiang = q;
+    }
+
+    public void ChuanSongMen(Jg_ChuanSongMen c)
+    {
+        chuanSongMen = c;
+    }
+
+    //传送带 带着熊走
+    public void OnStateIdle(Jg_one_way w)
+    {
+        InputManager.chuansongdai = true;
+        characterController.Move(new Vector3(w.type == Jg_one_way.Type_chuansongdai.zheng ? w.speed : -w.speed, 0, 0) * Time.deltaTime);
+    }
+
+    public void OnBearPath(BearPath p)
+    {
+        bearPath = p;
+    }
+
+    public bool GetIsInThePath()
+    {
+        return isInThePath;
+    }
+
+    //进入路径 沿路径走
+    public void setInThePath(bool b)
+    {
+        isInThePath = b;
+        if (b)
+        {
+            GetCurrentSkin().FSM.ChangeState(U_STATE.DO_PATH);
+        }
+    }
+
+    public void OnBearPathDoTween(BearPathDoTween p)
+    {
+        bearPathDoTween = p;
+    }
+
+    public void setInThePathDoTween(bool b)
+    {
+        isInThePathDoTween = b;
+    }
+
+    //宝石机关 进入显示手势 离开关闭
+    public void SetInBaoShi(bool isIn, Organ_BaoshiControl b)
+    {
+        baoShi = b;
+        DoInBaoShiOrgan(isIn);
+    }
+
+    public void DoInBaoShiOrgan(bool isIn)
+    {
+        if (isIn)
+        {
+            baoShi.setShowHand();
+        }
+        else
+        {
+            baoShi.setCloseHand();
+        }
+    }
+    #endregion
 }
 
 public class RoleInfo
 {
     public RoleState roleState = RoleState.Idel;
+    public int weaponLevel;
 }
 
 public class TriggerData
@@ -222,4 +440,11 @@ public class TriggerData
     public bool triggerLadder;
     public bool xiatizi;
     public bool insideChuanSongMen;
+    public bool triggerNeiCe;
+    public bool triggerCase;
+    public bool isyl_trigger;
+    public bool triggerWire;
+    public bool triggerSlide;
+    public bool is_chuansongdai;
+    public bool triggerxiangzi_out;
 }

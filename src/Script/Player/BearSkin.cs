@@ -10,6 +10,7 @@ public class BearSkin : MonoBehaviour
     public BattlePlayer battlePlayer;
     //武器的攻击判定 攻击时打开
     public GameObject attackBox;
+    public WeaponData weaponData = new WeaponData();
 
     public virtual void Awake()
     {
@@ -36,6 +37,12 @@ public class BearSkin : MonoBehaviour
         FSM.AddState(U_STATE.SL, new StateSL(FSM));
         FSM.AddState(U_STATE.CHUANSONGMEN, new StateChuanSongMen(FSM));
         FSM.AddState(U_STATE.STORY, new StateStory(FSM));
+        FSM.AddState(U_STATE.GANGSI, new StateGangsi(FSM));
+        FSM.AddState(U_STATE.HUATI, new StateHuati(FSM));
+        FSM.AddState(U_STATE.CENGJI, new StateCengji(FSM));
+        FSM.AddState(U_STATE.TXZ, new StateTuiXiangzi(FSM));
+        FSM.AddState(U_STATE.JXZ, new StateJuXiangzi(FSM));
+        FSM.AddState(U_STATE.DIAOHUAN, new StateDiaoHuan(FSM));
         FSM.ChangeState(U_STATE.IDLE);
     }
 
@@ -46,4 +53,21 @@ public class BearSkin : MonoBehaviour
             FSM.Update();
         }
     }
+
+    //这个熊能否用这个武器的机关(吊环要爪子)
+    public virtual bool IsUseWeapon(int id)
+    {
+        return false;
+    }
+
+    //爪子勾住吊环
+    public virtual void OnGouZhuaMouseColl(Organ_DiaoHuan d)
+    {
+    }
+}
+
+public class WeaponData
+{
+    //爪子: 吊环的摆动幅度
+    public float power = 139;
 }

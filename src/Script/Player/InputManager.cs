@@ -10,6 +10,8 @@ public class InputManager
     public static bool lastTimeJumpButtonDown;
     public static bool isUIAttackButtonDown;
     public static bool duogongnengDown;
+    //在传送带上
+    public static bool chuansongdai;
     private static bool joystickEnable = true;
 
     public static void joystickPlay()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using DG.Tweening;
 
 /// <summary>
@@ -25,7 +26,13 @@ public class CameraControl : MonoBehaviour
 
     void LateUpdate()
     {
-        if (target != null && cameraType != CameraLookType.Type_Fixed)
+        //引路鸽 镜头沿路径飞
+        if (cameraType == CameraLookType.Type_DoTweenPath && lookObj != null)
+        {
+            transform.position = lookObj.transform.position;
+            return;
+        }
+        if (target != null && cameraType != CameraLookType.Type_Fixed && cameraType != CameraLookType.Type_LookAtOrgan)
         {
             transform.position = target.position + offset;
         }
@@ -38,7 +45,41 @@ public class CameraControl : MonoBehaviour
         {
             this.target = target;
         }
+        else if (type == CameraLookType.Type_Normal && StageManager.Instance != null)
+        {
+            this.target = StageManager.Instance.battleBear.transform;
+        }
         lookObj = look;
+        if (type == CameraLookType.Type_LookAtOrgan && look != null && look.GetComponent<LookOrganControl>() != null)
+        {
+            StartCoroutine(lookOrgan(look.GetComponent<LookOrganControl>()));
+        }
+    }
+
+    //镜头移到机关 激活机关 停留后回到熊
+    IEnumerator lookOrgan(LookOrganControl loc)
+    {
+        transform.DOMove(loc.transform.position + offset, loc.moveToOrganTimeMax);
+        yield return new WaitForSeconds(loc.moveToOrganTimeMax);
+        if (loc.GetComponent<OrganBase>() != null)
+        {
+            loc.GetComponent<OrganBase>().activation();
+        }
+        yield return new WaitForSeconds(loc.waitPlayerTimeMax);
+        setCameraType(CameraLookType.Type_Normal, null, null);
+    }
+
+    //传送门的黑屏效果
+    public void setCameraEff(bool isOpen, float time)
+    {
+        if (isOpen)
+        {
+            GameHUDControl.Instance.openHeiping();
+        }
+        else
+        {
+            GameHUDControl.Instance.closeHeiping();
+        }
     }
 
     //剧情镜头 偏移和角度

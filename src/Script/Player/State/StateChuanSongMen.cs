@@ -10,6 +10,7 @@ public class StateChuanSongMen : IState {
     public override void EnterState (GameObject go) {
         base.EnterState (go);
         battlePlayer.moveDirection = Vector3.zero;
+        battlePlayer.chuanSongMen.Init (battlePlayer.transform);
     }
     protected override void StickBearEnter() { }
     protected override void StickBearUpdate() { }

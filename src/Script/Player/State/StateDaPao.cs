@@ -22,6 +22,8 @@ public class StateDaPao : IState {
     public override void ExitState (GameObject go) {
         base.ExitState (go);
         battlePlayer.triggerData.triggerDaPao = false;
+        battlePlayer.gravity = FrameworkInit.gravity;
+        battlePlayer.moveDirection.z = 0;
     }
     protected override void StickBearEnter() { }
     protected override void StickBearUpdate() { }

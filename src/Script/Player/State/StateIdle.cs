@@ -37,6 +37,8 @@ public class StateIdle : IState {
             unitFSM.ChangeState (U_STATE.TIZI);
         } else if (battlePlayer.triggerData.xiatizi && InputManager.IsXia ()) {
             unitFSM.ChangeState (U_STATE.XIATZ);
+        } else if (InputManager.duogongnengDown && battlePlayer.Huamian () != 0) {
+            unitFSM.ChangeState (U_STATE.CENGJI);
         } else if (InputManager.IsXia ()) {
             unitFSM.ChangeState (U_STATE.XIADUN);
         } else if (InputManager.IsLeft () || InputManager.IsRight ()) {

@@ -69,7 +69,16 @@ public class StateJump : IState {
     protected override void StickBearUpdate() { }
     protected override void StickBearExit() { }
     protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
+    //爪子熊空中按攻击 勾住够得着的吊环
+    protected override void FalculaBearUpdate() {
+        if (InputManager.IsAttackButtonDown ()) {
+            foreach (Organ_DiaoHuan d in Object.FindObjectsOfType<Organ_DiaoHuan> ()) {
+                if (Vector3.Distance (d.traR.position, battlePlayer.transform.position) < 3) {
+                    d.setLockOnDiaoHuan ();
+                }
+            }
+        }
+    }
     protected override void FalculaBearExit() { }
     protected override void UmbrellaBearEnter() { }
     protected override void UmbrellaBearUpdate() { }

@@ -24,6 +24,8 @@ public class StateRun : IState {
             unitFSM.ChangeState (U_STATE.JUMP);
         } else if (InputManager.IsAttackButtonDown ()) {
             unitFSM.ChangeState (U_STATE.ATTACK);
+        } else if (battlePlayer.triggerData.triggerSlide) {
+            unitFSM.ChangeState (U_STATE.HUATI);
         } else if (InputManager.IsXia ()) {
             battlePlayer.moveDirection.x = 0;
             unitFSM.ChangeState (U_STATE.XIADUNCHONGCHU);

@@ -9,4 +9,9 @@ public class EnemyBase : MonoBehaviour
     public virtual void UnAttack(int attack)
     {
     }
+
+    //被滚石撞到 各怪物自己处理
+    public virtual void HitByRock(int dir)
+    {
+    }
 }
