@@ -57,8 +57,18 @@ namespace UnityEngine.EventSystems
     {
         public static bool Click(GameObject go)
         {
-            bool down = Down(go), up = Up(go);
-            return Send<IPointerClickHandler>(go, (h, d) => h.OnPointerClick(d)) || down || up;
+            bool down = Down(go), up = Up(go), mouse = MouseUp(go);
+            return Send<IPointerClickHandler>(go, (h, d) => h.OnPointerClick(d)) || mouse || down || up;
+        }
+
+        // A tap on a 3D object's enabled collider also gives its scripts OnMouseUpAsButton, as Unity's mouse events do for a touch.
+        static bool MouseUp(GameObject go)
+        {
+            Collider c = go != null && go.activeInHierarchy && !(go.transform is RectTransform) ? go.GetComponent<Collider>() : null;
+            if (c == null || !c.enabled) return false;
+            foreach (Component m in go.components.ToArray())
+                if (m is MonoBehaviour mb && mb.isActiveAndEnabled) Host.CallMessage(mb, "OnMouseUpAsButton", null);
+            return true;
         }
 
         public static bool Down(GameObject go) { return Send<IPointerDownHandler>(go, (h, d) => h.OnPointerDown(d)); }

@@ -7,7 +7,7 @@ public class Jg_gunqiu_z : MonoBehaviour
     public Rigidbody rig;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         rig = GetComponent<Rigidbody>();
     }

@@ -1,0 +1,286 @@
+// The host's part: the level mechanisms (organs) as their prefabs hold them: the fixed child hierarchies, meshes the
+// chapter re-skins, named clips, particles, trigger boxes and the inspector fields. Each returns the organ's script.
+using System;
+using DG.Tweening;
+using PathologicalGames_FH;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    // A root at a world position, built inactive; On() wakes it as the scene load would.
+    static GameObject Root(string name, Vector3 pos, params Type[] types)
+    {
+        GameObject go = Inactive(name, null, types);
+        go.transform.position = pos;
+        return go;
+    }
+
+    static T On<T>(T c) where T : Component
+    {
+        c.transform.root.gameObject.SetActive(true);
+        return c;
+    }
+
+    // A child part; Mesh gives it a renderer of two materials (the parts the chapter re-skins).
+    static GameObject Part(string name, Transform parent, Vector3 pos = default, params Type[] types)
+    {
+        GameObject go = new GameObject(name, types);
+        go.transform.SetParent(parent, false);
+        go.transform.localPosition = pos;
+        return go;
+    }
+
+    static GameObject Mesh(string name, Transform parent, Vector3 pos = default)
+    {
+        GameObject go = Part(name, parent, pos, typeof(MeshRenderer));
+        go.GetComponent<MeshRenderer>().materials = new[] { new Material("m0"), new Material("m1") };
+        return go;
+    }
+
+    static BoxCollider Box(GameObject go, Vector3 size, bool trigger = true, Vector3 center = default)
+    {
+        BoxCollider b = go.AddComponent<BoxCollider>();
+        b.size = size;
+        b.center = center;
+        b.isTrigger = trigger;
+        return b;
+    }
+
+    static Animation Clips(GameObject go, params string[] names)
+    {
+        Animation a = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+        a.playAutomatically = false;
+        foreach (string n in names) a.AddClip(new AnimationClip { name = n, wrapMode = WrapMode.Once }, n);
+        return a;
+    }
+
+    static ParticleSystem Fx(string name, Transform parent)
+    {
+        return Part(name, parent, default, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+    }
+
+    // A ground piece of the chapter (ChageDimian, ChageEnd01...): a tree of meshes two deep under the script.
+    public static T Reskin<T>(Vector3 pos) where T : OrganBase
+    {
+        GameObject go = Root(typeof(T).Name, pos, typeof(MeshRenderer));
+        go.GetComponent<MeshRenderer>().materials = new[] { new Material("m0"), new Material("m1") };
+        for (int i = 0; i < 3; i++)
+        {
+            Transform c = Mesh("c" + i, go.transform).transform;
+            for (int j = 0; j < 3; j++) Mesh("c" + j, c);
+        }
+        return On(go.AddComponent<T>());
+    }
+
+    // The random chest: three chest meshes (big, middle, small) and their textures.
+    public static Jg_Chest Chest(Vector3 pos)
+    {
+        GameObject go = Root("Jg_Chest", pos);
+        for (int i = 0; i < 3; i++) Mesh("chest" + i, go.transform);
+        Jg_Chest c = go.AddComponent<Jg_Chest>();
+        c.tex = new Texture[] { Blank<Texture>("tex0"), Blank<Texture>("tex1"), Blank<Texture>("tex2") };
+        return On(c);
+    }
+    // The pool prefabs the organs spawn: rolling balls and the cannon shell, added to the level's bullet pool.
+    public static void OrganPool()
+    {
+        SpawnPool pool = PoolManager.Pools["bullet_pool"];
+        if (pool.prefabs.Exists(t => t.name == "Jg_gunqiu_Pre")) return;
+        foreach (string n in new[] { "Jg_gunqiu_Pre", "Jg_gunqiu_z_Pre" })
+        {
+            GameObject ball = Inactive(n, null, typeof(Rigidbody), typeof(SphereCollider));
+            if (n == "Jg_gunqiu_z_Pre") ball.AddComponent<Jg_gunqiu_z>();
+            GameObject hit = Part("attack", ball.transform, default, typeof(SphereCollider), typeof(Gunqiu_Attack), typeof(Jg_GQ_attack));
+            hit.GetComponent<SphereCollider>().isTrigger = true;
+            hit.GetComponent<SphereCollider>().radius = 0.6f;
+            Resources.Register("Level/" + n, ball);
+            pool.prefabs.Add(ball.transform);
+        }
+        GameObject shell = Asset("bullet_Jiguan_Shanghaizidan_Pre", typeof(SphereCollider), typeof(bullet_Jiguan_Shanghaizidan));
+        shell.GetComponent<SphereCollider>().radius = 0.05f;
+        pool.prefabs.Add(shell.transform);
+    }
+
+    // Flamethrower: base meshes, and the flame's trigger box under a holder.
+    public static Jg_Penhuo Penhuo(Vector3 pos, bool ispen = false)
+    {
+        GameObject go = Root("Jg_Penhuo", pos);
+        Transform model = Part("model", go.transform).transform;
+        for (int i = 0; i < 3; i++) Mesh("m" + i, model);
+        GameObject fire = Part("fire", Part("holder", go.transform).transform, default, typeof(Jg_Penhuo));
+        Box(fire, new Vector3(1, 2, 1), true, new Vector3(0, 1, 0)).enabled = false;
+        Jg_Penhuo p = fire.GetComponent<Jg_Penhuo>();
+        p.eff = Fx("eff", fire.transform);
+        p.anima = Clips(model.gameObject, "idle", "attack");
+        p.ispen = ispen;
+        p.time_interval = 0.5f;
+        p.time_Continued = 1;
+        return On(p);
+    }
+
+    // Linked flamethrower; the camera may look at it. target: the next one it lights.
+    public static Jg_Penhuo_liandong PenhuoLiandong(Vector3 pos, Jg_Penhuo_liandong target = null)
+    {
+        GameObject go = Root("Jg_Penhuo_liandong", pos, typeof(LookOrganControl));
+        Box(go, new Vector3(1, 2, 1), true, new Vector3(0, 1, 0));
+        Jg_Penhuo_liandong p = go.AddComponent<Jg_Penhuo_liandong>();
+        p.anima = Clips(go, "attack", "idle");
+        p.eff_huo = Fx("eff_huo", go.transform);
+        p.time_penhuoMax = 1;
+        p.time_intervalMax = 1;
+        p.targettrans = target?.transform;
+        go.GetComponent<LookOrganControl>().moveToOrganTimeMax = 0.5f;
+        return On(p);
+    }
+
+    // Falling spear over a frame (child 1) and a cap (child 2); a trigger spear drops when the bear steps in its zone.
+    public static Jg_Spear_Attack Spear(Vector3 pos, bool trigger = false)
+    {
+        GameObject go = Root("Jg_Spear", pos);
+        GameObject spear = Part("spear", go.transform, default, typeof(Jg_Spear_Attack));
+        Box(spear, new Vector3(0.4f, 2, 0.4f), true, new Vector3(0, 1, 0));
+        Mesh("frame", go.transform);
+        Mesh("m", Part("cap", go.transform).transform);
+        Jg_Spear_Attack a = spear.GetComponent<Jg_Spear_Attack>();
+        a.type = trigger ? Jg_Spear_Attack.State_Spear.trigger : Jg_Spear_Attack.State_Spear.loop;
+        a.endValue = -3;
+        a.downTime = 0.5f;
+        a.reduTime = 1;
+        a.suspend_time = 0.5f;
+        if (trigger) Box(Part("zone", go.transform, new Vector3(0, -3, 0), typeof(Jg_Spear_trigger)), new Vector3(2, 2, 2)).GetComponent<Jg_Spear_trigger>().jg_Spear_Attack = a;
+        return On(a);
+    }
+
+    // Spike block that falls when the bear walks into the zone under it.
+    public static Jg_dici2Attack Dici2(Vector3 pos, Dici2 type)
+    {
+        GameObject go = Root("Jg_dici2", pos);
+        GameObject block = Part("dici", go.transform, default, typeof(Jg_dici2Attack));
+        Box(block, Vector3.one);
+        Jg_dici2Attack d = block.GetComponent<Jg_dici2Attack>();
+        d.type = type;
+        d.downhight = 3;
+        d.downtime = 0.5f;
+        d.redutime = 0.5f;
+        Box(Part("zone", go.transform, new Vector3(0, -3, 0), typeof(jg_Dici2Trigger)), new Vector3(1, 2, 2)).GetComponent<jg_Dici2Trigger>().dici2 = d;
+        return On(d);
+    }
+
+    // Ground spikes: child 0 the spikes with their box, child 1 the base.
+    public static Organ_DiCi DiCi(Vector3 pos)
+    {
+        GameObject go = Root("Organ_DiCi", pos);
+        Box(Mesh("ci", go.transform), Vector3.one);
+        Mesh("di", go.transform);
+        Organ_DiCi d = go.AddComponent<Organ_DiCi>();
+        d.isAutoUpData = true;
+        d.time_on = 1;
+        return On(d);
+    }
+
+    // Spiked roller that rolls between its start and lengh to the left; child 0 spins.
+    public static DaiciGunlunControl Gunlun(Vector3 pos, DaiciGunlunControl.ActionGunlun state, float lengh, float time)
+    {
+        GameObject go = Root("DaiciGunlun", pos, typeof(SphereCollider));
+        go.GetComponent<SphereCollider>().isTrigger = true;
+        Mesh("lun", go.transform);
+        DaiciGunlunControl d = go.AddComponent<DaiciGunlunControl>();
+        d.state = state;
+        d.lengh = lengh;
+        d.time = time;
+        return On(d);
+    }
+
+    // Spiked roller on a DOTweenPath, moving only while the bear is on its layer.
+    public static Jg_DaiciGunlun_path GunlunPath(Vector3 pos, params Vector3[] wps)
+    {
+        GameObject go = Root("Jg_DaiciGunlun_path", pos, typeof(SphereCollider));
+        go.GetComponent<SphereCollider>().isTrigger = true;
+        DOTweenPath path = go.AddComponent<DOTweenPath>();
+        path.autoPlay = false;
+        path.duration = 1;
+        path.easeType = Ease.Linear;
+        path.pathType = PathType.Linear;
+        path.wps.AddRange(wps);
+        Jg_DaiciGunlun_path g = go.AddComponent<Jg_DaiciGunlun_path>();
+        g.tween = path;
+        return On(g);
+    }
+
+    // Zone that drops a spiked roller (a rigidbody prefab with the hurting trigger under it) from pos.
+    public static Jg_Gl_Creat GunlunDrop(Vector3 pos, Vector3 drop)
+    {
+        GameObject lun = Inactive("DaiciGunLun", null, typeof(Rigidbody), typeof(SphereCollider));
+        GameObject hit = Part("ci", lun.transform, default, typeof(SphereCollider), typeof(Organ_DaiCiGunLun_rigidbody));
+        hit.GetComponent<SphereCollider>().isTrigger = true;
+        hit.GetComponent<SphereCollider>().radius = 0.7f;
+        Resources.Register("Level/DaiciGunLun", lun);
+        GameObject go = Root("Jg_Gl_Creat", pos, typeof(Jg_Gl_Creat));
+        Box(go, new Vector3(2, 2, 2), true, new Vector3(0, 1, 0));
+        Jg_Gl_Creat c = go.GetComponent<Jg_Gl_Creat>();
+        c.DaiciGunLun = lun.GetComponent<Rigidbody>();
+        c.pos = Part("pos", go.transform);
+        c.pos.transform.position = drop;
+        return On(c);
+    }
+
+    // Zone that spawns rolling balls at creat_Position while the bear stays in it.
+    public static Jg_Creat_Gunqiu GunqiuZone(Vector3 pos, Vector3 creat)
+    {
+        OrganPool();
+        GameObject go = Root("Jg_Creat_Gunqiu", pos, typeof(Jg_Creat_Gunqiu));
+        Box(go, new Vector3(2, 2, 2), true, new Vector3(0, 1, 0));
+        Jg_Creat_Gunqiu c = go.GetComponent<Jg_Creat_Gunqiu>();
+        c.creat_Position = Part("creat", go.transform).transform;
+        c.creat_Position.position = creat;
+        return On(c);
+    }
+
+    public static Jg_Gunqiu_z_Creat GunqiuZ(Vector3 pos)
+    {
+        OrganPool();
+        return On(Root("Jg_Gunqiu_z_Creat", pos, typeof(Jg_Gunqiu_z_Creat)).GetComponent<Jg_Gunqiu_z_Creat>());
+    }
+
+    // Fixed cannon: base (child 0), stand (child 1/1) and the barrel with its fire clip.
+    public static GudingPaoTongControl Paotong(Vector3 pos, float angle)
+    {
+        OrganPool();
+        GameObject go = Root("GudingPaoTong", pos);
+        Mesh("base", go.transform);
+        Transform stand = Part("stand", go.transform).transform;
+        Part("x", stand);
+        Mesh("m", stand);
+        GudingPaoTongControl g = go.AddComponent<GudingPaoTongControl>();
+        g.obj_paoGuan = Part("paoguan", go.transform, new Vector3(0, 1, 0));
+        Clips(g.obj_paoGuan, "Take 001");
+        g.attack_eff = Fx("eff", g.obj_paoGuan.transform);
+        g.angle = angle;
+        g.maxtime = 1;
+        g.fasheli = 10;
+        return On(g);
+    }
+
+    // Turret: turns its head (child 0) toward the bear in its zone and fires.
+    public static Jg_k_paotong Turret(Vector3 pos)
+    {
+        OrganPool();
+        GameObject go = Root("Jg_k_paotong", pos);
+        Box(go, new Vector3(12, 6, 2));
+        Transform head = Part("head", go.transform).transform;
+        Part("x", head);
+        Mesh("m", head);
+        Transform foot = Part("foot", go.transform).transform;
+        Part("x", foot);
+        Part("y", foot);
+        Mesh("m", foot);
+        Jg_k_paotong k = go.AddComponent<Jg_k_paotong>();
+        k.obj_paoGuan = Part("paoguan", head, new Vector3(1, 0, 0));
+        Clips(k.obj_paoGuan, "idle", "attack");
+        k.t_shuiJing = Part("shuijing", go.transform).transform;
+        k.attack_eff = Fx("eff", head);
+        k.timeMax = 1;
+        k.fasheli = 10;
+        return On(k);
+    }
+}

@@ -1,0 +1,196 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class OrganTests : SceneTest
+{
+    GameHUDControl hud;
+    BattlePlayer bear;
+
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
+    // Boots and enters level 3 through the loading scene, as the lobby does.
+    void Enter(int weapon = 0)
+    {
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        if (GameBean.baoxiangBean.Count < 1)
+        {
+            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
+            GameBean.setbaoxiangType(0);
+        }
+        GameBean.wuqi = new[] { 1, 1, 1, 1 };
+        GameBean.guanID = 3;
+        GameBean.levelType = 0;
+        GameBean.ui_yindao = 300;
+        LoadLevel.LoadScene("Level0_3");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
+        Host.Run(5);
+        hud = Object.FindObjectOfType<GameHUDControl>();
+        bear = StageManager.Instance.GetPlayer();
+        hud.setHeroHp(1000);
+        if (weapon > 0) hud.setWuqi(weapon);
+        Host.Run(1);
+    }
+
+    public override void Dispose()
+    {
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
+        GameRunSetting.reset();
+        InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = InputManager.duogongnengDown = false;
+        InputManager.joystickPlay();
+        base.Dispose();
+    }
+
+    U_STATE State => bear.GetCurrentSkin().FSM.CurrentStateName;
+
+    Vector3 At(float x, float y = 0, float z = 0) => bear.transform.position + new Vector3(x, y, z);
+
+    static string Tex(Component c, string path = "", int mat = 0) => (path == "" ? c.transform : c.transform.Find(path)).GetComponent<Renderer>().materials[mat].mainTexture?.name;
+
+    [Fact]
+    public void ChapterReskinsTheGroundAndOrgansAndTheChestPicksOneChest()
+    {
+        Enter();
+        GameBean.guanID = 15;
+        var parts = new (System.Type t, string path, int mat, string tex)[] {
+            (typeof(ChageCao), "", 1, "jg_cao_2"), (typeof(ChageDimian), "", 0, "jg_dimian_2"), (typeof(ChageDimian12), "c0", 0, "jg_paqiang_2"),
+            (typeof(ChageDimian7), "", 0, "jg_tizi_2"), (typeof(ChageEnd01), "c0/c1", 1, "jg_end01_b_2"), (typeof(ChageEnd02), "c0/c2", 0, "jg_end02_2"),
+            (typeof(ChageEnd03), "c0/c1", 0, "jg_end03_2"), (typeof(ChageStart), "c0", 1, "jg_cao_2"), (typeof(ChageStart01), "c0", 0, "jg_start01_2"),
+            (typeof(ChageStart02), "c0", 0, "jg_start02_2") };
+        OrganBase[] made = parts.Select(p => (OrganBase)typeof(Scenes).GetMethod("Reskin").MakeGenericMethod(p.t).Invoke(null, new object[] { At(0) })).ToArray();
+        Host.Run(1);
+        for (int i = 0; i < parts.Length; i++) Assert.Equal(parts[i].tex, Tex(made[i], parts[i].path, parts[i].mat));
+        GameBean.guanID = 30;
+        Assert.Equal("jg_dimian_3", Tex(Scenes.Reskin<ChageDimian>(At(0)).Also(Host.Run)));
+
+        GameBean.guanID = 2;
+        Jg_Chest chest = Scenes.Chest(At(3));
+        Host.Run(1);
+        Assert.Equal(2, chest.chest);
+        Assert.Equal(new[] { false, false, true }, Enumerable.Range(0, 3).Select(i => chest.transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal("tex2", Tex(chest, "chest0"));
+        GameBean.guanID = 5;
+        Assert.Equal(4, Scenes.Chest(At(3)).Also(Host.Run).chest);
+        GameBean.levelType = 1;
+        for (int n = 0; n < 20; n++)
+        {
+            chest = Scenes.Chest(At(3));
+            Host.Run(1);
+            Assert.Equal(chest.chest < 3 ? 1 : 0, Enumerable.Range(0, 3).Count(i => chest.transform.GetChild(i).gameObject.activeSelf));
+        }
+    }
+
+    // Refills the bar, runs, and returns the damage taken.
+    int Hurt(float seconds)
+    {
+        hud.setHeroHp(1000);
+        int hp = hud.getHeroHp();
+        Host.RunSeconds(seconds);
+        return hp - hud.getHeroHp();
+    }
+
+    static void Gone(params Component[] cs)
+    {
+        foreach (Component c in cs) Object.Destroy(c.transform.root.gameObject);
+        Host.Run(1);
+    }
+
+    // Stands in for an enemy of the enemies area: it counts the hits it takes.
+    class Target : EnemyBase
+    {
+        public int hurt, rock;
+
+        public override void UnAttack(int attack) { hurt += attack; }
+
+        public override void HitByRock(int dir) { rock = dir; }
+    }
+
+    Target Enemy(Vector3 pos)
+    {
+        GameObject go = new GameObject("enemy", typeof(BoxCollider));
+        go.tag = "Enemy";
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        go.transform.position = pos;
+        return go.AddComponent<Target>();
+    }
+
+    [Fact]
+    public void HazardsHurtTheBearWithTheirKindsAttack()
+    {
+        Enter();
+        Jg_Penhuo fire = Scenes.Penhuo(At(0.5f)), far = Scenes.Penhuo(At(0.5f, 0, 4));
+        Assert.Equal(15, Hurt(0.8f));
+        Assert.True(fire.eff.isPlaying && !far.eff.isPlaying);
+        Assert.Equal(1, bear.GetDirection());
+        Gone(fire, far);
+
+        Jg_Penhuo_liandong next = Scenes.PenhuoLiandong(At(20)), linked = Scenes.PenhuoLiandong(At(0.5f), next);
+        Host.Run(1);
+        CameraControl.Instance.setCameraType(CameraLookType.Type_LookAtOrgan, linked.transform, linked.gameObject);
+        Assert.Equal(15, Hurt(1));
+        Assert.True(linked.eff_huo.isPlaying);
+        Host.RunSeconds(2.5f);
+        Assert.True(next.isOpen && !linked.isOpen);
+        Assert.Same(bear.transform, CameraControl.Instance.target);
+        Gone(next, linked);
+
+        foreach (bool zone in new[] { false, true })
+        {
+            Jg_Spear_Attack spear = Scenes.Spear(At(0, 3), zone);
+            Assert.Equal(20, Hurt(1));
+            Gone(spear);
+        }
+        Jg_dici2Attack block = Scenes.Dici2(At(0, 3), Dici2.trigger);
+        Assert.Equal(20, Hurt(1));
+        Gone(block);
+
+        Organ_DiCi spikes = Scenes.DiCi(At(3));
+        Transform ci = spikes.transform.GetChild(0);
+        Host.RunSeconds(3.2f);
+        Assert.Equal(-2.5f, ci.localPosition.y, 2);
+        Assert.False(ci.GetComponent<BoxCollider>().enabled);
+        Host.RunSeconds(2.4f);
+        Assert.Equal(0, ci.localPosition.y, 2);
+        Assert.True(ci.GetComponent<BoxCollider>().enabled);
+        Gone(spikes);
+
+        DaiciGunlunControl roller = Scenes.Gunlun(At(3), DaiciGunlunControl.ActionGunlun.kzuoyou, 6, 1);
+        Assert.Equal(15, Hurt(1.8f));
+        Gone(roller);
+        Jg_DaiciGunlun_path onPath = Scenes.GunlunPath(At(3), At(-3)), behind = Scenes.GunlunPath(At(3, 0, 4), At(-3, 0, 4));
+        Vector3 stays = behind.transform.position;
+        Assert.Equal(15, Hurt(1.2f));
+        Assert.Equal(stays, behind.transform.position);
+        Jg_Gl_Creat drop = Scenes.GunlunDrop(At(0), At(0, 4));
+        Assert.Equal(15, Hurt(1.5f));
+        Gone(onPath, behind, drop);
+
+        Jg_Creat_Gunqiu balls = Scenes.GunqiuZone(At(0), At(0, 3));
+        Assert.Equal(20, Hurt(1));
+        Gone(balls);
+        Target enemy = Enemy(At(0, 0.5f, 4));
+        Jg_Gunqiu_z_Creat rolling = Scenes.GunqiuZ(At(0, 1, 8));
+        Assert.Equal(20, Hurt(1.5f));
+        Assert.Equal(1, enemy.rock);
+        Gone(rolling);
+        BulletPoolMananger.instance.sPool.DespawnAll();
+
+        GudingPaoTongControl pao = Scenes.Paotong(At(-3), 0);
+        Assert.Equal(10, Hurt(1.5f));
+        Assert.Equal(-1, bear.GetDirection());
+        Gone(pao);
+        Jg_k_paotong turret = Scenes.Turret(At(-4, 1));
+        Assert.Equal(10, Hurt(1));
+    }
+}
+
+static class TestExt
+{
+    // Runs one frame after building, so the organ's Start has run.
+    public static T Also<T>(this T t, System.Action<int> run) { run(1); return t; }
+}
