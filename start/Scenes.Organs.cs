@@ -46,11 +46,12 @@ public static partial class Scenes
         return b;
     }
 
+    // Idle and running clips loop, the others play once.
     static Animation Clips(GameObject go, params string[] names)
     {
         Animation a = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
         a.playAutomatically = false;
-        foreach (string n in names) a.AddClip(new AnimationClip { name = n, wrapMode = WrapMode.Once }, n);
+        foreach (string n in names) a.AddClip(new AnimationClip { name = n, wrapMode = n.StartsWith("idle") || n == "run" || n == "xunhuan" || n == "jingzhi" ? WrapMode.Loop : WrapMode.Once }, n);
         return a;
     }
 
@@ -282,5 +283,81 @@ public static partial class Scenes
         k.timeMax = 1;
         k.fasheli = 10;
         return On(k);
+    }
+    static Transform Point(string name, Vector3 pos)
+    {
+        Transform t = new GameObject(name).transform;
+        t.position = pos;
+        return t;
+    }
+
+    // Barrel launcher: swallows the bear, fires it from the muzzle (startTransfrom) to the target.
+    public static Organ_JumpBed JumpBed(Vector3 pos, Vector3 target)
+    {
+        GameObject go = Root("Organ_JumpBed", pos);
+        Box(go, new Vector3(1, 1, 1), true, new Vector3(0, 0.5f, 0));
+        Part("x", go.transform);
+        Mesh("paotong", go.transform);
+        Clips(go, "idle01", "attack01");
+        Organ_JumpBed j = go.AddComponent<Organ_JumpBed>();
+        j.startTransfrom = Part("start", go.transform, new Vector3(0, 2, 0)).transform;
+        j.targetTransform = Point("target", target);
+        j.time = 1;
+        j.eff_xi = Fx("eff_xi", go.transform);
+        j.eff_attack = Fx("eff_attack", go.transform);
+        return On(j);
+    }
+
+    // Spring pad: throws the bear from where it stands to the target.
+    public static Jg_TanChuang TanChuang(Vector3 pos, Vector3 target)
+    {
+        GameObject go = Root("Jg_TanChuang", pos);
+        Box(go, new Vector3(1, 0.5f, 1), true, new Vector3(0, 0.25f, 0));
+        Jg_TanChuang t = go.AddComponent<Jg_TanChuang>();
+        t.targetTransform = Point("target", target);
+        t.time = 1;
+        t.eff_idle = Fx("eff_idle", go.transform);
+        t.eff_chufa = Fx("eff_chufa", go.transform);
+        return On(t);
+    }
+
+    // Bounce pad: the pad model (child with the clips) and the bounce trigger.
+    public static JumpBedControl Tiaochuang(Vector3 pos, Vector3? target)
+    {
+        GameObject go = Root("JumpBed", pos);
+        Box(go, new Vector3(1, 0.5f, 1), true, new Vector3(0, 0.25f, 0));
+        GameObject model = Part("model", go.transform);
+        Part("x", model.transform);
+        Mesh("m", model.transform);
+        Clips(model, "idle", "attack");
+        JumpBedControl j = go.AddComponent<JumpBedControl>();
+        j.targettransform = target == null ? null : Point("target", target.Value);
+        j.time = 1;
+        return On(j);
+    }
+
+    // Flower pad (食人花), on the ground or in the air.
+    public static Jg_Tiaotai_zhiwu Tiaotai(Vector3 pos, Vector3 target, Jg_Tiaotai_zhiwu.State_position type)
+    {
+        GameObject go = Root("Jg_Tiaotai_zhiwu", pos);
+        Box(go, new Vector3(1, 0.5f, 1), true, new Vector3(0, 0.25f, 0));
+        Clips(Part("hua", go.transform), "dakai", "jingzhi", "xunhuan", "dimiantiaotai");
+        Jg_Tiaotai_zhiwu t = go.AddComponent<Jg_Tiaotai_zhiwu>();
+        t.type = type;
+        t.targettransform = Point("target", target);
+        t.time = 1;
+        return On(t);
+    }
+
+    // Cannon that shoots the bear to a target, maybe on another layer.
+    public static Jiguan_Dapao Dapao(Vector3 pos, Vector3 target)
+    {
+        GameObject go = Root("Jiguan_Dapao", pos);
+        Box(go, new Vector3(1, 1, 1), true, new Vector3(0, 0.5f, 0));
+        Clips(go, "idle01", "attack01");
+        Jiguan_Dapao d = go.AddComponent<Jiguan_Dapao>();
+        d.targetTransfrom = Point("target", target);
+        d.time = 1;
+        return On(d);
     }
 }

@@ -187,6 +187,58 @@ public class OrganTests : SceneTest
         Jg_k_paotong turret = Scenes.Turret(At(-4, 1));
         Assert.Equal(10, Hurt(1));
     }
+
+    // Holds the stick until the condition holds, then lets go.
+    void Walk(float dir, System.Func<bool> until)
+    {
+        Input.SetAxis("Horizontal", dir);
+        Assert.True(Host.RunUntil(until, 300));
+        Input.SetAxis("Horizontal", 0);
+    }
+
+    void Lands(Vector3 target)
+    {
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 200));
+        Assert.Equal(target.x, bear.transform.position.x, 0);
+        Assert.Equal(target.z, bear.transform.position.z, 0);
+    }
+
+    [Fact]
+    public void PadsAndCannonsThrowTheBearOntoTheirTargets()
+    {
+        Enter();
+        Vector3 target = At(8);
+        Jg_TanChuang spring = Scenes.TanChuang(At(1.5f), target);
+        Walk(1, () => State == U_STATE.DAPAO);
+        Assert.True(spring.eff_chufa.isPlaying);
+        Lands(target);
+        Assert.Equal(FrameworkInit.gravity, bear.gravity);
+
+        Organ_JumpBed barrel = Scenes.JumpBed(At(1.5f), target = At(7));
+        Walk(1, () => !bear.gameObject.activeSelf);
+        Assert.Equal(barrel.startTransfrom.position, bear.transform.position);
+        Assert.True(Host.RunUntil(() => State == U_STATE.DAPAO, 100));
+        Assert.True(bear.gameObject.activeSelf && barrel.eff_attack.isPlaying == false);
+        Lands(target);
+
+        JumpBedControl pad = Scenes.Tiaochuang(At(1.5f), target = At(6));
+        Walk(1, () => State == U_STATE.JUMP);
+        Assert.True(pad.animation.IsPlaying("attack"));
+        Lands(target);
+        Assert.True(Host.RunUntil(() => pad.animation.IsPlaying("idle"), 20));
+
+        Jg_Tiaotai_zhiwu flower = Scenes.Tiaotai(At(1.5f), target = At(6), Jg_Tiaotai_zhiwu.State_position.ground);
+        Walk(1, () => State == U_STATE.JUMP);
+        Assert.True(flower.GetComponentInChildren<Animation>().IsPlaying("dimiantiaotai"));
+        Lands(target);
+
+        Jiguan_Dapao cannon = Scenes.Dapao(At(1.5f), target = At(6, 0, 4));
+        Walk(1, () => State == U_STATE.DAPAO);
+        Assert.True(bear.dapao_animation.IsPlaying("attack01"));
+        Lands(target);
+        Assert.True(Host.RunUntil(() => bear.dapao_animation.IsPlaying("idle01"), 20));
+        Assert.False(bear.triggerData.triggerDaPao);
+    }
 }
 
 static class TestExt
