@@ -360,4 +360,84 @@ public static partial class Scenes
         d.time = 1;
         return On(d);
     }
+    // A platform on the map layer: its solid top and the trigger above that carries the bear.
+    static GameObject Platform(string name, Vector3 pos, float width, params Type[] types)
+    {
+        GameObject go = Root(name, pos, types);
+        go.layer = 11;
+        Box(go, new Vector3(width, 0.5f, 2), false, new Vector3(0, -0.25f, 0));
+        Box(go, new Vector3(width, 1, 2), true, new Vector3(0, 0.5f, 0));
+        return go;
+    }
+
+    // Conveyor belt: the belt model with its run clip; the camera may look at it to turn it round.
+    public static Jg_one_way Belt(Vector3 pos)
+    {
+        GameObject go = Platform("Jg_one_way", pos, 4, typeof(LookOrganControl));
+        GameObject belt = Part("belt", go.transform);
+        Mesh("m0", belt.transform);
+        Mesh("m1", belt.transform);
+        Jg_one_way w = go.AddComponent<Jg_one_way>();
+        w.animation_c = Clips(belt, "run");
+        w.trans = new Transform[0];
+        return On(w);
+    }
+
+    // Lift: platform mesh (child 0), the lock that opens first, and the path points it goes up and down.
+    public static Tiaobancontrol Lift(Vector3 pos, Vector3 top, bool ismove)
+    {
+        GameObject go = Platform("Tiaoban", pos, 2, typeof(LookOrganControl));
+        Mesh("ban", go.transform);
+        Tiaobancontrol t = go.AddComponent<Tiaobancontrol>();
+        GameObject lok = Part("lock", go.transform);
+        Mesh("m", lok.transform);
+        t.lock_animation = Clips(lok, "dakai");
+        t.eff = Fx("eff", go.transform);
+        t.trans = new[] { Point("p0", pos), Point("p1", top) };
+        t.ismove = ismove;
+        t.type = Tiaobancontrol.lifttype.speed;
+        t.time_end = 1;
+        t.time_stop = 0.5f;
+        go.GetComponent<LookOrganControl>().moveToOrganTimeMax = 0.5f;
+        return On(t);
+    }
+
+    // Crumbling platform: model (child 0 with four meshes) that shakes, falls apart and grows back.
+    public static Tiaoban2Control Crumble(Vector3 pos)
+    {
+        GameObject go = Platform("Tiaoban2", pos, 2);
+        Transform model = Part("model", go.transform).transform;
+        for (int i = 0; i < 5; i++) Mesh("m" + i, model);
+        Tiaoban2Control t = go.AddComponent<Tiaoban2Control>();
+        t.ani = Clips(model.gameObject, "tanta", "psft");
+        t.eff = Fx("eff", go.transform);
+        return On(t);
+    }
+
+    // Ferry: two gate models (mesh 5 of each), the gate boxes and the path it crosses.
+    public static Jg_futai_z Ferry(Vector3 pos, params Vector3[] path)
+    {
+        GameObject go = Platform("Jg_futai_z", pos, 2);
+        Jg_futai_z f = go.AddComponent<Jg_futai_z>();
+        foreach (string side in new[] { "zuo", "you" })
+        {
+            Transform m = Part(side, go.transform).transform;
+            for (int i = 0; i < 6; i++) Mesh("m" + i, m);
+        }
+        f.zuo = Box(Part("zuomen", go.transform, new Vector3(-1, 0.5f, 0)), new Vector3(0.2f, 1, 2), false);
+        f.you = Box(Part("youmen", go.transform, new Vector3(1, 0.5f, 0)), new Vector3(0.2f, 1, 2), false);
+        f.anima_mudianti = Clips(go, Enum.GetNames(typeof(Jg_futai_z.Animation_state)));
+        f.trans = Array.ConvertAll(path, p => Point("p", p));
+        f.type_start = Jg_futai_z.Start_type.zuo;
+        f.type_mudi = Jg_futai_z.Mudi_type.you;
+        f.speed_time = 1;
+        return On(f);
+    }
+
+    public static Jg_Deng Lantern(Vector3 pos)
+    {
+        Jg_Deng d = Root("Jg_Deng", pos).AddComponent<Jg_Deng>();
+        d.Target = 1;
+        return On(d);
+    }
 }

@@ -239,6 +239,63 @@ public class OrganTests : SceneTest
         Assert.True(Host.RunUntil(() => bear.dapao_animation.IsPlaying("idle01"), 20));
         Assert.False(bear.triggerData.triggerDaPao);
     }
+
+    [Fact]
+    public void PlatformsCarryTheBear()
+    {
+        Enter();
+        Jg_one_way belt = Scenes.Belt(At(2));
+        Host.Run(2);
+        Assert.True(bear.triggerData.is_chuansongdai && InputManager.chuansongdai);
+        Assert.Equal(2 * 6 / 9f, belt.animation_c["run"].speed, 3);
+        Host.RunSeconds(1);
+        Assert.InRange(bear.transform.position.x, 4.3f, 4.5f);
+        Assert.False(bear.triggerData.is_chuansongdai || InputManager.chuansongdai);
+        Assert.Equal(U_STATE.IDLE, State);
+        Gone(belt);
+
+        Tiaobancontrol lift = Scenes.Lift(At(0), At(0, 3), false);
+        Host.RunSeconds(1);
+        Assert.Equal(0, lift.transform.position.y, 2);
+        CameraControl.Instance.setCameraType(CameraLookType.Type_LookAtOrgan, lift.transform, lift.gameObject);
+        Host.RunSeconds(0.6f);
+        Assert.True(lift.lock_animation.IsPlaying("dakai") && lift.eff.isPlaying);
+        Host.RunSeconds(2.5f);
+        Assert.Equal(3, lift.transform.position.y, 1);
+        Assert.Same(lift.transform, bear.transform.parent);
+        Assert.Equal(3, bear.transform.position.y, 1);
+        Walk(1, () => bear.transform.parent == null);
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 200));
+
+        Tiaoban2Control crumble = Scenes.Crumble(At(0));
+        BoxCollider top = crumble.GetComponents<BoxCollider>()[0];
+        Host.RunSeconds(2.1f);
+        Assert.Equal(Vector3.zero, crumble.transform.localScale);
+        Assert.False(top.enabled);
+        Assert.True(crumble.eff.isPlaying && crumble.ani.IsPlaying("psft"));
+        Host.RunSeconds(1.6f);
+        Assert.Equal(Vector3.one, crumble.transform.localScale);
+        Assert.True(top.enabled);
+        Gone(crumble);
+
+        Vector3 far = At(0, 0, 4);
+        Jg_futai_z ferry = Scenes.Ferry(At(0), At(0), far);
+        Host.RunSeconds(0.4f);
+        Assert.False(ferry.zuo.enabled);
+        Host.RunSeconds(0.2f);
+        Assert.True(ferry.zuo.enabled && ferry.you.enabled);
+        Assert.True(ferry.anima_mudianti.IsPlaying("zuobihe"));
+        Host.RunSeconds(1.1f);
+        Assert.Equal(far.z, bear.transform.position.z, 1);
+        Assert.Same(ferry.transform, bear.transform.parent);
+        Assert.False(ferry.you.enabled);
+        Assert.True(ferry.anima_mudianti.IsPlaying("youdakai"));
+
+        Jg_Deng lantern = Scenes.Lantern(new Vector3(0, 0, -5));
+        Host.RunSeconds(1.5f);
+        Assert.Equal(0.5f, lantern.transform.position.y, 1);
+        Assert.NotEqual(0, lantern.transform.eulerAngles.y);
+    }
 }
 
 static class TestExt
