@@ -23,7 +23,7 @@ public class GangsiControl : MonoBehaviour
     public void OnTriggerEnter(Collider collider)
     {
 
-        StickBear bear = collider.GetComponent<StickBear>();
+        StickBear bear = collider.GetComponentInChildren<StickBear>(true);
         if (!bear)
         {
             return;
@@ -33,7 +33,7 @@ public class GangsiControl : MonoBehaviour
     }
     public void OnTriggerExit(Collider collider)
     {
-        StickBear bear = collider.GetComponent<StickBear>();
+        StickBear bear = collider.GetComponentInChildren<StickBear>(true);
         if (!bear)
         {
             return;

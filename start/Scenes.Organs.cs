@@ -440,4 +440,147 @@ public static partial class Scenes
         d.Target = 1;
         return On(d);
     }
+    static T Zone<T>(string name, Vector3 pos, Vector3 size) where T : Component
+    {
+        GameObject go = Root(name, pos, typeof(T));
+        Box(go, size, true, new Vector3(0, size.y / 2, 0));
+        return go.GetComponent<T>();
+    }
+
+    // Ladder: its rungs and the climbing zone, with the zone to step down onto it.
+    public static Tizicontrol Ladder(Vector3 pos)
+    {
+        Tizicontrol t = Zone<Tizicontrol>("Tizi", pos, new Vector3(1, 6, 1));
+        Mesh("m0", t.transform);
+        Mesh("m1", t.transform);
+        Box(Part("xia", t.transform, default, typeof(XiatiziControl)), Vector3.one, true, new Vector3(0, 0.5f, 0));
+        return On(t);
+    }
+
+    // Wire at height y: the bear hangs offsetvalue under it.
+    public static GangsiControl Wire(Vector3 pos, float length)
+    {
+        GameObject go = Root("Gangsi", pos, typeof(GangsiControl));
+        Box(go, new Vector3(length, 0.5f, 1));
+        go.GetComponent<GangsiControl>().offsetvalue = -1.5f;
+        return On(go.GetComponent<GangsiControl>());
+    }
+
+    public static Huaticontrol Slide(Vector3 pos, float length)
+    {
+        return On(Zone<Huaticontrol>("Huati", pos, new Vector3(length, 2, 1)));
+    }
+
+    // Inner-side passage with its torches.
+    public static NeiceControl Neice(Vector3 pos, Vector3 size)
+    {
+        NeiceControl n = Zone<NeiceControl>("Neice", pos, size);
+        n.fires = new[] { Fx("fire0", n.transform), Fx("fire1", n.transform) };
+        n.lumian = new GameObject[0];
+        return On(n);
+    }
+
+    // Layer-change pad: its two meshes beside it and the glow it lights.
+    public static Jg_CengjiControl CengjiPad(Vector3 pos)
+    {
+        GameObject go = Root("Cengji", pos);
+        Mesh("m0", go.transform);
+        Mesh("m1", go.transform);
+        GameObject pad = Part("pad", go.transform, default, typeof(Jg_CengjiControl));
+        Box(pad, new Vector3(1, 1, 1), true, new Vector3(0, 0.5f, 0));
+        Jg_CengjiControl c = pad.GetComponent<Jg_CengjiControl>();
+        c.eff = new[] { Fx("eff", pad.transform) };
+        return On(c);
+    }
+
+    public static New_Huamian1 Huamian1(Vector3 pos, Jg_CengjiControl jg)
+    {
+        New_Huamian1 h = Zone<New_Huamian1>("Huamian1", pos, new Vector3(2, 2, 1));
+        h.jg = jg;
+        return On(h);
+    }
+
+    public static New_Huamian2 Huamian2(Vector3 pos, Jg_CengjiControl jg)
+    {
+        New_Huamian2 h = Zone<New_Huamian2>("Huamian2", pos, new Vector3(2, 2, 1));
+        h.jg = jg;
+        return On(h);
+    }
+
+    // Climbing wall: its model (child 0) and, beside it, the zone that catches a jumping bear.
+    public static Jg_PaQiang_new ClimbWall(Vector3 pos)
+    {
+        GameObject go = Root("PaQiang", pos);
+        Transform model = Part("model", go.transform).transform;
+        Mesh("m0", model);
+        Mesh("m1", model);
+        GameObject zone = Part("zone", go.transform, new Vector3(0, 1.6f, 0), typeof(Jg_PaQiang_new));
+        Box(zone, new Vector3(1, 3, 1), true, new Vector3(0, 1.5f, 0));
+        return On(zone.GetComponent<Jg_PaQiang_new>());
+    }
+
+    public static Jg_XiaChanDong DrillSpot(Vector3 pos)
+    {
+        return On(Zone<Jg_XiaChanDong>("XiaChanDong", pos, new Vector3(2, 1, 1)));
+    }
+
+    // Path of child points the bear is carried along.
+    public static BearPath PathRide(Vector3 pos, float time, params Vector3[] points)
+    {
+        GameObject go = Root("BearPath", pos);
+        Box(go, new Vector3(1, 2, 1), true, new Vector3(0, 1, 0));
+        foreach (Vector3 p in points) Part("p", go.transform).transform.position = p;
+        BearPath b = go.AddComponent<BearPath>();
+        b.time = time;
+        b.type = PathType.Linear;
+        return On(b);
+    }
+
+    // DOTweenPath ride: child 0 runs the path; its end is wired to pathFinish as in the scene.
+    public static BearPathDoTween PathRideDoTween(Vector3 pos, params Vector3[] wps)
+    {
+        GameObject go = Root("BearPathDoTween", pos);
+        Box(go, new Vector3(1, 1, 1), true);
+        BearPathDoTween b = go.AddComponent<BearPathDoTween>();
+        DOTweenPath path = Part("path", go.transform).AddComponent<DOTweenPath>();
+        path.autoPlay = false;
+        path.duration = 1;
+        path.easeType = Ease.Linear;
+        path.pathType = PathType.Linear;
+        path.wps.AddRange(wps);
+        path.onComplete = b.pathFinish;
+        return On(b);
+    }
+
+    // Swing ring: the ring mesh (child 0) and the hidden point the claw hangs on.
+    public static Organ_DiaoHuan SwingRing(Vector3 pos)
+    {
+        GameObject go = Root("DiaoHuan", pos);
+        Mesh("huan", go.transform);
+        Organ_DiaoHuan d = go.AddComponent<Organ_DiaoHuan>();
+        d.traR = Part("traR", go.transform, new Vector3(0, -4, 0), typeof(MeshRenderer)).transform;
+        d.traR.eulerAngles = new Vector3(0, 0, 270);
+        d.point = d.traR;
+        return On(d);
+    }
+
+    // Victory gate: the door that opens and the zone in it, standing on the ground.
+    public static ShengliControl Gate(Vector3 pos)
+    {
+        ShengliControl g = Zone<ShengliControl>("Shengli", pos + Vector3.down, new Vector3(1, 3, 2));
+        g.animationMen = Clips(Part("men", g.transform), "chuchang02");
+        return On(g);
+    }
+
+    // Teleporter: door mesh (child 0), exit, the camera's fixed point and the flash prefab.
+    public static Jg_ChuanSongMen Teleporter(Vector3 pos, Vector3 exit)
+    {
+        Jg_ChuanSongMen c = Zone<Jg_ChuanSongMen>("ChuanSongMen", pos, new Vector3(1, 2, 1));
+        Mesh("men", c.transform);
+        c.exitTrans = Point("exit", exit);
+        c.tra_cameraLook = Part("look", c.transform, new Vector3(0, 2, -8)).transform;
+        c.effect = Inactive("effect", null, typeof(ParticleSystem));
+        Resources.Register("Level/ChuanSongMenEffect", c.effect);
+        return On(c);
+    }
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -295,6 +296,120 @@ public class OrganTests : SceneTest
         Host.RunSeconds(1.5f);
         Assert.Equal(0.5f, lantern.transform.position.y, 1);
         Assert.NotEqual(0, lantern.transform.eulerAngles.y);
+    }
+
+    void Jump()
+    {
+        Tap.Down(hud.jump.gameObject);
+        Host.Run(1);
+        Tap.Up(hud.jump.gameObject);
+    }
+
+    // Holds the HUD's multi-button until the bear is in the given state.
+    void Duogongneng(U_STATE until)
+    {
+        Tap.Down(hud.duogongnengButton.gameObject);
+        Assert.True(Host.RunUntil(() => State == until, 50));
+        Tap.Up(hud.duogongnengButton.gameObject);
+    }
+
+    void Idle() => Assert.True(Host.RunUntil(() => State == U_STATE.IDLE && bear.IsOnGround(), 300));
+
+    [Fact]
+    public void ZonesHandTheBearToTheStatesThatMoveIt()
+    {
+        Enter();
+        Tizicontrol ladder = Scenes.Ladder(At(0.5f));
+        Host.Run(2);
+        Input.SetAxis("Vertical", -1);
+        Assert.True(Host.RunUntil(() => State == U_STATE.TIZI, 10));
+        Input.SetAxis("Vertical", 1);
+        Assert.Equal(ladder.transform.position.x, bear.transform.position.x, 2);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(2, bear.transform.position.y, 0);
+        Input.SetAxis("Vertical", 0);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(U_STATE.TIZI, State);
+        Assert.Equal(2, bear.transform.position.y, 0);
+        Jump();
+        Assert.Equal(FrameworkInit.gravity, bear.gravity);
+        Idle();
+        Walk(1, () => !bear.triggerData.triggerLadder);
+
+        GangsiControl wire = Scenes.Wire(At(3, 3), 6);
+        Host.Run(1);
+        Jump();
+        Assert.True(Host.RunUntil(() => State == U_STATE.GANGSI, 50));
+        Host.RunSeconds(0.3f);
+        Assert.Equal(wire.transform.position.y + wire.offsetvalue, bear.transform.position.y, 3);
+        Walk(1, () => State == U_STATE.JUMP);
+        Assert.True(bear.transform.position.x > wire.transform.position.x + 3);
+        Idle();
+
+        Scenes.Slide(At(2.5f), 4);
+        Walk(1, () => State == U_STATE.HUATI);
+        float x = bear.transform.position.x;
+        Host.RunSeconds(0.3f);
+        Assert.True(bear.transform.position.x > x + 2);
+        Idle();
+        Assert.False(bear.triggerData.triggerSlide);
+
+        Jg_CengjiControl pad = Scenes.CengjiPad(At(1.5f));
+        NeiceControl neice = Scenes.Neice(At(4), new Vector3(4, 2, 8));
+        Scenes.Huamian1(At(4), pad);
+        Scenes.Huamian2(At(4, 0, 4), pad);
+        Walk(1, () => hud.getDuogongnengType() == 1);
+        Assert.True(pad.isGo);
+        Assert.True(bear.triggerData.triggerNeiCe && neice.fires[0].isPlaying);
+        Idle();
+        Duogongneng(U_STATE.CENGJI);
+        Idle();
+        Assert.Equal(4, bear.transform.position.z, 2);
+        Assert.Equal(2, hud.getDuogongnengType());
+        Duogongneng(U_STATE.CENGJI);
+        Idle();
+        Assert.Equal(0, bear.transform.position.z, 2);
+        Walk(1, () => !bear.triggerData.triggerNeiCe);
+        Assert.False(neice.fires[0].isPlaying);
+        Assert.Equal(0, hud.getDuogongnengType());
+        Idle();
+
+        Jg_PaQiang_new wall = Scenes.ClimbWall(At(0));
+        Host.Run(1);
+        Jump();
+        Assert.True(Host.RunUntil(() => State == U_STATE.PQ, 50));
+        Jump();
+        Assert.Equal(U_STATE.JUMP, State);
+        Assert.Equal(-1, bear.GetDirection());
+        Assert.Equal(-bear.speed, bear.moveDirection.x);
+        Idle();
+        Gone(wall);
+
+        Scenes.DrillSpot(At(0));
+        Input.SetAxis("Vertical", -1);
+        Assert.True(Host.RunUntil(() => State == U_STATE.XIADUN, 10));
+        Input.SetAxis("Vertical", 0);
+        Input.SetAxis("Horizontal", 1);
+        Host.Run(1);
+        Input.SetAxis("Horizontal", 0);
+        Assert.Equal(1, bear.GetDirection());
+        Idle();
+
+        Vector3 end = At(6, 2);
+        Scenes.PathRide(At(2), 1, At(3, 2), end);
+        Walk(1, () => State == U_STATE.DO_PATH);
+        Host.RunSeconds(1);
+        Assert.Equal(end.x, bear.transform.position.x, 1);
+        Idle();
+        BearPathDoTween ride = Scenes.PathRideDoTween(At(0, 2), At(4, 3));
+        Host.Run(1);
+        Jump();
+        Assert.True(Host.RunUntil(() => State == U_STATE.DO_PATH, 50));
+        Host.RunSeconds(0.5f);
+        Assert.InRange(Vector3.Distance(ride.getDPath().transform.position, bear.transform.position), 0, 0.2f);
+        Assert.True(Host.RunUntil(() => !ride.getPathPlay(), 50));
+        Idle();
+        Assert.Equal(ride.transform.position.x + 4, bear.transform.position.x, 0);
     }
 }
 

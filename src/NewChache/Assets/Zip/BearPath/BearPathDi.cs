@@ -63,7 +63,7 @@ public class BearPath : MonoBehaviour
     {
         if (other.tag == MyData.Tag.Player.ToString())
         {
-            StickBear battlePlayer = other.GetComponent<StickBear>();
+            StickBear battlePlayer = other.GetComponentInChildren<StickBear>(true);
             battlePlayer.battlePlayer.setInThePath(false);
         }
     }
