@@ -410,6 +410,53 @@ public class OrganTests : SceneTest
         Assert.True(Host.RunUntil(() => !ride.getPathPlay(), 50));
         Idle();
         Assert.Equal(ride.transform.position.x + 4, bear.transform.position.x, 0);
+
+        Tap.Click(hud.setWuqiPanel.GetChild(1).gameObject);
+        Organ_DiaoHuan ring = Scenes.SwingRing(At(0, 6));
+        Host.Run(1);
+        Jump();
+        Host.Run(3);
+        Tap.Down(hud.att.gameObject);
+        Assert.True(Host.RunUntil(() => State == U_STATE.DIAOHUAN, 10));
+        Tap.Up(hud.att.gameObject);
+        x = bear.transform.position.x;
+        Host.RunSeconds(1);
+        Assert.InRange(Vector3.Distance(ring.traR.position + Vector3.down * 1.5f, bear.transform.position), 0, 0.2f);
+        Assert.True(bear.transform.position.x > x + 1);
+        Jump();
+        Assert.Equal(U_STATE.JUMP, State);
+        Assert.Equal(bear.GetDirection() * bear.speed, bear.moveDirection.x);
+        Idle();
+        Gone(ring);
+        Tap.Click(hud.setWuqiPanel.GetChild(0).gameObject);
+
+        Vector3 exit = At(10);
+        Jg_ChuanSongMen door = Scenes.Teleporter(At(2), exit);
+        Walk(1, () => bear.triggerData.insideChuanSongMen);
+        Assert.Equal(3, hud.getDuogongnengType());
+        Idle();
+        Duogongneng(U_STATE.CHUANSONGMEN);
+        Assert.Equal(CameraLookType.Type_Fixed, CameraControl.Instance.cameraType);
+        Assert.True(hud.heiping.activeSelf);
+        Host.RunSeconds(1.1f);
+        Assert.Equal(2, Object.FindObjectsOfType<ParticleSystem>().Count(p => p.name == "effect(Clone)"));
+        Assert.Same(bear.transform, CameraControl.Instance.target);
+        Assert.False(bear.triggerData.insideChuanSongMen);
+        Assert.Equal(0, hud.getDuogongnengType());
+        Idle();
+        Assert.Equal(exit + new Vector3(0, 0, -2), bear.transform.position);
+        Assert.Equal(1, bear.GetDirection());
+        Host.RunSeconds(1);
+        Assert.DoesNotContain(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "effect(Clone)");
+
+        ShengliControl gate = Scenes.Gate(At(3));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(U_STATE.IDLE, State);
+        Walk(1, () => State == U_STATE.SL);
+        Assert.Equal(gate.transform.position.x, bear.transform.position.x);
+        Assert.True(gate.animationMen.IsPlaying("chuchang02"));
+        Host.RunSeconds(1);
+        Assert.Equal(gate.transform.position.x, bear.transform.position.x);
     }
 }
 

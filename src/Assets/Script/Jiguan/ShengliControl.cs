@@ -16,7 +16,7 @@ public class ShengliControl : MonoBehaviour
 
     private void OnTriggerStay(Collider collider)
     {
-        if (!bear)
+        if (!bear || collider.tag != MyData.Tag.Player.ToString())
         {
             return;
         }
