@@ -583,4 +583,54 @@ public static partial class Scenes
         Resources.Register("Level/ChuanSongMenEffect", c.effect);
         return On(c);
     }
+    // A body that falls and is pushed with a CharacterController, and the trigger that feels the bear beside it.
+    static GameObject Pushable(string name, Vector3 pos, params Type[] types)
+    {
+        GameObject go = Root(name, pos, types);
+        CharacterController cc = go.AddComponent<CharacterController>();
+        cc.center = new Vector3(0, 0.5f, 0);
+        cc.height = 1;
+        cc.radius = 0.5f;
+        Box(go, new Vector3(1.2f, 1, 1.2f), true, new Vector3(0, 0.5f, 0));
+        return go;
+    }
+
+    // Box spawner with its box prefab: model (child 0), shadow (child 1), the top trigger (child 2) and the burst.
+    public static Jg_xiangzi_creat BoxSpawner(Vector3 pos)
+    {
+        GameObject box = Pushable("xiangzi", Vector3.zero);
+        Mesh("model", box.transform);
+        Part("shadow", box.transform);
+        Box(Part("top", box.transform, new Vector3(0, 1, 0), typeof(Jg_xiangziTrigger)), new Vector3(1, 0.3f, 1), true, new Vector3(0, 0.15f, 0));
+        box.AddComponent<TuiXiangziControl>().eff = Fx("eff", box.transform);
+        Resources.Register("Level/xiangzi", box);
+        Jg_xiangzi_creat c = Zone<Jg_xiangzi_creat>("Jg_xiangzi_creat", pos, new Vector3(3, 2, 1));
+        c.xiangzi = box;
+        return On(c);
+    }
+
+    // Ball the bear rolls: solid sphere, the wider trigger sphere, and the body kept above it.
+    public static PlayerBall Ball(Vector3 pos)
+    {
+        GameObject go = Root("PlayerBall", pos + new Vector3(0, 0.5f, 0), typeof(MeshRenderer), typeof(Rigidbody));
+        go.AddComponent<SphereCollider>();
+        go.AddComponent<SphereCollider>().isTrigger = true;
+        go.GetComponents<SphereCollider>()[1].radius = 1;
+        PlayerBall b = go.AddComponent<PlayerBall>();
+        b.trigger = Root("trigger", pos, typeof(Rigidbody)).GetComponent<Rigidbody>();
+        b.trigger.isKinematic = true;
+        b.trigger.gameObject.SetActive(true);
+        b.force = 10;
+        return On(b);
+    }
+
+    // Stone ball pushed along its layer; the limit box under it keeps it on the nearest layer.
+    public static Jg_Gunqiu_xin StoneBall(Vector3 pos)
+    {
+        GameObject go = Pushable("Gunqiu_xin", pos, typeof(Jg_Gunqiu_xin));
+        Jg_Limit_GunQiu limit = Part("limit", go.transform, default, typeof(Jg_Limit_GunQiu)).GetComponent<Jg_Limit_GunQiu>();
+        Box(limit.gameObject, new Vector3(0.2f, 0.2f, 0.2f));
+        Box(Part("wai", go.transform, default, typeof(Jg_TuiGunqiu)), new Vector3(1.4f, 1, 1), true, new Vector3(0, 0.5f, 0)).GetComponent<Jg_TuiGunqiu>().limitbox = limit;
+        return On(go.GetComponent<Jg_Gunqiu_xin>());
+    }
 }

@@ -458,6 +458,77 @@ public class OrganTests : SceneTest
         Host.RunSeconds(1);
         Assert.Equal(gate.transform.position.x, bear.transform.position.x);
     }
+
+    void Attack()
+    {
+        Tap.Down(hud.att.gameObject);
+        Host.Run(1);
+        Tap.Up(hud.att.gameObject);
+    }
+
+    [Fact]
+    public void TheBearPushesCarriesAndThrowsBoxesAndRollsBalls()
+    {
+        Enter();
+        Jg_xiangzi_creat spawner = Scenes.BoxSpawner(At(2.5f));
+        Host.Run(1);
+        TuiXiangziControl box = Object.FindObjectOfType<TuiXiangziControl>();
+        Walk(1, () => State == U_STATE.TXZ);
+        Assert.True(bear.triggerData.triggerxiangzi_out);
+        Assert.Same(box, bear.xiangzi);
+        float x = box.transform.position.x;
+        Input.SetAxis("Horizontal", 1);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(x + 2, box.transform.position.x, 0);
+        Assert.Equal(U_STATE.TXZ, State);
+        Tap.Down(hud.att.gameObject);
+        Host.Run(1);
+        Input.SetAxis("Horizontal", 0);
+        Tap.Up(hud.att.gameObject);
+        Host.Run(1);
+        Assert.Equal(U_STATE.JXZ, State);
+        Assert.Equal(bear.transform.position + Vector3.up * 1.5f, box.transform.position);
+        Target enemy = Enemy(At(1.5f, 1));
+        Attack();
+        Assert.Equal(U_STATE.IDLE, State);
+        Host.RunSeconds(0.8f);
+        Assert.True(enemy.hurt >= 10);
+        Assert.False(box);
+        TuiXiangziControl next = Object.FindObjectOfType<TuiXiangziControl>();
+        Assert.Equal(spawner.transform.position, next.transform.position);
+        Input.SetAxis("Horizontal", -1);
+        Host.Run(2);
+        Input.SetAxis("Horizontal", 0);
+        Host.Run(5);
+        Attack();
+        Host.RunSeconds(0.3f);
+        Assert.False(next);
+        Gone(spawner, enemy);
+
+        PlayerBall ball = Scenes.Ball(At(-3));
+        Walk(-1, () => bear.GetCurrentSkin().animation.IsPlaying("tuixiangzi01"));
+        Input.SetAxis("Horizontal", -1);
+        x = ball.transform.position.x;
+        Host.RunSeconds(1);
+        Assert.True(ball.transform.position.x < x - 1);
+        Assert.InRange(ball.rig.velocity.x, -2, 0);
+        Assert.Equal(ball.transform.position.y + 1, ball.trigger.transform.position.y, 3);
+        Input.SetAxis("Horizontal", 0);
+        Host.Run(2);
+        Gone(ball);
+
+        Jg_Gunqiu_xin stone = Scenes.StoneBall(At(-2.5f, 0, 0.5f));
+        Host.Run(1);
+        Assert.Equal(0, stone.transform.position.z);
+        Walk(-1, () => State == U_STATE.TXZ);
+        x = stone.transform.position.x;
+        Input.SetAxis("Horizontal", -1);
+        Host.RunSeconds(0.5f);
+        Assert.Equal(x - 2, stone.transform.position.x, 0);
+        Input.SetAxis("Horizontal", 0);
+        Host.Run(1);
+        Assert.Equal(U_STATE.IDLE, State);
+    }
 }
 
 static class TestExt
