@@ -168,13 +168,13 @@ public static partial class Scenes
     }
 
     // Ground spikes: child 0 the spikes with their box, child 1 the base.
-    public static Organ_DiCi DiCi(Vector3 pos)
+    public static Organ_DiCi DiCi(Vector3 pos, bool auto = true)
     {
         GameObject go = Root("Organ_DiCi", pos);
         Box(Mesh("ci", go.transform), Vector3.one);
         Mesh("di", go.transform);
         Organ_DiCi d = go.AddComponent<Organ_DiCi>();
-        d.isAutoUpData = true;
+        d.isAutoUpData = auto;
         d.time_on = 1;
         return On(d);
     }
@@ -632,5 +632,124 @@ public static partial class Scenes
         Box(limit.gameObject, new Vector3(0.2f, 0.2f, 0.2f));
         Box(Part("wai", go.transform, default, typeof(Jg_TuiGunqiu)), new Vector3(1.4f, 1, 1), true, new Vector3(0, 0.5f, 0)).GetComponent<Jg_TuiGunqiu>().limitbox = limit;
         return On(go.GetComponent<Jg_Gunqiu_xin>());
+    }
+    // Lever: its three meshes, the pull clips and the box the bat strikes; turned to face right (90) or left (270).
+    public static Organ_LaGanJiGuan Lever(Vector3 pos, float rotY, OrganBase lookAt, params OrganBase[] jg)
+    {
+        GameObject go = Root("LaGan", pos);
+        go.transform.eulerAngles = new Vector3(0, rotY, 0);
+        for (int i = 0; i < 3; i++) Mesh("m" + i, go.transform);
+        Box(go, Vector3.one, true, new Vector3(0, 0.5f, 0));
+        Clips(go, "kaiqiqian", "kaiqi", "kaiqihou");
+        Organ_LaGanJiGuan l = go.AddComponent<Organ_LaGanJiGuan>();
+        l.obj_LookAt = lookAt;
+        l.jg = Array.ConvertAll(jg, o => o.gameObject);
+        return On(l);
+    }
+
+    // Gear switch: every child is a mesh, the gear among them.
+    public static Jg_lgkg GearSwitch(Vector3 pos, OrganBase lookAt, params OrganBase[] jg)
+    {
+        GameObject go = Root("lgkg", pos);
+        Box(go, Vector3.one, true, new Vector3(0, 0.5f, 0));
+        Mesh("base", go.transform);
+        Jg_lgkg g = go.AddComponent<Jg_lgkg>();
+        g.gear = Mesh("gear", go.transform);
+        g.obj_LookAt = lookAt;
+        g.jg = Array.ConvertAll(jg, o => o.gameObject);
+        return On(g);
+    }
+
+    // A door the camera looks at: Organ_ShiMen / Jg_ShiMen2 (door model with the clips, its blocking box, mesh 2).
+    public static T StoneDoor<T>(Vector3 pos) where T : OrganBase
+    {
+        GameObject go = Root(typeof(T).Name, pos, typeof(LookOrganControl));
+        Box(go, new Vector3(1, 3, 2), false, new Vector3(0, 1.5f, 0));
+        GameObject men = Part("men", go.transform);
+        Clips(men, "jingzhi", "guanbi", "dakaihou", "dakaiguocheng", "bi", "bihe", "dakai", "kai");
+        Part("x", go.transform);
+        Mesh("m", go.transform);
+        T t = go.AddComponent<T>();
+        if (t is Jg_ShiMen2 s) s.Men = men;
+        return On(t);
+    }
+
+    // Door that slides and swings open: frame (child 0), door mesh of two materials (child 1) that moves.
+    public static Jg_ShiMen_xin SwingDoor(Vector3 pos)
+    {
+        GameObject go = Root("ShiMen_xin", pos, typeof(LookOrganControl));
+        Mesh("kuang", go.transform);
+        Jg_ShiMen_xin d = go.AddComponent<Jg_ShiMen_xin>();
+        d.men = Mesh("men", go.transform).transform;
+        return On(d);
+    }
+
+    // Gear bridge: the gear the bat turns and the bridge it drives along z onto the next layer.
+    public static Jg_Bridge GearBridge(Vector3 pos, Vector3 bridge)
+    {
+        GameObject go = Root("Jg_Bridge", pos);
+        Box(go, Vector3.one, true, new Vector3(0, 0.5f, 0));
+        Jg_Bridge b = go.AddComponent<Jg_Bridge>();
+        b.gear = Part("gear", go.transform).transform;
+        b.targetBridge = Root("bridge", bridge).transform;
+        Box(Part("ban", b.targetBridge), new Vector3(2, 0.5f, 4), false);
+        b.targetBridge.gameObject.SetActive(true);
+        b.type = Jg_Bridge.state_Layer.one_two;
+        return On(b);
+    }
+
+    // Expansion bridge: pillar (child 1 mesh, hit clips) that sinks, the ring, three planks and the road it shows.
+    public static Jg_Expansion_Bridge ExpansionBridge(Vector3 pos, int hits)
+    {
+        GameObject go = Root("Expansion_Bridge", pos);
+        Box(go, Vector3.one, true, new Vector3(0, 0.5f, 0));
+        Mesh("m", Part("base", go.transform).transform);
+        Jg_Expansion_Bridge e = go.AddComponent<Jg_Expansion_Bridge>();
+        e.zhuzi = Part("zhuzi", go.transform).transform;
+        Part("x", e.zhuzi);
+        Mesh("m", e.zhuzi);
+        Clips(e.zhuzi.gameObject, "jingzhi", "attack");
+        e.yuanhuan = Mesh("yuanhuan", go.transform).transform;
+        e.muban = new[] { Mesh("muban0", go.transform).transform, Mesh("muban1", go.transform).transform, Mesh("muban2", go.transform).transform };
+        e.lu = Part("lu", go.transform);
+        e.eff = Fx("eff", go.transform);
+        e.type = Type_Bridge.you;
+        e.time_Max = hits;
+        return On(e);
+    }
+
+    // Wall that blows up: the wall model with its clips and meshes, the cracks and the blast.
+    public static Jg_qiang_blast BlastWall(Vector3 pos)
+    {
+        GameObject go = Root("qiang_blast", pos);
+        Box(go, new Vector3(1, 3, 2), true, new Vector3(0, 1.5f, 0));
+        GameObject wall = Part("qiang", go.transform);
+        Mesh("m0", wall.transform);
+        Mesh("m1", wall.transform);
+        Clips(wall, "idle", "baozha");
+        Jg_qiang_blast q = go.AddComponent<Jg_qiang_blast>();
+        q.eff = Fx("eff", go.transform);
+        q.eff_qiang = Part("eff_qiang", go.transform);
+        return On(q);
+    }
+
+    // Buoy: the float that spins, whole and broken models, the blast, and its two boxes.
+    public static Jg_nydg Buoy(Vector3 pos)
+    {
+        GameObject go = Root("Jg_nydg", pos);
+        Box(go, Vector3.one, true, new Vector3(0, 0.5f, 0));
+        Box(go, new Vector3(2, 0.5f, 2), false, new Vector3(0, -0.25f, 0));
+        Jg_nydg n = go.AddComponent<Jg_nydg>();
+        n.piaofuwu = Part("piaofuwu", go.transform);
+        n.wanhao = Part("wanhao", n.piaofuwu.transform);
+        n.ps = Part("ps", n.piaofuwu.transform);
+        n.ps.SetActive(false);
+        n.eff_baozha = Fx("eff", go.transform);
+        return On(n);
+    }
+
+    public static T LayerZone<T>(Vector3 pos) where T : Component
+    {
+        return On(Zone<T>(typeof(T).Name, pos, new Vector3(2, 2, 1)));
     }
 }

@@ -529,6 +529,108 @@ public class OrganTests : SceneTest
         Host.Run(1);
         Assert.Equal(U_STATE.IDLE, State);
     }
+
+    // Turns the bear to face dir and swings the bat once.
+    void Strike(int dir)
+    {
+        if (bear.GetDirection() != dir)
+        {
+            Input.SetAxis("Horizontal", dir);
+            Host.Run(2);
+            Input.SetAxis("Horizontal", 0);
+        }
+        Idle();
+        Attack();
+        Assert.Equal(U_STATE.ATTACK, State);
+        Idle();
+    }
+
+    [Fact]
+    public void SwitchesOpenTheOrgansTheCameraShowsAndTheBatBreaksThings()
+    {
+        Enter();
+        Organ_ShiMen door = Scenes.StoneDoor<Organ_ShiMen>(At(-10));
+        Jg_ShiMen_xin swing = Scenes.SwingDoor(At(-12));
+        Organ_LaGanJiGuan lever = Scenes.Lever(At(-1), 90, door, swing);
+        Strike(-1);
+        Host.Run(2);
+        Assert.Equal(CameraLookType.Type_LookAtOrgan, CameraControl.Instance.cameraType);
+        Host.RunSeconds(1.2f);
+        Assert.True(door.animation.IsPlaying("dakaiguocheng"));
+        Host.RunSeconds(1);
+        Assert.False(door.GetComponent<BoxCollider>().enabled);
+        Assert.Same(bear.transform, CameraControl.Instance.target);
+        Host.RunSeconds(3.6f);
+        Assert.Equal(0.43f, swing.men.localPosition.x, 3);
+        Assert.Equal(270, swing.men.localEulerAngles.y, 1);
+        Gone(door, swing, lever);
+
+        Jg_ShiMen2 door2 = Scenes.StoneDoor<Jg_ShiMen2>(At(-10));
+        Organ_DiCi spikes = Scenes.DiCi(At(-14), false);
+        Jg_lgkg gear = Scenes.GearSwitch(At(-1), door2, spikes);
+        Strike(-1);
+        Host.RunSeconds(1.2f);
+        Assert.Equal(180, gear.gear.transform.localEulerAngles.z, 1);
+        Assert.True(Host.RunUntil(() => door2.animation.IsPlaying("kai"), 200));
+        Assert.True(spikes.transform.GetChild(0).GetComponent<BoxCollider>().enabled);
+        Walk(-1, () => bear.transform.position.x < gear.transform.position.x - 1.5f);
+        Strike(1);
+        Host.RunSeconds(3.5f);
+        Assert.Equal(0, gear.gear.transform.localEulerAngles.z, 1);
+        Assert.False(spikes.transform.GetChild(0).GetComponent<BoxCollider>().enabled);
+        Gone(door2, spikes, gear);
+
+        Jg_Bridge bridge = Scenes.GearBridge(At(1), new Vector3(0, -0.5f, 2));
+        Strike(1);
+        Host.RunSeconds(1.5f);
+        Assert.InRange(bridge.targetBridge.position.z, 3.5f, 4.1f);
+        Assert.False(bridge.targetBridge.GetComponentInChildren<BoxCollider>().enabled);
+        Strike(1);
+        Host.RunSeconds(1.5f);
+        Assert.InRange(bridge.targetBridge.position.z, 5.7f, 5.8f);
+        Assert.True(bridge.targetBridge.GetComponentInChildren<BoxCollider>().enabled);
+        Gone(bridge, bridge.targetBridge);
+
+        Jg_Expansion_Bridge expand = Scenes.ExpansionBridge(At(1), 2);
+        Strike(1);
+        Assert.Equal(-0.5f, expand.zhuzi.localPosition.y, 2);
+        Strike(1);
+        Host.RunSeconds(1);
+        Assert.Equal(-2, expand.zhuzi.localPosition.y, 2);
+        Assert.Equal(-15.41f, expand.muban[2].localPosition.z, 2);
+        Assert.True(expand.lu.activeSelf);
+        Assert.False(expand.GetComponent<BoxCollider>().enabled);
+        Gone(expand);
+
+        Jg_qiang_blast wall = Scenes.BlastWall(At(1));
+        Attack();
+        Host.Run(2);
+        Assert.True(wall.eff.isPlaying && !wall.eff_qiang.activeSelf);
+        Idle();
+        Host.Run(1);
+        Assert.False(wall);
+
+        Jg_nydg buoy = Scenes.Buoy(At(1));
+        Attack();
+        Host.RunSeconds(1.2f);
+        Assert.Equal(-5, buoy.piaofuwu.transform.localPosition.y, 2);
+        Assert.True(buoy.ps.activeSelf && !buoy.wanhao.activeSelf);
+        Assert.False(buoy.GetComponents<BoxCollider>()[0].enabled);
+        Gone(buoy);
+
+        NeiceControl neice = Scenes.Neice(At(0), new Vector3(4, 2, 10));
+        Scenes.LayerZone<Huamian1control>(At(0));
+        Scenes.LayerZone<Huamian2Control>(At(0, 0, 4));
+        Host.Run(2);
+        Assert.Equal(1, hud.getDuogongnengType());
+        Duogongneng(U_STATE.CENGJI);
+        Idle();
+        Assert.Equal(4, bear.transform.position.z, 2);
+        Assert.Equal(2, hud.getDuogongnengType());
+        Duogongneng(U_STATE.CENGJI);
+        Idle();
+        Assert.Equal(0, bear.transform.position.z, 2);
+    }
 }
 
 static class TestExt
