@@ -752,4 +752,27 @@ public static partial class Scenes
     {
         return On(Zone<T>(typeof(T).Name, pos, new Vector3(2, 2, 1)));
     }
+    // Gem socket: the plate (child 0) and three sockets (children 1..3: diamond, triangle, circle), each with its gem
+    // (hidden) and the hand hint; the organ it opens once all three are in.
+    public static Organ_BaoshiControl GemSocket(Vector3 pos, OrganBase lookAt)
+    {
+        GameObject go = Root("BaoshiControl", pos);
+        Box(go, new Vector3(4, 2, 2), true, new Vector3(0, 1, 0));
+        Mesh("pan", go.transform);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject socket = Part("socket" + i, go.transform, new Vector3(i - 1, 1.5f, -1));
+            Box(socket, new Vector3(0.5f, 0.5f, 0.5f), false);
+            Part("gem", socket.transform).SetActive(false);
+            Part("hand", socket.transform);
+            socket.AddComponent<Organ_BaoShi_mouseBox>().type = (Organ_BaoshiControl.BaoShi_Type)i;
+        }
+        Organ_BaoshiControl b = go.AddComponent<Organ_BaoshiControl>();
+        b.nolight = new Material("nolight");
+        b.bright = new Material("bright");
+        b.obj_LookAt = lookAt.gameObject;
+        b.obj_cameraLookAt = Part("look", go.transform, new Vector3(0, 2, -6));
+        b.tra_bearPoint = Part("bear", go.transform, new Vector3(0, 0, -1)).transform;
+        return On(b);
+    }
 }

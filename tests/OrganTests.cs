@@ -631,6 +631,52 @@ public class OrganTests : SceneTest
         Idle();
         Assert.Equal(0, bear.transform.position.z, 2);
     }
+
+    [Fact]
+    public void GemsOpenTheSocketsOrganAndTheItemsGuideTheBear()
+    {
+        Enter();
+        Organ_ShiMen door = Scenes.StoneDoor<Organ_ShiMen>(At(-10));
+        Organ_BaoshiControl socket = Scenes.GemSocket(At(3), door);
+        Transform[] sockets = Enumerable.Range(1, 3).Select(i => socket.transform.GetChild(i)).ToArray();
+        hud.setBaoshi(1);
+        Walk(1, () => hud.getDuogongnengType() == 4);
+        Idle();
+        Assert.Equal(new[] { false, true, false }, sockets.Select(t => t.GetChild(1).gameObject.activeSelf));
+        Tap.Click(sockets[0].gameObject);
+        Assert.False(sockets[0].GetChild(0).gameObject.activeSelf);
+        Tap.Click(sockets[1].gameObject);
+        Assert.True(sockets[1].GetChild(0).gameObject.activeSelf);
+        Assert.False(sockets[1].GetComponent<BoxCollider>().enabled || sockets[1].GetChild(1).gameObject.activeSelf);
+        Assert.Equal(3, sockets[1].childCount);
+        Host.RunSeconds(1.6f);
+        Assert.Equal(2, sockets[1].childCount);
+        hud.setBaoshi(0);
+        hud.setBaoshi(2);
+        Tap.Click(sockets[0].gameObject);
+        Tap.Click(sockets[2].gameObject);
+        Assert.Equal("bright", socket.transform.GetChild(0).GetComponent<Renderer>().material.name);
+        Assert.Equal(0, hud.getDuogongnengType());
+        Assert.Equal(CameraLookType.Type_LookAtOrgan, CameraControl.Instance.cameraType);
+        Host.RunSeconds(2.2f);
+        Assert.False(door.GetComponent<BoxCollider>().enabled);
+        Assert.Same(bear.transform, CameraControl.Instance.target);
+
+        Tap.Click(hud.item1);
+        Host.RunSeconds(1.1f);
+        Assert.True(hud.jiantou[3].gameObject.activeSelf && hud.jiantou[1].gameObject.activeSelf && hud.jiantou[2].gameObject.activeSelf);
+        Assert.InRange(Mathf.DeltaAngle(0, hud.jiantou[1].localEulerAngles.z), -20, 20);
+        Assert.InRange(Mathf.DeltaAngle(180, hud.jiantou[2].localEulerAngles.z), -20, 20);
+        Host.RunSeconds(10);
+        Assert.DoesNotContain(hud.jiantou, j => j.gameObject.activeSelf);
+
+        Organ_CameraBrowseMap map = Object.FindObjectOfType<Organ_CameraBrowseMap>();
+        Tap.Click(hud.item0);
+        Host.RunSeconds(1);
+        Assert.Equal(map.getDPath().transform.position, CameraControl.Instance.transform.position);
+        Assert.True(Host.RunUntil(() => !map.getPathPlay(), 300));
+        Assert.Equal(bear.transform.position + CameraControl.Instance.offset, CameraControl.Instance.transform.position);
+    }
 }
 
 static class TestExt
