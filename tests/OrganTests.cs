@@ -67,7 +67,9 @@ public class OrganTests : SceneTest
         Host.Run(1);
         for (int i = 0; i < parts.Length; i++) Assert.Equal(parts[i].tex, Tex(made[i], parts[i].path, parts[i].mat));
         GameBean.guanID = 30;
-        Assert.Equal("jg_dimian_3", Tex(Scenes.Reskin<ChageDimian>(At(0)).Also(Host.Run)));
+        ChageDimian ground = Scenes.Reskin<ChageDimian>(At(0));
+        Host.Run(1);
+        Assert.Equal("jg_dimian_3", Tex(ground));
 
         GameBean.guanID = 2;
         Jg_Chest chest = Scenes.Chest(At(3));
@@ -76,7 +78,9 @@ public class OrganTests : SceneTest
         Assert.Equal(new[] { false, false, true }, Enumerable.Range(0, 3).Select(i => chest.transform.GetChild(i).gameObject.activeSelf));
         Assert.Equal("tex2", Tex(chest, "chest0"));
         GameBean.guanID = 5;
-        Assert.Equal(4, Scenes.Chest(At(3)).Also(Host.Run).chest);
+        chest = Scenes.Chest(At(3));
+        Host.Run(1);
+        Assert.Equal(4, chest.chest);
         GameBean.levelType = 1;
         for (int n = 0; n < 20; n++)
         {
@@ -677,10 +681,42 @@ public class OrganTests : SceneTest
         Assert.True(Host.RunUntil(() => !map.getPathPlay(), 300));
         Assert.Equal(bear.transform.position + CameraControl.Instance.offset, CameraControl.Instance.transform.position);
     }
-}
 
-static class TestExt
-{
-    // Runs one frame after building, so the organ's Start has run.
-    public static T Also<T>(this T t, System.Action<int> run) { run(1); return t; }
+    [Fact]
+    public void LeversAnswerOnlyTheBatFromTheirOpenSide()
+    {
+        Enter();
+        Organ_ShiMen door = Scenes.StoneDoor<Organ_ShiMen>(At(-10));
+        Organ_LaGanJiGuan back = Scenes.Lever(At(-1), 270, door), walked = Scenes.Lever(At(3), 90, door);
+        Strike(-1);
+        Walk(1, () => bear.transform.position.x > walked.transform.position.x + 1);
+        Host.RunSeconds(1.5f);
+        Assert.False(back.animation.IsPlaying("kaiqihou") || walked.animation.IsPlaying("kaiqihou"));
+        Assert.Equal(CameraLookType.Type_Normal, CameraControl.Instance.cameraType);
+        Assert.True(door.GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void RingsWantTheClawAndTheLayerButtonWantsThePad()
+    {
+        Enter();
+        Organ_DiaoHuan ring = Scenes.SwingRing(At(0, 6));
+        Host.Run(1);
+        Jump();
+        Host.Run(3);
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Tap.Up(hud.att.gameObject);
+        Assert.Equal(U_STATE.JUMP_ATTACK, State);
+        Idle();
+        Gone(ring);
+
+        Jg_CengjiControl pad = Scenes.CengjiPad(At(-5));
+        Scenes.Huamian1(At(1.5f), pad);
+        Walk(1, () => bear.Huamian() == 1);
+        Idle();
+        Assert.False(pad.isGo);
+        Assert.Equal(-1, hud.getDuogongnengType());
+        Assert.False(hud.duogongnengButton.gameObject.activeInHierarchy);
+    }
 }
