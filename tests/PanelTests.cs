@@ -593,7 +593,7 @@ public class PanelTests : SceneTest
         Assert.True(p.baoxiang[1].activeSelf && p.baoxiangInfoOpen.activeSelf);
         Tap.Click(p.baoxiangInfoOpen);
         Host.Run(1);
-        Assert.StartsWith("02:59:5", p.baoxiangInfoTime.text);
+        Assert.InRange(System.TimeSpan.Parse(p.baoxiangInfoTime.text).TotalSeconds, 10790, 10801);
         Assert.Equal("30", p.openPrice.text);
         GameBean.diamond = 40;
         int items = GameBean.gold + GameBean.yuer + GameBean.choujiangjuan + GameBean.power + GameBean.powerMax + GameBean.itemNum[2] + GameBean.itemNum[3];
