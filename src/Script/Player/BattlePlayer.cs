@@ -61,6 +61,25 @@ public class BattlePlayer : MonoBehaviour
         transform.eulerAngles = new Vector3(0, 90 * dir, 0);
     }
 
+    //t在主角右边返回1 左边返回-1
+    public int CheckHorizontal(Transform t)
+    {
+        return t.position.x > transform.position.x ? 1 : -1;
+    }
+
+    //踩怪的伤害
+    public int GetAttack2()
+    {
+        return GameBean.heroAttLv[GameRunSetting.getBearID()] * 10;
+    }
+
+    //踩到怪物头顶后弹起
+    public void Stampede()
+    {
+        moveDirection.y = jumpSpeed;
+        GetCurrentSkin().FSM.ChangeState(U_STATE.JUMP);
+    }
+
     public int GetMoveDirectionX(float x)
     {
         return x > 0 ? 1 : x < 0 ? -1 : 0;
@@ -229,12 +248,6 @@ public class BattlePlayer : MonoBehaviour
     private Huamian1control mian1;
     private Huamian2Control mian2;
     private bool isInThePath;
-
-    //t在右边1 左边-1
-    public int CheckHorizontal(Transform t)
-    {
-        return t.position.x > transform.position.x ? 1 : -1;
-    }
 
     //弹床/弹簧 按机关算好的速度和重力飞向目标 落地前不受控制
     public void OnEnterJumpbed(Jg_TanChuang t)
