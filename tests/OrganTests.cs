@@ -14,7 +14,7 @@ public class OrganTests : SceneTest
     readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
 
     // Boots and enters level 3 through the loading scene, as the lobby does.
-    void Enter(int weapon = 0)
+    void Enter()
     {
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
         Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
@@ -33,8 +33,6 @@ public class OrganTests : SceneTest
         Host.Run(5);
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
-        hud.setHeroHp(1000);
-        if (weapon > 0) hud.setWuqi(weapon);
         Host.Run(1);
     }
 
@@ -42,7 +40,7 @@ public class OrganTests : SceneTest
     {
         for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
-        InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = InputManager.duogongnengDown = false;
+        InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = InputManager.duogongnengDown = InputManager.chuansongdai = false;
         InputManager.joystickPlay();
         base.Dispose();
     }
