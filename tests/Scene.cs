@@ -1,6 +1,7 @@
 // Test helpers: a fresh engine per test, and the objects a scene or prefab would hold.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using UnityEngine;
@@ -16,13 +17,28 @@ public abstract class SceneTest : IDisposable
         Application.RootFolder = Path.Combine(Path.GetTempPath(), "bear-game-tests", Guid.NewGuid().ToString("N"));
     }
 
-    /// <summary>As if the program started again: no objects, and the tables and profile lists the game fills once per run empty.</summary>
+    static List<(FieldInfo field, object value)> statics;
+
+    /// <summary>As if the program started again: no objects, and every static field of the game's classes back to the value
+    /// it had before the first test (arrays copied again, lists and dictionaries emptied).</summary>
     protected static void FreshProcess()
     {
         Host.Reset();
-        foreach (Type t in new[] { typeof(GameData), typeof(GameBean) })
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (f.GetValue(null) is IList list && !f.FieldType.IsArray) list.Clear();
+        if (statics == null)
+        {
+            statics = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(GameData).Assembly.GetTypes())
+                if (!t.ContainsGenericParameters)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.Name.Contains("<"))
+                            statics.Add((f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)));
+        }
+        foreach ((FieldInfo f, object v) in statics)
+        {
+            if (!f.IsInitOnly) f.SetValue(null, v is Array a ? a.Clone() : v);
+            if (v is IList list && !(v is Array)) list.Clear();
+            if (v is IDictionary dict) dict.Clear();
+        }
     }
 
     public virtual void Dispose()
