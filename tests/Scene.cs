@@ -20,7 +20,7 @@ public abstract class SceneTest : IDisposable
     static List<(FieldInfo field, object value)> statics;
 
     /// <summary>As if the program started again: no objects, and every static field of the game's classes back to the value
-    /// it had before the first test (arrays copied again, lists and dictionaries emptied).</summary>
+    /// it had before the first test (lists and dictionaries emptied); arrays keep their values, as the profile keeps them.</summary>
     protected static void FreshProcess()
     {
         Host.Reset();
@@ -31,12 +31,12 @@ public abstract class SceneTest : IDisposable
                 if (!t.ContainsGenericParameters)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!f.IsLiteral && !f.Name.Contains("<"))
-                            statics.Add((f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)));
+                            statics.Add((f, f.GetValue(null)));
         }
         foreach ((FieldInfo f, object v) in statics)
         {
-            if (!f.IsInitOnly) f.SetValue(null, v is Array a ? a.Clone() : v);
-            if (v is IList list && !(v is Array)) list.Clear();
+            if (!f.IsInitOnly && !f.FieldType.IsArray) f.SetValue(null, v);
+            if (v is IList list && !f.FieldType.IsArray) list.Clear();
             if (v is IDictionary dict) dict.Clear();
         }
     }
