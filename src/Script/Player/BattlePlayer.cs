@@ -73,6 +73,11 @@ public class BattlePlayer : MonoBehaviour
         return GameBean.heroAttLv[GameRunSetting.getBearID()] * 10;
     }
 
+    public int getAtk()
+    {
+        return GameBean.heroAttLv[GameRunSetting.getBearID()] * 10;
+    }
+
     //踩到怪物头顶后弹起
     public void Stampede()
     {

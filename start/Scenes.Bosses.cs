@@ -1,0 +1,84 @@
+// The host's part: the bosses a level scene holds, each built as its prefab holds it.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    // A prefab the boss instantiates from an inspector field.
+    static GameObject Fx(string name, params Type[] types)
+    {
+        GameObject go = Inactive(name, null, types);
+        Resources.Register("Boss/" + name, go);
+        return go;
+    }
+
+    static AnimationClip Clip(string name, float length, bool loop = false)
+    {
+        return new AnimationClip { name = name, length = length, wrapMode = loop ? WrapMode.Loop : WrapMode.Once };
+    }
+
+    static Canvas BossCanvas(Transform root)
+    {
+        return Sub("Canvas", root, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
+    }
+
+    /// <summary>Boss 1: the Animator boss that sleeps in its pose until first hit.</summary>
+    public static Boss01 Boss01(Vector3 pos)
+    {
+        GameObject root = Inactive("Boss01", null, typeof(Animator));
+        root.transform.position = pos;
+        RuntimeAnimatorController c = new RuntimeAnimatorController();
+        c.AddState("Pose", Clip("pose", 1, true));
+        c.AddState("Zuhe", Clip("zuhe01", 3.5f));
+        c.AddState("Idle", Clip("idle", 1, true));
+        c.AddState("Attack01", Clip("hengsao", 2.5f));
+        c.AddState("Attack02", Clip("hengsao2", 4.5f));
+        c.AddState("Attack03", Clip("zuoshougongji", 2.5f));
+        c.AddState("LowerAttack01", Clip("ditougongji", 1.5f));
+        c.AddState("Death", Clip("die01", 2.5f));
+        c.AddTransition(null, "Death", "ToDeath");
+        c.AddTransition("Pose", "Zuhe", "ToIdle");
+        c.AddTransition("Death", "Idle", "ToIdle");
+        foreach (string s in new[] { "Attack01", "Attack02", "Attack03", "LowerAttack01" })
+        {
+            c.AddTransition("Idle", s, "To" + s);
+            c.AddTransition(s, "Idle", null);
+        }
+        c.AddTransition("Zuhe", "Idle", null);
+        root.GetComponent<Animator>().runtimeAnimatorController = c;
+        Boss01 b = root.AddComponent<Boss01>();
+        Transform r = root.transform;
+        b.hurtPos = Sub("hurtPos", r).transform;
+        b.collectEnergyPos = Sub("collectEnergyPos", r).transform;
+        b.collectEnergyPos.localPosition = new Vector3(0, 4, 0);
+        Trig("body", r, new Vector3(0, 1.5f, 0), new Vector3(7, 3, 4), typeof(Boss01Trigger)).GetComponent<Boss01Trigger>().boss = b;
+        b.rightArmyCollider = Sub("RightArmy", r);
+        Trig("arm", b.rightArmyCollider.transform, new Vector3(-3, 0.7f, 0), new Vector3(4, 1, 4), typeof(BossAttack));
+        b.rightArmyCollider.SetActive(false);
+        b.aim = Sub("aim", r);
+        b.hengsao = Sub("hengsao", r);
+        b.hengsao.SetActive(false);
+        GameObject shell = Fx("paodanShoot", typeof(SphereCollider), typeof(PaoDanShootCtro));
+        shell.GetComponent<SphereCollider>().isTrigger = true;
+        shell.GetComponent<SphereCollider>().radius = 0.5f;
+        PaoDanShootCtro p = shell.GetComponent<PaoDanShootCtro>();
+        p.effect = Fx("paodanBoom");
+        p.landEffect = Fx("paodanLand");
+        b.paodanShoot = shell;
+        GameObject spike = Fx("paodanSpike", typeof(BoxCollider), typeof(BossSpike));
+        spike.GetComponent<BoxCollider>().isTrigger = true;
+        spike.GetComponent<BoxCollider>().size = new Vector3(1, 2, 4);
+        b.paodanSpike = spike;
+        b.paodanCollect = Fx("paodanCollect");
+        b.sight = Fx("sight");
+        b.zuhe = Fx("zuhe"); b.xuli = Fx("xuli"); b.zadi = Fx("zadi"); b.xuanyun = Fx("xuanyun"); b.shouji = Fx("shouji");
+        b.posui = Fx("posui"); b.dici = Fx("dici"); b.dead = Fx("dead");
+        b.gem01Prefab = Fx("gem01"); b.gem02Prefab = Fx("gem02"); b.gem03Prefab = Fx("gem03");
+        b.canvas = BossCanvas(r);
+        Resources.Register("Prefabs/Effect/TX_BOSS_01_paodan@paodan", Inactive("TX_BOSS_01_paodan@paodan"));
+        root.SetActive(true);
+        return b;
+    }
+}

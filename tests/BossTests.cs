@@ -1,0 +1,84 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class BossTests : SceneTest
+{
+    GameHUDControl hud;
+    int max;
+    int Hp => hud.getHeroHp();
+    static bool Till(System.Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
+    // Enters level 3 (story) through the loading scene as the lobby does; the bear stands at x 0 facing right.
+    void Enter(int levelType = 0)
+    {
+        InputManager.joystickPlay();
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
+        GameBean.setbaoxiangType(0);
+        GameBean.wuqi = new[] { 1, 1, 1, 1 };
+        GameBean.guanID = 3;
+        GameBean.levelType = levelType;
+        GameBean.ui_yindao = 300;
+        GameRunSetting.setBearID(0, false);
+        LoadLevel.LoadScene("Level0_3");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
+        Host.Run(5);
+        hud = GameHUDControl.Instance;
+        max = Hp;
+    }
+
+    public override void Dispose()
+    {
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
+        GameRunSetting.reset();
+        Input.SetAxis("Horizontal", 0);
+        InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;
+        base.Dispose();
+    }
+
+    Animator anim;
+    bool In(string s) { return anim.GetCurrentAnimatorStateInfo(0).IsName(s); }
+
+    void Swing()
+    {
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Tap.Up(hud.att.gameObject);
+        Host.RunSeconds(1);
+    }
+
+    [Fact]
+    public void Boss1WakesOnTheFirstHitAttacksTakesDamageAndItsDeathWinsTheLevel()
+    {
+        Enter();
+        Random.InitState(3);
+        Boss01 b = Scenes.Boss01(new Vector3(2, 0, 0));
+        anim = b.GetComponent<Animator>();
+        Host.RunSeconds(2);
+        Assert.True(In("Pose"));
+        Assert.Same(b, StageManager.Instance.boss);
+        Swing();
+        Assert.True(hud.bossHpBg.gameObject.activeSelf);
+        Assert.True(Till(() => In("Idle")));
+        Assert.True(b.Fighting());
+        Assert.True(Till(() => !In("Idle")));
+        Assert.True(Till(() => Hp < max, 20));
+        GameBean.heroAttLv[0] = 3;
+        Swing();
+        Assert.InRange(hud.bossHpTiao.fillAmount, 0.89f, 0.91f);
+        GameBean.heroAttLv[0] = 100;
+        Swing();
+        Assert.True(In("Death"));
+        Assert.Equal(0, hud.bossHpTiao.fillAmount);
+        Assert.True(Till(() => GameObject.Find("gem01(Clone)") != null, 3));
+        Assert.NotNull(Object.FindObjectOfType<WinScript>());
+    }
+}
