@@ -81,4 +81,48 @@ public static partial class Scenes
         root.SetActive(true);
         return b;
     }
+
+    /// <summary>Boss 2, the snowman, on its ice floor (top at y 44.3) under a row of icicles; asleep and unseen until woken.</summary>
+    public static Boss02 Boss02(Vector3 pos)
+    {
+        GameObject floor = new GameObject("iceFloor", typeof(BoxCollider));
+        floor.tag = "Map";
+        floor.GetComponent<BoxCollider>().size = new Vector3(100, 1, 20);
+        floor.transform.position = new Vector3(pos.x, 43.8f, 0);
+        SpikeRoot sr = new GameObject("SpikeRoot").AddComponent<SpikeRoot>();
+        for (int i = 0; i < 20; i++)
+        {
+            GameObject sp = Sub("spike" + i, sr.transform, typeof(Animation));
+            sp.transform.position = new Vector3(pos.x - 20 + 2 * i, 50, 0);
+            sp.GetComponent<Animation>().AddClip(Clip("run", 1), "run");
+            Trig("box", sp.transform, Vector3.zero, new Vector3(0.8f, 2, 4));
+            Boss02Spike s = sp.AddComponent<Boss02Spike>();
+            s.sign = Fx("sign");
+            s.icicleEff = Eff("icicleEff", sp.transform);
+        }
+        GameObject root = Inactive("Boss02", null);
+        root.transform.position = pos;
+        Transform r = root.transform;
+        Animation a = Anim(root, "chuchang/5", "idle01", "idle02", "attack01/2.2", "attack02/1.28", "attack03/4.1", "attack04/5", "run/0.3", "die/3.33");
+        Boss02 b = root.AddComponent<Boss02>();
+        Sub("mesh", r, typeof(SkinnedMeshRenderer));
+        b.spikeRoot = sr;
+        b.sight = Fx("sight2");
+        b.attBox = Trig("attBox", r, new Vector3(-2, 1, 0), new Vector3(4, 2, 4), typeof(Boss02Attack));
+        b.attBox.GetComponent<Boss02Attack>().boss = b;
+        b.txAttack1 = new[] { Sub("tx1", r) }; b.txAttack2 = new[] { Sub("tx2", r) }; b.txAttack3 = new[] { Sub("tx3", r) }; b.txAttack4 = new[] { Sub("tx4", r) };
+        b.effect1 = Sub("effect1", r, typeof(TrailRenderer));
+        b.effect2 = Sub("effect2", r);
+        GameObject head = Fx("head", typeof(BoxCollider));
+        head.GetComponent<BoxCollider>().isTrigger = true;
+        head.GetComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 4);
+        Boss02Head h = head.AddComponent<Boss02Head>();
+        h.effectObject = Eff("eff", head.transform);
+        h.landEffectObject = Eff("land", head.transform);
+        h.iceBoomEff = Eff("iceBoom", head.transform);
+        BossCanvas(head.transform);
+        b.headPrefab = head;
+        root.SetActive(true);
+        return b;
+    }
 }

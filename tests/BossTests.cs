@@ -81,4 +81,31 @@ public class BossTests : SceneTest
         Assert.True(Till(() => GameObject.Find("gem01(Clone)") != null, 3));
         Assert.NotNull(Object.FindObjectOfType<WinScript>());
     }
+
+    [Fact]
+    public void SnowmanWakesThrowsItsHeadThatTheBearHitsAndItsDeathWinsTheLevel()
+    {
+        Enter(1);
+        Random.InitState(5);
+        BattlePlayer bear = StageManager.Instance.GetPlayer();
+        Boss02 b = Scenes.Boss02(new Vector3(6, 44.3f, 0));
+        bear.transform.position = new Vector3(0, 44.4f, 0);
+        Host.RunSeconds(1);
+        Assert.False(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
+        b.ActiveBoss();
+        Assert.True(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
+        Host.RunSeconds(5.1f);
+        Assert.True(hud.bossHpBg.gameObject.activeSelf);
+        Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() != null, 60));
+        Assert.True(Till(() => Hp < max, 20));
+        GameBean.heroAttLv[0] = 3;
+        Swing();
+        Assert.InRange(hud.bossHpTiao.fillAmount, 0.95f, 0.96f);
+        GameBean.heroAttLv[0] = 100;
+        Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() != null, 60));
+        Swing();
+        Assert.Equal(Boss02.StateType.Die, b.CurrentState);
+        Assert.True(Till(() => b == null, 5));
+        Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
+    }
 }

@@ -604,6 +604,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
         switch (otherActionName)
         {
             case ( "bossup"):
+                if (!(StageManager.Instance.boss is Boss01)) { StageManager.Instance.boss.SendMessage("ActiveBoss"); break; }
                 ((Boss01)StageManager.Instance.boss).SwichIdle();
                 ((Boss01)StageManager.Instance.boss).bossSleep = false;
                 break;
