@@ -125,4 +125,39 @@ public static partial class Scenes
         root.SetActive(true);
         return b;
     }
+
+    /// <summary>Boss 3, the UFO mask (tag EnemyBoss): hides 7 up until woken; its aliens throw bombs, and a struck alien's bomb flies up to it.</summary>
+    public static Boss03 Boss03(Vector3 pos, Vector3 alienPos)
+    {
+        GameObject up = Asset(BulletType.Bullet_LazerBomb_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_LazerBomb));
+        up.GetComponent<Bullet_LazerBomb>().eff = Eff("eff", up.transform);
+        GameObject at = Asset(BulletType.Bullet_LazerBombAttPlayer_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_LazerBombAttPlayer));
+        PathologicalGames_FH.PoolManager.Pools["bullet_pool"].prefabs.AddRange(new[] { up.transform, at.transform });
+        GameObject root = Inactive("Boss03", null, typeof(BoxCollider));
+        root.tag = "EnemyBoss";
+        root.GetComponent<BoxCollider>().isTrigger = true;
+        root.GetComponent<BoxCollider>().size = new Vector3(4, 2, 4);
+        root.transform.position = pos;
+        Transform r = root.transform;
+        Anim(root, "idle", "hit/1", "attack01/5", "attack02/1.2", "attack03_01/1", "attack03_02", "attack03_03/1", "attack04/2.2", "run", "die/3");
+        Boss03 b = root.AddComponent<Boss03>();
+        b.canvas = BossCanvas(r);
+        b.laserRoot = Sub("LaserRoot", r).AddComponent<LaserRoot>();
+        for (int i = 0; i < 3; i++) Sub("laser" + i, b.laserRoot.transform).SetActive(false);
+        b.effAttack2 = Fx("effAttack2");
+        b.effAttack3 = Sub("effAttack3", r);
+        b.effHit = Sub("effHit", r);
+        b.effDie = Sub("effDie", r);
+        GameObject beam = Trig("LaserBeam", r, new Vector3(0, -30, 0), new Vector3(2, 60, 4), typeof(ParticleSystem), typeof(Animator), typeof(Bosee03Attack03));
+        beam.GetComponent<BoxCollider>().enabled = false;
+        b.LaserBeam = beam.GetComponent<ParticleSystem>();
+        GameObject alien = Fx("alien", typeof(BoxCollider), typeof(SaucerMan));
+        alien.GetComponent<BoxCollider>().isTrigger = true;
+        alien.GetComponent<BoxCollider>().size = new Vector3(1, 2, 4);
+        b.alien = alien;
+        b.alienBirthPos = Sub("alienBirthPos", null).transform;
+        b.alienBirthPos.position = alienPos;
+        root.SetActive(true);
+        return b;
+    }
 }

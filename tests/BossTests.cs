@@ -108,4 +108,27 @@ public class BossTests : SceneTest
         Assert.True(Till(() => b == null, 5));
         Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
     }
+
+    [Fact]
+    public void UfoComesDownItsAliensBombTheBearAndAStruckAlienBombKillsIt()
+    {
+        Enter();
+        Random.InitState(2);
+        Boss03 b = Scenes.Boss03(new Vector3(3, 6, 0), new Vector3(1.2f, 1.6f, 0));
+        Host.RunSeconds(1);
+        Assert.Equal(13, b.transform.position.y, 1);
+        b.ActiveBoss();
+        Host.RunSeconds(5);
+        Assert.Equal(6, b.transform.position.y, 1);
+        Assert.True(hud.bossHpBg.gameObject.activeSelf);
+        Assert.True(Till(() => Object.FindObjectOfType<SaucerMan>() != null, 60));
+        Assert.True(Till(() => Hp < max, 10));
+        GameBean.heroAttLv[0] = 100;
+        Swing();
+        Assert.Null(Object.FindObjectOfType<SaucerMan>());
+        Assert.True(Till(() => b.CurrentState == Boss03.StateType.Die, 5));
+        Assert.Equal(0, hud.bossHpTiao.fillAmount);
+        Assert.True(Till(() => b == null, 5));
+        Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
+    }
 }

@@ -46,17 +46,19 @@ public class Bullet_LazerBomb : BulletBase
         speed = 0;
     }
 
-    public void OnTriggerEnter(Collider other)
+    public override void OnTriggerEnter(Collider other)
     {
+        base.OnTriggerEnter(other);
         if (other.tag == MyData.Tag.EnemyBoss.ToString())
         {
             eff.transform.gameObject.SetActive(false);
             Debug.Log("<color=green>攻击飞船</color>");
             other.GetComponent<Boss03>().AttackBoss(atk);
             EffectConsole.instance.addEff(this.transform.position, EffType.Eff_LazerBomb_Pre);
+            remove();
         }
     }
-    public void Update()
+    public override void Update()
     {
         m_angle += hightspeed * Time.deltaTime;
         m_angle = m_angle % 360.0f;
@@ -64,6 +66,7 @@ public class Bullet_LazerBomb : BulletBase
         x = Mathf.Sin(m_angle * Mathf.PI / 180) * hight;
         v3_speed.Set(startpoint.x + x, this.transform.position.y + y * Time.deltaTime, startpoint.z);
         this.transform.position = v3_speed;
+        upDataTime();
     }
 
     public override void remove()
