@@ -48,7 +48,7 @@ public static partial class Scenes
         hud.gaoloangBg = UI("gaoloangBg", c);
         hud.yd_shouzhi = UI<RectTransform>("yd_shouzhi", c);
         hud.yd_shouzhi.gameObject.SetActive(false);
-        Dialogs(c);
+        Dialog2D(c);
         foreach (GameObject go in new[] { cam, fish, rod, canvas }) go.SetActive(true);
         return hud;
     }
@@ -160,7 +160,7 @@ public static partial class Scenes
     {
         HUDControl hud = PanelLobby();
         DiaoyutanPanels();
-        Dialogs(hud.transform);
+        Dialog2D(hud.transform);
         GameObject building = Inactive("diaoyutan");
         building.AddComponent<BoxCollider>();
         building.transform.localPosition = new Vector3(10, 0, 5);
@@ -171,19 +171,6 @@ public static partial class Scenes
         CameraMotion._instance.gameObject.AddComponent<PhysicsRaycaster>();
         building.SetActive(true);
         return d;
-    }
-
-    // DialogManager2D with its speech-bubble prefab; a tap on the bubble says the next line.
-    static DialogManager2D Dialogs(Transform parent)
-    {
-        DialogManager2D dm = UI<DialogManager2D>("DialogManager2D", parent);
-        GameObject bubble = Inactive("DialogCanvas", null, typeof(RectTransform));
-        bubble.AddComponent<DialogCanvas>().qiPao = Sprites("qipao", 3);
-        UI<Text>("Text", UI<Image>("qipao", bubble.transform).transform);
-        bubble.AddComponent<Button>().onClick.AddListener(dm.next);
-        Resources.Register("DialogCanvas", bubble);
-        dm.dialogPrefab = bubble;
-        return dm;
     }
 
     static void Field(object o, string name, object value)

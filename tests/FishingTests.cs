@@ -304,7 +304,7 @@ public class FishingTests : SceneTest
         Tap.Click(Find<diaoyutan_panel_Script>().qudiaoyu.gameObject);
         Assert.Equal(1, GameBean.ui_yindaoDiaoyu);
         DiaoyuHUDControl hud = Fishing();
-        Host.RunSeconds(0.5f);
+        Host.RunSeconds(0.7f);
         Assert.Equal(404, GameBean.ui_yindao);
         Assert.False(hud.biao.gameObject.activeSelf);
         Assert.Equal(GameData.dialog[17].info[0], Find<DialogCanvas>().GetComponentInChildren<Text>().text);

@@ -1,0 +1,289 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoryTests : SceneTest
+{
+    GameHUDControl hud;
+    BattlePlayer bear;
+
+    // Boots, then enters a level through the loading scene as the lobby does.
+    void Enter(int guan)
+    {
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        if (GameBean.baoxiangBean.Count < 1)
+            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
+        GameBean.wuqi = new[] { 1, 1, 1, 1 };
+        GameBean.guanID = guan;
+        GameBean.levelType = 0;
+        GameBean.ui_yindao = 300;
+        GameRunSetting.setBearID(0, false);
+        LoadLevel.LoadScene("Level0_" + guan);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
+        Host.Run(5);
+        Scenes.InLevelPanels();
+        hud = Object.FindObjectOfType<GameHUDControl>();
+        bear = StageManager.Instance.GetPlayer();
+    }
+
+    // The profile and lobby flags these tests set go back as they were.
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Concat(typeof(HUDControl).GetFields(BindingFlags.Public | BindingFlags.Static))
+        .Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
+    public override void Dispose()
+    {
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
+        GameRunSetting.reset();
+        InputManager.isUIAttackButtonDown = InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = false;
+        InputManager.joystickPlay();
+        StoryManager.isPlayStory = StoryManager.isLockOnCamera = false;
+        base.Dispose();
+    }
+
+    U_STATE State => bear.GetCurrentSkin().FSM.CurrentStateName;
+
+    static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+    // A finger taps the screen once.
+    static void Touch()
+    {
+        Input.SetMouseButton(0, true);
+        Host.Run(1);
+        Input.SetMouseButton(0, false);
+        Host.Run(1);
+    }
+
+    // The tutorial mushroom of level 0, stomped dead, starts it; the bubble waits for the player's taps, the lesson for the attack button.
+    [Fact]
+    public void TheMushroomsDeathPlaysTheTutorialStoryToTheAttackLesson()
+    {
+        Enter(0);
+        GameBean.game_yindao = 100;
+        GameBean.heroAttLv[0] = 10;
+        Scenes.MoguExample(new Vector3(2.5f, 0, 0));
+        Host.Run(2);
+        Input.SetAxis("Horizontal", 1);
+        Tap.Down(hud.jump.gameObject);
+        Assert.True(Host.RunUntil(() => bear.transform.position.x >= 2.4f, 100));
+        Input.SetAxis("Horizontal", 0);
+        Tap.Up(hud.jump.gameObject);
+        Assert.True(Host.RunUntil(() => StoryManager.isPlayStory, 200));
+        Input.SetAxis("Horizontal", 1);
+        Host.Run(3);
+        Assert.Equal(U_STATE.STORY, State);
+        float x = bear.transform.position.x;
+        Host.RunSeconds(1);
+        Assert.Equal(ScritType.talk4obj, StoryManager.instance.currentStory.sType);
+        ChineseCharacterConsole box = Find<ChineseCharacterConsole>();
+        Assert.Equal(bear.transform.position + new Vector3(0, 3, 0), box.transform.root.position);
+        Text t = box.GetComponent<Text>();
+        Assert.Equal("蘑菇被打倒了！", t.text);
+        Touch();
+        Assert.Equal("前", t.text);
+        Touch();
+        Assert.Equal("前面还有更多的敌人……", t.text);
+        Touch();
+        Assert.True(StoryManager.isPlayStory);
+        Host.RunSeconds(0.5f);
+        Assert.False(box);
+        Assert.False(StoryManager.isPlayStory);
+        Assert.Equal(101, GameBean.game_yindao);
+        Assert.Equal(1, bear.curWeapon);
+        Assert.Same(hud.gaoliangBg.transform, hud.att.transform.parent);
+        Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 100));
+        Assert.Equal(x, bear.transform.position.x, 3);
+        Assert.Equal(0, InputManager.GetAxis("Horizontal"));
+        Tap.Down(hud.att.gameObject);
+        Tap.Up(hud.att.gameObject);
+        Assert.Equal(200, GameBean.game_yindao);
+        Assert.Equal(1, InputManager.GetAxis("Horizontal"));
+    }
+
+    // Boss02 starts it once the boss of level 23 is down: a bubble over the bear, the black-screen caption, then the win panel.
+    [Fact]
+    public void BubbleAndCaptionTypeOutSkipOnATapAndAdvanceOnTheNext()
+    {
+        Enter(23);
+        StoryManager.instance.startStory("s_23_1", true);
+        Assert.True(Host.RunUntil(() => Find<ChineseCharacterConsole>() != null, 10));
+        Text t = Find<ChineseCharacterConsole>().GetComponent<Text>();
+        Assert.True(Host.RunUntil(() => t.text != "", 20));
+        Assert.Equal("终", t.text);
+        Touch();
+        Assert.Equal("终于打败了外星人首领！", t.text);
+        Assert.Equal(Vector3.one, t.transform.root.localScale);
+        Touch();
+        Host.Run(5);
+        Assert.True(t.transform.root.localScale.x < 1);
+        Host.RunSeconds(0.4f);
+        Assert.False(t);
+        BlackBGCtr cap = Find<BlackBGCtr>();
+        Assert.Same(BlackBgDialogCtr.Instance.transform, cap.transform.parent);
+        Assert.Equal("旁白", cap.transform.GetChild(0).GetComponent<Text>().text);
+        t = cap.GetComponentInChildren<BGCharacterCtr>().GetComponent<Text>();
+        Assert.True(Host.RunUntil(() => t.text != "", 20));
+        Touch();
+        Assert.Equal("外星人的飞船飞走了……", t.text);
+        Touch();
+        Touch();
+        Assert.Equal("小镇又恢复了平静。", t.text);
+        Assert.Null(Find<WinScript>());
+        Touch();
+        Host.RunSeconds(0.6f);
+        Assert.False(cap);
+        Assert.NotNull(Find<WinScript>());
+    }
+
+    // The F4 debug story: an alien is made, talks, is hit, moves and is removed while the hero runs, attacks and jumps.
+    [Fact]
+    public void StoryActorsMoveJumpAndActAsTheCommandsSay()
+    {
+        Enter(3);
+        StoryManager.instance.startStory("s_test4", true);
+        Assert.True(Host.RunUntil(() => Find<ChineseCharacterConsole>() != null, 10));
+        StoryObjBase alien = StoryObjManager.instance.getObj("story_alien", 1);
+        Assert.Equal(new Vector3(6, 0, 0), alien.transform.position);
+        Assert.Equal(180, alien.transform.eulerAngles.y);
+        Transform bubble = Find<DialogCanvas>().transform;
+        Assert.Equal(new Vector3(6, 3, 0), bubble.position);
+        Assert.Equal(180, bubble.GetChild(0).eulerAngles.y);
+        Assert.Equal("qipao2", bubble.GetChild(0).GetComponent<Image>().sprite.name);
+        Host.RunSeconds(1);
+        Touch();
+        StoryObjBear hero = bear.GetComponent<StoryObjBear>();
+        StickBearWeapon bat = bear.GetComponentInChildren<StickBearWeapon>();
+        Assert.True(Host.RunUntil(() => hero.state == StoryObjBase.ObjState.run, 30));
+        Assert.True(Host.RunUntil(() => alien.state == StoryObjBase.ObjState.otherall, 10));
+        Assert.Equal(StoryObjBase.ObjState.attack, hero.state);
+        Assert.True(bat.handBat.activeSelf);
+        Assert.False(bat.backBat.activeSelf);
+        Assert.True(alien.GetComponent<Animation>().IsPlaying("hit"));
+        Host.RunSeconds(1);
+        Assert.Equal(StoryObjBase.ObjState.idle, hero.state);
+        Assert.False(bat.handBat.activeSelf);
+        Assert.Equal(StoryObjBase.ObjState.idle, alien.state);
+        Assert.Equal(2, bear.transform.position.x, 3);
+        float maxY = 0;
+        Assert.True(Host.RunUntil(() => (maxY = Mathf.Max(maxY, bear.transform.position.y)) > 0 && StoryManager.instance.currentStory.sType == ScritType.size, 200));
+        Assert.True(maxY > 0.5f);
+        Assert.Equal(0, bear.transform.position.y, 1);
+        Assert.Equal(StoryObjBase.ObjState.idle, hero.state);
+        Vector3 at = alien.transform.position;
+        Assert.Equal(9, at.x, 0);
+        Assert.Equal(1, at.y, 0);
+        Assert.Equal(0, alien.transform.eulerAngles.y);
+        Assert.True(Host.RunUntil(() => StoryManager.instance.currentStory.sType == ScritType.remove, 20));
+        Assert.Equal(Vector3.one * 0.5f, alien.transform.localScale);
+        Assert.True(Host.RunUntil(() => !StoryManager.isPlayStory, 20));
+        Assert.False(alien);
+        Assert.Null(StoryObjManager.instance.getObj("story_alien", 1));
+        StoryObjBase box = StoryObjManager.instance.getObj("story_box", 1);
+        Assert.Equal(at + Vector3.up, box.transform.position);
+        Assert.False(box.gameObject.activeSelf);
+        Assert.Equal(U_STATE.IDLE, State);
+    }
+
+    // A story downloaded over the packaged one: a blank line is skipped, a second ':' cuts the line there, the new-weapon panel
+    // waits for its close and the weapon lesson for the attack button, and an unknown command never finishes.
+    [Fact]
+    public void ADownloadedStoryWaitsForTheAttackButtonAndStallsOnAnUnknownCommand()
+    {
+        Enter(3);
+        File.WriteAllText(FrameworkInit.downPath + "s_0_1.txt", "start:\n\ntips:小心:前面有敌人\nuiweapon:2\notheraction:uistudyattack\nwaitactionend:\nfly:away\nend:\n");
+        GameBean.game_yindao = 300;
+        StoryManager.instance.startStory("s_0_1", true);
+        Host.RunSeconds(1);
+        Assert.Contains(Object.FindObjectsOfType<Text>(), x => x.text == "小心");
+        Assert.Equal(ScritType.uiweapon, StoryManager.instance.currentStory.sType);
+        Tap.Click(Find<xinwuqiScript>().transform.GetChild(0).Find("close").gameObject);
+        Host.RunSeconds(0.3f);
+        StoryRunScript wait = StoryManager.instance.currentStory;
+        Assert.Equal(ScritType.waitactionend, wait.sType);
+        Assert.Equal(301, GameBean.game_yindao);
+        Assert.Equal(2, bear.curWeapon);
+        Assert.Same(hud.gaoliangBg.transform, hud.att.transform.parent);
+        Tap.Down(hud.att.gameObject);
+        Tap.Up(hud.att.gameObject);
+        Host.Run(2);
+        Assert.Equal(320, GameBean.game_yindao);
+        Assert.False(wait);
+        Assert.Equal(ScritType.empty, StoryManager.instance.currentStory.sType);
+        Host.RunSeconds(1);
+        Assert.Equal(ScritType.empty, StoryManager.instance.currentStory.sType);
+        Assert.True(StoryManager.isPlayStory);
+    }
+
+    static void Lobby(int yindao)
+    {
+        HUDControl.gameBack = HUDControl.isOpenDiaoyu = false;
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        GameBean.ui_yindao = yindao;
+        GameBean.levelBean[3].star = 1;
+    }
+
+    static GameObject Bubble => Find<DialogCanvas>() ? Find<DialogCanvas>().gameObject : null;
+
+    // The bait panel of the fishing scene opens tutorial step 404 with its two-line dialog; each line types out, a tap on the
+    // bubble shows it whole, the next tap goes on; the last closes the bubble and leads to step 405, the bait button.
+    [Fact]
+    public void TutorialDialogTypesSkipsAdvancesAndLeadsToTheNextStep()
+    {
+        Lobby(403);
+        GameBean.ui_yindaoDiaoyu = 1;
+        LoadLevel.loadLevel("DiaoyuHUD");
+        Assert.True(Host.RunUntil(() => Bubble != null, 500));
+        Text t = Bubble.GetComponentInChildren<Text>();
+        Assert.True(Host.RunUntil(() => t.text != "", 20));
+        Assert.Equal("欢", t.text);
+        Tap.Click(Bubble);
+        Assert.Equal("欢迎来到钓鱼潭！", t.text);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Equal("先", t.text);
+        Tap.Click(Bubble);
+        Assert.Equal("先投放鱼饵，等鱼儿上钩吧！", t.text);
+        Assert.Equal(404, GameBean.ui_yindao);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Null(Bubble);
+        Assert.Equal(405, GameBean.ui_yindao);
+        Assert.Same(Find<toufangyuer_panel_Script>().toufangButton, DiaoyuHUDControl.Instance.yd_shouzhi.parent);
+    }
+
+    // A dialog said after its step moved on (400 sets 401), or while the finger points at the step's target (402), leaves the
+    // step to the target's tap.
+    [Fact]
+    public void TutorialDialogLeavesAStepThatWaitsForItsTarget()
+    {
+        Lobby(400);
+        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Host.RunSeconds(1);
+        Assert.Equal(401, GameBean.ui_yindao);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Null(Bubble);
+        Assert.Equal(401, GameBean.ui_yindao);
+        Tap.Click(pond.gameObject);
+        Host.RunSeconds(4);
+        Assert.Equal(402, GameBean.ui_yindao);
+        Transform qudiaoyu = Find<diaoyutan_panel_Script>().qudiaoyu;
+        Assert.Equal(qudiaoyu.rectTransform().anchoredPosition.x + 140, Bubble.transform.position.x);
+        Tap.Click(Bubble);
+        Host.Run(1);
+        Assert.Null(Bubble);
+        Assert.Equal(402, GameBean.ui_yindao);
+        Assert.Same(qudiaoyu, HUDControl.Instance.yd_shouzhi.parent);
+        Tap.Click(qudiaoyu.gameObject);
+        Assert.Equal(403, GameBean.ui_yindao);
+    }
+}
