@@ -160,4 +160,31 @@ public static partial class Scenes
         root.SetActive(true);
         return b;
     }
+
+    /// <summary>The old boss BH (Enemy_Boss_1): three body boxes, the zuo/you/zui muzzles, homing bullets from the level's pool.</summary>
+    public static Enemy_Boss_1 BossBH(Vector3 pos)
+    {
+        GameObject dan = Asset(BulletType.bullet_bossBH_pugongdan_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_bossBH_pugongdan));
+        dan.GetComponent<SphereCollider>().radius = 0.3f;
+        PathologicalGames_FH.PoolManager.Pools["bullet_pool"].prefabs.Add(dan.transform);
+        GameObject root = Inactive("Enemy_Boss_1", null, typeof(BoxCollider));
+        root.tag = "Enemy";
+        root.transform.position = pos;
+        BoxCollider box = root.GetComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.center = new Vector3(0, 1.5f, 0);
+        box.size = new Vector3(4, 3, 4);
+        Transform r = root.transform;
+        Anim(Sub("Modle", r), "idle", "attackread/1", "attack01/0.8", "attack02/0.8", "attack03/0.8", "attackidle", "attackback/1", "die/1.5");
+        Trig("hand0", r, Vector3.zero, Vector3.one);
+        Trig("hand1", r, Vector3.zero, Vector3.one);
+        Enemy_Boss_1 e = root.AddComponent<Enemy_Boss_1>();
+        e.hpMax = 300;
+        e.zuo = Child("zuo", r, pos + new Vector3(-1, 3, 0)).gameObject;
+        e.you = Child("you", r, pos + new Vector3(1, 3, 0)).gameObject;
+        e.zui = Child("zui", r, pos + new Vector3(0, 4, 0)).gameObject;
+        e.DaiCiGunLun = Fx("DaiCiGunLun", typeof(DaiciGunlunControl));
+        root.SetActive(true);
+        return e;
+    }
 }

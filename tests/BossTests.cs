@@ -131,4 +131,19 @@ public class BossTests : SceneTest
         Assert.True(Till(() => b == null, 5));
         Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
     }
+
+    [Fact]
+    public void OldBossBHIdlesThenFiresHomingBulletsAndGoesBackToIdle()
+    {
+        Enter();
+        Random.InitState(1);
+        Enemy_Boss_1 e = Scenes.BossBH(new Vector3(2.5f, 0, 0));
+        Animation a = e.GetComponentInChildren<Animation>();
+        Host.RunSeconds(8.5f);
+        Assert.Equal(max, Hp);
+        Assert.True(Till(() => Hp < max, 6));
+        Assert.Equal(max - 10, Hp);
+        Assert.True(Till(() => a.IsPlaying("idle"), 15));
+
+    }
 }
