@@ -1,0 +1,149 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class BossTests : SceneTest
+{
+    GameHUDControl hud;
+    int max;
+    int Hp => hud.getHeroHp();
+    static bool Till(System.Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
+    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
+    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
+
+    // Enters level 3 (story) through the loading scene as the lobby does; the bear stands at x 0 facing right.
+    void Enter(int levelType = 0)
+    {
+        InputManager.joystickPlay();
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
+        GameBean.setbaoxiangType(0);
+        GameBean.wuqi = new[] { 1, 1, 1, 1 };
+        GameBean.guanID = 3;
+        GameBean.levelType = levelType;
+        GameBean.ui_yindao = 300;
+        GameRunSetting.setBearID(0, false);
+        LoadLevel.LoadScene("Level0_3");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
+        Host.Run(5);
+        hud = GameHUDControl.Instance;
+        max = Hp;
+    }
+
+    public override void Dispose()
+    {
+        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
+        GameRunSetting.reset();
+        Input.SetAxis("Horizontal", 0);
+        InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;
+        base.Dispose();
+    }
+
+    Animator anim;
+    bool In(string s) { return anim.GetCurrentAnimatorStateInfo(0).IsName(s); }
+
+    void Swing()
+    {
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Tap.Up(hud.att.gameObject);
+        Host.RunSeconds(1);
+    }
+
+    [Fact]
+    public void Boss1WakesOnTheFirstHitAttacksTakesDamageAndItsDeathWinsTheLevel()
+    {
+        Enter();
+        Random.InitState(3);
+        Boss01 b = Scenes.Boss01(new Vector3(2, 0, 0));
+        anim = b.GetComponent<Animator>();
+        Host.RunSeconds(2);
+        Assert.True(In("Pose"));
+        Assert.Same(b, StageManager.Instance.boss);
+        Swing();
+        Assert.True(hud.bossHpBg.gameObject.activeSelf);
+        Assert.True(Till(() => In("Idle")));
+        Assert.True(b.Fighting());
+        Assert.True(Till(() => !In("Idle")));
+        Assert.True(Till(() => Hp < max, 20));
+        GameBean.heroAttLv[0] = 3;
+        Swing();
+        Assert.InRange(hud.bossHpTiao.fillAmount, 0.89f, 0.91f);
+        GameBean.heroAttLv[0] = 100;
+        Swing();
+        Assert.True(In("Death"));
+        Assert.Equal(0, hud.bossHpTiao.fillAmount);
+        Assert.True(Till(() => GameObject.Find("gem01(Clone)") != null, 3));
+        Assert.NotNull(Object.FindObjectOfType<WinScript>());
+    }
+
+    [Fact]
+    public void SnowmanWakesThrowsItsHeadThatTheBearHitsAndItsDeathWinsTheLevel()
+    {
+        Enter(1);
+        Random.InitState(5);
+        BattlePlayer bear = StageManager.Instance.GetPlayer();
+        Boss02 b = Scenes.Boss02(new Vector3(6, 44.3f, 0));
+        bear.transform.position = new Vector3(0, 44.4f, 0);
+        Host.RunSeconds(1);
+        Assert.False(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
+        b.ActiveBoss();
+        Assert.True(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
+        Host.RunSeconds(5.1f);
+        Assert.True(hud.bossHpBg.gameObject.activeSelf);
+        Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() != null, 60));
+        Assert.True(Till(() => Hp < max, 20));
+        GameBean.heroAttLv[0] = 3;
+        Swing();
+        Assert.InRange(hud.bossHpTiao.fillAmount, 0.95f, 0.96f);
+        GameBean.heroAttLv[0] = 100;
+        Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() != null, 60));
+        Swing();
+        Assert.Equal(Boss02.StateType.Die, b.CurrentState);
+        Assert.True(Till(() => b == null, 5));
+        Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
+    }
+
+    [Fact]
+    public void UfoComesDownItsAliensBombTheBearAndAStruckAlienBombKillsIt()
+    {
+        Enter();
+        Random.InitState(2);
+        Boss03 b = Scenes.Boss03(new Vector3(3, 6, 0), new Vector3(1.2f, 1.6f, 0));
+        Host.RunSeconds(1);
+        Assert.Equal(13, b.transform.position.y, 1);
+        b.ActiveBoss();
+        Host.RunSeconds(5);
+        Assert.Equal(6, b.transform.position.y, 1);
+        Assert.True(hud.bossHpBg.gameObject.activeSelf);
+        Assert.True(Till(() => Object.FindObjectOfType<SaucerMan>() != null, 60));
+        Assert.True(Till(() => Hp < max, 10));
+        GameBean.heroAttLv[0] = 100;
+        Swing();
+        Assert.Null(Object.FindObjectOfType<SaucerMan>());
+        Assert.True(Till(() => b.CurrentState == Boss03.StateType.Die, 5));
+        Assert.Equal(0, hud.bossHpTiao.fillAmount);
+        Assert.True(Till(() => b == null, 5));
+        Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
+    }
+
+    [Fact]
+    public void OldBossBHIdlesThenFiresHomingBulletsAndGoesBackToIdle()
+    {
+        Enter();
+        Random.InitState(1);
+        Enemy_Boss_1 e = Scenes.BossBH(new Vector3(2.5f, 0, 0));
+        Animation a = e.GetComponentInChildren<Animation>();
+        Host.RunSeconds(8.5f);
+        Assert.Equal(max, Hp);
+        Assert.True(Till(() => Hp < max, 6));
+        Assert.Equal(max - 10, Hp);
+        Assert.True(Till(() => a.IsPlaying("idle"), 15));
+
+    }
+}
