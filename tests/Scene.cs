@@ -24,6 +24,7 @@ public abstract class SceneTest : IDisposable
     protected static void FreshProcess()
     {
         Host.Reset();
+        UnityEngine.Random.InitState(1);
         if (statics == null)
         {
             statics = new List<(FieldInfo, object)>();

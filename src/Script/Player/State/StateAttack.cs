@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 地面攻击 木棍挥棒 爪子出爪 雨伞扔伞 吸尘器按住一直吸
 /// </summary>
-public class StateAttack : IState {
+public class StateAttack : StateJiguan {
     public StateAttack (UnitFSM fsm)
         : base (fsm) {
     }
@@ -56,6 +56,4 @@ public class StateAttack : IState {
     protected override void CleanerBearExit() {
         battlePlayer.GetCurrentSkin ().attackBox.SetActive (false);
     }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearExit() { }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 进传送门 由传送门带着走 走完回到待机
 /// </summary>
-public class StateChuanSongMen : IState {
+public class StateChuanSongMen : StateJiguan {
     public StateChuanSongMen (UnitFSM fsm)
         : base (fsm) {
     }
@@ -12,16 +12,4 @@ public class StateChuanSongMen : IState {
         battlePlayer.moveDirection = Vector3.zero;
         battlePlayer.chuanSongMen.Init (battlePlayer.transform);
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

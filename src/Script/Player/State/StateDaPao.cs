@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 被大炮打出去 落地前不受控制
 /// </summary>
-public class StateDaPao : IState {
+public class StateDaPao : StateJiguan {
     public StateDaPao (UnitFSM fsm)
         : base (fsm) {
     }
@@ -25,16 +25,4 @@ public class StateDaPao : IState {
         battlePlayer.gravity = FrameworkInit.gravity;
         battlePlayer.moveDirection.z = 0;
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

@@ -4,7 +4,7 @@ using DG.Tweening;
 /// <summary>
 /// 沿路径移动 路径走完后下落
 /// </summary>
-public class StateDoPath : IState {
+public class StateDoPath : StateJiguan {
     private bool riding;
 
     public StateDoPath (UnitFSM fsm)
@@ -33,16 +33,4 @@ public class StateDoPath : IState {
             unitFSM.ChangeState (U_STATE.JUMP);
         }
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

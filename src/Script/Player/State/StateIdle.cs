@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class StateIdle : IState {
+public class StateIdle : StateJiguan {
     private float inertia;
     private float idleTime;
 
@@ -47,16 +47,4 @@ public class StateIdle : IState {
             unitFSM.ChangeState (U_STATE.XXDJ);
         }
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 跳跃 下落 空中攻击 落地 玛丽熊用StateUmbrellaJump
 /// </summary>
-public class StateJump : IState {
+public class StateJump : StateJiguan {
     private bool isDown;
 
     public StateJump (UnitFSM fsm)
@@ -65,10 +65,6 @@ public class StateJump : IState {
         base.ExitState (go);
         LockTurnning = false;
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
     //爪子熊空中按攻击 勾住够得着的吊环
     protected override void FalculaBearUpdate() {
         if (InputManager.IsAttackButtonDown ()) {
@@ -79,11 +75,4 @@ public class StateJump : IState {
             }
         }
     }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 木棍熊空中挥棒
 /// </summary>
-public class StateJumpAttack : IState {
+public class StateJumpAttack : StateJiguan {
     public StateJumpAttack (UnitFSM fsm)
         : base (fsm) {
     }
@@ -27,16 +27,4 @@ public class StateJumpAttack : IState {
         base.ExitState (go);
         stickBearWeapon.HideHandBat ();
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 爬墙 跳起时反向蹬墙
 /// </summary>
-public class StatePQ : IState {
+public class StatePQ : StateJiguan {
     public StatePQ (UnitFSM fsm)
         : base (fsm) {
     }
@@ -22,16 +22,4 @@ public class StatePQ : IState {
             unitFSM.ChangeState (U_STATE.JUMP);
         }
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

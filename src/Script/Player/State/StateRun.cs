@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class StateRun : IState {
+public class StateRun : StateJiguan {
     public StateRun (UnitFSM fsm)
         : base (fsm) {
     }
@@ -33,16 +33,4 @@ public class StateRun : IState {
             unitFSM.ChangeState (U_STATE.IDLE);
         }
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

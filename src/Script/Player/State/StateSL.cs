@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 胜利 站住摆胜利动作
 /// </summary>
-public class StateSL : IState {
+public class StateSL : StateJiguan {
     public StateSL (UnitFSM fsm)
         : base (fsm) {
     }
@@ -12,16 +12,4 @@ public class StateSL : IState {
         battlePlayer.moveDirection = Vector3.zero;
         battlePlayer.SetPlayerAnimation (ActionState.Win);
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }

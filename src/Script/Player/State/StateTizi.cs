@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 爬梯子 上下爬 跳离
 /// </summary>
-public class StateTizi : IState {
+public class StateTizi : StateJiguan {
     public StateTizi (UnitFSM fsm)
         : base (fsm) {
     }
@@ -32,16 +32,4 @@ public class StateTizi : IState {
         base.ExitState (go);
         battlePlayer.gravity = FrameworkInit.gravity;
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }
