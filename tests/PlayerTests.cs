@@ -491,7 +491,10 @@ public class PlayerTests : SceneTest
     [Fact]
     public void ChallengeWinUploadsTheScoreAndShowsTheRank()
     {
-        using GameServer.Server server = new GameServer.Server(GameServer.Server.PortSetting());
+        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        l.Start();
+        using GameServer.Server server = new GameServer.Server(((System.Net.IPEndPoint)l.LocalEndpoint).Port);
+        l.Stop();
         server.Start();
         System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
         try
