@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class StateIdle : IState {
+public class StateIdle : StateJiguan {
     private float inertia;
     private float idleTime;
 
@@ -37,6 +37,8 @@ public class StateIdle : IState {
             unitFSM.ChangeState (U_STATE.TIZI);
         } else if (battlePlayer.triggerData.xiatizi && InputManager.IsXia ()) {
             unitFSM.ChangeState (U_STATE.XIATZ);
+        } else if (InputManager.duogongnengDown && battlePlayer.Huamian () != 0) {
+            unitFSM.ChangeState (U_STATE.CENGJI);
         } else if (InputManager.IsXia ()) {
             unitFSM.ChangeState (U_STATE.XIADUN);
         } else if (InputManager.IsLeft () || InputManager.IsRight ()) {
@@ -45,16 +47,4 @@ public class StateIdle : IState {
             unitFSM.ChangeState (U_STATE.XXDJ);
         }
     }
-    protected override void StickBearEnter() { }
-    protected override void StickBearUpdate() { }
-    protected override void StickBearExit() { }
-    protected override void FalculaBearEnter() { }
-    protected override void FalculaBearUpdate() { }
-    protected override void FalculaBearExit() { }
-    protected override void UmbrellaBearEnter() { }
-    protected override void UmbrellaBearUpdate() { }
-    protected override void UmbrellaBearExit() { }
-    protected override void CleanerBearEnter() { }
-    protected override void CleanerBearUpdate() { }
-    protected override void CleanerBearExit() { }
 }
