@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using RedBlueGames.Tools.TextTyper;
 
 public static partial class Scenes
 {
@@ -126,9 +127,10 @@ public static partial class Scenes
         hl.obj_7_TiaoZhanMap0 = bc.TiaoZhanButton.transform.GetChild(0).gameObject;
 
         DialogManager2D dm = LobbyUI("DialogManager2D", c).AddComponent<DialogManager2D>();
-        dm.dialogPrefab = Inactive("DialogCanvas", null, typeof(RectTransform), typeof(Button));
+        dm.dialogPrefab = Inactive("DialogCanvas", null, typeof(RectTransform));
         dm.dialogPrefab.AddComponent<DialogCanvas>().qiPao = LobbySprites("qipao", 3);
-        LobbyUI("Text", LobbyUI("qipao", dm.dialogPrefab.transform, typeof(Image)).transform, typeof(Text));
+        GameObject words = LobbyUI("Text", LobbyUI("qipao", dm.dialogPrefab.transform, typeof(Image)).transform, typeof(Text), typeof(TextTyper), typeof(ChineseCharacterConsole2D));
+        LobbyButton(dm.dialogPrefab, words.GetComponent<ChineseCharacterConsole2D>().HandlePrintNextClicked);
         Resources.Register("Prefabs/UI/Lobby/DialogCanvas", dm.dialogPrefab);
         NoticePlat notice = LobbyUI("NoticePlat", top).AddComponent<NoticePlat>();
         notice.item = Inactive("NoticeItem", null, typeof(RectTransform));
@@ -141,6 +143,7 @@ public static partial class Scenes
         LobbyButton(LobbyUI("choujiang", lottery.transform), lottery, "choujiang1", true);
         LobbyFill(lottery).gameObject.SetActive(false);
         LobbyButton(hud.jubaopen, lottery.gameObject, "SetActive", true);
+        NetWaiting(c);
         GameObject shezhi = LobbyShezhi(hud.parent);
         hud.shezhi = LobbyButton(LobbyUI("shezhi", top), shezhi, "SetActive", true);
 
@@ -169,20 +172,6 @@ public static partial class Scenes
 
         foreach (GameObject root in new[] { cgRoot, cam, town, map, canvas }) root.SetActive(true);
         return hud;
-    }
-
-    /// <summary>The network wait overlay on the resident object: the dimmed cover (obj) and the turning spinner (dengdai) over every scene.</summary>
-    public static netWaitingScript NetWaiting(Transform resident)
-    {
-        netWaitingScript wait = LobbyUI("netWaiting", resident).AddComponent<netWaitingScript>();
-        wait.obj = LobbyUI("obj", wait.transform);
-        wait.dengdai = LobbyUI("dengdai", wait.obj.transform);
-        LobbyUI("quan", wait.dengdai.transform, typeof(Image));
-        wait.obj.SetActive(false);
-        chongshiScript cs = LobbyPanel<chongshiScript>("Prefabs/UI/Public/chongshiPanel");
-        LobbyButton(LobbyUI("queding", cs.transform), cs.queding);
-        LobbyButton(LobbyUI("guanbi", cs.transform), cs, "close", true);
-        return wait;
     }
 
     /// <summary>A level's guide arrow (organ 24): the board, the post with its plate, and the pointer it turns to the angle.</summary>
@@ -326,19 +315,12 @@ public static partial class Scenes
         LobbyHUD_panel_Script lh = LobbyPanel<LobbyHUD_panel_Script>("Prefabs/UI/Lobby/LobbyHUD_panel");
         LobbyButton(LobbyUI("shangcheng", lh.transform), lh.openShop);
         LobbyButton(LobbyUI("fanhui", lh.transform), lh.exit);
-        Shop shop = LobbyPanel<Shop>("Prefabs/UI/Shop/Shop");
-        shop.item = new Transform[6];
-        for (int i = 0; i < 6; i++)
-        {
-            shop.item[i] = LobbyUI("item" + i, shop.transform).transform;
-            foreach (string s in new[] { "shuliang", "jiage", "rexiao" }) LobbyUI(s, shop.item[i], typeof(Text));
-        }
-        LobbyFill(shop, 5);
         LobbyPanels();
+        LobbyShells();
     }
 
-    /// <summary>The prefabs of other areas' panels the lobby opens, where no fuller one is registered yet: the real script where the opener calls it, else the panel's frame.</summary>
-    static void LobbyPanels()
+    /// <summary>The prefabs of the other panels the lobby opens that LobbyPanels leaves out: the real script where the opener calls it, else the panel's frame.</summary>
+    static void LobbyShells()
     {
         if (!LobbyHas("Prefabs/UI/Lobby/shezhi/mail_obj")) LobbyFill(LobbyPanel<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj"));
         if (!LobbyHas("Prefabs/UI/Lobby/jubaopen/paomadeng")) LobbyFill(LobbyPanel<paomadengScript>("Prefabs/UI/Lobby/jubaopen/paomadeng"));

@@ -26,7 +26,7 @@ public static partial class Scenes
         Panel<setName_Script>("Prefabs/UI/Lobby/rank/setName_panel", (p, bg) => Wired(Ui("queding", bg), p, "queding"));
         Panel<levelInfo_Script>("Prefabs/UI/Map/levelInfo_panel", null);
         Prefab<levelRank_obj_Script>("Prefabs/UI/Map/levelRank_obj", null);
-        HUDControl h = PanelLobby();
+        HUDControl h = HUDControl.Instance != null ? HUDControl.Instance : PanelLobby();
         shezhi_panel_Script s = Resources.Load<GameObject>("Prefabs/UI/Lobby/shezhi/shezhi_panel").GetComponent<shezhi_panel_Script>();
         Wired(Ui("duihuan", s.duihuanObj.transform), s, "duihuan");
         Inactive("leyuan", CameraMotion._instance.transform).AddComponent<leyuanScript>().gameObject.SetActive(true);

@@ -58,7 +58,6 @@ public static partial class Scenes
         tips.tips = Prefab("tips", typeof(Text));
         tips.chengjiuTips = Prefab("chengjiuTips", typeof(Text));
         tips.downTips = Prefab("downTips", typeof(Text));
-        NetWaiting(go.transform);
         go.SetActive(true);
         Directory.CreateDirectory(FrameworkInit.downPath);
         return fi;

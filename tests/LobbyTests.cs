@@ -26,6 +26,7 @@ public class LobbyTests : SceneTest
                 object v = f.IsLiteral || f.IsInitOnly ? null : first.GetType(t.FullName).GetField(f.Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
                 if (v is string || (v != null && v.GetType().IsPrimitive)) f.SetValue(null, v);
                 else if (v is Array a && (a.GetType().GetElementType().IsPrimitive || a is string[])) f.SetValue(null, a.Clone());
+                else if (v != null && f.FieldType.Assembly == t.Assembly && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && f.FieldType.GetConstructor(Type.EmptyTypes) != null) f.SetValue(null, Activator.CreateInstance(f.FieldType));
             }
         EmailManage.Instant.emailList.Clear();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
@@ -71,11 +72,11 @@ public class LobbyTests : SceneTest
         return done();
     }
 
-    // Taps the tutorial bubble through all its lines.
+    // Taps the tutorial bubble through all its lines: a tap while a line types shows it whole, the next goes on.
     static void Talk()
     {
         GameObject d = DialogManager2D.Instance.GetComponentInChildren<DialogCanvas>().gameObject;
-        for (int i = 0; i < 5 && d; i++)
+        for (int i = 0; i < 8 && d; i++)
         {
             Tap.Click(d);
             Host.Run(1);
@@ -132,7 +133,7 @@ public class LobbyTests : SceneTest
         chongshiScript retry = wait.GetComponentInChildren<chongshiScript>();
         Assert.NotNull(retry);
         Server(port);
-        Tap.Click(retry.transform.Find("queding").gameObject);
+        Tap.Click(retry.GetComponentsInChildren<Button>().First(b => b.name == "queding").gameObject);
         Assert.True(Net(() => leyuan_panel_Script.Instance != null));
         Host.RunSeconds(0.5f);
         Assert.False(retry);
@@ -382,7 +383,7 @@ public class LobbyTests : SceneTest
         Assert.False(xieyi);
         Tap.Click(tongyi);
         Tap.Click(cg.kaishiyouxi);
-        Host.RunSeconds(2.6f);
+        Host.RunSeconds(3.5f);
         Assert.False(cg);
         Assert.True(hud.topPanel.gameObject.activeSelf);
         Assert.Equal("贝肯…快到我这里来吧…我在等你…", DialogManager2D.Instance.GetComponentInChildren<Text>().text);
