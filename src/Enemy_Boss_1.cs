@@ -34,6 +34,7 @@ public class Enemy_Boss_1 : EnemyBossBase
         if (hp <= 0 && dietime == 0)
         {
             dietime = 1;
+            StopAllCoroutines();
             setEnemyAnimation(Boss1AnimationState.die);
             state = ActionBehaviorState.die;
         }

@@ -1,4 +1,4 @@
-// The host's part: the bosses a level scene holds, each built as its prefab holds it.
+// The host's part: the bosses a level scene holds, each built as its prefab holds it, and the boss figures of the lobby map.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -161,7 +161,7 @@ public static partial class Scenes
         return b;
     }
 
-    /// <summary>The old boss BH (Enemy_Boss_1): three body boxes, the zuo/you/zui muzzles, homing bullets from the level's pool.</summary>
+    /// <summary>The old boss BH (Enemy_Boss_1): three body boxes, the zuo/you/zui muzzles, homing bullets from the level's pool, the spiked roller it sends left.</summary>
     public static Enemy_Boss_1 BossBH(Vector3 pos)
     {
         GameObject dan = Asset(BulletType.bullet_bossBH_pugongdan_Pre.ToString(), typeof(SphereCollider), typeof(Bullet_bossBH_pugongdan));
@@ -183,8 +183,42 @@ public static partial class Scenes
         e.zuo = Child("zuo", r, pos + new Vector3(-1, 3, 0)).gameObject;
         e.you = Child("you", r, pos + new Vector3(1, 3, 0)).gameObject;
         e.zui = Child("zui", r, pos + new Vector3(0, 4, 0)).gameObject;
-        e.DaiCiGunLun = Fx("DaiCiGunLun", typeof(DaiciGunlunControl));
+        e.DaiCiGunLun = Fx("DaiCiGunLun", typeof(SphereCollider), typeof(DaiciGunlunControl));
+        e.DaiCiGunLun.GetComponent<SphereCollider>().isTrigger = true;
+        e.DaiCiGunLun.GetComponent<SphereCollider>().radius = 2.5f;
+        Mesh("lun", e.DaiCiGunLun.transform);
+        e.DaiCiGunLun.GetComponent<DaiciGunlunControl>().lengh = 12;
         root.SetActive(true);
         return e;
+    }
+
+    /// <summary>The three boss figures on the level map (MapBoss 0 the ball on an Animator, 1 the claw and 2 the gorilla on
+    /// Animations; the first two with their emotes), and the speech bubbles they open on the lobby's HUD.</summary>
+    static void MapBosses(Transform map)
+    {
+        Prefab("UI/Lobby/boss1Dialog", typeof(Text));
+        Prefab("UI/Lobby/boss2Dialog", typeof(Text));
+        RuntimeAnimatorController c = new RuntimeAnimatorController();
+        c.AddState("idle", Clip("idle", 1, true));
+        c.AddState("action_story", Clip("action_story", 3));
+        c.AddState("action_storyfinish", Clip("action_storyfinish", 1, true));
+        c.AddTransition("idle", "action_story", "idletostory");
+        c.AddTransition("action_story", "idle", null);
+        c.AddTransition(null, "action_storyfinish", "idletostoryfinish");
+        c.AddTransition("action_storyfinish", "idle", "finishtoidle");
+        string[][] clips = { null, new[] { "idle02", "die", "attack02" }, new[] { "idle" } };
+        for (int id = 0; id < 3; id++)
+        {
+            GameObject b = Sub("MapBoss" + id, map);
+            b.transform.localPosition = new Vector3(6 + 8 * id, 3, 0);
+            if (id == 0) b.AddComponent<Animator>().runtimeAnimatorController = c;
+            else
+            {
+                Animation a = b.AddComponent<Animation>();
+                foreach (string n in clips[id]) a.AddClip(Clip(n, 2, n.StartsWith("idle")), n);
+            }
+            if (id < 2) Emotes(b.transform);
+            b.AddComponent<MapBoss>().bossID = id;
+        }
     }
 }

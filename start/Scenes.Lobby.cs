@@ -117,6 +117,7 @@ public static partial class Scenes
         LobbyClick(hud.activity, hud.ClickParty);
         bc.OpenNewLevelEffect = Inactive("TX_OpenNewLevel");
         Resources.Register("Prefabs/Effect/TX_OpenNewLevel", bc.OpenNewLevelEffect);
+        MapBosses(map.transform);
         cm.chooseLevelBear = LobbyBear<ChooseLevelBear>("ChooseLevelBear", map.transform);
         cm.chooseLevelBear.target = LobbyChild("target", map.transform).transform;
         cm.chooseLevelBear.target.localPosition = new Vector3(-2, 0, 0);

@@ -15,7 +15,7 @@ public class BossTests : SceneTest
     readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
 
     // Enters level 3 (story) through the loading scene as the lobby does; the bear stands at x 0 facing right.
-    void Enter(int levelType = 0)
+    void Enter(int levelType = 0, int hpLv = 0)
     {
         InputManager.joystickPlay();
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
@@ -26,6 +26,7 @@ public class BossTests : SceneTest
         GameBean.wuqi = new[] { 1, 1, 1, 1 };
         GameBean.guanID = 3;
         GameBean.levelType = levelType;
+        if (hpLv > 0) GameBean.heroHpLv[0] = hpLv;
         GameBean.ui_yindao = 300;
         GameRunSetting.setBearID(0, false);
         LoadLevel.LoadScene("Level0_3");
@@ -47,8 +48,10 @@ public class BossTests : SceneTest
     Animator anim;
     bool In(string s) { return anim.GetCurrentAnimatorStateInfo(0).IsName(s); }
 
+    // A tap of the attack button once the bear is out of its idle fidget (which ignores taps).
     void Swing()
     {
+        Till(() => StageManager.Instance.GetPlayer().GetCurrentSkin().FSM.CurrentStateName != U_STATE.XXDJ, 2);
         Tap.Down(hud.att.gameObject);
         Host.Run(2);
         Tap.Up(hud.att.gameObject);
@@ -132,18 +135,50 @@ public class BossTests : SceneTest
         Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
     }
 
-    [Fact]
-    public void OldBossBHIdlesThenFiresHomingBulletsAndGoesBackToIdle()
+    // The old boss BH 2.5 ahead of a bear of 200 HP.
+    Enemy_Boss_1 EnterBH(out Animation a)
     {
-        Enter();
+        Enter(0, 4);
         Random.InitState(1);
         Enemy_Boss_1 e = Scenes.BossBH(new Vector3(2.5f, 0, 0));
-        Animation a = e.GetComponentInChildren<Animation>();
+        a = e.GetComponentInChildren<Animation>();
+        return e;
+    }
+
+    [Fact]
+    public void OldBossBHFiresHomingBulletsTakesTheSticksBlowsAndDies()
+    {
+        Enemy_Boss_1 e = EnterBH(out Animation a);
         Host.RunSeconds(8.5f);
         Assert.Equal(max, Hp);
         Assert.True(Till(() => Hp < max, 6));
         Assert.Equal(max - 10, Hp);
         Assert.True(Till(() => a.IsPlaying("idle"), 15));
+        Assert.Equal(max - 30, Hp);
+        GameBean.heroAttLv[0] = 22;
+        Swing();
+        Assert.Equal(80, e.hp);
+        // Below 30 % only the skills: two spiked rollers (15 each), then skill 2's six homing bullets.
+        Assert.True(Till(() => Object.FindObjectOfType<DaiciGunlunControl>() != null, 15));
+        Assert.True(Till(() => Hp == max - 60, 6));
+        Assert.True(Till(() => a.IsPlaying("attack01"), 15));
+        Assert.True(Till(() => Hp == max - 120, 10));
+        GameBean.heroAttLv[0] = 100;
+        Swing();
+        Assert.True(a.IsPlaying("die"));
+        Assert.True(Till(() => e == null, 3));
+    }
 
+    [Fact]
+    public void OldBossBHKilledMidAttackStopsAttackingAndIsDestroyed()
+    {
+        Enemy_Boss_1 e = EnterBH(out Animation a);
+        GameBean.heroAttLv[0] = 22;
+        Host.Run(2);
+        Swing();
+        Assert.True(Till(() => a.IsPlaying("attack01"), 30)); // skill 2, its first shot
+        GameBean.heroAttLv[0] = 100;
+        Swing();
+        Assert.True(Till(() => e == null, 3));
     }
 }

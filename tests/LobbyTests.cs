@@ -681,4 +681,53 @@ public class LobbyTests : SceneTest
         Assert.Equal(320, wheel.zhuanpan1.localEulerAngles.z, 1);
         Assert.EndsWith("x10</color>", NoticePlat.Instance.transform.GetChild(0).GetComponent<NoticeItem>().info.text);
     }
+
+    // The lobby reopened on the level map (back from a level) with the first levels cleared; its boss figures: ball, claw, gorilla.
+    static MapBoss[] MapAfter(int cleared)
+    {
+        for (int i = 0; i < cleared; i++) GameBean.levelBean[i].star = 1;
+        HUDControl.gameBack = true;
+        LoadLevel.loadLevel("Ui_HUD");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 500));
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Host.Run(3);
+        return UnityEngine.Object.FindObjectsOfType<MapBoss>().OrderBy(b => b.bossID).ToArray();
+    }
+
+    static string[] Bubbles() { return HUDControl.Instance.parent.GetComponentsInChildren<Text>().Where(t => t.transform.parent.name.EndsWith("Dialog(Clone)")).Select(t => t.text).ToArray(); }
+
+    static bool Emote(MapBoss b) { return b.GetComponentInChildren<BQ_Effect>().obj_AllBQ.Any(o => o.activeSelf); }
+
+    [Fact]
+    public void MapBossesPastLevelFourPlayEmotesSpeakAndPose()
+    {
+        Boot();
+        MapBoss[] b = MapAfter(4);
+        Animation claw = b[1].GetComponent<Animation>();
+        Assert.True(claw.IsPlaying("idle02"));
+        int frames = (int)(60 / Host.FrameTime);
+        Assert.True(Host.RunUntil(() => Emote(b[0]) || Emote(b[1]), frames));
+        Assert.True(Host.RunUntil(() => Bubbles().Contains("贝肯…快到我这里来吧…我在等你…"), frames));
+        Assert.True(Host.RunUntil(() => Bubbles().Contains("全体外星人准备战斗！打倒倒霉熊后即刻侵攻地球！"), frames));
+        Assert.True(Host.RunUntil(() => claw.IsPlaying("attack02"), frames));
+        Assert.True(Host.RunUntil(() => claw.IsPlaying("idle02"), frames));
+        Assert.True(Host.RunUntil(() => b[0].GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("action_story"), frames));
+    }
+
+    [Fact]
+    public void MapBossesKeepStillUntilLevelFourAndShowDefeatOnceTheStoryIsCleared()
+    {
+        Boot();
+        MapBoss[] b = MapAfter(3);
+        Assert.False(Host.RunUntil(() => Emote(b[0]) || Emote(b[1]) || Bubbles().Length > 0 || b[1].GetComponent<Animation>().IsPlaying("attack02"), (int)(40 / Host.FrameTime)));
+        b = MapAfter(12);
+        Animator ball = b[0].GetComponent<Animator>();
+        Assert.True(ball.GetCurrentAnimatorStateInfo(0).IsName("action_storyfinish"));
+        Assert.True(b[1].GetComponent<Animation>().IsPlaying("die"));
+        Assert.True(Host.RunUntil(() => Bubbles().Contains("……") && Bubbles().Contains("系统严重损坏……&%￥&…再战不能。"), (int)(60 / Host.FrameTime)));
+        GameBean.levelType = 1;
+        Host.Run(2);
+        Assert.False(ball.GetCurrentAnimatorStateInfo(0).IsName("action_storyfinish"));
+        Assert.True(b[1].GetComponent<Animation>().IsPlaying("idle02"));
+    }
 }

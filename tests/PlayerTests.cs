@@ -593,4 +593,17 @@ public class PlayerTests : SceneTest
         Host.Run(2);
         Assert.False(follow.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void WinCameraButtonSwitchesTheLevelCameraToTheWinViewAndBack()
+    {
+        Enter();
+        GameObject b = Scenes.Ui("winCamera", hud.transform);
+        Scenes.Wired(b, b.AddComponent<Destoryscene>(), "ChangeCamera");
+        Tap.Click(b);
+        Assert.Equal(CameraLookType.Type_Win, CameraControl.Instance.cameraType);
+        Tap.Click(b);
+        Assert.Equal(CameraLookType.Type_Normal, CameraControl.Instance.cameraType);
+        Assert.Same(bear.transform, CameraControl.Instance.target);
+    }
 }

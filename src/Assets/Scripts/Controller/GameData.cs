@@ -1170,7 +1170,7 @@ public class GameData : MonoBehaviour
 		bossDialog [id].GetComponent<RectTransform> ().anchoredPosition = new Vector2 (x, y);
 		switch (id) {
 		case 0:
-			if (id == 0) {
+			if (type == 0) {
 				bossDialog [id].transform.GetChild (0).GetComponent<Text> ().text = "贝肯…快到我这里来吧…我在等你…";
 			} else {
 				bossDialog [id].transform.GetChild (0).GetComponent<Text> ().text = "……";

@@ -125,7 +125,7 @@ public class MapBoss : MonoBehaviour
                     return;
                 }
                 int random = Random.Range(0, 3);
-                GetComponentInChildren<BossBQ_Eff>().setPlayBQ(random);
+                GetComponentInChildren<BQ_Effect>().setPlayBQ(random);
                 break;
             case 1:
                 Vector3 v = CameraMotion._instance.camera.WorldToScreenPoint(transform.position);
