@@ -45,6 +45,14 @@ public class BossTests : SceneTest
         base.Dispose();
     }
 
+    // The level's story, as downloaded beside the game, that wakes its boss.
+    static void BossUp()
+    {
+        System.IO.File.WriteAllText(FrameworkInit.downPath + "s_bossup.txt", "start:\notheraction:bossup\nend:");
+        StoryManager.instance.startStory("s_bossup", true);
+        Host.Run(3);
+    }
+
     Animator anim;
     bool In(string s) { return anim.GetCurrentAnimatorStateInfo(0).IsName(s); }
 
@@ -95,7 +103,7 @@ public class BossTests : SceneTest
         bear.transform.position = new Vector3(0, 44.4f, 0);
         Host.RunSeconds(1);
         Assert.False(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
-        b.ActiveBoss();
+        BossUp();
         Assert.True(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
         Host.RunSeconds(5.1f);
         Assert.True(hud.bossHpBg.gameObject.activeSelf);
@@ -120,7 +128,7 @@ public class BossTests : SceneTest
         Boss03 b = Scenes.Boss03(new Vector3(3, 6, 0), new Vector3(1.2f, 1.6f, 0));
         Host.RunSeconds(1);
         Assert.Equal(13, b.transform.position.y, 1);
-        b.ActiveBoss();
+        BossUp();
         Host.RunSeconds(5);
         Assert.Equal(6, b.transform.position.y, 1);
         Assert.True(hud.bossHpBg.gameObject.activeSelf);
