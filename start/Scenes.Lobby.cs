@@ -230,6 +230,7 @@ public static partial class Scenes
     /// <summary>The panel prefabs the lobby opens, each as the project's assets hold it.</summary>
     static void LobbyPrefabs()
     {
+        Prefab<downLoadScript>("Prefabs/UI/Public/downLoadPanel", null);
         levelInfo_Script li = LobbyPanel<levelInfo_Script>("Prefabs/UI/Map/levelInfo_panel");
         li.putong = LobbyUI("putong", li.transform);
         li.tiaozhan = LobbyUI("tiaozhan", li.transform).transform;

@@ -11,34 +11,16 @@ public class BossTests : SceneTest
     int max;
     int Hp => hud.getHeroHp();
     static bool Till(System.Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
-    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
-    // Enters level 3 (story) through the loading scene as the lobby does; the bear stands at x 0 facing right.
+    // Enters level 3 as the lobby does; the bear stands at x 0 facing right.
     void Enter(int levelType = 0, int hpLv = 0)
     {
-        InputManager.joystickPlay();
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
-        GameBean.setbaoxiangType(0);
-        GameBean.wuqi = new[] { 1, 1, 1, 1 };
-        GameBean.guanID = 3;
-        GameBean.levelType = levelType;
-        if (hpLv > 0) GameBean.heroHpLv[0] = hpLv;
-        GameBean.ui_yindao = 300;
-        GameRunSetting.setBearID(0, false);
-        LoadLevel.LoadScene("Level0_3");
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
-        Host.Run(5);
+        EnterLevel(3, levelType, 0, hpLv);
         hud = GameHUDControl.Instance;
         max = Hp;
     }
 
     public override void Dispose()
     {
-        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
         Input.SetAxis("Horizontal", 0);
         InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;

@@ -12,35 +12,16 @@ public class EnemyTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    // Boots (the joystick on, as a new process has it), then enters level guan through the loading scene as the lobby does;
-    // the bear stands at x 0 facing right.
     void Enter(int guan = 3, int bearID = 0)
     {
-        InputManager.joystickPlay();
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
-        GameBean.setbaoxiangType(0);
-        GameBean.wuqi = new[] { 1, 1, 1, 1 };
-        GameBean.guanID = guan;
-        GameBean.levelType = 0;
-        GameBean.ui_yindao = 300;
-        GameRunSetting.setBearID(bearID, false);
-        LoadLevel.LoadScene("Level0_" + guan);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
-        Host.Run(5);
+        EnterLevel(guan, 0, bearID);
         hud = GameHUDControl.Instance;
         bear = StageManager.Instance.GetPlayer();
         max = Hp;
     }
 
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
-    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
     public override void Dispose()
     {
-        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
         Input.SetAxis("Horizontal", 0);
         InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;

@@ -8,17 +8,6 @@ using Xunit;
 
 public class FishingTests : SceneTest
 {
-    // The profile and lobby flags these tests set stay per process; they go back as they were.
-    static readonly FieldInfo[] statics = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Concat(typeof(HUDControl).GetFields(BindingFlags.Public | BindingFlags.Static))
-        .Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.IsGenericType).ToArray();
-    readonly object[] saved = statics.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
-    public override void Dispose()
-    {
-        for (int i = 0; i < statics.Length; i++) statics[i].SetValue(null, saved[i]);
-        base.Dispose();
-    }
-
     static void Boot()
     {
         HUDControl.gameBack = HUDControl.upHero = HUDControl.upWuqi = HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;

@@ -10,27 +10,9 @@ public class OrganTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
-    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
-    // Boots and enters level 3 through the loading scene, as the lobby does.
     void Enter()
     {
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        if (GameBean.baoxiangBean.Count < 1)
-        {
-            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
-            GameBean.setbaoxiangType(0);
-        }
-        GameBean.wuqi = new[] { 1, 1, 1, 1 };
-        GameBean.guanID = 3;
-        GameBean.levelType = 0;
-        GameBean.ui_yindao = 300;
-        LoadLevel.LoadScene("Level0_3");
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
-        Host.Run(5);
+        EnterLevel();
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
         Host.Run(1);
@@ -38,7 +20,6 @@ public class OrganTests : SceneTest
 
     public override void Dispose()
     {
-        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
         InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = InputManager.duogongnengDown = InputManager.chuansongdai = false;
         InputManager.joystickPlay();

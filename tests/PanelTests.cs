@@ -13,17 +13,11 @@ public class PanelTests : SceneTest
 {
     GameServer.Server server;
 
-    // The profile, switches and flags these tests set stay per process; they go back as they were for the other tests.
-    static readonly Type[] statics = { typeof(GameBean), typeof(GameData), typeof(HUDControl), typeof(SaveData), typeof(chongshiScript), typeof(jubaopen_panel_Script), typeof(qiangjinbiScript), typeof(LibaoScript) };
-    readonly (FieldInfo f, object v)[] saved = statics.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public)).Where(f => !f.IsInitOnly && !f.IsLiteral).Select(f => (f, Copy(f.GetValue(null)))).ToArray();
     readonly string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-
-    static object Copy(object v) { return v is Array a ? a.Clone() : v; }
 
     public override void Dispose()
     {
         server?.Dispose();
-        foreach ((FieldInfo f, object v) in saved) f.SetValue(null, Copy(v));
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         InvitationManager.Instance.invitationMsg = null;
         FeedbackMagager.Instance.list_feedbackMsg.Clear();

@@ -11,38 +11,17 @@ public class PlayerTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    // Boots, then enters level 3 through the loading scene as the lobby does.
     void Enter(int bearID = 0, int levelType = 0)
     {
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        if (GameBean.baoxiangBean.Count < 1)
-        {
-            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
-            GameBean.setbaoxiangType(0);
-        }
-        GameBean.wuqi = new[] { 1, 1, 1, 1 };
-        GameBean.guanID = 3;
-        GameBean.levelType = levelType;
-        GameBean.ui_yindao = 300;
-        GameRunSetting.setBearID(bearID, false);
-        LoadLevel.LoadScene("Level0_3");
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_3", 500));
-        Host.Run(5);
+        EnterLevel(3, levelType, bearID);
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
     }
 
     U_STATE State => bear.GetCurrentSkin().FSM.CurrentStateName;
 
-    // The profile's values as the process started, put back after each test.
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => !f.FieldType.IsGenericType).ToArray();
-    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
     public override void Dispose()
     {
-        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
         LoadingHUDControl.shibai = false;
         chongshiScript.type = -1;

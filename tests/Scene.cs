@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,9 +16,36 @@ public abstract class SceneTest : IDisposable
     {
         FreshProcess();
         Application.RootFolder = Path.Combine(Path.GetTempPath(), "bear-game-tests", Guid.NewGuid().ToString("N"));
+        foreach ((FieldInfo f, object _) in statics)
+            if (f.FieldType.IsArray) arrays.Add((f, (Array)f.GetValue(null), (Array)((Array)f.GetValue(null))?.Clone()));
     }
 
+    // The static arrays as the test found them (the fresh start keeps arrays, as the profile keeps them), put back after it.
+    readonly List<(FieldInfo field, Array array, Array values)> arrays = new List<(FieldInfo, Array, Array)>();
+
     static List<(FieldInfo field, object value)> statics;
+
+    /// <summary>Boots as the first scene does (the joystick on, as a new process has it), then enters level guan through the
+    /// loading scene as the lobby does, with the profile's chests, the four weapons and the tutorials done; the bear stands at
+    /// x 0 facing right. hpLv, when given, is the bear's HP level.</summary>
+    protected static void EnterLevel(int guan = 3, int levelType = 0, int bearID = 0, int hpLv = 0)
+    {
+        InputManager.joystickPlay();
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
+        GameBean.setbaoxiangType(0);
+        GameBean.wuqi = new[] { 1, 1, 1, 1 };
+        GameBean.guanID = guan;
+        GameBean.levelType = levelType;
+        GameBean.ui_yindao = 300;
+        if (hpLv > 0) GameBean.heroHpLv[bearID] = hpLv;
+        GameRunSetting.setBearID(bearID, false);
+        LoadLevel.LoadScene("Level0_" + guan);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
+        Host.Run(5);
+    }
 
     /// <summary>As if the program started again: no objects, and every static field of the game's classes back to the value
     /// it had before the first test (lists and dictionaries emptied); arrays keep their values, as the profile keeps them.</summary>
@@ -44,6 +72,11 @@ public abstract class SceneTest : IDisposable
 
     public virtual void Dispose()
     {
+        foreach ((FieldInfo f, Array a, Array values) in arrays)
+        {
+            if (a != null) Array.Copy(values, a, values.Length);
+            if (!f.IsInitOnly) f.SetValue(null, a);
+        }
         Assert.Empty(Host.Exceptions);
         Host.Reset();
     }

@@ -33,14 +33,8 @@ public class ServerTests : SceneTest
         GameBean.upDataMail = GameBean.upDataMyRank = GameBean.upDataRank = GameBean.upDataFankui = false;
     }
 
-    // The profile, switches and lobby flags as the test found them, put back after it.
-    static readonly FieldInfo[] bean = new[] { typeof(GameBean), typeof(GameData), typeof(HUDControl), typeof(chongshiScript), typeof(SdkControl) }
-        .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(f => !f.FieldType.IsGenericType && !f.IsLiteral && !f.IsInitOnly).ToArray();
-    readonly object[] saved = bean.Select(f => f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
     public override void Dispose()
     {
-        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         chongshiScript.type = -1;
         EmailManage.Instant.emailList.Clear();
         server.Stop();

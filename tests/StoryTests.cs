@@ -12,35 +12,16 @@ public class StoryTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    // Boots, then enters a level through the loading scene as the lobby does.
     void Enter(int guan)
     {
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        if (GameBean.baoxiangBean.Count < 1)
-            for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
-        GameBean.wuqi = new[] { 1, 1, 1, 1 };
-        GameBean.guanID = guan;
-        GameBean.levelType = 0;
-        GameBean.ui_yindao = 300;
-        GameRunSetting.setBearID(0, false);
-        LoadLevel.LoadScene("Level0_" + guan);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
-        Host.Run(5);
+        EnterLevel(guan);
         Scenes.InLevelPanels();
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
     }
 
-    // The profile and lobby flags these tests set go back as they were.
-    static readonly FieldInfo[] bean = typeof(GameBean).GetFields(BindingFlags.Public | BindingFlags.Static).Concat(typeof(HUDControl).GetFields(BindingFlags.Public | BindingFlags.Static))
-        .Where(f => !f.IsInitOnly && !f.IsLiteral && !f.FieldType.IsGenericType).ToArray();
-    readonly object[] saved = bean.Select(f => f.GetValue(null) is System.Array a ? a.Clone() : f.GetValue(null)).ToArray();
-
     public override void Dispose()
     {
-        for (int i = 0; i < bean.Length; i++) bean[i].SetValue(null, saved[i]);
         GameRunSetting.reset();
         InputManager.isUIAttackButtonDown = InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = false;
         InputManager.joystickPlay();

@@ -11,7 +11,8 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
-        volatile bool done;
+        volatile bool fetched;
+        readonly int frame = Time.frameCount;
         byte[] data = new byte[0];
         string err;
         AssetBundle bundle;
@@ -38,8 +39,11 @@ namespace UnityEngine
                 }
             }
             catch (Exception ex) { err = ex.Message; }
-            done = true;
+            fetched = true;
         }
+
+        // As in Unity, a request is seen done no sooner than the frame after it was made.
+        bool done { get { return fetched && Time.frameCount > frame; } }
 
         public override bool keepWaiting { get { return !done; } }
 
