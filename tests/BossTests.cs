@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Reflection;
-using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;

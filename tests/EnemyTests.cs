@@ -1,9 +1,7 @@
 using System.Linq;
-using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 

@@ -587,11 +587,8 @@ public class LobbyTests : SceneTest
     public void MapOpensOnTheCurrentLevelWhenItIsPastTheFirstScreen()
     {
         Boot();
-        for (int i = 0; i < 13; i++) GameBean.levelBean[i].star = 1;
         GameBean.levelBean[13].star = 0;
-        HUDControl.gameBack = true;
-        LoadLevel.loadLevel("Ui_HUD");
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD" && ButtonContol.Instance, 500));
+        MapAfter(13);
         Host.RunSeconds(1);
         Assert.False(InterfaceBear.instance.gameObject.activeSelf);
         Assert.True(HUDControl.Instance.fanhui.activeSelf);

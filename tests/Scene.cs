@@ -17,7 +17,11 @@ public abstract class SceneTest : IDisposable
         FreshProcess();
         Application.RootFolder = Path.Combine(Path.GetTempPath(), "bear-game-tests", Guid.NewGuid().ToString("N"));
         foreach ((FieldInfo f, object _) in statics)
-            if (f.FieldType.IsArray) arrays.Add((f, (Array)f.GetValue(null), (Array)((Array)f.GetValue(null))?.Clone()));
+            if (f.FieldType.IsArray)
+            {
+                Array a = (Array)f.GetValue(null);
+                arrays.Add((f, a, (Array)a?.Clone()));
+            }
     }
 
     // The static arrays as the test found them (the fresh start keeps arrays, as the profile keeps them), put back after it.

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.EventSystems;
