@@ -335,7 +335,7 @@ public class ServerTests : SceneTest
     public void ServerDownGivesMinusOneTheWaitOverlayGivesUpAfterTenSecondsAndTheRetrySendsAgain()
     {
         HUDControl hud = Lobby();
-        Host.Run(20);
+        Assert.True(Until(() => ActivityManager.Instance.activity_WZDW != null));
         server.Stop();
         shezhi_panel_Script shezhi = Settings(hud, 1);
         Tap.Click(Find(shezhi, "duihuan"));
