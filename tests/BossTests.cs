@@ -8,7 +8,6 @@ public class BossTests : SceneTest
     GameHUDControl hud;
     int max;
     int Hp => hud.getHeroHp();
-    static bool Till(System.Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
     // Enters level 3 as the lobby does; the bear stands at x 0 facing right.
     void Enter(int levelType = 0, int hpLv = 0)
     {

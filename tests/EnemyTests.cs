@@ -29,7 +29,6 @@ public class EnemyTests : SceneTest
     int max;
     int Hp => hud.getHeroHp();
 
-    static bool Till(System.Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
 
     [Fact]
     public void DaiMengPatrolsNoticesTheBearRunsAtItAndStrikes()

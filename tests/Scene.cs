@@ -29,6 +29,9 @@ public abstract class SceneTest : IDisposable
 
     static List<(FieldInfo field, object value)> statics;
 
+    /// <summary>Runs frames until c holds, for at most the given seconds of game time.</summary>
+    protected static bool Till(Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
+
     /// <summary>Boots as the first scene does (the joystick on, as a new process has it), then enters level guan through the
     /// loading scene as the lobby does, with the profile's chests, the four weapons and the tutorials done; the bear stands at
     /// x 0 facing right. hpLv, when given, is the bear's HP level.</summary>
