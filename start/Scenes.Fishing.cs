@@ -1,7 +1,6 @@
 // The host's part for fishing: the fishing scene, the pond's panels and the lobby objects the pond reaches.
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -53,9 +52,10 @@ public static partial class Scenes
         return hud;
     }
 
-    /// <summary>The panels the fishing scene opens: the bait panel, and the win and lose panels.</summary>
+    /// <summary>The panels the fishing scene opens: the bait panel, the win and lose panels, and the shops.</summary>
     public static void DiaoyuPanels()
     {
+        Shops();
         Panel<toufangyuer_panel_Script>("Prefabs/UI/Lobby/diaoyutan/toufangyuer_panel", (t, body) =>
         {
             t.yuerNum = UI<Text>("yuerNum", body);
@@ -153,24 +153,6 @@ public static partial class Scenes
         need.AddComponent<Image>();
         UI<Text>("num", need.transform).gameObject.AddComponent<Outline>();
         Resources.Register("Prefabs/UI/Lobby/diaoyutan/duihuanxuyao", need);
-    }
-
-    /// <summary>The lobby as far as the pond needs it: PanelLobby's HUD, camera and bears, with the pond building, the dialogs and the pond's panels.</summary>
-    public static diaoyutanScript DiaoyuLobby()
-    {
-        HUDControl hud = PanelLobby();
-        DiaoyutanPanels();
-        Dialog2D(hud.transform);
-        GameObject building = Inactive("diaoyutan");
-        building.AddComponent<BoxCollider>();
-        building.transform.localPosition = new Vector3(10, 0, 5);
-        diaoyutanScript d = building.AddComponent<diaoyutanScript>();
-        EventTrigger.Entry e = new EventTrigger.Entry();
-        e.callback.AddListener(x => d.click());
-        building.AddComponent<EventTrigger>().triggers.Add(e);
-        CameraMotion._instance.gameObject.AddComponent<PhysicsRaycaster>();
-        building.SetActive(true);
-        return d;
     }
 
     static void Field(object o, string name, object value)

@@ -264,7 +264,7 @@ public static partial class Scenes
         return hud;
     }
 
-    /// <summary>The panel prefabs the level loads by path: pause, lose, revive, chest, tips and the shop/gift packs.</summary>
+    /// <summary>The panel prefabs the level loads by path: pause, lose, revive, tips, the shops and the in-level panels.</summary>
     static void LevelPanels()
     {
         GameObject pause = UI("pausePanel", null, typeof(PauseScript));
@@ -301,14 +301,6 @@ public static partial class Scenes
         Btn("close", bg, fs.close);
         Resources.Register("Prefabs/UI/GameHUD/fuhuoPanel", fuhuo);
 
-        GameObject chest = UI("huodebaoxiangPanel", null, typeof(huodebaoxiangScript));
-        chest.SetActive(false);
-        huodebaoxiangScript hs = chest.GetComponent<huodebaoxiangScript>();
-        hs.openPrice = UI<Text>("price", chest.transform);
-        hs.baoxiang = Objs("baoxiang", chest.transform, 3);
-        foreach (GameObject b in hs.baoxiang) { b.AddComponent<UI_TreasureBox>(); UI("box", b.transform, typeof(Animator)); }
-        Resources.Register("Prefabs/UI/GameHUD/huodebaoxiangPanel", chest);
-
         foreach (string t in new[] { "tips1", "tips2" })
         {
             GameObject tips = UI(t, null);
@@ -318,25 +310,8 @@ public static partial class Scenes
             Resources.Register("Prefabs/UI/GameHUD/" + t, tips);
         }
 
-        GameObject libao = UI("Libao", null, typeof(LibaoScript));
-        libao.SetActive(false);
-        LibaoScript lb = libao.GetComponent<LibaoScript>();
-        lb.libao = Objs("libao", libao.transform, 4);
-        lb.jiangli = Many<Image>("jiangli", libao.transform, 4);
-        foreach (Image j in lb.jiangli) UI<Text>("num", j.transform);
-        lb.goumai = Btn("goumai", libao.transform, lb.buy);
-        lb.lingqu = UI("lingqu", libao.transform);
-        Resources.Register("Prefabs/UI/Shop/Libao", libao);
-
-        GameObject shop = UI("Shop", null, typeof(Shop));
-        shop.SetActive(false);
-        Shop sh = shop.GetComponent<Shop>();
-        sh.biaoqian = Objs("biaoqian", shop.transform, 5);
-        sh.item = Objs("item", shop.transform, 3).Select(i => { Objs("c", i.transform, 3).Take(2).ToList().ForEach(x => x.AddComponent<Text>()); return i.transform; }).ToArray();
-        sh.goldNum = UI<Text>("gold", shop.transform);
-        sh.diamondNum = UI<Text>("diamond", shop.transform);
-        sh.goumaiNum = UI<Text>("goumai", shop.transform);
-        Resources.Register("Prefabs/UI/Shop/Shop", shop);
+        Shops();
+        InLevelPanels();
     }
 
     /// <summary>The HUD's win panel prefab: story (juqing) and challenge (tiaozhan) halves.</summary>
@@ -382,6 +357,8 @@ public static partial class Scenes
         ws.diamondObj = UI<RectTransform>("diamondObj", w);
         Btn("chongxinkaishi", w, ws.chongxinkaishi);
         Btn("tuichu", w, ws.tuichu);
+        Btn("fenxiang", w, ws.fenxiang);
+        Btn("data", w, ws.openData);
         Resources.Register("Level/winPanel", win);
         return win;
     }

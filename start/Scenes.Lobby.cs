@@ -83,8 +83,10 @@ public static partial class Scenes
         rank.NumSprites = LobbySprites("shuzi", 10);
         LobbyFill(rank);
         GameObject yutan = LobbyBuilding("diaoyutan", town.transform, new Vector3(-10, 0, 4), hud, "diaoyutan");
+        LobbyClick(yutan, yutan.AddComponent<diaoyutanScript>().click);
         LobbyLock(yutan, 1);
         hl.obj_4_baoWuKu = LobbyBuilding("baowuku", town.transform, new Vector3(10, 0, 4), hud, "baoxiang");
+        LobbyClick(hl.obj_4_baoWuKu, hl.obj_4_baoWuKu.AddComponent<baoxiangScript>().click);
         LobbyLock(hl.obj_4_baoWuKu, 2);
         GameObject pen = LobbyChild("jubaopen", town.transform);
         PriceNum price = LobbyChild("PriceNum", pen.transform).AddComponent<PriceNum>();
@@ -222,6 +224,7 @@ public static partial class Scenes
             s.biaoqianXuanzhong[i] = LobbyUI("xuanzhong", b.transform);
             s.bangzhuInfo[i] = LobbyButton(LobbyUI("bangzhuInfo" + i, s.bangzhuObj.transform), s, "openBangzhuInfo", i);
         }
+        LobbyButton(LobbyUI("close", t), s, "close", true);
         s.mailIcon = LobbySprites("mail", 2);
         LobbyFill(s);
         return s.gameObject;
@@ -318,39 +321,18 @@ public static partial class Scenes
         LobbyButton(LobbyUI("shangcheng", lh.transform), lh.openShop);
         LobbyButton(LobbyUI("fanhui", lh.transform), lh.exit);
         LobbyPanels();
+        DiaoyutanPanels();
         LobbyShells();
     }
 
-    /// <summary>The prefabs of the other panels the lobby opens that LobbyPanels leaves out: the real script where the opener calls it, else the panel's frame.</summary>
+    /// <summary>The prefabs of the other panels the lobby opens that LobbyPanels leaves out: the level tips and the rules panel's frame.</summary>
     static void LobbyShells()
     {
-        if (!LobbyHas("Prefabs/UI/Lobby/shezhi/mail_obj")) LobbyFill(LobbyPanel<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj"));
-        if (!LobbyHas("Prefabs/UI/Lobby/jubaopen/paomadeng")) LobbyFill(LobbyPanel<paomadengScript>("Prefabs/UI/Lobby/jubaopen/paomadeng"));
-        if (!LobbyHas("Prefabs/UI/Lobby/juesetuijian_panel"))
-        {
-            juesetuijian_panel_Script jt = LobbyPanel<juesetuijian_panel_Script>("Prefabs/UI/Lobby/juesetuijian_panel");
-            jt.rmb29 = LobbyUI("rmb29", jt.transform, typeof(Image));
-            jt.heroSprite = LobbySprites("xiong", 7);
-            jt.heroNameSprite = LobbySprites("xiongName", 7);
-            LobbyFill(jt, 2);
-        }
-        if (!LobbyHas("Prefabs/UI/GameHUD/tips3"))
-        {
-            Transform tips = LobbyPanel<RectTransform>("Prefabs/UI/GameHUD/tips3");
-            LobbyUI("Text", tips, typeof(Text));
-        }
-        foreach (string p in new[] { "denglujiangli_panel", "huodong1_panel", "huodong2_panel", "huodong3_panel", "duanzao_panel", "guize2_panel", "chengjiu/renwu_panel", "chengjiu/chengjiu_panel", "huodong_panel", "fankui_panel", "gonggao_panel" })
-        {
-            if (LobbyHas("Prefabs/UI/Lobby/" + p)) continue;
-            Transform back = LobbyPanel<RectTransform>("Prefabs/UI/Lobby/" + p).GetChild(0);
-            foreach (string s in new[] { "bg", "title" }) LobbyUI(s, back);
-            LobbyUI("time", back, typeof(Text));
-        }
-    }
-
-    static bool LobbyHas(string path)
-    {
-        return Resources.Load<GameObject>(path).GetComponent<RectTransform>() != null;
+        Transform tips = LobbyPanel<RectTransform>("Prefabs/UI/GameHUD/tips3");
+        LobbyUI("Text", tips, typeof(Text));
+        Transform back = LobbyPanel<RectTransform>("Prefabs/UI/Lobby/guize2_panel").GetChild(0);
+        foreach (string s in new[] { "bg", "title" }) LobbyUI(s, back);
+        LobbyUI("time", back, typeof(Text));
     }
 
     /// <summary>A panel prefab: the root with T, and child 0 that pops it in and out (openZijiemian). Registered under path.</summary>

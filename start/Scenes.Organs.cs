@@ -402,7 +402,8 @@ public static partial class Scenes
         return On(t);
     }
 
-    // Crumbling platform: model (child 0 with four meshes) that shakes, falls apart and grows back.
+    // Crumbling platform: model (child 0 with four meshes) that shakes, falls apart and grows back; its burst (child 1), and the
+    // later chapters' burst (child 2).
     public static Tiaoban2Control Crumble(Vector3 pos)
     {
         GameObject go = Platform("Tiaoban2", pos, 2);
@@ -411,6 +412,7 @@ public static partial class Scenes
         Tiaoban2Control t = go.AddComponent<Tiaoban2Control>();
         t.ani = Clips(model.gameObject, "tanta", "psft");
         t.eff = Fx("eff", go.transform);
+        Fx("eff1", go.transform);
         return On(t);
     }
 
@@ -595,10 +597,13 @@ public static partial class Scenes
         return go;
     }
 
-    // Box spawner with its box prefab: model (child 0), shadow (child 1), the top trigger (child 2) and the burst.
+    // Box spawner with its box prefab: model (child 0), shadow (child 1), the top trigger (child 2) and the burst; the box's own
+    // trigger reaches above it, round a bear standing on it.
     public static Jg_xiangzi_creat BoxSpawner(Vector3 pos)
     {
         GameObject box = Pushable("xiangzi", Vector3.zero);
+        box.GetComponent<BoxCollider>().size = new Vector3(1.2f, 1.5f, 1.2f);
+        box.GetComponent<BoxCollider>().center = new Vector3(0, 0.75f, 0);
         Mesh("model", box.transform);
         Part("shadow", box.transform);
         Box(Part("top", box.transform, new Vector3(0, 1, 0), typeof(Jg_xiangziTrigger)), new Vector3(1, 0.3f, 1), true, new Vector3(0, 0.15f, 0));

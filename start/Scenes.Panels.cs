@@ -6,51 +6,6 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>The lobby scene as far as its panels need it: the HUD canvas with HUDControl and its parents, the camera with the wheel bear and the interface bear, and the panels the lobby opens.</summary>
-    public static HUDControl PanelLobby()
-    {
-        GameObject canvas = Inactive("Canvas", null, typeof(RectTransform));
-        HUDControl h = canvas.AddComponent<HUDControl>();
-        h.parent = Ui("parent", canvas.transform).transform;
-        h.parent1 = Ui("parent1", canvas.transform).transform;
-        foreach (string s in new[] { "juesejiesuo", "wuqijiesuo", "zongnengli" })
-        {
-            GameObject o = Ui(s, canvas.transform);
-            Ui("Text", o.transform, typeof(Text));
-            Ui("Image", o.transform, typeof(Image));
-            typeof(HUDControl).GetField(s).SetValue(h, o);
-        }
-        h.jubaopen = Ui("jubaopen", canvas.transform, typeof(Image));
-        h.tiaozhan = Kids<GameObject>(canvas.transform, "tiaozhan", 2);
-        h.tiaozhan[1].AddComponent<Image>();
-        h.putong = Kids<GameObject>(canvas.transform, "putong", 2);
-        Fill(h, canvas.transform);
-        NetWaiting(canvas.transform);
-        GameObject cam = Inactive("Main Camera");
-        cam.AddComponent<Camera>();
-        cam.AddComponent<Animator>();
-        CameraMotion cm = cam.AddComponent<CameraMotion>();
-        cm.turntableBear = Bear<TurntableBear>("TurntableBear", cam.transform);
-        cm.interfaceBear = Bear<InterfaceBear>("InterfaceBear", cam.transform);
-        cm.chooseLevelBear = Bear<ChooseLevelBear>("ChooseLevelBear", cam.transform);
-        cm.XuanGuanXiangJi_Script = Inactive("XuanGuanXiangJi", cam.transform);
-        Inactive("baowuku", cam.transform).AddComponent<baoxiangScript>().gameObject.SetActive(true);
-        Inactive("duanzao", cam.transform).AddComponent<duanzaoScript>().gameObject.SetActive(true);
-        LobbyPanels();
-        cam.SetActive(true);
-        canvas.SetActive(true);
-        return h;
-    }
-
-    static T Bear<T>(string name, Transform parent) where T : MenuBearBase
-    {
-        GameObject go = Ui(name, parent, typeof(Animation));
-        T b = go.AddComponent<T>();
-        FieldInfo anim = typeof(T).GetField("animation", BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
-        anim?.SetValue(b, go.GetComponent<Animation>());
-        return Fill(b, go.transform);
-    }
-
     /// <summary>The net-waiting overlay the requests show: obj covers the screen, dengdai spins.</summary>
     static netWaitingScript NetWaiting(Transform parent)
     {
@@ -63,16 +18,17 @@ public static partial class Scenes
         return w;
     }
 
-    /// <summary>The panel prefabs a level opens besides those Level() registers: grab gold, the chest found, new weapon, flip-card,
-    /// statistics, share, the bear recommendation and the retry dialog.</summary>
-    public static void InLevelPanels()
+    /// <summary>The panel prefabs a level opens besides its pause, lose and revive panels: grab gold, the chest found, new weapon,
+    /// flip-card, statistics and share.</summary>
+    static void InLevelPanels()
     {
-        Chongshi();
         Prefab<qiangjinbiScript>("Prefabs/UI/GameHUD/qiangjinbiPanel", (p, bg) =>
         {
             Wired(Ui("qiangjinbi", bg), p, "qiangjinbi");
             p.goldQueding = Ui("goldQueding", bg);
             Wired(p.goldQueding, p, "buyGold");
+            p.goldClose = Ui("goldClose", bg);
+            Wired(p.goldClose, p, "close", true);
             p.baojinbi = Ui("baojinbi", bg).AddComponent<ParticleSystem>();
         });
         Panel<huodebaoxiangScript>("Prefabs/UI/GameHUD/huodebaoxiangPanel", (p, bg) =>
@@ -88,7 +44,7 @@ public static partial class Scenes
             for (int i = 0; i < 6; i++) Wired(Ui("card" + i, bg), p, "openItem", i);
             Wired(Ui("buyAll", bg), p, "buyAll");
         });
-        Panel<date_panel_Script>("Prefabs/UI/GameHUD/date_panel", (p, bg) =>
+        Panel<date_panel_Script>("Prefabs/UI/GameHUD/data_panel", (p, bg) =>
         {
             p.time = Kids<Text>(bg, "time", 3);
             p.defen = Kids<Text>(bg, "defen", 3);
@@ -100,14 +56,6 @@ public static partial class Scenes
             p.fenxiangButton = Kids<RectTransform>(bg, "fenxiangButton", 2);
             Wired(p.fenxiangButton[0].gameObject, p, "fenxiang1");
             Wired(p.fenxiangButton[1].gameObject, p, "fenxiang2");
-        });
-        Panel<juesetuijian_panel_Script>("Prefabs/UI/Lobby/juesetuijian_panel", (p, bg) =>
-        {
-            p.rmb15 = Ui("rmb15", bg, typeof(Image));
-            p.rmb29 = Ui("rmb29", bg, typeof(Image));
-            Wired(p.rmb15, p, "buy");
-            Wired(p.rmb29, p, "buy");
-            Wired(Ui("close", bg), p, "close", true);
         });
     }
 
@@ -155,13 +103,21 @@ public static partial class Scenes
             Wired(p.tijiaoButton, p, "tijiao");
             Wired(Ui("close", bg), p, "close", true);
         });
-        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel", (p, bg) => Wired(Ui("tijiao", bg), p, "tijiao"));
+        Panel<fankui_panel_Script>("Prefabs/UI/Lobby/fankui_panel", (p, bg) =>
+        {
+            Wired(Ui("tijiao", bg), p, "tijiao");
+            Wired(Ui("close", bg), p, "close", true);
+        });
         Prefab<fankuiItem_Script>("Prefabs/UI/Lobby/fankuiItem", (p, bg) => Ui("id", p.transform, typeof(Text)), 5, typeof(Text)).gameObject.AddComponent<Text>();
         Panel<gonggao_panel_Script>("Prefabs/UI/Lobby/gonggao_panel", (p, bg) => Wired(Ui("close", bg), p, "close", true));
         Panel<huoqutujing_panel_Script>("Prefabs/UI/Lobby/huoqutujing_panel", (p, bg) => Wired(Ui("close", bg), p, "close", true));
         Prefab<huoqutujingItemScript>("Prefabs/UI/Lobby/huoqutujingItem", (p, bg) => { Ui("go", p.transform); Wired(p.gameObject, p, "qianwang"); });
         Prefab<paomadengScript>("Prefabs/UI/Lobby/jubaopen/paomadeng", null);
-        Panel<chengjiu_panel_Script>("Prefabs/UI/Lobby/chengjiu/chengjiu_panel", (p, bg) => p.chengjiuListParent = Ui("list", bg, typeof(VerticalLayoutGroup)).transform, 12);
+        Panel<chengjiu_panel_Script>("Prefabs/UI/Lobby/chengjiu/chengjiu_panel", (p, bg) =>
+        {
+            p.chengjiuListParent = Ui("list", bg, typeof(VerticalLayoutGroup)).transform;
+            Wired(Ui("close", bg), p, "close", true);
+        }, 12);
         Prefab<chengjiu_obj_Script>("Prefabs/UI/Lobby/chengjiu/chengjiu_obj", (p, bg) =>
         {
             p.gameObject.AddComponent<Image>();
@@ -189,6 +145,7 @@ public static partial class Scenes
                 Wired(p.libao[i].gameObject, p, "huoyuelingqu", i);
             }
             p.texiao = Ui("texiao", bg);
+            Wired(Ui("close", bg), p, "close", true);
         });
         Prefab<renwu_obj_Script>("Prefabs/UI/Lobby/chengjiu/renwu_obj", (p, bg) =>
         {
@@ -196,15 +153,6 @@ public static partial class Scenes
             p.lingquButton = Ui("lingqu", bg);
             Wired(p.qianwangButton, p, "qianwang");
             Wired(p.lingquButton, p, "lingqu");
-        });
-        Panel<shezhi_panel_Script>("Prefabs/UI/Lobby/shezhi/shezhi_panel", (p, bg) =>
-        {
-            p.mailIcon = Kids<Sprite>(null, "mailIcon", 2);
-            p.youjianObj = Ui("youjian", bg);
-            Children(p.youjianObj, null, null, null, null);
-            p.listParent = Ui("list", p.youjianObj.transform).transform;
-            Wired(p.youjianObj.transform.GetChild(2).gameObject, p, "yijianshanchu");
-            Wired(p.youjianObj.transform.GetChild(3).gameObject, p, "yijianlingqu");
         });
         Prefab<mail_obj_Script>("Prefabs/UI/Lobby/shezhi/mail_obj", (p, bg) => Wired(p.gameObject, p, "open"));
         Panel<mailInfo_Script>("Prefabs/UI/Lobby/shezhi/mailInfo_panel", (p, bg) =>
@@ -242,50 +190,6 @@ public static partial class Scenes
         Panel<baoshixiangqianScript>("Prefabs/UI/GameHUD/baoshixiangqianPanel", (p, bg) => Wired(Ui("close", bg), p, "close", true));
     }
 
-    /// <summary>The wheel 聚宝盆 as the lobby holds it: the wheel, its count and draw button, and the winners' list.</summary>
-    public static jubaopen_panel_Script PanelWheel()
-    {
-        GameObject go = Inactive("jubaopen", HUDControl.Instance.transform, typeof(RectTransform));
-        jubaopen_panel_Script w = go.AddComponent<jubaopen_panel_Script>();
-        Wired(Ui("choujiang", go.transform), w, "choujiang1", true);
-        Fill(w, go.transform);
-        NoticePlat plat = Ui("NoticePlat", go.transform).AddComponent<NoticePlat>();
-        plat.item = Prefab<NoticeItem>("Prefabs/UI/Lobby/jubaopen/noticeItem", null).gameObject;
-        go.SetActive(true);
-        return w;
-    }
-
-    /// <summary>The fishing scene as far as its bait panel needs it: the HUD with DiaoyuHUDControl, the rod and the fish.</summary>
-    public static DiaoyuHUDControl PanelFishing()
-    {
-        GameObject fish = Inactive("Fish");
-        fish.AddComponent<FishCtr>().enabled = false;
-        GameObject rod = Inactive("DiaoYuGan");
-        Inactive("gan", rod.transform, typeof(Animation)).SetActive(true);
-        Fill(rod.AddComponent<DiaoYuGan>(), rod.transform);
-        GameObject canvas = Inactive("DiaoyuHUD", null, typeof(RectTransform));
-        DiaoyuHUDControl h = canvas.AddComponent<DiaoyuHUDControl>();
-        h.parent = Ui("parent", canvas.transform).transform;
-        h.yuHpBgObj = Kids<GameObject>(canvas.transform, "yuHpBg", 6);
-        h.yuHpObj = Kids<GameObject>(canvas.transform, "yuHp", 6);
-        h.xinsui = Kids<GameObject>(canvas.transform, "xinsui", 6);
-        Fill(h, canvas.transform);
-        Shops();
-        Panel<toufangyuer_panel_Script>("Prefabs/UI/Lobby/diaoyutan/toufangyuer_panel", (p, bg) =>
-        {
-            p.button = Kids<Transform>(bg, "spot", 5);
-            for (int i = 0; i < 5; i++)
-            {
-                Children(p.button[i].gameObject, null, null);
-                Wired(p.button[i].gameObject, p, "toufang", i);
-            }
-        });
-        fish.SetActive(true);
-        rod.SetActive(true);
-        canvas.SetActive(true);
-        return h;
-    }
-
     /// <summary>The seven days of the sign-in: days 1-6 hold the icon (with its count), the claimed mark, the day and the glow; day 7 the claimed mark and the glow.</summary>
     static GameObject Days(GameObject days, MonoBehaviour panel)
     {
@@ -307,20 +211,41 @@ public static partial class Scenes
         return res;
     }
 
-    /// <summary>The shop and the gift pack the not-enough cases open.</summary>
+    /// <summary>The shop, the gift pack and the bear recommendation that the lobby and the level open when something is short.</summary>
     static void Shops()
     {
         Chongshi();
         Panel<Shop>("Prefabs/UI/Shop/Shop", (p, bg) =>
         {
+            string[] tabs = { "openGold", "openDiamond", "openPower", "openYuer", "openChoujiangjuan" };
+            p.biaoqian = new GameObject[5];
+            for (int i = 0; i < 5; i++) p.biaoqian[i] = Ui("xuanzhong", Wired(Ui(tabs[i], bg), p, tabs[i]).transform);
             p.item = Kids<Transform>(bg, "item", 5);
-            foreach (Transform t in p.item) Children(t.gameObject, typeof(Text), typeof(Text), null);
+            for (int i = 0; i < 5; i++)
+            {
+                Children(p.item[i].gameObject, typeof(Text), typeof(Text), null);
+                Wired(p.item[i].gameObject, p, "buy", i);
+            }
+            Wired(Ui("close", bg), p, "close", true);
         });
         Panel<LibaoScript>("Prefabs/UI/Shop/Libao", (p, bg) =>
         {
             p.libao = Kids<GameObject>(bg, "libao", 4);
             p.jiangli = Kids<Image>(bg, "jiangli", 4);
             foreach (Image i in p.jiangli) Ui("num", i.transform, typeof(Text));
+            p.goumai = Ui("goumai", bg);
+            p.lingqu = Ui("lingqu", bg);
+            Wired(p.goumai, p, "buy");
+            Wired(p.lingqu, p, "buy");
+            Wired(Ui("close", bg), p, "close", true);
+        });
+        Panel<juesetuijian_panel_Script>("Prefabs/UI/Lobby/juesetuijian_panel", (p, bg) =>
+        {
+            p.rmb15 = Ui("rmb15", bg, typeof(Image));
+            p.rmb29 = Ui("rmb29", bg, typeof(Image));
+            Wired(p.rmb15, p, "buy");
+            Wired(p.rmb29, p, "buy");
+            Wired(Ui("close", bg), p, "close", true);
         });
     }
 

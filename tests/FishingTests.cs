@@ -7,13 +7,11 @@ using Xunit;
 
 public class FishingTests : SceneTest
 {
-    static void Boot()
+    static void Lobby()
     {
         HUDControl.gameBack = HUDControl.upHero = HUDControl.upWuqi = HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
         HUDControl.huodongIndex = 99;
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(In("Ui_HUD"));
+        Boot();
     }
 
     static void Player(int yindao, int lv = 0, int yuer = 3)
@@ -53,7 +51,7 @@ public class FishingTests : SceneTest
     [Fact]
     public void FishingSceneCastsBitesTakesHitsPullsTheFishOutAndCreditsTheCatch()
     {
-        Boot();
+        Lobby();
         Player(499);
         int count = GameBean.yuBean.Sum(y => y.count);
         LoadLevel.loadLevel("DiaoyuHUD");
@@ -113,7 +111,6 @@ public class FishingTests : SceneTest
         Assert.Equal("2000", win.upPrice.text);
         Tap.Click(win.closeButton.gameObject);
         Assert.True(In("Ui_HUD"));
-        Scenes.DiaoyuLobby();
         Host.RunSeconds(1);
         Assert.False(HUDControl.isOpenDiaoyu);
         Assert.NotNull(Find<diaoyutan_panel_Script>());
@@ -122,8 +119,8 @@ public class FishingTests : SceneTest
     [Fact]
     public void PondOpensFromTheLobbyBuildingShowsThePondAndClosesBackToTheCamera()
     {
-        Boot();
-        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Lobby();
+        diaoyutanScript pond = diaoyutanScript.Instance;
         CameraMotion cm = CameraMotion._instance;
         Host.Run(1);
         GameBean.levelBean[3].star = 0;
@@ -140,7 +137,7 @@ public class FishingTests : SceneTest
         Assert.True(HUDControl.Instance.closeButton.activeSelf);
         Host.RunSeconds(3);
         diaoyutan_panel_Script p = Find<diaoyutan_panel_Script>();
-        Assert.Equal(new Vector3(10, 3, 5), cm.transform.localPosition);
+        Assert.Equal(new Vector3(-10, 3, 4), cm.transform.localPosition);
         Assert.Equal("3", p.yuerNum.text);
         Assert.Equal("X7<color=#19fb14ff>（可用5）</color>", p.yuObj[0].transform.GetChild(2).GetComponent<Text>().text);
         Assert.True(p.yuObj[1].transform.GetChild(2).gameObject.activeSelf);
@@ -164,8 +161,8 @@ public class FishingTests : SceneTest
     [Fact]
     public void PondUpgradeOpensTheShopWhenGoldIsShortAndOtherwiseTakesThePriceAndRaisesThePond()
     {
-        Boot();
-        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Lobby();
+        diaoyutanScript pond = diaoyutanScript.Instance;
         Host.Run(1);
         Player(499);
         GameBean.gold = 1500;
@@ -195,8 +192,8 @@ public class FishingTests : SceneTest
     [Fact]
     public void FishShopExchangesUsableFishForTheRewardOrSaysMaterialsAreShort()
     {
-        Boot();
-        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Lobby();
+        diaoyutanScript pond = diaoyutanScript.Instance;
         Host.Run(1);
         Player(499);
         GameBean.yuBean[0].count = 7;
@@ -242,7 +239,7 @@ public class FishingTests : SceneTest
     [Fact]
     public void AMissCostsFiveSecondsAndWhenTimeRunsOutTheLosePanelCountsTheLossAndAsksForThePondUpgrade()
     {
-        Boot();
+        Lobby();
         Player(499, 1);
         int lost = GameBean.diaoyuLoseNum;
         LoadLevel.loadLevel("DiaoyuHUD");
@@ -271,7 +268,6 @@ public class FishingTests : SceneTest
 
         Tap.Click(lose.transform.Find("bg/up").gameObject);
         Assert.True(In("Ui_HUD"));
-        Scenes.DiaoyuLobby();
         Host.RunSeconds(5);
         Assert.Equal(2, GameBean.diaoyutanLv);
         Assert.False(HUDControl.upDiaoyutan);
@@ -281,8 +277,8 @@ public class FishingTests : SceneTest
     [Fact]
     public void ANewPlayerIsLedThroughFishingAsEachTutorialDialogIsTappedAway()
     {
-        Boot();
-        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        Lobby();
+        diaoyutanScript pond = diaoyutanScript.Instance;
         Host.Run(1);
         Player(401, 0, 0);
         Tap.Click(pond.gameObject);
@@ -323,8 +319,6 @@ public class FishingTests : SceneTest
         Tap.Click(Find<diaoyutanWin_Script>().closeButton.gameObject);
         Assert.Equal(413, GameBean.ui_yindao);
         Assert.True(In("Ui_HUD"));
-
-        Scenes.DiaoyuLobby();
         Host.RunSeconds(4);
         Assert.Equal(414, GameBean.ui_yindao);
         Tap.Click(Find<diaoyutan_panel_Script>().shop.gameObject);

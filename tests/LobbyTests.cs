@@ -55,16 +55,6 @@ public class LobbyTests : SceneTest
         return server;
     }
 
-    // The game started as the first scene holds it, run until the lobby has started; cg: the first-run CG plays.
-    static HUDControl Boot(bool cg = false)
-    {
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD).isShowCg = cg ? 0 : 2;
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        Host.Run(3);
-        return HUDControl.Instance;
-    }
-
     // Frames until the server's reply has done its work (at most 10 s of real time): each frame also gives the reply a few real milliseconds.
     static bool Net(Func<bool> done)
     {

@@ -8,9 +8,9 @@ public class OrganTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    void Enter()
+    void Enter(int guan = 3)
     {
-        EnterLevel();
+        EnterLevel(guan);
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
         Host.Run(1);
@@ -438,6 +438,26 @@ public class OrganTests : SceneTest
         Assert.True(gate.animationMen.IsPlaying("chuchang02"));
         Host.RunSeconds(1);
         Assert.Equal(gate.transform.position.x, bear.transform.position.x);
+    }
+
+    // Chapter 2's crumbling platform takes its burst from child 2; the bear on it sees it break, and stepping on a box breaks the box.
+    [Fact]
+    public void InChapterTwoTheCrumblingPlatformBreaksUnderTheBearAndAStepOnABoxBreaksIt()
+    {
+        Enter(13);
+        Tiaoban2Control crumble = Scenes.Crumble(At(0));
+        Host.RunSeconds(2.1f);
+        Assert.Same(crumble.transform.GetChild(2).GetComponent<ParticleSystem>(), crumble.eff);
+        Assert.Equal(Vector3.zero, crumble.transform.localScale);
+        Assert.True(crumble.eff.isPlaying);
+        Gone(crumble);
+
+        Scenes.BoxSpawner(At(3));
+        Host.Run(1);
+        TuiXiangziControl box = Object.FindObjectOfType<TuiXiangziControl>();
+        bear.transform.position = box.transform.position + Vector3.up;
+        Host.RunSeconds(1);
+        Assert.False(box);
     }
 
     void Attack()

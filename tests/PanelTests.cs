@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -39,7 +40,7 @@ public class PanelTests : SceneTest
     }
 
     // The first scene's resident object, run until the server's first answers (time, switches, activities) are in.
-    static void Boot()
+    static void Resident()
     {
         GameData.kaiguan_4Gdownload = -1;
         GameBean.severTime = "01/01/2016";
@@ -51,14 +52,13 @@ public class PanelTests : SceneTest
     GameHUDControl Level(int guan = 3, int type = 0)
     {
         Server();
-        Boot();
+        Resident();
         for (int i = 0; i < 7; i++) GameBean.addBaowuku_baoxiang();
         GameBean.setbaoxiangType(0);
         GameBean.guanID = guan;
         GameBean.levelType = type;
         GameBean.ui_yindao = 999;
         GameHUDControl h = Scenes.Level();
-        Scenes.InLevelPanels();
         Host.Run(2);
         return h;
     }
@@ -67,15 +67,25 @@ public class PanelTests : SceneTest
     HUDControl Lobby(bool newDay = false, Action profile = null)
     {
         Server();
-        Boot();
+        Resident();
         GameBean.isNewDay = newDay;
         GameBean.ui_yindao = 999;
         HUDControl.huodongIndex = 99;
         HUDControl.gameBack = HUDControl.upHero = HUDControl.upWuqi = HUDControl.upDiaoyutan = HUDControl.isOpenDiaoyu = false;
         profile?.Invoke();
-        HUDControl h = Scenes.PanelLobby();
+        Load("Ui_HUD");
+        return HUDControl.Instance;
+    }
+
+    // The booted game goes to scene through the loading scene, as LoadLevel takes it there, and the scene holds what the program builds.
+    static void Load(string scene)
+    {
+        FrameworkInit.Instance.isShowCg = 2;
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        LoadLevel.loadLevel(scene);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 500));
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == scene, 500));
         Host.Run(2);
-        return h;
     }
 
     // Frames until an answer from the server (a thread) has been handled.
@@ -88,8 +98,8 @@ public class PanelTests : SceneTest
 
     static T Open<T>() where T : Component { return Object.FindObjectOfType<T>(); }
 
-    [Fact]
-    public void DecliningTheReviveStartsGrabGoldWhoseFastTapsEndInAPaidDiamondOffer()
+    // The bear dies in a level and the player declines the revive: grab gold opens.
+    qiangjinbiScript GrabGold()
     {
         Level();
         GameData.kaiguan_qiangzuanshi = 1;
@@ -98,7 +108,13 @@ public class PanelTests : SceneTest
         Host.RunSeconds(1.6f);
         Tap.Click(Btn("close"));
         Host.Run(1);
-        qiangjinbiScript q = Open<qiangjinbiScript>();
+        return Open<qiangjinbiScript>();
+    }
+
+    [Fact]
+    public void DecliningTheReviveStartsGrabGoldWhoseFastTapsEndInAPaidDiamondOffer()
+    {
+        qiangjinbiScript q = GrabGold();
         Assert.Equal(1, qiangjinbiScript.type);
         for (int i = 0; i < 3; i++) Tap.Click(Btn("qiangjinbi"));
         Assert.Equal("x60", q.goldNumText.text);
@@ -183,11 +199,12 @@ public class PanelTests : SceneTest
         for (int i = 0; i < 5; i++) h.setKillEnemy(1);
         h.setCount(0, 1);
         levelBean bean = GameBean.levelBean[3];
-        bean.getCount();
-        GameData.openHUD("Prefabs/UI/GameHUD/date_panel", h.parent, 0);
+        h.openWin();
+        Host.RunSeconds(3);
+        Tap.Click(Btn("data"));
         Host.Run(1);
         date_panel_Script p = Open<date_panel_Script>();
-        Assert.Equal(new[] { "00:00", "5", "1" }, p.time.Select(t => t.text));
+        Assert.Equal(new[] { "00:01", "5", "1" }, p.time.Select(t => t.text));
         Assert.Equal(new[] { "得分：1000", "得分：250", "得分：20" }, p.defen.Select(t => t.text));
         Assert.Equal(5f / GameData.level[3].renwuXuqiu[1], p.jindutiao[0].fillAmount, 3);
         Assert.Equal((int)(500f / GameData.level[3].renwuXuqiu[1]) + "%", p.jindu[0].text);
@@ -446,7 +463,7 @@ public class PanelTests : SceneTest
         HUDControl h = Lobby();
         Assert.True(Answered(() => EmailManage.Instant.emailList.Count == 2));
         Assert.True(h.shezhiHongdian.activeSelf);
-        GameData.openHUD("Prefabs/UI/Lobby/shezhi/shezhi_panel", h.parent1, 0);
+        Tap.Click(h.shezhi);
         Host.Run(1);
         shezhi_panel_Script s = Open<shezhi_panel_Script>();
         mail_obj_Script row = s.listParent.GetChild(0).GetComponent<mail_obj_Script>();
@@ -486,12 +503,9 @@ public class PanelTests : SceneTest
     {
         HUDControl h = Lobby();
         server.State.prizes = new System.Collections.Generic.List<GameServer.Prize> { new GameServer.Prize { id = 1 } };
-        jubaopen_panel_Script w = Scenes.PanelWheel();
         GameBean.choujiangjuan = 10;
         int d = GameBean.diamond;
-        Host.Run(1);
-        CameraMotion._instance.CameraMoveToJuBaoPen(false);
-        h.StartCoroutine(CameraMotion._instance.turntableBear.PlayRuping());
+        jubaopen_panel_Script w = Wheel(h);
         Assert.Equal("x8", w.num.text);
         Tap.Click(Btn("choujiang"));
         Assert.True(Answered(() => w.ZhuanPanEffAnimator.GetBool("Start")));
@@ -506,15 +520,12 @@ public class PanelTests : SceneTest
         Assert.True(Open<LibaoScript>().libao[2].activeSelf);
     }
 
-    // The wheel screen as the lobby's camera shows it: the wheel panel, and the wheel bear walked in.
+    // The lobby's wheel button: the wheel panel, and the wheel bear walked in.
     static jubaopen_panel_Script Wheel(HUDControl h)
     {
-        jubaopen_panel_Script w = Scenes.PanelWheel();
-        Host.Run(1);
-        h.setStage(2);
-        CameraMotion._instance.CameraMoveToJuBaoPen(false);
-        h.StartCoroutine(CameraMotion._instance.turntableBear.PlayRuping());
-        return w;
+        Tap.Click(h.jubaopen);
+        Host.RunSeconds(1);
+        return Open<jubaopen_panel_Script>();
     }
 
     [Fact]
@@ -578,7 +589,7 @@ public class PanelTests : SceneTest
             GameBean.baoxiangBean[0].baoxiangID = 1;
         });
         Vector3 cam = CameraMotion._instance.transform.localPosition;
-        baoxiangScript.Instance.click();
+        Tap.Click(baoxiangScript.Instance.gameObject);
         Assert.False(CameraMotion._instance.GetComponent<Animator>().enabled);
         Host.RunSeconds(1f);
         baoxiang_panel_Script p = Open<baoxiang_panel_Script>();
@@ -636,12 +647,12 @@ public class PanelTests : SceneTest
     public void BaitThrownOnAnOpenSpotCastsTheRodAndPicksTheFishesPace()
     {
         Server();
-        Boot();
+        Resident();
         GameBean.ui_yindao = 999;
         GameBean.diaoyutanLv = 0;
         GameBean.yuer = 3;
-        DiaoyuHUDControl h = Scenes.PanelFishing();
-        Host.Run(2);
+        Load("DiaoyuHUD");
+        DiaoyuHUDControl h = DiaoyuHUDControl.Instance;
         toufangyuer_panel_Script p = Open<toufangyuer_panel_Script>();
         Assert.Equal("3", p.yuerNum.text);
         Assert.True(p.button[1].GetChild(0).gameObject.activeSelf && !p.button[0].GetChild(0).gameObject.activeSelf);
@@ -649,7 +660,11 @@ public class PanelTests : SceneTest
         Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "请先升级钓鱼滩");
         GameBean.yuer = 0;
         Tap.Click(p.button[0].gameObject);
-        Assert.True(h.parent.GetComponentInChildren<LibaoScript>().libao[2].activeSelf);
+        LibaoScript libao = h.parent.GetComponentInChildren<LibaoScript>();
+        Assert.True(libao.libao[2].activeSelf);
+        Tap.Click(libao.transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.4f);
+        Assert.False(libao);
         GameBean.yuer = 3;
         Tap.Click(p.button[0].gameObject);
         Assert.Equal(2, GameBean.yuer);
@@ -741,5 +756,56 @@ public class PanelTests : SceneTest
         Assert.NotNull(Open<fuhuoScript>());
         Assert.NotNull(Open<huodebaoxiangScript>());
         Assert.Equal(new[] { 10, 0 }, new[] { GameBean.diamond, h.fuhuoNum });
+        foreach (Shop shop in Object.FindObjectsOfType<Shop>()) Tap.Click(shop.transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.4f);
+        Assert.Empty(Object.FindObjectsOfType<Shop>());
+    }
+
+    [Fact]
+    public void GrabGoldClosesWhenItsTimeIsUpAndTheLosePanelFollows()
+    {
+        qiangjinbiScript q = GrabGold();
+        Host.RunSeconds(5.5f);
+        Assert.True(q.goldClose.activeSelf);
+        Tap.Click(q.goldClose);
+        Host.Run(1);
+        Assert.False(q);
+        Assert.NotNull(Open<LoseScript>());
+    }
+
+    [Fact]
+    public void TheLobbysShopSwitchesTabsBuysGoldForDiamondsAndCloses()
+    {
+        HUDControl h = Lobby();
+        Tap.Click(Btn("lobby"));
+        Tap.Click(Btn("shangcheng"));
+        Shop shop = Open<Shop>();
+        Assert.Equal(new[] { 0 }, ShopTabs());
+        Tap.Click(Btn("openPower"));
+        Assert.Equal(new[] { 2 }, ShopTabs());
+        Tap.Click(Btn("openGold"));
+        GameBean.diamond = 100;
+        int gold = GameBean.gold;
+        Tap.Click(shop.item[0].gameObject);
+        Host.RunSeconds(1);
+        Assert.Equal(new[] { 100 - GameData.gold[0].price, gold + GameData.gold[0].num }, new[] { GameBean.diamond, GameBean.gold });
+        Tap.Click(shop.transform.Find("bg/close").gameObject);
+        Host.RunSeconds(0.4f);
+        Assert.False(shop);
+    }
+
+    [Fact]
+    public void TasksAchievementsFeedbackAndSettingsCloseWithTheirCloseButtons()
+    {
+        HUDControl h = Lobby();
+        Assert.True(Answered(() => GameBean.upDataMail));
+        foreach (GameObject b in new[] { h.renwu, h.chengjiu, h.fankui, h.shezhi })
+        {
+            Tap.Click(b);
+            Assert.True(Answered(() => Btn("close")));
+            Tap.Click(Btn("close"));
+            Host.RunSeconds(0.4f);
+            Assert.Null(Btn("close"));
+        }
     }
 }

@@ -32,17 +32,23 @@ public abstract class SceneTest : IDisposable
     /// <summary>Runs frames until c holds, for at most the given seconds of game time.</summary>
     protected static bool Till(Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
 
+    /// <summary>The game started as the first scene holds it, run until the lobby has started; cg: the first-run CG plays.</summary>
+    protected static HUDControl Boot(bool cg = false)
+    {
+        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
+        Scenes.Resident(LoadLevel.SceneName.Ui_HUD).isShowCg = cg ? 0 : 2;
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Host.Run(3);
+        return HUDControl.Instance;
+    }
+
     /// <summary>Boots as the first scene does (the joystick on, as a new process has it), then enters level guan through the
     /// loading scene as the lobby does, with the profile's chests, the four weapons and the tutorials done; the bear stands at
     /// x 0 facing right. hpLv, when given, is the bear's HP level.</summary>
     protected static void EnterLevel(int guan = 3, int levelType = 0, int bearID = 0, int hpLv = 0)
     {
         InputManager.joystickPlay();
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-        for (int i = GameBean.baoxiangBean.Count; i < 7; i++) GameBean.addBaowuku_baoxiang();
-        GameBean.setbaoxiangType(0);
+        Boot();
         GameBean.wuqi = new[] { 1, 1, 1, 1 };
         GameBean.guanID = guan;
         GameBean.levelType = levelType;

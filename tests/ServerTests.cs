@@ -54,21 +54,13 @@ public class ServerTests : SceneTest
         return false;
     }
 
-    static void Boot()
-    {
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
-    }
-
     // Boot into the lobby, with my row on the server's world rank.
     HUDControl Lobby()
     {
         state.worldRank.Add(new GS.WorldRow { uid = MyData.myUid, name = "小熊", score = 15000, level = 6, bears = "1~0~1~0~0~0~1" });
-        Boot();
+        HUDControl hud = Boot();
         GameBean.ui_yindao = 999;
         HUDControl.huodongIndex = 99;
-        HUDControl hud = Scenes.RankLobby();
         Assert.True(Until(() => GameBean.upDataMyRank && GameBean.upDataMail));
         return hud;
     }
@@ -91,12 +83,14 @@ public class ServerTests : SceneTest
     [Fact]
     public void ServerTimeOfANewDayResetsTheDailyCountersAndRegeneratesPowerSinceExit()
     {
+        Boot();
         GameBean.severTime = "01/01/2016";
         GameBean.gameNum = GameBean.tiaozhanNum = GameBean.huoyuedu = 5;
         GameBean.power = 0;
         GameBean.isNewDay = false;
         SaveData.save();
         PlayerPrefs.SetString("ExitTime", DateTime.Now.AddSeconds(-3 * GameBean.tilihuifuTimeMax - 100).ToString());
+        FreshProcess();
         Boot();
         Assert.True(Until(() => GameBean.isNewDay));
         Assert.Equal(DateTime.Now.ToString("MM/dd/yyyy"), GameBean.severTime);
@@ -166,50 +160,14 @@ public class ServerTests : SceneTest
         Assert.Equal("new game", File.ReadAllText(FrameworkInit.downPath + "game.bin"));
     }
 
-    // The lobby's settings button: the settings panel with the mail tab (the tab of tab number id shown).
+    // The lobby's settings button: the settings panel with its tab number tab tapped.
     static shezhi_panel_Script Settings(HUDControl hud, int tab)
     {
-        GameData.openHUD("Prefabs/UI/Lobby/shezhi/shezhi_panel", hud.parent1, 0);
+        Tap.Click(hud.shezhi);
         Host.Run(1);
         shezhi_panel_Script s = UnityEngine.Object.FindObjectOfType<shezhi_panel_Script>();
-        s.setTop(tab);
+        Tap.Click(s.top[tab].transform.parent.gameObject);
         return s;
-    }
-
-    [Fact]
-    public void MailListLightsTheRedDotsAndOpenAllClaimsEveryAttachment()
-    {
-        state.welcomeMails.Add(new GS.Mail { account = "补偿", content = "补偿", adjunct = "8:0:2" });
-        HUDControl hud = Lobby();
-        List<EmailData> mails = EmailManage.Instant.emailList;
-        Assert.Equal(2, mails.Count);
-        Assert.True(hud.shezhiHongdian.activeSelf);
-        shezhi_panel_Script shezhi = Settings(hud, 0);
-        Assert.True(shezhi.youjianHongdian.activeSelf);
-        int gold = GameBean.gold, juan = GameBean.choujiangjuan;
-        Assert.True(Tap.Click(shezhi.youjianObj.transform.GetChild(3).gameObject));
-        Assert.True(Until(() => mails.All(m => m.adjunctType == 1)));
-        Host.RunSeconds(0.5f);
-        Assert.Equal(new[] { gold + 1000, juan + 2 }, new[] { GameBean.gold, GameBean.choujiangjuan });
-        Assert.True(Tip("领取成功"));
-        Assert.False(shezhi.youjianHongdian.activeSelf || hud.shezhiHongdian.activeSelf);
-        Assert.All(state.mails[MyData.myUid], m => Assert.Equal(1, m.adjunctType));
-    }
-
-    [Fact]
-    public void CdkRedeemsOnceThenIsRefused()
-    {
-        shezhi_panel_Script shezhi = Settings(Lobby(), 1);
-        int gold = GameBean.gold, diamond = GameBean.diamond;
-        shezhi.duihuanma.text = "BEAR2017";
-        Assert.True(Tap.Click(Find(shezhi, "duihuan")));
-        Assert.True(Until(() => Tip("兑换成功")));
-        Host.RunSeconds(0.5f);
-        Assert.Equal(new[] { gold + 5000, diamond + 100 }, new[] { GameBean.gold, GameBean.diamond });
-        Assert.True(Tap.Click(Find(shezhi, "duihuan")));
-        Assert.True(Until(() => Tip("兑换码无效或已使用")));
-        Host.RunSeconds(0.5f);
-        Assert.Equal(gold + 5000, GameBean.gold);
     }
 
     leyuan_panel_Script RankPanel()
@@ -249,7 +207,7 @@ public class ServerTests : SceneTest
     public void RenameRefusesEmptySameAndSensitiveNamesThenRenamesEverywhere()
     {
         leyuan_panel_Script leyuan = RankPanel();
-        Assert.True(Tap.Click(Find(leyuan, "setName")));
+        Assert.True(Tap.Click(Find(leyuan, "gaiming")));
         Host.Run(2);
         setName_Script panel = setName_Script.Instance;
         Assert.Equal("小熊", panel.myName.text);
@@ -280,14 +238,12 @@ public class ServerTests : SceneTest
         state.levelRank["1"].Add(new GS.LevelRow { uid = MyData.myUid, name = "小熊", score = 2500, time = 75, kill = 9, collect = 12, bear = 2 });
         HUDControl hud = Lobby();
         GameBean.levelType = 1;
-        GameBean.guanID = 0;
-        // HUDControl.openLevelInfo_New(0) in challenge mode: the level panel and its two requests
-        levelInfo_Script info = GameData.openHUD("Prefabs/UI/Map/levelInfo_panel", hud.parent, 0).GetComponent<levelInfo_Script>();
-        hud.StartCoroutine(info.init());
-        MyHttp.Instance.GetQurGkTop_new(0);
-        MyHttp.Instance.GetOneselfGkMsg_new(0);
+        GameBean.levelBean[0].star = 1;
+        GameBean.levelBean[0].starTiaozhan = 0;
+        hud.openLevelInfo_New(0);
+        levelInfo_Script info = levelInfo_Script.Instance;
         Assert.True(Until(() => GameData.levelRank.Count == 3 && GameData.myLevelRank.count == 2500));
-        Host.Run(1);
+        Host.RunSeconds(0.3f);
         Assert.Equal(new[] { "2", "小熊", "1分15秒", "得分：2050", "60%" }, Texts(info.myRank, info.myName, info.time[0], info.jifen[0], info.jindu[0]));
         Assert.Same(info.heroSprite[2], info.hero.sprite);
         info.openRank();

@@ -14,7 +14,6 @@ public class StoryTests : SceneTest
     void Enter(int guan)
     {
         EnterLevel(guan);
-        Scenes.InLevelPanels();
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
     }
@@ -204,10 +203,8 @@ public class StoryTests : SceneTest
     static void Lobby(int yindao)
     {
         HUDControl.gameBack = HUDControl.isOpenDiaoyu = false;
-        Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
-        Scenes.Resident(LoadLevel.SceneName.Ui_HUD);
-        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
         GameBean.ui_yindao = yindao;
+        Boot();
         GameBean.levelBean[3].star = 1;
     }
 
@@ -246,7 +243,7 @@ public class StoryTests : SceneTest
     public void TutorialDialogLeavesAStepThatWaitsForItsTarget()
     {
         Lobby(400);
-        diaoyutanScript pond = Scenes.DiaoyuLobby();
+        diaoyutanScript pond = diaoyutanScript.Instance;
         Host.RunSeconds(1);
         Assert.Equal(401, GameBean.ui_yindao);
         Tap.Click(Bubble);
