@@ -529,6 +529,22 @@ public class LobbyTests : SceneTest
     }
 
     [Fact]
+    public void WheelOpensFromTheLobbyAfterALevelIsLeft()
+    {
+        EnterLevel();
+        GameBean.ui_yindao = 999;
+        Tap.Click(UnityEngine.Object.FindObjectOfType<GameHUDControl>().topPanel.transform.Find("pause").gameObject);
+        Host.Run(1);
+        Tap.Click(UnityEngine.Object.FindObjectOfType<PauseScript>().exit);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Host.Run(3);
+        Tap.Click(HUDControl.Instance.jubaopen);
+        Host.Run(1);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<jubaopen_panel_Script>());
+        Assert.True(CameraMotion._instance.turntableBear.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void ChallengeLevelInfoShowsTheLevelRankAndTheActivityMarkerExplainsItself()
     {
         Server();

@@ -249,9 +249,14 @@ public class OrganTests : SceneTest
         Walk(1, () => bear.transform.parent == null);
         Assert.True(Host.RunUntil(() => State == U_STATE.IDLE, 200));
 
-        Tiaoban2Control crumble = Scenes.Crumble(At(0));
+        Vector3 ground = At(0);
+        Tiaoban2Control crumble = Scenes.Crumble(At(0, 2));
         BoxCollider top = crumble.GetComponents<BoxCollider>()[0];
-        Host.RunSeconds(2.1f);
+        bear.transform.position = At(0, 2);
+        Host.RunSeconds(0.9f);
+        Assert.InRange(bear.transform.position.y, ground.y + 1.8f, ground.y + 2.1f);
+        Host.RunSeconds(1.2f);
+        Assert.Equal(ground.y, bear.transform.position.y, 2);
         Assert.Equal(Vector3.zero, crumble.transform.localScale);
         Assert.False(top.enabled);
         Assert.True(crumble.eff.isPlaying && crumble.ani.IsPlaying("psft"));

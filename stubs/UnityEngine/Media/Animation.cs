@@ -123,12 +123,12 @@ namespace UnityEngine
 
         public bool Play() { return clip != null && Play(clip.name); }
 
-        // Unknown names get a placeholder clip. A state that is already playing goes on; the others stop and rewind.
+        // Unknown names get a placeholder clip, even on an inactive object. A state that is already playing goes on; the others stop and rewind.
         public bool Play(string name)
         {
-            if (!isActiveAndEnabled) return false;
             AnimationState s = this[name];
             if (s == null) AddClip(new AnimationClip { name = name }, name);
+            if (!isActiveAndEnabled) return false;
             s = this[name];
             foreach (AnimationState o in states)
                 if (o != s) { o.enabled = false; o.time = 0; }

@@ -82,7 +82,8 @@ namespace UnityEngine
         }
 
         // Moves box b by d one axis at a time, stopping each axis at the first solid collider outside self's tree.
-        // Bit k of blocked is set when axis k was cut short. A solid the box already overlaps does not block it.
+        // Bit k of blocked is set when axis k was cut short. A solid the box already overlaps does not block it, but one
+        // whose upper half holds the box's feet (a platform moved up into it) puts the box back on its top.
         internal static Vector3 Sweep(Bounds b, Vector3 d, Transform self, out int blocked)
         {
             blocked = 0;
@@ -92,10 +93,11 @@ namespace UnityEngine
             for (int k = 0; k < 3; k++)
             {
                 float m = d[k];
-                if (m == 0) continue;
+                if (m == 0 && k != 1) continue;
                 Vector3 lo = b.min, hi = b.max;
                 foreach (Bounds o in solids)
                 {
+                    if (k == 1 && Near(b, o, -Eps, -1) && lo.y >= o.center.y) m = Mathf.Max(m, o.max.y - lo.y);
                     if (!Near(b, o, -Eps, k) || Near(b, o, -Eps, -1)) continue;
                     if (m > 0 && hi[k] <= o.min[k] + Eps) m = Mathf.Min(m, Mathf.Max(0, o.min[k] - hi[k]));
                     else if (m < 0 && lo[k] >= o.max[k] - Eps) m = Mathf.Max(m, Mathf.Min(0, o.max[k] - lo[k]));
