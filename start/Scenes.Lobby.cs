@@ -51,6 +51,7 @@ public static partial class Scenes
         hud.xuanGuanCamera = cm.XuanGuanXiangJi_Script.GetComponent<Camera>();
         maoxian.GetComponent<Button>().onClick.AddListener(cm.CameraMoveToXuanGuan);
         LobbyButton(hud.jubaopen, cm, "CameraMoveToJuBaoPen", true).GetComponent<Button>().onClick.AddListener(hud.openPaomadeng);
+        hud.fanhui = LobbyButton(LobbyUI("fanhui", top), cm.CameraMoveToZhuCheng);
 
         GameObject town = Inactive("ZhuCheng");
         HighLightControl hl = town.AddComponent<HighLightControl>();
@@ -144,6 +145,7 @@ public static partial class Scenes
         LobbyButton(LobbyUI("choujiang", lottery.transform), lottery, "choujiang1", true);
         LobbyFill(lottery).gameObject.SetActive(false);
         LobbyButton(hud.jubaopen, lottery.gameObject, "SetActive", true);
+        LobbyButton(hud.fanhui, lottery.gameObject, "SetActive", false);
         NetWaiting(c);
         GameObject shezhi = LobbyShezhi(hud.parent);
         hud.shezhi = LobbyButton(LobbyUI("shezhi", top), shezhi, "SetActive", true);

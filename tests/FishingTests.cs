@@ -273,9 +273,11 @@ public class FishingTests : SceneTest
         Assert.True(In("Ui_HUD"));
         Scenes.DiaoyuLobby();
         Host.RunSeconds(5);
-        Assert.Equal(2, GameBean.diaoyutanLv);
-        Assert.False(HUDControl.upDiaoyutan);
-        Assert.Null(Find<diaoyutan_panel_Script>());
+        Assert.Equal("6000", Find<diaoyutan_panel_Script>().upPriceText.text);
+        LoadLevel.loadLevel("Ui_HUD");
+        Assert.True(In("Loading") && In("Ui_HUD"));
+        Host.RunSeconds(5);
+        Assert.Equal(1, GameBean.diaoyutanLv);
     }
 
     [Fact]

@@ -393,7 +393,6 @@ public class LobbyTests : SceneTest
     public void TutorialDialogsAndTapsLeadThroughTheTrainingGroundIntoLevelOne()
     {
         HUDControl hud = Boot(true);
-        GameBean.power = 20;
         CGControl cg = CGControl.Instance;
         Tap.Click(cg.NextButton);
         Host.RunSeconds(3.5f);
@@ -431,6 +430,7 @@ public class LobbyTests : SceneTest
         Tap.Click(levelInfo_Script.Instance.yd_next.gameObject);
         Assert.Equal(99, GameBean.ui_yindao);
         Assert.Equal(99, PlayerPrefs.GetInt("ui_yindao"));
+        Assert.Equal(GameBean.powerMax - 6, GameBean.power);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_0", 500));
     }
 
@@ -566,6 +566,7 @@ public class LobbyTests : SceneTest
     public void LevelsStayShutUntilTheirTurnAndAWeakBearIsOfferedHelpFirst()
     {
         HUDControl hud = Boot();
+        GameBean.power = 0;
         Transform row = ButtonContol.Instance.JuQingButton.transform;
         Tap.Click(row.GetChild(1).gameObject);
         Assert.True(Toast("请先通关上一关"));
@@ -597,6 +598,52 @@ public class LobbyTests : SceneTest
     }
 
     [Fact]
+    public void BackFromTheMapAfterALevelAndFromTheLotteryGoesToTheTown()
+    {
+        HUDControl.gameBack = true;
+        HUDControl hud = Boot();
+        Assert.False(HUDControl.gameBack);
+        CameraMotion cm = CameraMotion._instance;
+        InterfaceBear bear = InterfaceBear.instance;
+        Vector3 home = bear.transform.position + new Vector3(2.5f, 0, -4.8f);
+        Host.RunSeconds(1);
+        Tap.Click(hud.fanhui);
+        Assert.Equal(CameraMotion.StateType.TYPE_ZhuCheng, CameraMotion.type);
+        Host.RunSeconds(1.1f);
+        Assert.True(bear.gameObject.activeSelf && !cm.XuanGuanXiangJi_Script.activeSelf);
+        Assert.Equal(home, bear.transform.position);
+        Assert.Equal(Vector3.zero, cm.chooseLevelBear.transform.localPosition);
+        Assert.Equal(40, hud.fanhui.transform.rectTransform().anchoredPosition.y, 3);
+        Tap.Click(hud.jubaopen);
+        Host.RunSeconds(1.1f);
+        Assert.False(bear.gameObject.activeSelf);
+        Tap.Click(hud.fanhui);
+        Host.RunSeconds(1.1f);
+        Assert.Equal(CameraMotion.StateType.TYPE_ZhuCheng, CameraMotion.type);
+        Assert.True(bear.gameObject.activeSelf);
+        Assert.False(cm.turntableBear.gameObject.activeSelf || jubaopen_panel_Script.Instance.gameObject.activeSelf);
+        Assert.Equal(40, hud.fanhui.transform.rectTransform().anchoredPosition.y, 3);
+    }
+
+    [Fact]
+    public void AdventureFromTheTownShowsTheStoryChallengeSwitchAndBackHidesIt()
+    {
+        HUDControl hud = Boot();
+        RectTransform moshi = hud.putong[0].transform.parent.rectTransform();
+        InterfaceBear bear = InterfaceBear.instance;
+        Vector3 home = bear.transform.position + new Vector3(2.5f, 0, -4.8f);
+        Assert.False(moshi.gameObject.activeSelf);
+        Tap.Click(hud.bottomPanel.Find("maoxian").gameObject);
+        Host.RunSeconds(1.1f);
+        Assert.True(moshi.gameObject.activeSelf);
+        Assert.Equal(29, moshi.anchoredPosition.y, 3);
+        Tap.Click(hud.fanhui);
+        Host.RunSeconds(1.5f);
+        Assert.Equal(-70, moshi.anchoredPosition.y, 3);
+        Assert.Equal(home, bear.transform.position);
+    }
+
+    [Fact]
     public void HudButtonsOpenTheirPanelsAndFeedbackAsksTheServerFirst()
     {
         GameServer.Server s = Server();
@@ -616,6 +663,31 @@ public class LobbyTests : SceneTest
         Tap.Click(lobby.Find("fanhui").gameObject);
         Host.Run(1);
         Assert.False(lobby);
+    }
+
+    [Fact]
+    public void RankActivityShowsAPlayerWithNoChallengeScoreUnrankedWithNothingToClaim()
+    {
+        Server();
+        HUDControl hud = Boot();
+        Assert.True(Net(() => ActivityManager.Instance.activity_WZDW != null));
+        Tap.Click(hud.huodong);
+        Host.Run(2);
+        huodong_panel_Script p = hud.parent.GetComponentInChildren<huodong_panel_Script>();
+        Tap.Click(p.biaoqianObj[4]);
+        Assert.True(p.weishangbang.activeSelf);
+        Assert.False(p.wangzheduanweiObj[0].transform.GetChild(4).gameObject.activeSelf || p.wangzheduanweiObj[1].transform.GetChild(4).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void NoticePanelShowsTheServersNotices()
+    {
+        Server().State.notices = new System.Collections.Generic.List<string> { "停服维护~今晚10点", "新活动" };
+        HUDControl hud = Boot();
+        Assert.True(Net(() => GameData.noitce.Count == 2));
+        Tap.Click(hud.topPanel.Find("gonggao").gameObject);
+        Host.Run(1);
+        Assert.True(Toast("停服维护\n今晚10点\n新活动"));
     }
 
     [Fact]

@@ -228,6 +228,19 @@ public class PanelTests : SceneTest
     }
 
     [Fact]
+    public void ShareAfterAChallengeWinWithNoNetworkShowsTheOfflineMarks()
+    {
+        EnterLevel(3, 1);
+        Scenes.InLevelPanels();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Open<GameHUDControl>().openWin();
+        Host.RunSeconds(2);
+        Open<WinScript>().fenxiang();
+        Host.Run(2);
+        Assert.All(Open<fenxiangScript>().weilianwang, w => Assert.True(w.activeSelf));
+    }
+
+    [Fact]
     public void TheBearRecommendedAfterALossIsForSaleAndClosesInTheLevel()
     {
         GameHUDControl h = Level();

@@ -318,7 +318,6 @@ public class ServerTests : SceneTest
     [Fact]
     public void ChallengeWinUploadsTheScoreAndShowsRankRewardAndTheNextToBeat()
     {
-        GameBean.wangzheduanweiRank = -1;
         Lobby();
         int diamond = GameBean.diamond;
         WinScript win = Win(100, 20, 25);

@@ -139,6 +139,7 @@ public class HUDControl : MonoBehaviour {
         setStage(0);
         if (isOpenDiaoyu) {
             isOpenDiaoyu = false;
+            upDiaoyutan = false;
             diaoyutanScript.Instance.click();
         } else if (upDiaoyutan) {
             upDiaoyutan = false;
@@ -179,6 +180,7 @@ public class HUDControl : MonoBehaviour {
             } else if (GameBean.ui_yindao == 600 && topPanel.gameObject.activeSelf) {
                 openYindao(600);
             }else if (gameBack) {
+                gameBack = false;
                 CameraMotion._instance.GoToXuanGuan();
                 juesejiesuo.SetActive(false);
                 wuqijiesuo.SetActive(false);

@@ -59,6 +59,7 @@ public class CameraMotion : MonoBehaviour
         XuanGuanXiangJi_Script.SetActive(true);
         interfaceBear.Exit();
         chooseLevelBear.Entry();
+        HUDControl.Instance.StartCoroutine("setTiaozhanButtonY");
         //引导 点了冒险 关掉高亮 摄像机到了选关再指向关卡
         if (GameBean.ui_yindao == 5 || GameBean.ui_yindao == 106)
         {
@@ -77,6 +78,32 @@ public class CameraMotion : MonoBehaviour
         {
             interfaceBear.PlayChuping();
         }
+    }
+
+    //从选关或聚宝盆回到主城
+    public void CameraMoveToZhuCheng()
+    {
+        if (type == StateType.TYPE_XuanGuan)
+        {
+            XuanGuanXiangJi_Script.SetActive(false);
+            chooseLevelBear.Exit();
+        }
+        else
+        {
+            turntableBear.PlayChuping();
+        }
+        type = StateType.TYPE_ZhuCheng;
+        theAnimator.SetTrigger("ToZhuCheng");
+        if (interfaceBear.gameObject.activeSelf)
+        {
+            interfaceBear.Entry();
+        }
+        else
+        {
+            interfaceBear.gameObject.SetActive(true);
+            interfaceBear.SetPosition();
+        }
+        HUDControl.Instance.setStage(0);
     }
 
     public void SwitchSkin(int bearId)

@@ -28,7 +28,7 @@ public class fenxiangScript : MonoBehaviour {
 			_instance = this;
 		}
 	
-		void Start () {
+		void OnEnable () {
 			for(int i=0;i<weilianwang.Length;i++){
 				weilianwang[i].SetActive(false);
 			}

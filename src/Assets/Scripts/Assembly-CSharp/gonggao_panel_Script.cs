@@ -1,10 +1,13 @@
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
 
 public class gonggao_panel_Script : MonoBehaviour {
+	public Text info;
 	
 	void Start () {
+		info.text = string.Join("\n", GameData.noitce.ToArray());
 
 	}
 	

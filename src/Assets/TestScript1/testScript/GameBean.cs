@@ -66,7 +66,7 @@ public class GameBean : MonoBehaviour
 
     public static int yaoqingmaTijiao = 0;
 
-    public static int wangzheduanweiRank = 0;
+    public static int wangzheduanweiRank = -1;
 
     public static int ui_yindao = 0;
     public static int ui_yindaoDiaoyu = 0;

@@ -26,6 +26,10 @@ public static class SaveData
         {
             RawData.jsonDataToGameData(JsonMapper.ToObject(user));
         }
+        else
+        {
+            GameBean.power = GameBean.powerMax;
+        }
         for (int i = 0; i < GameBean.heroShiyongTime.Length; i++)
         {
             if (GameBean.heroShiyongTime[i] == null)

@@ -336,7 +336,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 		if (boo) {
 						Music.Instance ().playSound ("sg_click");
 		}
-		HUDControl.isOpenDiaoyu = !HUDControl.upDiaoyutan;
+		HUDControl.isOpenDiaoyu = true;
 		//退出钓鱼潭
 		LoadLevel.loadLevel ("Ui_HUD");
 	}
