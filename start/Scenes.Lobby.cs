@@ -50,6 +50,7 @@ public static partial class Scenes
         cm.XuanGuanXiangJi_Script = LobbyChild("XuanGuanCamera", cam.transform, typeof(Camera), typeof(CameraInertiaMove), typeof(XuanGuanCamera), typeof(PhysicsRaycaster));
         hud.xuanGuanCamera = cm.XuanGuanXiangJi_Script.GetComponent<Camera>();
         maoxian.GetComponent<Button>().onClick.AddListener(cm.CameraMoveToXuanGuan);
+        LobbyButton(maoxian, hud, "setStage", 1);
         LobbyButton(hud.jubaopen, cm, "CameraMoveToJuBaoPen", true).GetComponent<Button>().onClick.AddListener(hud.openPaomadeng);
         hud.fanhui = LobbyButton(LobbyUI("fanhui", top), cm.CameraMoveToZhuCheng);
 

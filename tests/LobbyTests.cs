@@ -643,6 +643,7 @@ public class LobbyTests : SceneTest
         Host.RunSeconds(1.1f);
         Assert.True(moshi.gameObject.activeSelf);
         Assert.Equal(29, moshi.anchoredPosition.y, 3);
+        Assert.Equal(-22, hud.fanhui.transform.rectTransform().anchoredPosition.y, 3);
         Tap.Click(hud.fanhui);
         Host.RunSeconds(1.5f);
         Assert.Equal(-70, moshi.anchoredPosition.y, 3);

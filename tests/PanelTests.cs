@@ -248,11 +248,10 @@ public class PanelTests : SceneTest
     public void ShareAfterAChallengeWinWithNoNetworkShowsTheOfflineMarks()
     {
         EnterLevel(3, 1);
-        Scenes.InLevelPanels();
         Application.internetReachability = NetworkReachability.NotReachable;
         Open<GameHUDControl>().openWin();
         Host.RunSeconds(2);
-        Open<WinScript>().fenxiang();
+        Tap.Click(Btn("fenxiang"));
         Host.Run(2);
         Assert.All(Open<fenxiangScript>().weilianwang, w => Assert.True(w.activeSelf));
     }
