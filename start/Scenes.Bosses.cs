@@ -24,6 +24,17 @@ public static partial class Scenes
         return Sub("Canvas", root, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>();
     }
 
+    /// <summary>The boss a boss level's scene holds: the snowman in level 23, the bear starting on its ice floor; the UFO in level 35.</summary>
+    static void LevelBoss(string scene)
+    {
+        if (scene == "Level0_23")
+        {
+            Boss02(new Vector3(6, 44.3f, 0));
+            StageManager.Instance.battleBear.transform.position = new Vector3(0, 44.4f, 0);
+        }
+        else if (scene == "Level0_35") Boss03(new Vector3(3, 6, 0), new Vector3(1.2f, 1.6f, 0));
+    }
+
     /// <summary>Boss 1: the Animator boss that sleeps in its pose until first hit.</summary>
     public static Boss01 Boss01(Vector3 pos)
     {

@@ -16,7 +16,7 @@ public static partial class Scenes
             if (scene.name == LoadLevel.SceneName.GameStart.ToString()) Resident(startScene);
             else if (scene.name == LoadLevel.SceneName.Loading.ToString()) Loading();
             else if (scene.name == LoadLevel.SceneName.Ui_HUD.ToString()) Lobby();
-            else if (scene.name.StartsWith("Level0_")) Level();
+            else if (scene.name.StartsWith("Level0_")) { Level(); LevelBoss(scene.name); }
             else if (scene.name == LoadLevel.SceneName.DiaoyuHUD.ToString()) DiaoyuHUD();
         };
     }

@@ -8,10 +8,10 @@ public class BossTests : SceneTest
     GameHUDControl hud;
     int max;
     int Hp => hud.getHeroHp();
-    // Enters level 3 as the lobby does; the bear stands at x 0 facing right.
-    void Enter(int levelType = 0, int hpLv = 0)
+    // Enters level guan as the lobby does; the bear stands at x 0 facing right.
+    void Enter(int levelType = 0, int hpLv = 0, int guan = 3)
     {
-        EnterLevel(3, levelType, 0, hpLv);
+        EnterLevel(guan, levelType, 0, hpLv);
         hud = GameHUDControl.Instance;
         max = Hp;
     }
@@ -22,14 +22,6 @@ public class BossTests : SceneTest
         Input.SetAxis("Horizontal", 0);
         InputManager.isUIJumpButtonDown = InputManager.lastTimeJumpButtonDown = InputManager.isUIAttackButtonDown = false;
         base.Dispose();
-    }
-
-    // The level's story, as downloaded beside the game, that wakes its boss.
-    static void BossUp()
-    {
-        System.IO.File.WriteAllText(FrameworkInit.downPath + "s_bossup.txt", "start:\notheraction:bossup\nend:");
-        StoryManager.instance.startStory("s_bossup", true);
-        Host.Run(3);
     }
 
     Animator anim;
@@ -68,21 +60,29 @@ public class BossTests : SceneTest
         Swing();
         Assert.True(In("Death"));
         Assert.Equal(0, hud.bossHpTiao.fillAmount);
+        int gold = GameBean.gold;
+        Swing();
+        Swing();
         Assert.True(Till(() => GameObject.Find("gem01(Clone)") != null, 3));
-        Assert.NotNull(Object.FindObjectOfType<WinScript>());
+        OneWin(gold);
     }
 
+    // The level ends with one win panel, and pays its reward once.
+    static void OneWin(int gold)
+    {
+        Host.RunSeconds(4);
+        WinScript win = Assert.Single(Object.FindObjectsOfType<WinScript>());
+        Assert.Equal(gold + int.Parse(win.goldNum.text), GameBean.gold);
+    }
+
+    // Level 23's own story wakes the snowman; its death plays s_23_1, whose win is the level's one.
     [Fact]
     public void SnowmanWakesThrowsItsHeadThatTheBearHitsAndItsDeathWinsTheLevel()
     {
-        Enter(1);
+        Enter(0, 0, 23);
         Random.InitState(5);
-        BattlePlayer bear = StageManager.Instance.GetPlayer();
-        Boss02 b = Scenes.Boss02(new Vector3(6, 44.3f, 0));
-        bear.transform.position = new Vector3(0, 44.4f, 0);
-        Host.RunSeconds(1);
-        Assert.False(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
-        BossUp();
+        Boss02 b = Object.FindObjectOfType<Boss02>();
+        int gold = GameBean.gold;
         Assert.True(b.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
         Host.RunSeconds(5.1f);
         Assert.True(hud.bossHpBg.gameObject.activeSelf);
@@ -90,24 +90,25 @@ public class BossTests : SceneTest
         Assert.True(Till(() => Hp < max, 20));
         GameBean.heroAttLv[0] = 3;
         Swing();
-        Assert.InRange(hud.bossHpTiao.fillAmount, 0.95f, 0.96f);
+        Assert.InRange(hud.bossHpTiao.fillAmount, 0.93f, 0.94f);
         GameBean.heroAttLv[0] = 100;
         Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() != null, 60));
         Swing();
         Assert.Equal(Boss02.StateType.Die, b.CurrentState);
         Assert.True(Till(() => b == null, 5));
-        Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
+        Assert.Equal("s_23_1", StoryManager.instance.getRunStoryName());
+        for (int i = 0; i < 20 && StoryManager.isPlayStory; i++) { Touch(); Host.RunSeconds(0.5f); }
+        OneWin(gold);
     }
 
     [Fact]
     public void UfoComesDownItsAliensBombTheBearAndAStruckAlienBombKillsIt()
     {
-        Enter();
+        Enter(0, 0, 35);
         Random.InitState(2);
-        Boss03 b = Scenes.Boss03(new Vector3(3, 6, 0), new Vector3(1.2f, 1.6f, 0));
-        Host.RunSeconds(1);
+        Boss03 b = Object.FindObjectOfType<Boss03>();
+        int gold = GameBean.gold;
         Assert.Equal(13, b.transform.position.y, 1);
-        BossUp();
         Host.RunSeconds(5);
         Assert.Equal(6, b.transform.position.y, 1);
         Assert.True(hud.bossHpBg.gameObject.activeSelf);
@@ -119,7 +120,7 @@ public class BossTests : SceneTest
         Assert.True(Till(() => b.CurrentState == Boss03.StateType.Die, 5));
         Assert.Equal(0, hud.bossHpTiao.fillAmount);
         Assert.True(Till(() => b == null, 5));
-        Assert.True(Till(() => Object.FindObjectOfType<WinScript>() != null, 3));
+        OneWin(gold);
     }
 
     // The old boss BH 2.5 ahead of a bear of 200 HP.

@@ -32,10 +32,20 @@ public abstract class SceneTest : IDisposable
     /// <summary>Runs frames until c holds, for at most the given seconds of game time.</summary>
     protected static bool Till(Func<bool> c, float seconds = 10) { return Host.RunUntil(c, (int)(seconds / Host.FrameTime)); }
 
+    /// <summary>A finger taps the screen once.</summary>
+    protected static void Touch()
+    {
+        Input.SetMouseButton(0, true);
+        Host.Run(1);
+        Input.SetMouseButton(0, false);
+        Host.Run(1);
+    }
+
     /// <summary>Boots as the first scene does (the joystick on, as a new process has it), then enters level guan through the
     /// loading scene as the lobby does, with the profile's chests, the four weapons and the tutorials done; the bear stands at
-    /// x 0 facing right. hpLv, when given, is the bear's HP level.</summary>
-    protected static void EnterLevel(int guan = 3, int levelType = 0, int bearID = 0, int hpLv = 0)
+    /// x 0 facing right. hpLv, when given, is the bear's HP level; loaded, when given, runs as the level's scene has loaded,
+    /// before its first frame (a story downloaded for the level, say).</summary>
+    protected static void EnterLevel(int guan = 3, int levelType = 0, int bearID = 0, int hpLv = 0, Action loaded = null)
     {
         InputManager.joystickPlay();
         Scenes.Hook(LoadLevel.SceneName.Ui_HUD);
@@ -51,6 +61,7 @@ public abstract class SceneTest : IDisposable
         GameRunSetting.setBearID(bearID, false);
         LoadLevel.LoadScene("Level0_" + guan);
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_" + guan, 500));
+        loaded?.Invoke();
         Host.Run(5);
     }
 

@@ -11,9 +11,9 @@ public class StoryTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    void Enter(int guan)
+    void Enter(int guan, System.Action loaded = null)
     {
-        EnterLevel(guan);
+        EnterLevel(guan, 0, 0, 0, loaded);
         Scenes.InLevelPanels();
         hud = Object.FindObjectOfType<GameHUDControl>();
         bear = StageManager.Instance.GetPlayer();
@@ -31,15 +31,6 @@ public class StoryTests : SceneTest
     U_STATE State => bear.GetCurrentSkin().FSM.CurrentStateName;
 
     static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
-    // A finger taps the screen once.
-    static void Touch()
-    {
-        Input.SetMouseButton(0, true);
-        Host.Run(1);
-        Input.SetMouseButton(0, false);
-        Host.Run(1);
-    }
 
     // The tutorial mushroom of level 0, stomped dead, starts it; the bubble waits for the player's taps, the lesson for the attack button.
     [Fact]
@@ -87,7 +78,8 @@ public class StoryTests : SceneTest
         Assert.Equal(1, InputManager.GetAxis("Horizontal"));
     }
 
-    // Boss02 starts it once the boss of level 23 is down: a bubble over the bear, the black-screen caption, then the win panel.
+    // Boss02 starts it once the boss of level 23 is down: a bubble over the bear, the black-screen caption, then the win panel;
+    // the story ends there and the next level plays.
     [Fact]
     public void BubbleAndCaptionTypeOutSkipOnATapAndAdvanceOnTheNext()
     {
@@ -120,6 +112,40 @@ public class StoryTests : SceneTest
         Host.RunSeconds(0.6f);
         Assert.False(cap);
         Assert.NotNull(Find<WinScript>());
+        Assert.False(StoryManager.isPlayStory);
+        Tap.Click(Find<WinScript>().transform.Find("tuichu").gameObject);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        GameBean.guanID = 24;
+        LoadLevel.LoadScene("Level0_24");
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_24", 500));
+        Host.Run(5);
+        Input.SetAxis("Horizontal", 1);
+        Host.RunSeconds(0.5f);
+        Input.SetAxis("Horizontal", 0);
+        Assert.True(StageManager.Instance.GetPlayer().transform.position.x > 1);
+    }
+
+    // A level's own story (s_<guan>_0), downloaded beside the game, plays as the level loads.
+    [Fact]
+    public void ALevelsOwnStoryPlaysAsTheLevelLoads()
+    {
+        Enter(3, () => File.WriteAllText(FrameworkInit.downPath + "s_3_0.txt", "start:\ntips:蘑菇谷\nend:"));
+        Assert.Equal("s_3_0", StoryManager.instance.getRunStoryName());
+        Assert.Contains(Object.FindObjectsOfType<Text>(), x => x.text == "蘑菇谷");
+    }
+
+    // The story camera turns to its actor, and the play framing comes back when the story ends.
+    [Fact]
+    public void TheStoryCameraGivesBackThePlayFraming()
+    {
+        Enter(3, () => File.WriteAllText(FrameworkInit.downPath + "s_3_0.txt", "start:\ncameratoobj:BattleBear,0,2,1,-6,10,30,0,0.5\nend:"));
+        Transform cam = CameraControl.Instance.transform;
+        Host.RunSeconds(0.3f);
+        Assert.Equal(bear.transform.position + new Vector3(2, 1, -6), cam.position);
+        Assert.True(Host.RunUntil(() => !StoryManager.isPlayStory, 100));
+        Host.Run(1);
+        Assert.Equal(bear.transform.position + new Vector3(0, 3, -15), cam.position);
+        Assert.Equal(Vector3.zero, cam.eulerAngles);
     }
 
     // The F4 debug story: an alien is made, talks, is hit, moves and is removed while the hero runs, attacks and jumps.

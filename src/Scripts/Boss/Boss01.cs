@@ -223,7 +223,7 @@ public class Boss01 : BossBase
             bossSleep = false;
             GameHUDControl.Instance.openBossHp(0);
         }
-        else
+        else if (hp > 0)
         {
             Debug.Log("收到攻击");
             hp -= hurt;

@@ -13,10 +13,15 @@ public class CameraControl : MonoBehaviour
     public Transform target;
     public GameObject lookObj;
     public Vector3 offset = new Vector3(0, 3, -15);
+    //游戏中的镜头 剧情镜头结束后回到它
+    private Vector3 playOffset;
+    private Quaternion playRotation;
 
     void Awake()
     {
         Instance = this;
+        playOffset = offset;
+        playRotation = transform.rotation;
     }
 
     void Start()
@@ -41,6 +46,11 @@ public class CameraControl : MonoBehaviour
     public void setCameraType(CameraLookType type, Transform target, GameObject look)
     {
         cameraType = type;
+        if (type == CameraLookType.Type_Normal)
+        {
+            offset = playOffset;
+            transform.rotation = playRotation;
+        }
         if (target != null)
         {
             this.target = target;

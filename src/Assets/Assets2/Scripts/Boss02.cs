@@ -174,7 +174,7 @@ public class Boss02 : BossBase
     IEnumerator DefeatBoss()
     {
         yield return new WaitForSeconds(3.5f);
-        StageManager.Instance.GetPlayer().OnBossEnd();
+        if (GameBean.levelType != 0) StageManager.Instance.GetPlayer().OnBossEnd();
         yield return new WaitForSeconds(0.1f);
         Destroy(gameObject);
 

@@ -159,7 +159,7 @@ public class Boss03 : BossBase
 
         GameHUDControl.Instance.setBossHp((float)hp / (float)hpMax);
 
-        if (hp <= 0)
+        if (hp <= 0 && state != StateType.Die)
         {
             hp = 0;
             state = StateType.Die;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.IO;
 
 /// <summary>
 /// 剧情管理 读取剧情文件 逐行分发给StoryRunScript执行
@@ -19,6 +20,16 @@ public class StoryManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+    }
+
+    //进关卡 有本关的开场剧情就播放 (先找下载的 再找包里的)
+    void Start()
+    {
+        string name = GameRunSetting.getStoryName();
+        if (File.Exists(FrameworkInit.downPath + name + ".txt") || Resources.Load("Data/" + name, typeof(TextAsset)) != null)
+        {
+            startStory(name, true);
+        }
     }
 
     public void startStory(string name, bool isPlay)

@@ -502,7 +502,6 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
         yield return new WaitForEndOfFrame();
         GameHUDControl.Instance.openWin();
         isFinish = true;
-		des();
     }
     private IEnumerator s_cameramoveto()
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 胜利 站住摆胜利动作
+/// 胜利 站住摆胜利动作 然后过关
 /// </summary>
 public class StateSL : StateJiguan {
     public StateSL (UnitFSM fsm)
@@ -11,5 +11,6 @@ public class StateSL : StateJiguan {
         base.EnterState (go);
         battlePlayer.moveDirection = Vector3.zero;
         battlePlayer.SetPlayerAnimation (ActionState.Win);
+        battlePlayer.OnBossEnd ();
     }
 }
