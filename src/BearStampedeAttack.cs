@@ -35,5 +35,9 @@ public class BearStampedeAttack : MonoBehaviour
             }
 
         }
+        else if (other.tag == MyData.Tag.PlayerAttack.ToString())
+        {
+            GetComponentInParent<EnemyBase>().UnAttack(StageManager.Instance.GetPlayer().getAtk());
+        }
     }
 }

@@ -10,9 +10,9 @@ public class EnemyTests : SceneTest
     GameHUDControl hud;
     BattlePlayer bear;
 
-    void Enter(int guan = 3, int bearID = 0)
+    void Enter(int guan = 3, int bearID = 0, int levelType = 0)
     {
-        EnterLevel(guan, 0, bearID);
+        EnterLevel(guan, levelType, bearID);
         hud = GameHUDControl.Instance;
         bear = StageManager.Instance.GetPlayer();
         max = Hp;
@@ -279,6 +279,34 @@ public class EnemyTests : SceneTest
         Assert.True(m);
         Host.RunSeconds(0.55f);
         Assert.False(m);
+    }
+
+    [Fact]
+    public void AKillInChallengeModeCountsOnTheChallengeHud()
+    {
+        Enter(3, 0, 1);
+        GameBean.heroAttLv[0] = 10;
+        Enemy_Mogu m = Scenes.Mogu(new Vector3(2.5f, 0, 0));
+        Host.Run(2);
+        JumpOnto(2.4f);
+        Assert.True(Till(() => m.hp <= 0));
+        Assert.Equal(ActionStateEnemy.die01, m.state);
+        Assert.Equal("<color=#f01515ff>1</color>/16", hud.shaguai.text);
+    }
+
+    [Fact]
+    public void ABatBlowInReachHurtsEachEnemyWithThePlayersAttack()
+    {
+        Enter();
+        Enemy_Rabbit r = Scenes.Rabbit(new Vector3(1.2f, 0, 0.3f));
+        Enemy_Pig p = Scenes.Pig(new Vector3(1.2f, 0, -0.3f));
+        Host.Run(2);
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Tap.Up(hud.att.gameObject);
+        Assert.True(Till(() => bear.GetCurrentSkin().FSM.CurrentStateName == U_STATE.IDLE, 2));
+        Assert.Equal(r.hpMax - bear.getAtk(), r.hp);
+        Assert.Equal(p.hpMax - bear.getAtk(), p.hp);
     }
 
     [Fact]

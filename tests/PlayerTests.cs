@@ -379,12 +379,15 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void PausePanelStopsTheBattleTogglesSoundAndResumes()
+    public void PausePanelStopsTheBattleAndTheBearTogglesSoundAndResumes()
     {
         Enter();
         PauseScript ps = Open<PauseScript>(hud.topPanel.transform.Find("pause").gameObject);
         Assert.Equal(1, hud.pause);
         Assert.Equal(BattleState.None, BattleManage.Instant.battleData.battleState);
+        Input.SetAxis("Horizontal", 1);
+        Host.RunSeconds(1);
+        Assert.Equal(0, bear.transform.position.x, 2);
         Assert.Equal("6", ps.powerNum.text);
         Tap.Click(ps.yinxiao[0]);
         Assert.Equal(0, GameBean.yinxiao);
@@ -394,6 +397,7 @@ public class PlayerTests : SceneTest
         Assert.False(ps);
         Assert.Equal(0, hud.pause);
         Assert.Equal(BattleState.Battle, BattleManage.Instant.battleData.battleState);
+        Assert.True(bear.transform.position.x > 2);
     }
 
     [Fact]

@@ -48,7 +48,7 @@ public class BearSkin : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!battlePlayer.isDead())
+        if (!battlePlayer.isDead() && BattleManage.Instant.battleData.battleState == BattleState.Battle)
         {
             FSM.Update();
         }

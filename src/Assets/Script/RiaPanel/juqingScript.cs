@@ -7,8 +7,8 @@ public class juqingScript : MonoBehaviour {
     private static juqingScript _instance;
     public Text enemyText;
     public Text goldText;
-	private int[] gold;
-	private int[] enemy ;
+	private int[] gold = new int[3];
+	private int[] enemy = new int[3];
     public static juqingScript Instance
     {
         get
