@@ -125,6 +125,7 @@ public static partial class Scenes
             UI("lockText", p.yuObj[i].transform);
         }
         p.yuerNum = UI<Text>("yuerNum", p.bottom);
+        Btn("goumai", p.bottom, p.openBuyYuer);
         p.qudiaoyu = Btn("qudiaoyu", p.bottom, p.next).transform;
         p.diaoyuHongdian = UI("diaoyuHongdian", p.qudiaoyu);
         p.shop = Btn("shop", p.bottom, p.openDiaoyutanShop).transform;

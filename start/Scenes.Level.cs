@@ -255,6 +255,12 @@ public static partial class Scenes
         hud.shoushangObj = UI<Image>("shoushang", c);
         Btn("pause", hud.topPanel.transform, hud.openPause);
         hud.winPanel = WinPanel();
+        GameLowerSetting low = UI<GameLowerSetting>("GameLowerSetting", c);
+        Transform prompt = UI("pannel", low.transform).transform;
+        UI("setPannel", low.transform);
+        low.timeUI = UI<Text>("time", prompt);
+        Btn("queding", prompt, low.Confirm);
+        Btn("quxiao", prompt, low.Cancel);
         netWaitingScript wait = UI<netWaitingScript>("netWaiting", c);
         wait.obj = UI("obj", wait.transform);
         wait.dengdai = UI("dengdai", wait.obj.transform);

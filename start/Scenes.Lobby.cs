@@ -28,9 +28,13 @@ public static partial class Scenes
         foreach (GameObject g in new[] { hud.putong[0], hud.putong[1], hud.tiaozhan[0], hud.tiaozhan[1] }) LobbyButton(g, hud.guanqiaqiehuan);
         hud.zongnengli = LobbyButton(LobbyUI("zongnengli", top), hud, "openZongnengli", true);
         LobbyUI("Text", hud.zongnengli.transform, typeof(Text));
-        hud.juesejiesuo = LobbyBadge("juesejiesuo", top);
+        hud.juesejiesuo = LobbyButton(LobbyBadge("juesejiesuo", top), hud, "openJuesejiesuo", 0);
         hud.wuqijiesuo = LobbyButton(LobbyBadge("wuqijiesuo", top), hud, "openWuqijiesuo", true);
-        hud.choujiangjuanNum = LobbyUI("Text", LobbyUI("choujiangjuan", top).transform, typeof(Text)).GetComponent<Text>();
+        hud.choujiangjuanNum = LobbyUI("Text", LobbyButton(LobbyUI("choujiangjuan", top), hud, "openBuyChoujiangjuan", true).transform, typeof(Text)).GetComponent<Text>();
+        hud.xianshi = LobbyButton(LobbyUI("xianshi", top), hud, "openXianshi", true);
+        hud.xianshiTime = LobbyUI("time", hud.xianshi.transform, typeof(Text)).GetComponent<Text>();
+        hud.shouchong = LobbyButton(LobbyUI("shouchong", top), hud, "openShouchong", true);
+        hud.shouchongHongdian = LobbyUI("hongdian", hud.shouchong.transform);
         hud.jubaopen = LobbyButton(LobbyUI("jubaopen", top, typeof(Image)), hud, "setStage", 2);
         foreach (string p in new[] { "renwu", "chengjiu", "huodong", "fankui", "gonggao" })
         {
@@ -95,6 +99,8 @@ public static partial class Scenes
         for (int i = 0; i < 6; i++) LobbyChild(i == 0 ? "jiangchi" : "num" + i, price.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().size = new Vector2(0.2f, 0.3f);
         price.NumSpritesObject = LobbySprites("shuzi", 10);
         cm.interfaceBear = LobbyFill(LobbyBear<InterfaceBear>("InterfaceBear", town.transform));
+        foreach (string part in new[] { "Head", "Tripe", "LeftLeg", "RightLeg" })
+            LobbyClick(LobbyChild(part, cm.interfaceBear.transform, typeof(BoxCollider)), (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), cm.interfaceBear, "ClickBear" + part));
         cm.turntableBear = LobbyFill(LobbyBear<TurntableBear>("TurntableBear", pen.transform));
 
         GameObject map = Inactive("XuanGuan");
@@ -150,8 +156,7 @@ public static partial class Scenes
         LobbyButton(hud.jubaopen, lottery.gameObject, "SetActive", true);
         LobbyButton(hud.fanhui, lottery.gameObject, "SetActive", false);
         NetWaiting(c);
-        GameObject shezhi = LobbyShezhi(hud.parent);
-        hud.shezhi = LobbyButton(LobbyUI("shezhi", top), shezhi, "SetActive", true);
+        hud.shezhi = LobbyButton(LobbyUI("shezhi", top), () => GameData.openHUD("Prefabs/UI/Lobby/shezhi/shezhi_panel", hud.parent));
 
         GameObject cgRoot = Inactive("CG", null, typeof(RectTransform));
         CGControl cg = cgRoot.AddComponent<CGControl>();
@@ -193,12 +198,10 @@ public static partial class Scenes
         return arrow;
     }
 
-    /// <summary>The settings panel the settings button shows: mail, code, sound, help and about tabs.</summary>
-    static GameObject LobbyShezhi(Transform parent)
+    /// <summary>The settings panel prefab the settings button opens: mail, code, sound, help and about tabs.</summary>
+    static void LobbyShezhi()
     {
-        shezhi_panel_Script s = LobbyPanel<shezhi_panel_Script>(null);
-        s.transform.SetParent(parent, false);
-        s.name = "shezhi_panel";
+        shezhi_panel_Script s = LobbyPanel<shezhi_panel_Script>("Prefabs/UI/Lobby/shezhi/shezhi_panel");
         Transform t = s.transform;
         s.top = new GameObject[5];
         for (int i = 0; i < 5; i++) s.top[i] = LobbyUI("xuanzhong", LobbyButton(LobbyUI("top" + i, t), s, "setTop", i).transform);
@@ -230,13 +233,13 @@ public static partial class Scenes
         LobbyButton(LobbyUI("close", t), s, "close", true);
         s.mailIcon = LobbySprites("mail", 2);
         LobbyFill(s);
-        return s.gameObject;
     }
 
     /// <summary>The panel prefabs the lobby opens, each as the project's assets hold it.</summary>
     static void LobbyPrefabs()
     {
         Prefab<downLoadScript>("Prefabs/UI/Public/downLoadPanel", null);
+        LobbyShezhi();
         levelInfo_Script li = LobbyPanel<levelInfo_Script>("Prefabs/UI/Map/levelInfo_panel");
         li.putong = LobbyUI("putong", li.transform);
         li.tiaozhan = LobbyUI("tiaozhan", li.transform).transform;
@@ -249,6 +252,7 @@ public static partial class Scenes
         li.yd_next = LobbyButton(LobbyUI("kaishi", li.putong.transform), li.next).transform;
         LobbyButton(LobbyUI("kaishi", li.tiaozhan), li.next);
         LobbyButton(LobbyUI("paihangbang", li.tiaozhan), li.openRank);
+        LobbyButton(LobbyUI("fanhui", li.paihang), li.closeRank);
         LobbyButton(LobbyUI("guanbi", li.transform), li, "close", true);
         LobbyFill(li, 4);
         LobbyFill(LobbyPanel<levelRank_obj_Script>("Prefabs/UI/Map/levelRank_obj"));

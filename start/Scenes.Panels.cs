@@ -245,6 +245,8 @@ public static partial class Scenes
             p.rmb29 = Ui("rmb29", bg, typeof(Image));
             Wired(p.rmb15, p, "buy");
             Wired(p.rmb29, p, "buy");
+            Wired(p.chakanxiangqing = Ui("chakanxiangqing", bg), p, "xiangqing", true);
+            Wired(p.shiyongtuijian = Ui("shiyongtuijian", bg), p, "shiyong", true);
             Wired(Ui("close", bg), p, "close", true);
         });
     }

@@ -150,6 +150,8 @@ public class FishingTests : SceneTest
         Assert.Equal(-229, p.shengjiPanel.rectTransform().anchoredPosition.y, 1);
         Assert.Equal(new Vector2(200, 83), p.shengjiPanel.parent.GetChild(2).rectTransform().anchoredPosition);
         Assert.False(HUDControl.Instance.closeButton.activeSelf);
+        Tap.Click(p.bottom.Find("goumai").gameObject);
+        Assert.True(HUDControl.Instance.parent1.GetComponentInChildren<LibaoScript>().libao[2].activeSelf);
 
         Tap.Click(p.top.Find("close").gameObject);
         Host.RunSeconds(1);

@@ -442,6 +442,67 @@ public class LobbyTests : SceneTest
         Assert.Equal("解锁<color=#00f1fa>警官熊</color>", hud.parent.GetComponentInChildren<juesetuijian_panel_Script>().tuijianInfo2.text);
         Host.RunSeconds(1.5f);
         Assert.True(InterfaceBear.instance.gameObject.activeSelf);
+        int id = Array.IndexOf(hud.juesejiesuoSprite, hud.juesejiesuo.transform.GetChild(1).GetComponent<Image>().sprite);
+        Assert.True(hud.juesejiesuo.activeSelf);
+        Tap.Click(hud.juesejiesuo);
+        juesetuijian_panel_Script tuijian = hud.parent.GetComponentsInChildren<juesetuijian_panel_Script>().Last();
+        Assert.Equal(GameData.hero[id].info, tuijian.tuijianInfo2.text);
+        Tap.Click(tuijian.chakanxiangqing);
+        Host.RunSeconds(2);
+        Assert.Equal(id, shengji_panel_Script.Instance.id);
+    }
+
+    [Fact]
+    public void ATrialCountOffersTheTrialBearAndTheLevelStartsWithIt()
+    {
+        HUDControl hud = Boot();
+        GameBean.heroShiyongNum[5] = 1;
+        Tap.Click(hud.bottomPanel.Find("maoxian").gameObject);
+        Host.RunSeconds(2.5f);
+        Tap.Click(ButtonContol.Instance.JuQingButton.transform.GetChild(0).gameObject);
+        Tap.Click(levelInfo_Script.Instance.yd_next.gameObject);
+        juesetuijian_panel_Script tuijian = hud.parent.GetComponentInChildren<juesetuijian_panel_Script>();
+        Assert.True(tuijian.shiyongtuijian.activeSelf);
+        Tap.Click(tuijian.shiyongtuijian);
+        Assert.Equal(5, GameBean.bearCurrentIndexShiyong);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level0_0", 500));
+        Host.Run(5);
+        Assert.Equal(5, GameRunSetting.getBearID());
+    }
+
+    [Fact]
+    public void TheTopBarsPacksOpenUnpaidAndTheTicketCounterOpensTheShopAtTickets()
+    {
+        HUDControl hud = Boot();
+        GameBean.xianshilibaoTime = DateTime.Now.AddHours(2).ToString();
+        Host.Run(1);
+        Assert.StartsWith("01:59:", hud.xianshiTime.text);
+        Tap.Click(hud.xianshi);
+        LibaoScript pack = hud.parent1.GetComponentInChildren<LibaoScript>();
+        Assert.True(pack.libao[0].activeSelf);
+        Tap.Click(pack.goumai);
+        Assert.True(Toast("支付失败"));
+        Assert.NotEmpty(GameBean.xianshilibaoTime);
+        Tap.Click(hud.shouchong);
+        Assert.Contains(hud.parent1.GetComponentsInChildren<LibaoScript>(), l => l.libao[1].activeSelf && l.goumai.activeSelf);
+        Tap.Click(hud.choujiangjuanNum.transform.parent.gameObject);
+        Assert.True(hud.parent1.GetComponentInChildren<Shop>().biaoqian[4].activeSelf);
+    }
+
+    [Fact]
+    public void TappingTheLobbyBearsHeadBellyAndLegsPlaysTheirClipAndSound()
+    {
+        Boot();
+        GameData.setYinxiao(true);
+        InterfaceBear bear = InterfaceBear.instance;
+        Music music = Music.Instance();
+        foreach ((string part, string clip, AudioClip sound) in new[] { ("Head", "tou", music.sg_bear1), ("Tripe", "duzi", music.sg_bear2), ("LeftLeg", "youjiao", music.sg_bear3), ("RightLeg", "zuojiao", music.sg_bear3) })
+        {
+            Tap.Click(bear.transform.Find(part).gameObject);
+            Assert.True(bear.animation.IsPlaying(clip));
+            Assert.Contains(music.GetComponents<AudioSource>(), a => a.clip == sound && a.isPlaying);
+            Host.RunSeconds(1);
+        }
     }
 
     [Fact]
@@ -561,6 +622,9 @@ public class LobbyTests : SceneTest
         Tap.Click(info.tiaozhan.Find("paihangbang").gameObject);
         Host.RunSeconds(0.6f);
         Assert.Equal(-23, info.paihang.rectTransform().anchoredPosition.y, 3);
+        Tap.Click(info.paihang.Find("fanhui").gameObject);
+        Host.RunSeconds(0.6f);
+        Assert.Equal((0, -500), (info.tiaozhan.rectTransform().anchoredPosition.y, info.paihang.rectTransform().anchoredPosition.y));
         Host.RunSeconds(1);
         Tap.Click(hud.activity);
         Assert.True(Toast("活动关卡，详情点击主界面活动按钮"));

@@ -819,5 +819,11 @@ public class PanelTests : SceneTest
             Host.RunSeconds(0.4f);
             Assert.Null(Btn("close"));
         }
+        Tap.Click(h.shezhi);
+        Host.Run(1);
+        shezhi_panel_Script s = Open<shezhi_panel_Script>();
+        Assert.True(s.top[0].activeSelf && s.youjianObj.activeSelf);
+        Tap.Click(s.top[2].transform.parent.gameObject);
+        Assert.True(s.shezhiObj.activeSelf && !s.youjianObj.activeSelf);
     }
 }

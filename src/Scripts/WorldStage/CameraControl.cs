@@ -16,6 +16,8 @@ public class CameraControl : MonoBehaviour
     //游戏中的镜头 剧情镜头结束后回到它
     private Vector3 playOffset;
     private Quaternion playRotation;
+    //特效开着而帧率长期偏低的时长 -1为不计
+    private float lowFpsTime = -1;
 
     void Awake()
     {
@@ -27,6 +29,18 @@ public class CameraControl : MonoBehaviour
     void Start()
     {
         setInitFpsLevel();
+    }
+
+    //帧率持续远低于目标时 弹出降低画质的提示 提示关闭后setInitFpsLevel重新计时
+    void Update()
+    {
+        if (lowFpsTime < 0 || GameBean.xiaoguo == 0 || Time.timeScale == 0) return;
+        lowFpsTime = Time.unscaledDeltaTime > 1f / 25 ? lowFpsTime + Time.unscaledDeltaTime : 0;
+        if (lowFpsTime > 5)
+        {
+            lowFpsTime = -1;
+            GameHUDControl.Instance.OpenSettingPannel();
+        }
     }
 
     void LateUpdate()
@@ -103,5 +117,6 @@ public class CameraControl : MonoBehaviour
     public void setInitFpsLevel()
     {
         Application.targetFrameRate = GameBean.xiaoguo == 0 ? 30 : 35;
+        lowFpsTime = 0;
     }
 }
