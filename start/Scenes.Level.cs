@@ -294,6 +294,7 @@ public static partial class Scenes
         Btn("chongxinkaishi", lose.transform, ls.chongxinkaishi);
         Btn("tuichu", lose.transform, ls.tuichu);
         Btn("up", lose.transform, ls.up);
+        Btn("upWuqi", lose.transform, ls.upWuqi);
         Resources.Register("Prefabs/UI/GameHUD/losePanel", lose);
 
         GameObject fuhuo = UI("fuhuoPanel", null, typeof(fuhuoScript));

@@ -303,6 +303,7 @@ public static partial class Scenes
         LobbyButton(LobbyUI("gaiming", ly.transform), ly.setName);
         LobbyButton(LobbyUI("shengji", ly.transform), ly.up);
         LobbyButton(LobbyUI("guanbi", ly.transform), ly, "close", true);
+        LobbyButton(LobbyUI("guize", ly.transform), ly.openGuize);
         LobbyFill(ly);
         rankObj_Script ro = LobbyPanel<rankObj_Script>("Prefabs/UI/Lobby/rank/rank_obj");
         ro.touxiang = new Image[3];
@@ -321,7 +322,8 @@ public static partial class Scenes
         wuqijiesuo_panel_Script wq = LobbyPanel<wuqijiesuo_panel_Script>("Prefabs/UI/Lobby/wuqijiesuo_panel");
         wq.chakanxiangqing = (RectTransform)LobbyButton(LobbyUI("chakanxiangqing", wq.transform), wq.xiangqing).transform;
         LobbyFill(wq, 4);
-        LobbyFill(LobbyPanel<yindaotu_panel_Script>("Prefabs/UI/Lobby/yindaotu_panel"), 3);
+        yindaotu_panel_Script yd = LobbyFill(LobbyPanel<yindaotu_panel_Script>("Prefabs/UI/Lobby/yindaotu_panel"), 3);
+        LobbyButton(LobbyUI("close", yd.transform.GetChild(0)), yd, "close", true);
         xieyi_panel_Script xy = LobbyPanel<xieyi_panel_Script>("Prefabs/UI/Lobby/xieyi_panel");
         LobbyButton(LobbyUI("guanbi", xy.transform), xy, "close", true);
         LobbyHUD_panel_Script lh = LobbyPanel<LobbyHUD_panel_Script>("Prefabs/UI/Lobby/LobbyHUD_panel");
@@ -332,14 +334,18 @@ public static partial class Scenes
         LobbyShells();
     }
 
-    /// <summary>The prefabs of the other panels the lobby opens that LobbyPanels leaves out: the level tips and the rules panel's frame.</summary>
+    /// <summary>The prefabs of the other panels the lobby opens that LobbyPanels leaves out: the level tips and the frames of the forge's and the rank activity's rules, each with its close.</summary>
     static void LobbyShells()
     {
         Transform tips = LobbyPanel<RectTransform>("Prefabs/UI/GameHUD/tips3");
         LobbyUI("Text", tips, typeof(Text));
-        Transform back = LobbyPanel<RectTransform>("Prefabs/UI/Lobby/guize2_panel").GetChild(0);
-        foreach (string s in new[] { "bg", "title" }) LobbyUI(s, back);
-        LobbyUI("time", back, typeof(Text));
+        foreach (string guize in new[] { "guize_panel", "guize2_panel" })
+        {
+            Transform back = LobbyPanel<RectTransform>("Prefabs/UI/Lobby/" + guize).GetChild(0);
+            foreach (string s in new[] { "bg", "title" }) LobbyUI(s, back);
+            LobbyUI("time", back, typeof(Text));
+            LobbyButton(LobbyUI("close", back), back.GetComponent<openZijiemian>().closeObj);
+        }
     }
 
     /// <summary>A panel prefab: the root with T, and child 0 that pops it in and out (openZijiemian). Registered under path.</summary>

@@ -50,12 +50,14 @@ public static partial class Scenes
             p.defen = Kids<Text>(bg, "defen", 3);
             p.jindutiao = Kids<Image>(bg, "jindutiao", 2);
             p.jindu = Kids<Text>(bg, "jindu", 2);
+            Wired(Ui("close", bg), p, "close", true);
         });
         Prefab<fenxiangScript>("Prefabs/UI/Public/fenxiangPanel", (p, bg) =>
         {
             p.fenxiangButton = Kids<RectTransform>(bg, "fenxiangButton", 2);
             Wired(p.fenxiangButton[0].gameObject, p, "fenxiang1");
             Wired(p.fenxiangButton[1].gameObject, p, "fenxiang2");
+            Wired(Ui("close", bg), p, "close", true);
         });
     }
 
@@ -185,6 +187,7 @@ public static partial class Scenes
             p.infoText = Kids<Text>(bg, "infoText", 4);
             p.upButton = Ui("up", bg);
             Wired(p.upButton, p, "up");
+            Wired(Ui("guize", bg), p, "openGuize");
             Wired(Ui("close", bg), p, "close", true);
         });
         Panel<baoshixiangqianScript>("Prefabs/UI/GameHUD/baoshixiangqianPanel", (p, bg) => Wired(Ui("close", bg), p, "close", true));

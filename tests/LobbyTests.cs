@@ -751,6 +751,28 @@ public class LobbyTests : SceneTest
     }
 
     [Fact]
+    public void TheRankActivityAndTheForgeOpenTheirRulesAndEachRulesPanelCloses()
+    {
+        Server();
+        HUDControl hud = Boot();
+        GameBean.levelBean[0].star = GameBean.levelBean[0].starTiaozhan = 1;
+        Tap.Click(leyuanScript.Instance.gameObject);
+        Assert.True(Net(() => leyuan_panel_Script.Instance != null));
+        Tap.Click(leyuan_panel_Script.Instance.transform.Find("guize").gameObject);
+        Tap.Click(leyuan_panel_Script.Instance.transform.Find("guanbi").gameObject);
+        Host.RunSeconds(1);
+        Tap.Click(duanzaoScript.Instance.gameObject);
+        Host.RunSeconds(1);
+        Tap.Click(hud.parent.Find("duanzao_panel(Clone)/bg/guize").gameObject);
+        foreach (string guize in new[] { "guize2_panel(Clone)", "guize_panel(Clone)" })
+        {
+            Tap.Click(hud.parent.Find(guize + "/back/close").gameObject);
+            Host.RunSeconds(0.5f);
+            Assert.False(hud.parent.Find(guize));
+        }
+    }
+
+    [Fact]
     public void NoticePanelShowsTheServersNotices()
     {
         Server().State.notices = new System.Collections.Generic.List<string> { "停服维护~今晚10点", "新活动" };

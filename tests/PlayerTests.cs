@@ -423,6 +423,20 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
+    public void LosePanelsWeaponButtonLeavesTheLevelAndTheTownOpensTheForge()
+    {
+        Enter();
+        GameBean.levelBean[0].star = 1;
+        hud.openLose();
+        Host.Run(1);
+        Tap.Click(Object.FindObjectOfType<LoseScript>().transform.Find("upWuqi").gameObject);
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Ui_HUD", 500));
+        Host.RunSeconds(1);
+        Assert.NotNull(Object.FindObjectOfType<duanzao_panel_Script>());
+        Assert.False(HUDControl.upWuqi);
+    }
+
+    [Fact]
     public void LosePanelReplaysForPowerAndTheMaxLevelOfferStaysUnpaid()
     {
         Enter();

@@ -133,6 +133,32 @@ public class StoryTests : SceneTest
         Assert.Contains(Object.FindObjectsOfType<Text>(), x => x.text == "蘑菇谷");
     }
 
+    // The help picture a story's uiimage line opens keeps the joystick stopped until its close; the win's statistics and share panels close with theirs.
+    [Fact]
+    public void TheHelpPictureStatisticsAndSharePanelsCloseWithTheirButtons()
+    {
+        Enter(3, () => File.WriteAllText(FrameworkInit.downPath + "s_3_0.txt", "start:\nuiimage:1\nend:"));
+        Input.SetAxis("Horizontal", 1);
+        yindaotu_panel_Script help = Find<yindaotu_panel_Script>();
+        Assert.Equal(0f, InputManager.GetAxis("Horizontal"));
+        Tap.Click(help.transform.Find("back/close").gameObject);
+        Assert.Equal(1f, InputManager.GetAxis("Horizontal"));
+        Input.SetAxis("Horizontal", 0);
+        Host.RunSeconds(2);
+        Assert.False(help);
+        hud.openWin();
+        Host.RunSeconds(3);
+        foreach (string button in new[] { "data", "fenxiang" })
+        {
+            Tap.Click(Find<WinScript>().transform.Find(button).gameObject);
+            Host.Run(2);
+            MonoBehaviour panel = button == "data" ? Find<date_panel_Script>() : Find<fenxiangScript>();
+            Tap.Click(panel.transform.Find("bg/close").gameObject);
+            Host.RunSeconds(0.5f);
+            Assert.False(panel);
+        }
+    }
+
     // The story camera turns to its actor, and the play framing comes back when the story ends.
     [Fact]
     public void TheStoryCameraGivesBackThePlayFraming()
