@@ -159,7 +159,7 @@ public static partial class Scenes
         b.effAttack3 = Sub("effAttack3", r);
         b.effHit = Sub("effHit", r);
         b.effDie = Sub("effDie", r);
-        GameObject beam = Trig("LaserBeam", r, new Vector3(0, -30, 0), new Vector3(2, 60, 4), typeof(ParticleSystem), typeof(Animator), typeof(Bosee03Attack03));
+        GameObject beam = Trig("LaserBeam", r, new Vector3(0, -30, 0), new Vector3(2, 60, 4), typeof(ParticleSystem), typeof(Animator), typeof(Boss03Attack03));
         beam.GetComponent<BoxCollider>().enabled = false;
         b.LaserBeam = beam.GetComponent<ParticleSystem>();
         GameObject alien = Fx("alien", typeof(BoxCollider), typeof(SaucerMan));

@@ -101,6 +101,37 @@ public class BossTests : SceneTest
         OneWin(gold);
     }
 
+    // The thrown head rises 5 off the floor; icicles fall while any is left; a death with no head out still fetches level 24.
+    [Fact]
+    public void SnowmansHeadRisesOffTheFloorItsIciclesRunOutAndItsDeathFetchesTheNextLevel()
+    {
+        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        l.Start();
+        using GameServer.Server server = new GameServer.Server(((System.Net.IPEndPoint)l.LocalEndpoint).Port);
+        l.Stop();
+        server.Start();
+        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        try
+        {
+            Enter(0, 0, 23);
+            Random.InitState(5);
+            Boss02 b = Object.FindObjectOfType<Boss02>();
+            Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() != null, 60));
+            Boss02Head head = b.GetComponentInChildren<Boss02Head>();
+            Host.RunSeconds(4.3f);
+            Assert.InRange(head.transform.position.y, 46, 49.31f);
+            for (int i = 0; i < 5; i++) b.spikeRoot.FallSpikes();
+            Assert.All(Object.FindObjectsOfType<Boss02Spike>(), s => Assert.True(s.falling));
+            Assert.True(Till(() => b.GetComponentInChildren<Boss02Head>() == null, 5));
+            b.AttackBoss(100000);
+            Assert.True(Host.RunUntil(() => { System.Threading.Thread.Sleep(2); return server.Received.Any(r => r.StartsWith("DownLoad") && r.Contains("\"id\":25")); }, 1000));
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        }
+    }
+
     [Fact]
     public void UfoComesDownItsAliensBombTheBearAndAStruckAlienBombKillsIt()
     {

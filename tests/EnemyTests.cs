@@ -330,6 +330,40 @@ public class EnemyTests : SceneTest
     }
 
     [Fact]
+    public void ADragonBeingSuckedUpWhenTheGamePausesIsStillSuckedUp()
+    {
+        Enter(3, 6);
+        Tap.Click(hud.setWuqiPanel.GetChild(3).gameObject);
+        Tap.Down(hud.att.gameObject);
+        Host.Run(2);
+        Enemy_IceDragon d = Scenes.IceDragon(new Vector3(1.5f, 0.2f, 0));
+        Host.Run(2);
+        Assert.False(d.ShadowCaster.activeSelf);
+        Tap.Click(hud.topPanel.transform.Find("pause").gameObject);
+        Host.RunSeconds(0.5f);
+        Tap.Click(Object.FindObjectOfType<PauseScript>().jixu);
+        Assert.True(Till(() => !d, 2));
+        Assert.Equal("1", juqingScript.Instance.enemyText.text);
+    }
+
+    // A second hit lands once the notice clip has given way to the run: the notice clip is not left frozen by the first.
+    [Fact]
+    public void ADaiMengHitTwiceAsItsClipChangesPlaysBothClipsAgain()
+    {
+        Enter();
+        Random.InitState(2);
+        Enemy_DaiMeng d = Scenes.DaiMeng(new Vector3(7, 0, 0));
+        Assert.True(Till(() => d.state == ActionStateEnemy.faxian01));
+        Host.RunSeconds(0.2f);
+        d.UnAttack(1);
+        Assert.True(Till(() => d.state == ActionStateEnemy.run01, 0.4f));
+        d.UnAttack(1);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(1, d.animation["faxian01"].speed);
+        Assert.Equal(1, d.animation["run01"].speed);
+    }
+
+    [Fact]
     public void TheCleanerInAnotherBearsHandsSucksNothingUp()
     {
         Enter();

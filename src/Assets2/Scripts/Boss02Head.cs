@@ -147,7 +147,7 @@ public class Boss02Head : MonoBehaviour
     IEnumerator LeaveLand()
     {
         yield return new WaitForSeconds(3.2f);
-        float pos = this.transform.position.y + 5f;
+        float pos = this.transform.localPosition.y + 5f;
         transform.DOLocalMoveY(pos, 1.6f);
     }
 }

@@ -38,7 +38,7 @@ public class SpikeRoot : MonoBehaviour
         //随机掉落5到6个雪刺
         int count = Random.Range(5, 7);
 
-        while (true)
+        while (System.Array.Exists(spikes, s => !fallSpikeList.Contains(s) && !s.falling))
         {
             System.Random rd = new System.Random();
             Boss02Spike spike = spikes[rd.Next(spikes.Length)];

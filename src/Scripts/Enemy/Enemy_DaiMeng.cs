@@ -40,6 +40,7 @@ public class Enemy_DaiMeng : EnemyBase {
 
     [Header("僵直时间")]
     public float JZtime = 0.5f;
+    string stiffing;
 
     /// <summary>
     /// 触发事件同意管理
@@ -176,7 +177,7 @@ public class Enemy_DaiMeng : EnemyBase {
 
             if (bear.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1)
             {
-                if (bState != BehaviourState.B_Die)
+                if (bState != BehaviourState.B_Die && bState != BehaviourState.B_TakeAway && bState != BehaviourState.B_BigStone)
                 {
                     setBState(BehaviourState.B_PlayerDie);
                     return;
@@ -682,13 +683,14 @@ public class Enemy_DaiMeng : EnemyBase {
     }
     void showhit() {
         Debug.Log("闪白");
+        if (stiffing != null) animation[stiffing].speed = 1;
         StopAllCoroutines();
         StartCoroutine(showHit());
         StartCoroutine(Stiff());
     }
     IEnumerator Stiff() {
         animation[state.ToString()].speed = 0;
-        string stiffing = state.ToString();
+        stiffing = state.ToString();
         yield return new WaitForSeconds(JZtime);
         animation[stiffing].speed = 1;
         if (!animation.isPlaying)

@@ -113,7 +113,7 @@ public partial class Enemy_Pig : EnemyBase
 
         if (battlePlayer.roleInfo.roleState == RoleState.Death||GameHUDControl.Instance.pause == 1)
         {
-            if (currentState != BehaviourState.B_Die)
+            if (currentState != BehaviourState.B_Die && currentState != BehaviourState.B_TakeAway && currentState != BehaviourState.B_BigStone)
             {
                 SetBState(BehaviourState.B_PlayerDie);
                 return;

@@ -165,8 +165,8 @@ public class Boss02 : BossBase
             if(snowManHead != null)
             {
                 snowManHead.DestroyGameObject();
-                LevelDownLoadManager.Instance.DownLoadNextPage(GameBean.guanID);
             }
+            LevelDownLoadManager.Instance.DownLoadNextPage(GameBean.guanID);
             StartCoroutine(DefeatBoss());
         }
     }

@@ -998,7 +998,7 @@ public class Boss03 : BossBase
                 transform.DOMoveY(att3Pos_Y, 1.0f).OnComplete(()=> {
                     LaserBeam.Play();
                     LaserBeam.GetComponent<Animator>().SetTrigger("Enter");
-                    GetComponentInChildren<Bosee03Attack03>().GetComponent<BoxCollider>().enabled = true;
+                    GetComponentInChildren<Boss03Attack03>().GetComponent<BoxCollider>().enabled = true;
                     this.moveDir = GetDir();
                     this.attack03_coroutine = StartCoroutine(Attack03Player());
                 });
@@ -1144,7 +1144,7 @@ public class Boss03 : BossBase
 
     private void ChangeToNextState() 
     {
-        this.GetComponentInChildren<Bosee03Attack03>().GetComponent<BoxCollider>().enabled = false;
+        this.GetComponentInChildren<Boss03Attack03>().GetComponent<BoxCollider>().enabled = false;
         this.transform.DOMoveY(this.originalPos_Y,2).OnComplete(()=> { GetNextState(ref state);
             SwitchState(state); });
     }

@@ -186,7 +186,7 @@ public class Enemy_CiWei : EnemyBase
             //如果角色死亡或者游戏暂停
             if (bear.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1)
             {
-                if (bState != BehaviourState.B_Die)
+                if (bState != BehaviourState.B_Die && bState != BehaviourState.B_TakeAway && bState != BehaviourState.B_BigStone)
                 {
                     setBState(BehaviourState.B_PlayerDie);
                     return;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Bosee03Attack03 : MonoBehaviour
+public class Boss03Attack03 : MonoBehaviour
 {
 
     int atk;

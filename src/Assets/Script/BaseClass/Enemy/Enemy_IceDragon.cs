@@ -85,7 +85,7 @@ public class Enemy_IceDragon : EnemyBase
         this.EnemyUIAlwaysOrientScreen();
         if (this.battlePlayer.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1)
         {
-            if (this.currentState != Enemy_IceDragon.BehaviourState.B_Die)
+            if (this.currentState != Enemy_IceDragon.BehaviourState.B_Die && this.currentState != Enemy_IceDragon.BehaviourState.B_TakeAway && this.currentState != Enemy_IceDragon.BehaviourState.B_BigStone)
             {
                 this.SetBState(Enemy_IceDragon.BehaviourState.B_PlayerDie);
                 return;

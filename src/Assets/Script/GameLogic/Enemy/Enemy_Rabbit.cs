@@ -30,6 +30,7 @@ public class Enemy_Rabbit : EnemyBase
 
     [Header("僵直时间")]
     public float JZtime = 0.5f;
+    string stiffing;
 
     public GameObject Rabbit_Modle;
 
@@ -136,7 +137,7 @@ public class Enemy_Rabbit : EnemyBase
             }
             if (bear.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1)
             {
-                if (bState != BehaviourState.B_Die)
+                if (bState != BehaviourState.B_Die && bState != BehaviourState.B_TakeAway && bState != BehaviourState.B_BigStone)
                 {
                     setBState(BehaviourState.B_PlayerDie);
                     return;
@@ -632,6 +633,7 @@ public class Enemy_Rabbit : EnemyBase
     private void showhit()
     {
         Debug.Log("闪白");
+        if (stiffing != null) animation[stiffing].speed = 1;
         StopAllCoroutines();
         StartCoroutine(showHit());
         StartCoroutine(Stiff());
@@ -640,7 +642,7 @@ public class Enemy_Rabbit : EnemyBase
     private IEnumerator Stiff()
     {
         animation[state.ToString()].speed = 0;
-        string stiffing = state.ToString();
+        stiffing = state.ToString();
         yield return new WaitForSeconds(JZtime);
         animation[stiffing].speed = 1;
         if (!animation.isPlaying)

@@ -93,7 +93,7 @@ public class Enemy_Mogu : EnemyBase {
             }
         }
         if (bear.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1) {
-            if (bState != BehaviourState.B_Die) {
+            if (bState != BehaviourState.B_Die && bState != BehaviourState.B_TakeAway && bState != BehaviourState.B_BigStone) {
                 setBState(BehaviourState.B_PlayerDie);
                 return;
             }
