@@ -649,10 +649,12 @@ public partial class Enemy_Pig : EnemyBase
 
     public override void HitByRock(int direction)
     {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3, 1, -2);
         SetBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5f;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(gameObject, 3f);
     }
 }

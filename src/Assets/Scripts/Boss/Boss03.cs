@@ -451,7 +451,7 @@ public class Boss03 : BossBase
                             state = (UnityEngine.Random.value < 0.5f) ? StateType.Attack1 : StateType.Attack2;
                         }
                     }
-                    else if (_getState1 >= (rate[5] + rate[0] + rate[1] + rate[2]) && _getState1 > (rate[5] + rate[0] + rate[1] + rate[2] + rate[4]))
+                    else if (_getState1 >= (rate[5] + rate[0] + rate[1] + rate[2]) && _getState1 < (rate[5] + rate[0] + rate[1] + rate[2] + rate[4]))
                     {
                         state = StateType.Run;
                     }
@@ -490,7 +490,7 @@ public class Boss03 : BossBase
                         }
                     }
                     else if (_getState2 > (rate[5] + rate[1] + rate[0] + rate[2])
-                        && _getState2 > (rate[5] + rate[1] + rate[0] + rate[2] + rate[4]))
+                        && _getState2 < (rate[5] + rate[1] + rate[0] + rate[2] + rate[4]))
                     {
                         state = StateType.Run;
                     }

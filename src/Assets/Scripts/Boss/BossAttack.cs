@@ -16,7 +16,7 @@ public class BossAttack : MonoBehaviour {
     {
         if (other.tag == MyData.Tag.Player.ToString())
         {
-            if (boss != null && !boss.Fighting())
+            if (boss == null || !boss.Fighting())
             {
                 return;
             }

@@ -849,6 +849,7 @@ public class Enemy_CiWei : EnemyBase
                 break;
             case BehaviourState.B_PlayerDie:
                 SetState(ActionStateEnemy.idle01);
+                attState_boo = false;
                 break;
             default:
                 break;
@@ -876,10 +877,12 @@ public class Enemy_CiWei : EnemyBase
     }
     public override void HitByRock(int direction)
     {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3,1,-2);
         setBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(this.gameObject, 3);
 
     }

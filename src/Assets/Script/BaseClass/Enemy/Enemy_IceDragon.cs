@@ -501,10 +501,12 @@ public class Enemy_IceDragon : EnemyBase
 
     public override void HitByRock(int direction)
     {
+        if (this.hp <= 0f) return;
         this.enemyDirection = new Vector3((float)(direction * 3), 1f, -2f);
         this.SetBState(Enemy_IceDragon.BehaviourState.B_BigStone);
         this.enemyDirection.y = 5f;
         GameHUDControl.Instance.setKillEnemy(1);
+        this.hp = 0f;
         UnityEngine.Object.Destroy(base.gameObject, 3f);
     }
 

@@ -378,7 +378,7 @@ public class Enemy_Rabbit : EnemyBase
     /// <param name="other"></param>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == MyData.Tag.weaponXiChenQi.ToString() && GameRunSetting.getBearID() == 6)
+        if (other.tag == MyData.Tag.weaponXiChenQi.ToString() && GameRunSetting.getBearID() == 6 && hp > 0)
         {
             cleanerBear = StageManager.Instance.GetPlayer().GetComponentInChildren<CleanerBear>();
             attbox.SetActive(false);
@@ -752,10 +752,12 @@ public class Enemy_Rabbit : EnemyBase
 
     public override void HitByRock(int direction)
     {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3, 1, -2);
         setBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(gameObject, 3f);
     }
 

@@ -125,7 +125,10 @@ public class Enemy_XianRenZhang : EnemyBase
                 break;
 
             case BehaviourState.B_HuiFu:
-                setBState(BehaviourState.B_GongJi);
+                if (!animation.isPlaying)
+                {
+                    setBState(BehaviourState.B_GongJi);
+                }
                 break;
 
             case BehaviourState.B_ZhengChangDaiJi:
@@ -164,7 +167,7 @@ public class Enemy_XianRenZhang : EnemyBase
 
     private void InitState()
     {
-        if (!EnterAttack || Timer == 0)
+        if (!EnterAttack && Timer == 0)
         {
             return;
         }

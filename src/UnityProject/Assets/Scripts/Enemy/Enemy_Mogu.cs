@@ -504,10 +504,12 @@ public class Enemy_Mogu : EnemyBase {
         XiChenQi = false;
     }
     public override void HitByRock(int direction) {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3, 1, -2);
         setBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(gameObject, 3f);
     }
     private void FlyOutSide() {
