@@ -167,7 +167,7 @@ public partial class Enemy_Pig : EnemyBase
         if (!enemycharacterControl.isGrounded)
         {
             enemyDirection.y -= gravity * Time.deltaTime;
-            enemycharacterControl.Move(new Vector3(0, enemyDirection.y, 0));
+            enemycharacterControl.Move(new Vector3(0, enemyDirection.y * Time.deltaTime, 0));
         }
         else
         {

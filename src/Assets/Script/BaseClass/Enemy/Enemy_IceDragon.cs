@@ -140,7 +140,7 @@ public class Enemy_IceDragon : EnemyBase
             if (!this.enemycharacterControl.isGrounded)
             {
                 this.enemyDirection.y = this.enemyDirection.y - this.gravity * Time.deltaTime;
-                this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y, 0f));
+                this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y * Time.deltaTime, 0f));
             }
             else
             {
@@ -266,7 +266,7 @@ public class Enemy_IceDragon : EnemyBase
         if (!this.enemycharacterControl.isGrounded)
         {
             this.enemyDirection.y = this.enemyDirection.y - this.gravity * Time.deltaTime;
-            this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y, 0f));
+            this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y * Time.deltaTime, 0f));
         }
         if (!isDie)
         {

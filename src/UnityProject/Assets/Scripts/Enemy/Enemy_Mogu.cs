@@ -288,7 +288,7 @@ public class Enemy_Mogu : EnemyBase {
         if (!isGround) {
             if (!enemycharacterControl.isGrounded) {
                 enemyDirection.y -= gravity * Time.deltaTime;
-                enemycharacterControl.Move(new Vector3(0, enemyDirection.y, 0));
+                enemycharacterControl.Move(new Vector3(0, enemyDirection.y * Time.deltaTime, 0));
             } else {
                 enemyDirection.y = 0;
                 isGround = true;
