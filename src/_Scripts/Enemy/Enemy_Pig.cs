@@ -113,7 +113,7 @@ public partial class Enemy_Pig : EnemyBase
 
         if (battlePlayer.roleInfo.roleState == RoleState.Death||GameHUDControl.Instance.pause == 1)
         {
-            if (currentState != BehaviourState.B_Die)
+            if (currentState != BehaviourState.B_Die && currentState != BehaviourState.B_TakeAway && currentState != BehaviourState.B_BigStone)
             {
                 SetBState(BehaviourState.B_PlayerDie);
                 return;
@@ -167,7 +167,7 @@ public partial class Enemy_Pig : EnemyBase
         if (!enemycharacterControl.isGrounded)
         {
             enemyDirection.y -= gravity * Time.deltaTime;
-            enemycharacterControl.Move(new Vector3(0, enemyDirection.y, 0));
+            enemycharacterControl.Move(new Vector3(0, enemyDirection.y * Time.deltaTime, 0));
         }
         else
         {
@@ -649,10 +649,12 @@ public partial class Enemy_Pig : EnemyBase
 
     public override void HitByRock(int direction)
     {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3, 1, -2);
         SetBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5f;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(gameObject, 3f);
     }
 }

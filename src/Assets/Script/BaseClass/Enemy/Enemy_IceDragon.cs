@@ -85,7 +85,7 @@ public class Enemy_IceDragon : EnemyBase
         this.EnemyUIAlwaysOrientScreen();
         if (this.battlePlayer.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1)
         {
-            if (this.currentState != Enemy_IceDragon.BehaviourState.B_Die)
+            if (this.currentState != Enemy_IceDragon.BehaviourState.B_Die && this.currentState != Enemy_IceDragon.BehaviourState.B_TakeAway && this.currentState != Enemy_IceDragon.BehaviourState.B_BigStone)
             {
                 this.SetBState(Enemy_IceDragon.BehaviourState.B_PlayerDie);
                 return;
@@ -140,7 +140,7 @@ public class Enemy_IceDragon : EnemyBase
             if (!this.enemycharacterControl.isGrounded)
             {
                 this.enemyDirection.y = this.enemyDirection.y - this.gravity * Time.deltaTime;
-                this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y, 0f));
+                this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y * Time.deltaTime, 0f));
             }
             else
             {
@@ -266,7 +266,7 @@ public class Enemy_IceDragon : EnemyBase
         if (!this.enemycharacterControl.isGrounded)
         {
             this.enemyDirection.y = this.enemyDirection.y - this.gravity * Time.deltaTime;
-            this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y, 0f));
+            this.enemycharacterControl.Move(new Vector3(0f, this.enemyDirection.y * Time.deltaTime, 0f));
         }
         if (!isDie)
         {
@@ -501,10 +501,12 @@ public class Enemy_IceDragon : EnemyBase
 
     public override void HitByRock(int direction)
     {
+        if (this.hp <= 0f) return;
         this.enemyDirection = new Vector3((float)(direction * 3), 1f, -2f);
         this.SetBState(Enemy_IceDragon.BehaviourState.B_BigStone);
         this.enemyDirection.y = 5f;
         GameHUDControl.Instance.setKillEnemy(1);
+        this.hp = 0f;
         UnityEngine.Object.Destroy(base.gameObject, 3f);
     }
 

@@ -30,6 +30,7 @@ public class Enemy_Rabbit : EnemyBase
 
     [Header("僵直时间")]
     public float JZtime = 0.5f;
+    string stiffing;
 
     public GameObject Rabbit_Modle;
 
@@ -136,7 +137,7 @@ public class Enemy_Rabbit : EnemyBase
             }
             if (bear.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1)
             {
-                if (bState != BehaviourState.B_Die)
+                if (bState != BehaviourState.B_Die && bState != BehaviourState.B_TakeAway && bState != BehaviourState.B_BigStone)
                 {
                     setBState(BehaviourState.B_PlayerDie);
                     return;
@@ -377,7 +378,7 @@ public class Enemy_Rabbit : EnemyBase
     /// <param name="other"></param>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == MyData.Tag.weaponXiChenQi.ToString() && GameRunSetting.getBearID() == 6)
+        if (other.tag == MyData.Tag.weaponXiChenQi.ToString() && GameRunSetting.getBearID() == 6 && hp > 0)
         {
             cleanerBear = StageManager.Instance.GetPlayer().GetComponentInChildren<CleanerBear>();
             attbox.SetActive(false);
@@ -421,7 +422,7 @@ public class Enemy_Rabbit : EnemyBase
             if (!enemycharacterControl.isGrounded)
             {
                 enemyDirection.y -= gravity * Time.deltaTime;
-                enemycharacterControl.Move(new Vector3(0, enemyDirection.y, 0));
+                enemycharacterControl.Move(new Vector3(0, enemyDirection.y * Time.deltaTime, 0));
             }
             else
             {
@@ -632,6 +633,7 @@ public class Enemy_Rabbit : EnemyBase
     private void showhit()
     {
         Debug.Log("闪白");
+        if (stiffing != null) animation[stiffing].speed = 1;
         StopAllCoroutines();
         StartCoroutine(showHit());
         StartCoroutine(Stiff());
@@ -640,7 +642,7 @@ public class Enemy_Rabbit : EnemyBase
     private IEnumerator Stiff()
     {
         animation[state.ToString()].speed = 0;
-        string stiffing = state.ToString();
+        stiffing = state.ToString();
         yield return new WaitForSeconds(JZtime);
         animation[stiffing].speed = 1;
         if (!animation.isPlaying)
@@ -750,10 +752,12 @@ public class Enemy_Rabbit : EnemyBase
 
     public override void HitByRock(int direction)
     {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3, 1, -2);
         setBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(gameObject, 3f);
     }
 

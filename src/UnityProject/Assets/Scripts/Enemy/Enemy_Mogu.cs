@@ -93,7 +93,7 @@ public class Enemy_Mogu : EnemyBase {
             }
         }
         if (bear.roleInfo.roleState == RoleState.Death || GameHUDControl.Instance.pause == 1) {
-            if (bState != BehaviourState.B_Die) {
+            if (bState != BehaviourState.B_Die && bState != BehaviourState.B_TakeAway && bState != BehaviourState.B_BigStone) {
                 setBState(BehaviourState.B_PlayerDie);
                 return;
             }
@@ -288,7 +288,7 @@ public class Enemy_Mogu : EnemyBase {
         if (!isGround) {
             if (!enemycharacterControl.isGrounded) {
                 enemyDirection.y -= gravity * Time.deltaTime;
-                enemycharacterControl.Move(new Vector3(0, enemyDirection.y, 0));
+                enemycharacterControl.Move(new Vector3(0, enemyDirection.y * Time.deltaTime, 0));
             } else {
                 enemyDirection.y = 0;
                 isGround = true;
@@ -504,10 +504,12 @@ public class Enemy_Mogu : EnemyBase {
         XiChenQi = false;
     }
     public override void HitByRock(int direction) {
+        if (hp <= 0) return;
         enemyDirection = new Vector3(direction * 3, 1, -2);
         setBState(BehaviourState.B_BigStone);
         enemyDirection.y = 5;
         GameHUDControl.Instance.setKillEnemy(1);
+        hp = 0;
         Destroy(gameObject, 3f);
     }
     private void FlyOutSide() {
