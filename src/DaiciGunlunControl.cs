@@ -36,6 +36,7 @@ public class DaiciGunlunControl : MonoBehaviour
             case ActionGunlun.dimian:
 
                 Dimian();
+                MovetoEnd();
 
                 break;
 
@@ -72,12 +73,7 @@ public class DaiciGunlunControl : MonoBehaviour
     void Update()
     {
         transform.GetChild(0).transform.Rotate(new Vector3(0f, 0f, 10f));
-        if (state == ActionGunlun.dimian)
-        {
-
-            MovetoEnd();
-        }
-        else if (state == ActionGunlun.huxianxiaoshi)
+        if (state == ActionGunlun.huxianxiaoshi)
         {
             HuXianxiaoshi();
         }

@@ -23,7 +23,7 @@ public class GangsiControl : MonoBehaviour
     public void OnTriggerEnter(Collider collider)
     {
 
-        StickBear bear = collider.GetComponentInChildren<StickBear>(true);
+        bear = collider.GetComponentInChildren<StickBear>(true);
         if (!bear)
         {
             return;

@@ -24,7 +24,7 @@ public class Huaticontrol : MonoBehaviour
     }
     public void OnTriggerExit(Collider collider)
     {
-        if (collider.tag == MyData.Tag.Player.ToString() && StageManager.Instance.GetPlayer().GetDirection() == 1)
+        if (collider.tag == MyData.Tag.Player.ToString())
         {
             StageManager.Instance.GetPlayer().triggerData.triggerSlide = false;
         }

@@ -132,13 +132,13 @@ public class Organ_LaGanJiGuan : OrganBase
 	{
 		if (other.tag == MyData.Tag.PlayerAttack.ToString ()) {
 			if (type == ActionType.kaiqiqian && battlePlayer.CheckHorizontal (transform) == -1) {
-				if (transform.rotation.eulerAngles.y == 90) {
+				if (Mathf.RoundToInt (transform.rotation.eulerAngles.y) == 90) {
 					setState (ActionType.kaiqi);
 				}
 			}
 
 			if (type == ActionType.kaiqiqian && battlePlayer.CheckHorizontal (transform) == 1) {
-				if (transform.rotation.eulerAngles.y == 270) {
+				if (Mathf.RoundToInt (transform.rotation.eulerAngles.y) == 270) {
 					setState (ActionType.kaiqi);
 				}
 			}
@@ -146,7 +146,7 @@ public class Organ_LaGanJiGuan : OrganBase
 
 		if (isReset) {
 			GetComponent<Collider> ().enabled = true;
-		} else {
+		} else if (type == ActionType.kaiqi) {
 			GetComponent<Collider> ().enabled = false;
 		}
 

@@ -109,6 +109,11 @@ public class OrganTests : SceneTest
         Assert.Equal(15, Hurt(0.8f));
         Assert.True(fire.eff.isPlaying && !far.eff.isPlaying);
         Assert.Equal(1, bear.GetDirection());
+        // The bear leaves the layer mid-burst: the flame's box goes off with the flame.
+        bear.transform.position = At(0, 0, 8);
+        Host.RunSeconds(1);
+        Assert.False(fire.GetComponent<BoxCollider>().enabled);
+        bear.transform.position = At(0, 0, -8);
         Gone(fire, far);
 
         Jg_Penhuo_liandong next = Scenes.PenhuoLiandong(At(20)), linked = Scenes.PenhuoLiandong(At(0.5f), next);
@@ -120,6 +125,17 @@ public class OrganTests : SceneTest
         Assert.True(next.isOpen && !linked.isOpen);
         Assert.Same(bear.transform, CameraControl.Instance.target);
         Gone(next, linked);
+        // Two that light each other: each waits its pause after every burst.
+        next = Scenes.PenhuoLiandong(At(20));
+        linked = Scenes.PenhuoLiandong(At(0.5f), next);
+        next.targettrans = linked.transform;
+        Host.Run(1);
+        linked.activation();
+        Host.RunSeconds(5.5f);
+        Assert.False(next.eff_huo.isPlaying);
+        Host.RunSeconds(1);
+        Assert.True(next.eff_huo.isPlaying);
+        Gone(next, linked);
 
         foreach (bool zone in new[] { false, true })
         {
@@ -127,6 +143,15 @@ public class OrganTests : SceneTest
             Assert.Equal(20, Hurt(1));
             Gone(spear);
         }
+        // A looping spear held by a mechanism drops again once let go.
+        Jg_Spear_Attack held = Scenes.Spear(At(0, 3, 4));
+        Host.Run(2);
+        held.OrganActivationPlay();
+        Host.RunSeconds(2.5f);
+        held.OrganActivationStop();
+        Host.RunSeconds(0.6f);
+        Assert.Equal(-3, held.transform.localPosition.y, 2);
+        Gone(held);
         Jg_dici2Attack block = Scenes.Dici2(At(0, 3), Dici2.trigger);
         Assert.Equal(20, Hurt(1));
         Gone(block);
@@ -143,6 +168,14 @@ public class OrganTests : SceneTest
 
         DaiciGunlunControl roller = Scenes.Gunlun(At(3), DaiciGunlunControl.ActionGunlun.kzuoyou, 6, 1);
         Assert.Equal(15, Hurt(1.8f));
+        Gone(roller);
+        roller = Scenes.Gunlun(At(3, 0, 4), DaiciGunlunControl.ActionGunlun.dimian, 6, 1);
+        float start = roller.transform.position.x;
+        Host.RunSeconds(1.5f);
+        Assert.True(roller.gameObject.activeSelf);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(start - 6, roller.transform.position.x, 2);
+        Assert.False(roller.gameObject.activeSelf);
         Gone(roller);
         Jg_DaiciGunlun_path onPath = Scenes.GunlunPath(At(3), At(-3)), behind = Scenes.GunlunPath(At(3, 0, 4), At(-3, 0, 4));
         Vector3 stays = behind.transform.position;
@@ -265,6 +298,25 @@ public class OrganTests : SceneTest
         Assert.True(top.enabled);
         Gone(crumble);
 
+        // A slow ferry open on its right: the bear jumps on it as it goes and lands back, and it goes on to its end once.
+        Vector3 left = At(-3);
+        Jg_futai_z slow = Scenes.Ferry(At(0), At(0), left);
+        slow.type_start = Jg_futai_z.Start_type.you;
+        slow.type_mudi = Jg_futai_z.Mudi_type.zuo;
+        slow.speed_time = 3;
+        Host.Run(1);
+        Assert.True(slow.anima_mudianti.IsPlaying("youdakai"));
+        Host.RunSeconds(1);
+        Jump();
+        Assert.True(Host.RunUntil(() => bear.transform.parent == null, 30));
+        Assert.True(Host.RunUntil(() => bear.transform.parent == slow.transform, 60));
+        Host.RunSeconds(2.7f);
+        Assert.Equal(left.x, slow.transform.position.x, 1);
+        Assert.False(slow.zuo.enabled);
+        Walk(-1, () => bear.transform.position.x < left.x - 2);
+        Idle();
+        Gone(slow);
+
         Vector3 far = At(0, 0, 4);
         Jg_futai_z ferry = Scenes.Ferry(At(0), At(0), far);
         Host.RunSeconds(0.4f);
@@ -337,6 +389,12 @@ public class OrganTests : SceneTest
         float x = bear.transform.position.x;
         Host.RunSeconds(0.3f);
         Assert.True(bear.transform.position.x > x + 2);
+        Idle();
+        Assert.False(bear.triggerData.triggerSlide);
+        // Standing on a slide facing right, the bear turns round: it slides out all the same, and the slide lets it go.
+        Scenes.Slide(At(0), 4);
+        Host.Run(2);
+        Walk(-1, () => State == U_STATE.HUATI);
         Idle();
         Assert.False(bear.triggerData.triggerSlide);
 
@@ -585,6 +643,16 @@ public class OrganTests : SceneTest
         Assert.Equal(0, gear.gear.transform.localEulerAngles.z, 1);
         Assert.False(spikes.transform.GetChild(0).GetComponent<BoxCollider>().enabled);
         Gone(door2, spikes, gear);
+        // Set open, the gear turns once: the camera shows the door and nothing else is worked.
+        door2 = Scenes.StoneDoor<Jg_ShiMen2>(At(-10));
+        spikes = Scenes.DiCi(At(-14), false);
+        gear = Scenes.GearSwitch(At(-1), door2, spikes);
+        Host.Run(1);
+        gear.setState(Jg_lgkg.ActionType.kaiqi);
+        Assert.True(Host.RunUntil(() => door2.animation.IsPlaying("kai"), 300));
+        Host.RunSeconds(4);
+        Assert.True(spikes.transform.GetChild(0).GetComponent<BoxCollider>().enabled);
+        Gone(door2, spikes, gear);
 
         Jg_Bridge bridge = Scenes.GearBridge(At(1), new Vector3(0, -0.5f, 2));
         Strike(1);
@@ -696,6 +764,14 @@ public class OrganTests : SceneTest
         Assert.False(back.animation.IsPlaying("kaiqihou") || walked.animation.IsPlaying("kaiqihou"));
         Assert.Equal(CameraLookType.Type_Normal, CameraControl.Instance.cameraType);
         Assert.True(door.GetComponent<BoxCollider>().enabled);
+
+        // A lever that stays pulled: the bear walks against it before the bat strikes it.
+        Organ_LaGanJiGuan once = Scenes.Lever(At(-1.5f), 90, door);
+        once.isReset = false;
+        Walk(-1, () => bear.transform.position.x < once.transform.position.x + 0.6f);
+        Strike(-1);
+        Assert.True(Host.RunUntil(() => once.animation.IsPlaying("kaiqihou"), 200));
+        Assert.False(once.GetComponent<BoxCollider>().enabled);
     }
 
     [Fact]

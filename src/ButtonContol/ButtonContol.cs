@@ -479,7 +479,7 @@ public class ButtonContol : MonoBehaviour {
 	/// </summary>
 	private void BackToBeforeTexture()
 	{
-		if(Input.GetKeyDown(KeyCode.B))
+		if(Input.GetKeyDown(KeyCode.B) && currentActivityIndex >= 0)
 		{
 			for (int i = 0; i < 3; i++) 
 			{

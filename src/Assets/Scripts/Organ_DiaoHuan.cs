@@ -23,8 +23,9 @@ public class Organ_DiaoHuan : OrganBase
 				this.ID = 4 * 0 + 0;
 
 				transform.GetChild (0).GetComponent<Renderer> ().material.mainTexture = LoadTexture (GameBean.guanID, ID, 0);		
-				Debug.Log ("俩张贴图的名称是否一样：" + (transform.GetChild (0).GetComponent<Renderer> ().material.mainTexture.name == LoadTexture (GameBean.guanID, ID, 0).name)
-						+ "贴图的名称是：" + LoadTexture (GameBean.guanID, ID, 0).name); 
+				if (transform.GetChild (0).GetComponent<Renderer> ().material.mainTexture != null)
+					Debug.Log ("俩张贴图的名称是否一样：" + (transform.GetChild (0).GetComponent<Renderer> ().material.mainTexture.name == LoadTexture (GameBean.guanID, ID, 0).name)
+							+ "贴图的名称是：" + LoadTexture (GameBean.guanID, ID, 0).name); 
 		}
 
 		void Start ()

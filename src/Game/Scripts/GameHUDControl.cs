@@ -543,7 +543,7 @@ public class GameHUDControl : MonoBehaviour
 		bean.kill[1] = killEnemy;
 		GameData.Instance.setRenwu(4,num);
 		GameData.Instance.setChengjiu(5,num);
-		if(killEnemy < 20)
+		if(killEnemy < data.renwuXuqiu[1])
 		{
 			shaguai.text = "<color=#f01515ff>" + killEnemy + "</color>" + "/" + data.renwuXuqiu[1];
 		}
@@ -560,7 +560,7 @@ public class GameHUDControl : MonoBehaviour
 	{
 		itemNum += num;
 		bean.baoshi[1] = itemNum;
-		if(itemNum < 100)
+		if(itemNum < data.renwuXuqiu[2])
 		{
 			shouji.text = "<color=#f01515ff>" + itemNum + "</color>" + "/" + data.renwuXuqiu[2];
 		}

@@ -14,7 +14,7 @@ public class Jg_Chest : OrganBase
 		if (GameBean.guanID == 2 && GameBean.levelType == 0) {
 			chest = 2;
 		} else {
-			float result = Random.Range (0, 10);
+			float result = Random.Range (0f, 10f);
 			if (result < 0.5f) {
 				chest = 2;
 			} else if (result < 1.5f) {

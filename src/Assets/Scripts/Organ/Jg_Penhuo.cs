@@ -60,6 +60,7 @@ public class Jg_Penhuo : OrganBase
 			collider.enabled = true;
 			time += Time.deltaTime;
 			if (time > time_Continued) {
+				collider.enabled = false;
 				eff.Stop ();
 				time = 0;
 				SetState (Type_penhuo.idle);

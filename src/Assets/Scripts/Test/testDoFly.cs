@@ -48,7 +48,8 @@ public class tuoluoTest : MonoBehaviour {
 				//碰撞碰撞处理 反方向 给物理碰撞 
 			contactPoint.thisCollider.gameObject.GetComponent<Rigidbody>().AddForce(contactPoint.normal  *500);
 			
-			contactPoint.otherCollider.gameObject.GetComponent<Rigidbody>().AddForce (-contactPoint.normal  *400);	
+			if (contactPoint.otherCollider.gameObject.GetComponent<Rigidbody>() != null)
+				contactPoint.otherCollider.gameObject.GetComponent<Rigidbody>().AddForce (-contactPoint.normal  *400);	
 			Debug.Log("自身碰撞器"+contactPoint.thisCollider.name);
 			Debug.Log("对方碰撞器"+contactPoint.otherCollider.name);
 		}

@@ -85,6 +85,7 @@ public class StateUmbrellaJump : IState {
         }
         if (battlePlayer.triggerData.triggerDaPao) {
             unitFSM.ChangeState (U_STATE.DAPAO);
+            return;
         }
         // 处理y轴方向上的移动
         if (battlePlayer.moveDirection.y >= 0) {

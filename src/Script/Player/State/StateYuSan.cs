@@ -44,7 +44,7 @@ public class StateYuSan : IState {
 			umbrellaBearWeapon.handUmbrella.transform.DOLocalMove (new Vector3 (umbrellaControl.transform.position.x + battlePlayer.GetDirection () * umbrellaControl.move_x, umbrellaControl.transform.position.y + DebugVariable.height, umbrellaControl.transform.position.z), umbrellaControl.time).SetEase (Ease.Linear).OnComplete (Limit);
 			umbrellaBearWeapon.handUmbrella.transform.parent = null;
 		}
-        if ((int)(battlePlayer.GetCurrentSkin().animation[ActionState.rengyusan01.ToString()].normalizedTime * 26) == 10 && yusan_creat == false) {
+        if ((int)(battlePlayer.GetCurrentSkin().animation[ActionState.rengyusan01.ToString()].normalizedTime * 26) >= 10 && yusan_creat == false) {
             yusan_creat = true;
             umbrellaBearWeapon.handUmbrella.SetActive(true);
             umbrellaBearWeapon.handUmbrella.transform.DOKill(false);

@@ -68,7 +68,6 @@ public class Jg_futai_z : OrganBase
             Debug.Log(path_q[i]);
         }
 
-        SetFutaiAnimation(state);
         if (type_start == Start_type.you)
         {
             state = Animation_state.youdakai;
@@ -77,6 +76,7 @@ public class Jg_futai_z : OrganBase
         {
             state = Animation_state.zuodakai;
         }
+        SetFutaiAnimation(state);
         if (state == Animation_state.zuodakai)
         {
             zuo.enabled = false;
@@ -119,17 +119,19 @@ public class Jg_futai_z : OrganBase
     IEnumerator Motion()
     {
         yield return new WaitForSeconds(0.5f);
-        if (battlePlayer.transform.parent == this.transform)//等判断角色在脚下动画结束开始走
+        if (battlePlayer.transform.parent == this.transform && (state == Animation_state.zuodakai || state == Animation_state.youdakai))//等判断角色在脚下动画结束开始走
         {
             if (state == Animation_state.zuodakai)
             {
                 zuo.enabled = true;
+                state = Animation_state.zuobihe;
                 SetFutaiAnimation(Animation_state.zuobihe);
 
             }
             else if (state == Animation_state.youdakai)
             {
                 you.enabled = true;
+                state = Animation_state.youbihe;
 
                 SetFutaiAnimation(Animation_state.youbihe);
             }

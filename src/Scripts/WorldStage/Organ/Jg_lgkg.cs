@@ -16,6 +16,11 @@ public class Jg_lgkg : OrganBase
         switch (type)
         {
             case ActionType.kaiqi:
+                gear.transform.DOLocalRotate(new Vector3(0, 0, 360), 2).SetEase(Ease.Linear).OnComplete(() =>
+                 {
+                     setLookAtOrgan();
+                     setState(ActionType.kaiqihou);
+                 });
                 break;
             case ActionType.kaiqiqian:
                 break;
@@ -74,11 +79,6 @@ public class Jg_lgkg : OrganBase
         switch (type)
         {
             case ActionType.kaiqi:
-                gear.transform.DOLocalRotate(new Vector3(0, 0, 360), 2).SetEase(Ease.Linear).OnComplete(() =>
-                 {
-                     setLookAtOrgan();
-                     setState(ActionType.kaiqihou);
-                 });
                 break;
             case ActionType.kaiqiqian:
                 break;

@@ -14,8 +14,8 @@ public class UVScroll : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		v2.x+=Time.fixedDeltaTime*xspeed;
-		v2.y+=Time.fixedDeltaTime*yspeed;
+		v2.x+=Time.deltaTime*xspeed;
+		v2.y+=Time.deltaTime*yspeed;
 
         renderer.materials[index].mainTextureOffset = v2;
 	}

@@ -64,7 +64,10 @@ public class BearPath : MonoBehaviour
         if (other.tag == MyData.Tag.Player.ToString())
         {
             StickBear battlePlayer = other.GetComponentInChildren<StickBear>(true);
-            battlePlayer.battlePlayer.setInThePath(false);
+            if (battlePlayer != null)
+            {
+                battlePlayer.battlePlayer.setInThePath(false);
+            }
         }
     }
 }

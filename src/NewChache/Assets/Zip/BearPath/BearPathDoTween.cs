@@ -42,7 +42,10 @@ public class BearPathDoTween : MonoBehaviour {
         if (other.tag == MyData.Tag.Player.ToString())
         {
             BattlePlayer battlePlayer = other.GetComponent<BattlePlayer>();
-            battlePlayer.setInThePathDoTween(false);
+            if (battlePlayer != null)
+            {
+                battlePlayer.setInThePathDoTween(false);
+            }
         }
     }
 

@@ -99,6 +99,7 @@ public class Jg_Penhuo_liandong : OrganBase {
             isOpen = false;
             if (Mathf.Abs(battlePlayer.transform.position.z - transform.position.z) < 1)
             {
+                time_interval = 0;
                 SetState(Penhuo_State.attack);
             }
         }

@@ -51,6 +51,7 @@ public class Jg_Spear_Attack : OrganBase
     }
     public override void OrganActivationStop(){
         isJg_control = false;
+        Loop_Down();
     }
 
     void Loop_Down()
