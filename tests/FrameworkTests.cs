@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -44,15 +45,23 @@ public class FrameworkTests : SceneTest
         Assert.True(LoadLevel.isNextGameScene);
     }
 
+    // The tables read alike on a device whose locale writes a decimal comma.
     [Fact]
     public void ConfigTablesFillGameDatasLists()
     {
-        Boot();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Boot();
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Equal(36, GameData.level.Count);
         Assert.Equal(3, GameData.tips.Count);
         Assert.All(GameData.tips, t => Assert.NotEmpty(t.info));
         Assert.Equal(GameData.renwu.Count, GameBean.renwuBean.Count);
         Assert.Equal(GameData.chengjiu.Count, GameBean.chengjiuBean.Count);
+        Assert.Equal(new[] { 2.5f, 0.8f, 0.6f }, new[] { GameData.baowuku[1].time, GameData.diaoyuHp[0].chenggonglv, GameData.diaoyuSpd[1].chenggonglv });
     }
 
     [Fact]
@@ -161,5 +170,20 @@ public class FrameworkTests : SceneTest
         Host.Run(1);
         byte[] png = File.ReadAllBytes(FrameworkInit.downPath + "/WXGame.png");
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+    }
+
+    // On Android, neither the Windows editor nor the iPhone, the screenshot goes to the persistent folder.
+    [Fact]
+    public void ScreenshotIsWrittenUnderThePersistentFolderOnAndroid()
+    {
+        Application.platform = RuntimePlatform.Android;
+        try
+        {
+            FrameworkInit fi = Boot();
+            fi.StartCoroutine(fi.UploadPNG());
+            Host.Run(1);
+            Assert.True(File.Exists(Application.persistentDataPath + "/WXGame.png"));
+        }
+        finally { Application.platform = RuntimePlatform.WindowsEditor; }
     }
 }

@@ -339,6 +339,7 @@ public class PanelTests : SceneTest
         Assert.True(Answered(() => p.myYaoqingma.text.Length == 6));
         Tap.Click(Btn("fuzhi"));
         Assert.Equal(p.myYaoqingma.text, UniClipboard.GetText());
+        Assert.Equal(p.myYaoqingma.text, GUIUtility.systemCopyBuffer);
         p.yaoqingma.text = p.myYaoqingma.text;
         Tap.Click(Btn("tijiao"));
         Assert.DoesNotContain(server.Received, r => r.StartsWith("UpdateInvition"));

@@ -141,6 +141,30 @@ public class ServerTests : SceneTest
         MyHttp.Instance.StartCoroutine(MyHttp.Instance.GetRawData());
         Assert.True(Until(() => state.profiles[uid]["user"] != null));
         Assert.Equal(4321, (int)state.profiles[uid]["user"]["gold"]);
+        // Our upload, with no treasure-bowl entries, comes back over a local list that has one: the list is emptied.
+        GameBean.jubaopenBean.Add(new jubaopenBean());
+        state.newerProfiles[uid] = state.profiles[uid]["user"].DeepClone();
+        MyHttp.Instance.StartCoroutine(MyHttp.Instance.GetRawData());
+        Assert.True(Until(() => GameBean.jubaopenBean.Count == 0));
+    }
+
+    // The Ver hot update: a file the server fails to send leaves the version old, so the next check fetches it.
+    [Fact]
+    public void AHotUpdateFileThatFailsKeepsTheOldVersionAndComesNextTime()
+    {
+        GameData.oldVer = "0.00.001";
+        state.newVer = "0.00.002";
+        state.files.Add(new GS.HotFile { id = 1, name = "lost.txt", path = Path.Combine(Application.RootFolder, "missing.txt") });
+        Boot();
+        MyHttp.Instance.StartCoroutine(MyHttp.Instance.getVer_FH());
+        Assert.True(Until(() => server.Received.Any(r => r.StartsWith("DownLoad"))));
+        Host.RunUntil(Sleep, 50);
+        Assert.Equal("0.00.001", GameData.oldVer);
+        state.files[0].path = null;
+        state.files[0].text = "found";
+        MyHttp.Instance.StartCoroutine(MyHttp.Instance.getVer_FH());
+        Assert.True(Until(() => GameData.oldVer == "0.00.002"));
+        Assert.Equal("found", File.ReadAllText(FrameworkInit.downPath + "lost.txt"));
     }
 
     [Fact]

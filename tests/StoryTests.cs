@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -171,6 +172,21 @@ public class StoryTests : SceneTest
         Host.Run(1);
         Assert.Equal(bear.transform.position + new Vector3(0, 3, -15), cam.position);
         Assert.Equal(Vector3.zero, cam.eulerAngles);
+    }
+
+    // A story's wait reads its decimal seconds alike on a device whose locale writes a decimal comma.
+    [Fact]
+    public void AStoryWaitsItsDecimalSecondsUnderACommaLocale()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Enter(3, () => File.WriteAllText(FrameworkInit.downPath + "s_3_0.txt", "start:\nwait:0.5\nend:"));
+            Assert.True(StoryManager.isPlayStory);
+            Assert.True(Host.RunUntil(() => !StoryManager.isPlayStory, 50));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     // The F4 debug story: an alien is made, talks, is hit, moves and is removed while the hero runs, attacks and jumps.

@@ -43,7 +43,7 @@ public class LoadTest : MonoBehaviour
         }
         else if(Application.platform==RuntimePlatform.IPhonePlayer)
         {
-            path = Application.dataPath + "/Raw/";
+            path = "file://" + Application.dataPath + "/Raw/";
         }
         else
         {

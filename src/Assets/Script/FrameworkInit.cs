@@ -81,7 +81,7 @@ public class FrameworkInit : MonoBehaviour {
         {
             downPath = Application.dataPath + "/Resources/DownLoad/";
         }
-        else if (Application.platform == RuntimePlatform.IPhonePlayer)
+        else
         {
             downPath = Application.persistentDataPath + "/";
         }

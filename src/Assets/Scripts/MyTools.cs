@@ -145,7 +145,7 @@ public class MyTools {
         float[] ax = new float[tt.Length];
         for (int i = 0; i < tt.Length; i++)
         {
-            ax[i] = float.Parse(tt[i]);
+            ax[i] = float.Parse(tt[i], System.Globalization.CultureInfo.InvariantCulture);
         }
         return ax;
     }

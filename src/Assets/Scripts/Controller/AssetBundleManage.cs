@@ -72,6 +72,7 @@ public class AssetBundleManage
         {
             Debug.LogError(string.Format("[加载资源错误：{0}]", www.error));
         }
+        www.Dispose();
     }
 
     public Material LoadMaterial(int levelId, string name)

@@ -420,7 +420,7 @@ public class GameData : MonoBehaviour
 			d.xiaohaoType = int.Parse (datas [i] [0]);
 			d.price = int.Parse (datas [i] [1]);
 			d.info = MyTools.getArrayString (datas [i] [2], ',');
-			d.time = float.Parse (datas [i] [3]);
+			d.time = float.Parse (datas [i] [3], System.Globalization.CultureInfo.InvariantCulture);
 			baowuku.Add (d);
 		}
 	
@@ -495,7 +495,7 @@ public class GameData : MonoBehaviour
 		string[][] datas = MyTools.splitToArrayString (MyTools.loadTxt ("diaoyuHpTxt"));
 		for (int i = 0; i < datas.Length; i++) {
 			diaoyuHpData d = new diaoyuHpData ();
-			d.chenggonglv = float.Parse (datas [i] [0]);
+			d.chenggonglv = float.Parse (datas [i] [0], System.Globalization.CultureInfo.InvariantCulture);
 			d.jilv [0] = int.Parse (datas [i] [1]);
 			d.jilv [1] = int.Parse (datas [i] [2]);
 			d.jilv [2] = int.Parse (datas [i] [3]);
@@ -512,7 +512,7 @@ public class GameData : MonoBehaviour
 		string[][] datas = MyTools.splitToArrayString (MyTools.loadTxt ("diaoyuSpdTxt"));
 		for (int i = 0; i < datas.Length; i++) {
 			diaoyuSpdData d = new diaoyuSpdData ();
-			d.chenggonglv = float.Parse (datas [i] [0]);
+			d.chenggonglv = float.Parse (datas [i] [0], System.Globalization.CultureInfo.InvariantCulture);
 			d.jilv [0] = int.Parse (datas [i] [1]);
 			d.jilv [1] = int.Parse (datas [i] [2]);
 			d.jilv [2] = int.Parse (datas [i] [3]);

@@ -82,6 +82,7 @@ public class LevelDownLoadManager
             WWW w = new WWW(HttpDelegate.MySrvicesUrl.mDownLoadUrl + json.ToJson());
             yield return w;
             MyHttp.downLoad(data.fileName, w);
+            w.Dispose();
         }
     }
 }

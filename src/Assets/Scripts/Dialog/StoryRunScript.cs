@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 
 public class StoryRunScript : MonoBehaviour,TalkCallBack {
@@ -86,7 +87,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                     {
                         UnityEngine.Debug.Log("RunScript:" + sScript.scriptType);
                         //异步等待
-                        StartCoroutine(s_wait(float.Parse(sScript.value[0])));
+                        StartCoroutine(s_wait(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)));
                     }
                     break;
                 case ScritType.talk:
@@ -106,7 +107,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                 case ScritType.screenon:
                     if (isPlay == false)
                     {
-                        StartCoroutine(s_screenon(Mathf.RoundToInt(float.Parse(sScript.value[0])), float.Parse(sScript.value[1])));
+                        StartCoroutine(s_screenon(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)), float.Parse(sScript.value[1], CultureInfo.InvariantCulture)));
                     }
                     break;
                 case ScritType.creat:
@@ -184,7 +185,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                 case ScritType.cg:
                     if (isPlay == false)
                     {
-                        StartCoroutine(s_cg(Mathf.RoundToInt(float.Parse(sScript.value[0]))));
+                        StartCoroutine(s_cg(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture))));
                     }
                     break;
                 case ScritType.win:
@@ -240,7 +241,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                     }
                     break;
                 case ScritType.uistate:
-                    GameHUDControl.Instance.moveUI(Mathf.RoundToInt(float.Parse(sScript.value[0])),0,0);
+                    GameHUDControl.Instance.moveUI(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)),0,0);
                     isFinish = true;
                     break;
                 case ScritType.uiweapon:
@@ -256,7 +257,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                     }
                     break;
                 case ScritType.uiscreen:
-                    if (Mathf.RoundToInt(float.Parse(sScript.value[0])) == 0)
+                    if (Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)) == 0)
                     {
                         GameHUDControl.Instance.openHeiping();
                     }else{
@@ -265,7 +266,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                     isFinish = true;
                     break;
                 case ScritType.uiblack:
-                    if (Mathf.RoundToInt(float.Parse(sScript.value[0])) == 0)
+                    if (Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)) == 0)
                     {
                         GameHUDControl.Instance.openHeitiao();
                     }else{
@@ -274,7 +275,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                     isFinish = true;
                     break;
                 case ScritType.give:
-                    GameRunSetting.addItem(new GiveItem(Mathf.RoundToInt(float.Parse(sScript.value[0])),Mathf.RoundToInt(float.Parse(sScript.value[1]))));
+                    GameRunSetting.addItem(new GiveItem(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)),Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))));
                     isFinish = true;
                     break;
                 case ScritType.otheraction:
@@ -290,7 +291,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                     }
                     break;
                 case ScritType.setweapon:
-                    GameHUDControl.Instance.setWuqi(Mathf.RoundToInt(float.Parse(sScript.value[0])));
+                    GameHUDControl.Instance.setWuqi(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)));
                     isFinish = true;
                     break;
 						
@@ -324,7 +325,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        Vector3 pos = new Vector3(float.Parse(sScript.value[0]), float.Parse(sScript.value[1]), float.Parse(sScript.value[2]));
+        Vector3 pos = new Vector3(float.Parse(sScript.value[0], CultureInfo.InvariantCulture), float.Parse(sScript.value[1], CultureInfo.InvariantCulture), float.Parse(sScript.value[2], CultureInfo.InvariantCulture));
         string txt = string.Empty;
         int talkType = 0;
         if (sScript.value[3].Length > 1)
@@ -333,7 +334,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
         }
         else
         {
-            talkType = Mathf.RoundToInt(float.Parse(sScript.value[3]));
+            talkType = Mathf.RoundToInt(float.Parse(sScript.value[3], CultureInfo.InvariantCulture));
             txt = sScript.value[4];
         }
         string[] talkData = txt.Split('|');
@@ -344,8 +345,8 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        Vector3 obj_v3 = StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).transform.position;
-        Vector3 pos = new Vector3(float.Parse(sScript.value[2]), float.Parse(sScript.value[3]), float.Parse(sScript.value[4]));
+        Vector3 obj_v3 = StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).transform.position;
+        Vector3 pos = new Vector3(float.Parse(sScript.value[2], CultureInfo.InvariantCulture), float.Parse(sScript.value[3], CultureInfo.InvariantCulture), float.Parse(sScript.value[4], CultureInfo.InvariantCulture));
         string txt = string.Empty;
         int talkType = 0;
         if (sScript.value[5].Length > 1)
@@ -354,7 +355,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
         }
         else
         {
-            talkType = Mathf.RoundToInt(float.Parse(sScript.value[5]));
+            talkType = Mathf.RoundToInt(float.Parse(sScript.value[5], CultureInfo.InvariantCulture));
             txt = sScript.value[6];
         }
         string[] talkData = txt.Split('|');
@@ -392,84 +393,84 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.creatObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1])), float.Parse(sScript.value[2]), float.Parse(sScript.value[3]), float.Parse(sScript.value[4]));
+        StoryObjManager.instance.creatObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture)), float.Parse(sScript.value[2], CultureInfo.InvariantCulture), float.Parse(sScript.value[3], CultureInfo.InvariantCulture), float.Parse(sScript.value[4], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_creat4obj()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.creat4Obj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1])), StoryObjManager.instance.getObj(sScript.value[2], Mathf.RoundToInt(float.Parse(sScript.value[3]))).gameObject, 0f, 0f, 0f);
+        StoryObjManager.instance.creat4Obj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture)), StoryObjManager.instance.getObj(sScript.value[2], Mathf.RoundToInt(float.Parse(sScript.value[3], CultureInfo.InvariantCulture))).gameObject, 0f, 0f, 0f);
         isFinish = true;
     }
     private IEnumerator s_creat4objxy()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.creat4Obj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1])), StoryObjManager.instance.getObj(sScript.value[2], Mathf.RoundToInt(float.Parse(sScript.value[3]))).gameObject, float.Parse(sScript.value[4]), float.Parse(sScript.value[5]), float.Parse(sScript.value[6]));
+        StoryObjManager.instance.creat4Obj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture)), StoryObjManager.instance.getObj(sScript.value[2], Mathf.RoundToInt(float.Parse(sScript.value[3], CultureInfo.InvariantCulture))).gameObject, float.Parse(sScript.value[4], CultureInfo.InvariantCulture), float.Parse(sScript.value[5], CultureInfo.InvariantCulture), float.Parse(sScript.value[6], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_action()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setAction(sScript.value[2]);
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setAction(sScript.value[2]);
         isFinish = true;
     }
     private IEnumerator s_action4idle()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setPlayEndToIdle(Mathf.RoundToInt(float.Parse(sScript.value[2])) == 1);
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setPlayEndToIdle(Mathf.RoundToInt(float.Parse(sScript.value[2], CultureInfo.InvariantCulture)) == 1);
         isFinish = true;
     }
     private IEnumerator s_dir()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setDir(float.Parse(sScript.value[2]));
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setDir(float.Parse(sScript.value[2], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_move()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setMove(float.Parse(sScript.value[2]), float.Parse(sScript.value[3]));
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setMove(float.Parse(sScript.value[2], CultureInfo.InvariantCulture), float.Parse(sScript.value[3], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_movey()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setMoveY(float.Parse(sScript.value[2]), float.Parse(sScript.value[3]));
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setMoveY(float.Parse(sScript.value[2], CultureInfo.InvariantCulture), float.Parse(sScript.value[3], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_movel()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setMoveL(float.Parse(sScript.value[2]), float.Parse(sScript.value[3]));
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setMoveL(float.Parse(sScript.value[2], CultureInfo.InvariantCulture), float.Parse(sScript.value[3], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_moveh()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setMoveH(float.Parse(sScript.value[2]), float.Parse(sScript.value[3]));
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setMoveH(float.Parse(sScript.value[2], CultureInfo.InvariantCulture), float.Parse(sScript.value[3], CultureInfo.InvariantCulture));
         isFinish = true;
     }
     private IEnumerator s_hide()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setHide();
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setHide();
         isFinish = true;
     }
     private IEnumerator s_remove()
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjBase sBase = StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1])));
+        StoryObjBase sBase = StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture)));
         StoryObjManager.instance.removeStoryObj(sBase);
         sBase.remove();
 
@@ -479,7 +480,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     {
         isPlay = true;
         yield return new WaitForEndOfFrame();
-        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).setSize(float.Parse(sScript.value[2]));
+        StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).setSize(float.Parse(sScript.value[2], CultureInfo.InvariantCulture));
         isFinish = true;
     }
 	private IEnumerator s_music(string m_name)
@@ -514,12 +515,12 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
         isPlay = true;
         StoryManager.isLockOnCamera = true;
         yield return new WaitForEndOfFrame();
-        Transform tra_tag = StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1]))).transform;
-        CameraControl.Instance.setStoryMoveRotate(Mathf.RoundToInt(float.Parse(sScript.value[2])), Mathf.RoundToInt(float.Parse(sScript.value[3])),
-             Mathf.RoundToInt(float.Parse(sScript.value[4])), Mathf.RoundToInt(float.Parse(sScript.value[5])),
-             Mathf.RoundToInt(float.Parse(sScript.value[6])), Mathf.RoundToInt(float.Parse(sScript.value[7])), float.Parse(sScript.value[8]));
+        Transform tra_tag = StoryObjManager.instance.getObj(sScript.value[0], Mathf.RoundToInt(float.Parse(sScript.value[1], CultureInfo.InvariantCulture))).transform;
+        CameraControl.Instance.setStoryMoveRotate(Mathf.RoundToInt(float.Parse(sScript.value[2], CultureInfo.InvariantCulture)), Mathf.RoundToInt(float.Parse(sScript.value[3], CultureInfo.InvariantCulture)),
+             Mathf.RoundToInt(float.Parse(sScript.value[4], CultureInfo.InvariantCulture)), Mathf.RoundToInt(float.Parse(sScript.value[5], CultureInfo.InvariantCulture)),
+             Mathf.RoundToInt(float.Parse(sScript.value[6], CultureInfo.InvariantCulture)), Mathf.RoundToInt(float.Parse(sScript.value[7], CultureInfo.InvariantCulture)), float.Parse(sScript.value[8], CultureInfo.InvariantCulture));
         CameraControl.Instance.setCameraType(CameraLookType.Type_NormalStory, tra_tag, null);
-        yield return new WaitForSeconds(float.Parse(sScript.value[8]));
+        yield return new WaitForSeconds(float.Parse(sScript.value[8], CultureInfo.InvariantCulture));
         isFinish = true;
 
     }
@@ -546,7 +547,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     private IEnumerator s_ui()
     {
         isPlay = true;
-        switch (Mathf.RoundToInt(float.Parse(sScript.value[0])))
+        switch (Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)))
         {
             case (0):
                 GameHUDControl.Instance.moveRightUI(0);
@@ -575,7 +576,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     private IEnumerator s_uiweapon()
     {
         isPlay = true;
-        GameHUDControl.Instance.openXinwuqi(Mathf.RoundToInt(float.Parse(sScript.value[0])));
+        GameHUDControl.Instance.openXinwuqi(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)));
         yield return new WaitForSeconds(0.5f);
         while (true)
         {
@@ -591,7 +592,7 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
     {
         isPlay = true;
         InputManager.joystickStop();
-        GameData.openYindaotu(Mathf.RoundToInt(float.Parse(sScript.value[0])), GameHUDControl.Instance.parent);
+        GameData.openYindaotu(Mathf.RoundToInt(float.Parse(sScript.value[0], CultureInfo.InvariantCulture)), GameHUDControl.Instance.parent);
         yield return new WaitForSeconds(1f);
         isFinish = true;
     }
@@ -608,10 +609,12 @@ public class StoryRunScript : MonoBehaviour,TalkCallBack {
                 ((Boss01)StageManager.Instance.boss).bossSleep = false;
                 break;
             case ("bossfight"):
+                if (!(StageManager.Instance.boss is Boss01)) break;
                 ((Boss01)StageManager.Instance.boss).SetFight(true);
                 GameHUDControl.Instance.openBossHp(0);
                 break;
             case ("bossstop"):
+                if (!(StageManager.Instance.boss is Boss01)) break;
                 ((Boss01)StageManager.Instance.boss).SetFight(false);
                 break;
             case ("uistudyattack"):

@@ -16,7 +16,7 @@ public class StoryScript {
             UnityEngine.Debug.LogError(st + "=>当前脚本错误,请检查");
         }
         scriptType = getType(sa_qingqiu[0].Trim());
-        value = sa_qingqiu[1].Trim().Split(',');
+        value = (sa_qingqiu.Length > 1 ? sa_qingqiu[1] : string.Empty).Trim().Split(',');
     }
 
     //获取脚本类型

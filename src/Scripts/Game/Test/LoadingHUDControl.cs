@@ -26,7 +26,7 @@ public class LoadingHUDControl : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new LoadingHUDControl();
+                _instance = FindObjectOfType<LoadingHUDControl>();
             }
             return _instance;
         }

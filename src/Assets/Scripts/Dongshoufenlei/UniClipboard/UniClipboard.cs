@@ -17,7 +17,7 @@ public class UniClipboard {
 		{
 				get {
 						if (_board == null) {
-								_board = new AndroidBoard ();
+								_board = Application.platform == RuntimePlatform.Android ? (IBoard)new AndroidBoard () : new EditorBoard ();
 						}
 						return _board;
 				}

@@ -80,9 +80,11 @@ public class FileDownLoad : MonoBehaviour
             if (w.error != null)
             {
                 Debug.LogError("FileDownLoad " + files[i].name + " " + w.error);
+                w.Dispose();
                 yield break;
             }
             MyHttp.downLoad(files[i].name, w);
+            w.Dispose();
             if (files[i].ver != null && MyHttp.getFileVerIsNew(files[i].ver, ver))
             {
                 ver = files[i].ver;

@@ -33,6 +33,7 @@ public static class HttpUtility
         {
             callBack(0, w.text);
         }
+        w.Dispose();
     }
 
     public static bool IsHttpConnection()

@@ -169,7 +169,10 @@ public class MyHttp : MonoBehaviour
     public void GetCsCallBack(string res)
     {
         Debug.Log("u3d 获取到Android cs");
-        callBackList.Add(new MyCallBack(0, res, "GetCsCallBack"));
+        lock (locker)
+        {
+            callBackList.Add(new MyCallBack(0, res, "GetCsCallBack"));
+        }
     }
 
     /// <summary>
@@ -577,6 +580,13 @@ public class MyHttp : MonoBehaviour
             yield return w;
 
             downLoad(downFile[0].name, w);
+            if (w.error != null)
+            {
+                w.Dispose();
+                downFile.Clear();
+                yield break;
+            }
+            w.Dispose();
             downFile.RemoveAt(0);
 
             if (downFile.Count == 0)
@@ -867,7 +877,11 @@ public class MyHttp : MonoBehaviour
     {
         if (callBackList.Count > 0)
         {
-            MyCallBack myCallBack = callBackList[0];
+            MyCallBack myCallBack;
+            lock (locker)
+            {
+                myCallBack = callBackList[0];
+            }
             Debug.Log("回调:" + myCallBack.callbackName);
             switch (myCallBack.callbackName)
             {
@@ -954,7 +968,10 @@ public class MyHttp : MonoBehaviour
                     break;
             }
 
-            callBackList.RemoveAt(0);
+            lock (locker)
+            {
+                callBackList.RemoveAt(0);
+            }
         }
 
         upDataHttpType();
@@ -1010,12 +1027,18 @@ public class MyHttp : MonoBehaviour
     public void addFileDownLoadFinish_MSG()
     {
         MyCallBack myCallBack = new MyCallBack(0, null, "FileDownLoadFinish");
-        callBackList.Add(myCallBack);
+        lock (locker)
+        {
+            callBackList.Add(myCallBack);
+        }
     }
 
     public void addDoAction(System.Action action)
     {
         MyCallBack myCallBack = new MyCallBack(0, null, "DoAction",action);
-        callBackList.Add(myCallBack);
+        lock (locker)
+        {
+            callBackList.Add(myCallBack);
+        }
     }
 }

@@ -67,7 +67,7 @@ public static class RawData
         if (v is IList list)
         {
             foreach (object o in list) d.Add(toJson(o));
-            return list.Count > 0 ? d : null;
+            return list.Count > 0 ? d : JsonMapper.ToObject("[]");
         }
         foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {

@@ -51,9 +51,11 @@ public class VerDownLoad : MonoBehaviour
             if (w.error != null)
             {
                 Debug.LogError("VerDownLoad " + file.name + " " + w.error);
+                w.Dispose();
                 yield break;
             }
             MyHttp.downLoad(file.name, w);
+            w.Dispose();
             if (file.ver != null && MyHttp.getFileVerIsNew(file.ver, ver))
             {
                 ver = file.ver;
