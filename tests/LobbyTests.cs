@@ -471,6 +471,21 @@ public class LobbyTests : SceneTest
     }
 
     [Fact]
+    public void WithoutStaminaTheTrialBearOpensTheShopOnce()
+    {
+        HUDControl hud = Boot();
+        GameBean.heroShiyongNum[5] = 1;
+        GameBean.power = 0;
+        Tap.Click(hud.bottomPanel.Find("maoxian").gameObject);
+        Host.RunSeconds(2.5f);
+        Tap.Click(ButtonContol.Instance.JuQingButton.transform.GetChild(0).gameObject);
+        Tap.Click(levelInfo_Script.Instance.yd_next.gameObject);
+        Tap.Click(hud.parent.GetComponentInChildren<juesetuijian_panel_Script>().shiyongtuijian);
+        Assert.Equal(5, GameBean.bearCurrentIndexShiyong);
+        Assert.Single(hud.parent1.GetComponentsInChildren<Shop>());
+    }
+
+    [Fact]
     public void TheTopBarsPacksOpenUnpaidAndTheTicketCounterOpensTheShopAtTickets()
     {
         HUDControl hud = Boot();

@@ -328,6 +328,8 @@ public class PanelTests : SceneTest
         Assert.Equal(new[] { "分享返利", "邀请好友", "王者段位" }, p.biaoqianObj.Skip(2).Select(b => b.GetComponentInChildren<Text>().text));
         Assert.True(p.huodongObj[0].activeSelf);
         Tap.Click(p.biaoqianObj[2]);
+        Tap.Click(p.fenxiangfanliObj[0].transform.GetChild(3).gameObject);
+        Assert.Equal(0, GameBean.fenxianghaoyouLingqu);
         Assert.True(Answered(() => ActivityManager.Instance.activity_FXFL != null));
         Host.Run(1);
         Assert.Equal("x2000", p.fenxiangfanliObj[0].transform.GetChild(1).GetComponentInChildren<Text>().text);
@@ -528,6 +530,12 @@ public class PanelTests : SceneTest
         Assert.Equal(10, GameBean.jubaopenBean.Last().num);
         Assert.Contains("x10", Object.FindObjectOfType<NoticePlat>().GetComponentInChildren<NoticeItem>().info.text);
         Assert.Equal(1, GameBean.renwuBean[GameData.renwu.FindIndex(r => r.type == 5)].jindu);
+        server.State.prizes[0].id = 2;
+        GameBean.choujiangjuan += 8;
+        Tap.Click(Btn("choujiang"));
+        Assert.True(Answered(() => GameBean.choujiangjuan == 2));
+        Host.RunSeconds(3.6f);
+        Assert.Equal(280, w.zhuanpan1.localEulerAngles.z, 1);
         Tap.Click(Btn("choujiang"));
         Assert.True(Open<LibaoScript>().libao[2].activeSelf);
     }

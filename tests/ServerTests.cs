@@ -312,9 +312,12 @@ public class ServerTests : SceneTest
         Host.RunSeconds(1);
         Assert.False(cover.activeSelf);
         chongshiScript retry = UnityEngine.Object.FindObjectOfType<chongshiScript>();
+        int[] paid = { GameBean.gold, GameBean.diamond };
         server.Start();
         Assert.True(Tap.Click(Find(retry, "queding")));
         Assert.True(Until(() => win.paiming.text == "2"));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(paid, new[] { GameBean.gold, GameBean.diamond });
     }
 
     [Fact]

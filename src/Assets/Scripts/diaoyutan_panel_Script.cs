@@ -172,7 +172,7 @@ public class diaoyutan_panel_Script : MonoBehaviour {
 	
 	public void up(){
 		if(GameBean.diaoyutanLv >= 4){
-			GameBean.baoxiangLv = 0;
+			GameBean.diaoyutanLv = 4;
 			close(false);
 			MyTips.Instance.openTips("已满级");
 			return;

@@ -102,7 +102,7 @@ public class duanzao_panel_Script : MonoBehaviour {
 	public void up(){
 		Music.Instance().playSound("sg_click");
 		if(GameBean.duanzaoLv >= 4){
-			GameBean.baoxiangLv = 0;
+			GameBean.duanzaoLv = 4;
 			close(false);
 			MyTips.Instance.openTips("已满级");
 			return;

@@ -663,7 +663,7 @@ public class huodong_panel_Script : MonoBehaviour
         if (type == 0)
         {
             if (GameBean.fenxianghaoyouNum >= 5
-                && GameBean.fenxianghaoyouLingqu < 1)
+                && GameBean.fenxianghaoyouLingqu < 1 && ActivityManager.Instance.activity_FXFL != null)
             {
                 TalkingDataControl.OnEvent_Activity(2);
                 biaoqianObj[2].transform.GetChild(3).gameObject.SetActive(false);
@@ -682,7 +682,7 @@ public class huodong_panel_Script : MonoBehaviour
         else
         {
             if (GameBean.fenxiangpengyouquanNum >= 1
-                && GameBean.fenxiangpengyouquanLingqu < 1)
+                && GameBean.fenxiangpengyouquanLingqu < 1 && ActivityManager.Instance.activity_FXFL != null)
             {
                 TalkingDataControl.OnEvent_Activity(3);
                 biaoqianObj[2].transform.GetChild(3).gameObject.SetActive(false);

@@ -230,7 +230,7 @@ public class juesetuijian_panel_Script : MonoBehaviour
             }
         }
         transform.GetChild(0).GetComponent<openZijiemian>().closeObj();
-        if (type == 2 && levelInfo_Script.Instance != null)
+        if (boo && type == 2 && levelInfo_Script.Instance != null)
         {
             levelInfo_Script.Instance.next();
         }

@@ -82,7 +82,7 @@ public class jubaopen_panel_Script : MonoBehaviour
         TalkingDataControl.OnEvent_other(6, string.Empty, string.Empty);
         GameData.Instance.setRenwu(5, 1);
         zhongjiangID1 = id;
-        zhuanpan1.DOLocalRotate(new Vector3(0, 0, -(zhongjiangID1 * 40 + 1800)), 3f, RotateMode.LocalAxisAdd).OnComplete(delegate ()
+        zhuanpan1.DOLocalRotate(new Vector3(0, 0, -(zhongjiangID1 * 40 + 1800)), 3f, RotateMode.FastBeyond360).OnComplete(delegate ()
         {
             StartCoroutine(CameraMotion._instance.turntableBear.PlayIdle());
         });

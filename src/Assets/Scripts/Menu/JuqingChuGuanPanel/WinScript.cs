@@ -511,6 +511,7 @@ public class WinScript : MonoBehaviour
 
     public void shangchuanOK(int paiming, int defen, List<int[]> jiangli, int zuigao, int type = 0)
     {
+        bool paid = httpOK;
         httpOK = true;
         for (int a = 0; a < this.jiangli.Length; a++)
         {
@@ -612,7 +613,8 @@ public class WinScript : MonoBehaviour
                 }
 
                 this.jiangli[a].transform.GetChild(0).GetComponent<Text>().text = jiangli[a][2] + "";
-                StartCoroutine(GameData.addItem(jiangli[a][0], jiangli[a][2], a * 0.2f, false));
+                if (!paid)
+                    StartCoroutine(GameData.addItem(jiangli[a][0], jiangli[a][2], a * 0.2f, false));
             }
         }
     }

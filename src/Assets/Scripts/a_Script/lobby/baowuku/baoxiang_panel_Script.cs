@@ -313,7 +313,7 @@ public class baoxiang_panel_Script : MonoBehaviour
     {
         if(GameBean.baoxiangLv >= 4)
         {
-            GameBean.baoxiangLv = 0;
+            GameBean.baoxiangLv = 4;
             close(false);
             MyTips.Instance.openTips("已满级");
             return;
