@@ -18,7 +18,7 @@ public class shezhi_panel_Script : MonoBehaviour
             if (_instance == null)
             {
 
-                _instance = new shezhi_panel_Script();
+                _instance = FindObjectOfType<shezhi_panel_Script>();
             }
 
             return _instance;

@@ -68,7 +68,7 @@ public class shengji_panel_Script : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new shengji_panel_Script();
+                _instance = FindObjectOfType<shengji_panel_Script>();
             }
             return _instance;
         }

@@ -13,7 +13,7 @@ public class toufangyuer_panel_Script : MonoBehaviour {
 	public static toufangyuer_panel_Script Instance{
 		get{
 			if(_instance == null){
-				_instance = new toufangyuer_panel_Script();
+				_instance = FindObjectOfType<toufangyuer_panel_Script>();
 			}
 			return _instance;
 		}

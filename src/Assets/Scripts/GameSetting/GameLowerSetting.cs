@@ -38,7 +38,7 @@ public class GameLowerSetting : MonoBehaviour
             {
                 return instance;
             }
-            return new GameLowerSetting();
+            return FindObjectOfType<GameLowerSetting>();
         }
     }
 
@@ -82,7 +82,8 @@ public class GameLowerSetting : MonoBehaviour
         {
             pannel.SetActive(false);
             CameraControl.Instance.setInitFpsLevel();
-            StopCoroutine(countDown);
+            if (countDown != null)
+            { StopCoroutine(countDown); }
             time = 10;
             timeUI.text = time.ToString() + "秒";
         });

@@ -13,7 +13,7 @@ public class baoxiangOpen_panel_Script : MonoBehaviour
         {
             if(_instance == null)
             {
-                _instance = new baoxiangOpen_panel_Script();
+                _instance = FindObjectOfType<baoxiangOpen_panel_Script>();
             }
             return _instance;
         }

@@ -264,7 +264,7 @@ public class huodong_panel_Script : MonoBehaviour
         biaoqianObj[2].transform.GetChild(3).gameObject.SetActive(false);
         biaoqianObj[3].transform.GetChild(3).gameObject.SetActive(false);
         biaoqianObj[4].transform.GetChild(3).gameObject.SetActive(false);
-        if (GameBean.jinriqiandao < 1 && id == GameBean.qiandaoNum)
+        if (GameBean.jinriqiandao < 1)
         {
             biaoqianObj[0].transform.GetChild(3).gameObject.SetActive(true);
         }

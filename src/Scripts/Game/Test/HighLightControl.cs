@@ -22,7 +22,7 @@ public class HighLightControl : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = new HighLightControl();
+                _instance = FindObjectOfType<HighLightControl>();
             }
             return _instance;
         }
@@ -52,10 +52,11 @@ public class HighLightControl : MonoBehaviour {
     public void setObjLayerReset()
     {
         isLight = false;
-        foreach (Obj_highLight obj_high in obj_list)
+        for (int i = obj_list.Count - 1; i >= 0; i--)
         {
-            obj_high.reset();
+            obj_list[i].reset();
         }
+        obj_list.Clear();
         CameraMotion._instance.obj_grayImage.SetActive(false);
     }
 

@@ -98,9 +98,9 @@ public class zongnengli_panel_Script : MonoBehaviour
         {
             if (GameBean.hero[i] > 0)
             {
-                if (GameBean.heroHpLv[i] < GameData.hero[id].hp[1] ||
-                    GameBean.heroAttLv[i] < GameData.hero[id].att[1] ||
-                    GameBean.heroDefenLv[i] < GameData.hero[id].defen[1])
+                if (GameBean.heroHpLv[i] < GameData.hero[i].hp[1] ||
+                    GameBean.heroAttLv[i] < GameData.hero[i].att[1] ||
+                    GameBean.heroDefenLv[i] < GameData.hero[i].defen[1])
                 {
                     shengjiHongdian.SetActive(true);
                     break;

@@ -63,6 +63,7 @@ public class jubaopen_panel_Script : MonoBehaviour
             {
                 chongshiScript.type = 1;
                 MyHttp.Instance.GetLuckyAward_new("作弊");
+                PlayEff();
             }
             else
             {
@@ -74,7 +75,6 @@ public class jubaopen_panel_Script : MonoBehaviour
         {
             HUDControl.Instance.openDaoju(false);
         }
-        PlayEff();
     }
 
     public void choujiangOK(int id)

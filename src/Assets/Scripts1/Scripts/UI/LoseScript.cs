@@ -17,7 +17,7 @@ public class LoseScript : MonoBehaviour {
 		{
             if (_instance == null)
             {
-                _instance = new LoseScript();
+                _instance = FindObjectOfType<LoseScript>();
             }
             return _instance;
 		}

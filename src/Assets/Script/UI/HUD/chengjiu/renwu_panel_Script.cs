@@ -201,6 +201,7 @@ public class renwu_panel_Script : MonoBehaviour
             {
                 libao[id].transform.GetChild(1).gameObject.SetActive(true);
                 texiaoWeilingqu[id].gameObject.SetActive(false);
+                texiaoliang[id].SetActive(false);
                 GameBean.huoyuelingqu[id] = 1;
                 for (int i = 0; i < GameData.huoyuejiangli[id].jiangliType.Length; i++)
                 {
@@ -224,7 +225,8 @@ public class renwu_panel_Script : MonoBehaviour
     //获得后的特效
     public IEnumerator closeTexiao()
     {
+        GameObject obj = texiao;
         yield return new WaitForSeconds(2);
-        Destroy(texiao);
+        Destroy(obj);
     }
 }

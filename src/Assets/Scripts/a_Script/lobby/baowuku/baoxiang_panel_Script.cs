@@ -93,7 +93,7 @@ public class baoxiang_panel_Script : MonoBehaviour
         bg.color = new Color(1,1,1,0);
         shengjiPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(shengjiPanel.GetComponent<RectTransform>().anchoredPosition.x, 250);
         shengjiPanel.parent.GetChild(1).GetComponent<RectTransform>().anchoredPosition = new Vector2(shengjiPanel.parent.GetChild(1).GetComponent<RectTransform>().anchoredPosition.x, 575);
-        shengjiPanel.parent.GetChild(2).GetComponent<RectTransform>().anchoredPosition = new Vector2(shengjiPanel.parent.GetChild(1).GetComponent<RectTransform>().anchoredPosition.x, 562);
+        shengjiPanel.parent.GetChild(2).GetComponent<RectTransform>().anchoredPosition = new Vector2(shengjiPanel.parent.GetChild(2).GetComponent<RectTransform>().anchoredPosition.x, 562);
         top.GetComponent<RectTransform>().anchoredPosition = new Vector2(top.GetComponent<RectTransform>().anchoredPosition.x, 20);
         left.GetComponent<RectTransform>().anchoredPosition = new Vector2(-250, left.GetComponent<RectTransform>().anchoredPosition.y);
         
