@@ -105,12 +105,7 @@ public class BossTests : SceneTest
     [Fact]
     public void SnowmansHeadRisesOffTheFloorItsIciclesRunOutAndItsDeathFetchesTheNextLevel()
     {
-        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        l.Start();
-        using GameServer.Server server = new GameServer.Server(((System.Net.IPEndPoint)l.LocalEndpoint).Port);
-        l.Stop();
-        server.Start();
-        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        using GameServer.Server server = Serve();
         try
         {
             Enter(0, 0, 23);

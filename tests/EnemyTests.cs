@@ -322,28 +322,15 @@ public class EnemyTests : SceneTest
         Host.Run(2);
         Assert.False(r.ShadowCaster.activeSelf || p.ShadowCaster.activeSelf || d.ShadowCaster.activeSelf || p.pigEye.gameObject.activeSelf);
         Assert.False(r.caitaBox.gameObject.activeSelf);
+        // A pause while they are being sucked up: after it they still go.
+        Tap.Click(hud.topPanel.transform.Find("pause").gameObject);
+        Host.RunSeconds(0.5f);
+        Tap.Click(Object.FindObjectOfType<PauseScript>().jixu);
         Host.RunSeconds(0.2f);
         Assert.True(r.transform.localScale.x < 1 && p.transform.localScale.x < 1 && d.transform.localScale.x < 1);
         Assert.True(Till(() => !r && !p && !d, 2));
         Assert.Equal("3", juqingScript.Instance.enemyText.text);
         Assert.Equal(25, juqingScript.Instance.getEnemyCount());
-    }
-
-    [Fact]
-    public void ADragonBeingSuckedUpWhenTheGamePausesIsStillSuckedUp()
-    {
-        Enter(3, 6);
-        Tap.Click(hud.setWuqiPanel.GetChild(3).gameObject);
-        Tap.Down(hud.att.gameObject);
-        Host.Run(2);
-        Enemy_IceDragon d = Scenes.IceDragon(new Vector3(1.5f, 0.2f, 0));
-        Host.Run(2);
-        Assert.False(d.ShadowCaster.activeSelf);
-        Tap.Click(hud.topPanel.transform.Find("pause").gameObject);
-        Host.RunSeconds(0.5f);
-        Tap.Click(Object.FindObjectOfType<PauseScript>().jixu);
-        Assert.True(Till(() => !d, 2));
-        Assert.Equal("1", juqingScript.Instance.enemyText.text);
     }
 
     // A second hit lands once the notice clip has given way to the run: the notice clip is not left frozen by the first.

@@ -487,12 +487,7 @@ public class PlayerTests : SceneTest
     [Fact]
     public void ChallengeWinUploadsTheScoreAndShowsTheRank()
     {
-        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        l.Start();
-        using GameServer.Server server = new GameServer.Server(((System.Net.IPEndPoint)l.LocalEndpoint).Port);
-        l.Stop();
-        server.Start();
-        System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        using GameServer.Server server = Serve();
         try
         {
             Enter(0, 1);

@@ -42,6 +42,18 @@ public abstract class SceneTest : IDisposable
         return HUDControl.Instance;
     }
 
+    /// <summary>The server stand-in started on a free port, and the game's setting pointed at it.</summary>
+    protected static GameServer.Server Serve()
+    {
+        System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        l.Start();
+        GameServer.Server server = new GameServer.Server(((System.Net.IPEndPoint)l.LocalEndpoint).Port);
+        l.Stop();
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        return server;
+    }
+
     /// <summary>A finger taps the screen once.</summary>
     protected static void Touch()
     {
