@@ -444,7 +444,7 @@ public class Boss01 : BossBase
     /// </summary>
     public void CreatDeadEffect()
     {
-        GameObject go = Instantiate(dead) as GameObject;
+        GameObject go = Instantiate(dead);
         go.transform.localScale = Vector3.one;
         go.transform.position = this.transform.position;
         Destroy(go, 4f);
@@ -455,13 +455,13 @@ public class Boss01 : BossBase
     /// </summary>
     public void CreatThreeGem()
     {
-        GameObject gem1 = Instantiate(gem01Prefab) as GameObject;
+        GameObject gem1 = Instantiate(gem01Prefab);
         gem1.transform.localScale = Vector3.one*1;
         gem1.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + 3, 0);
-        GameObject gem2 = Instantiate(gem02Prefab) as GameObject;
+        GameObject gem2 = Instantiate(gem02Prefab);
         gem2.transform.localScale = Vector3.one*1;
         gem2.transform.position = new Vector3(this.transform.position.x - 2f, this.transform.position.y + 3, 0);
-        GameObject gem3 = Instantiate(gem03Prefab) as GameObject;
+        GameObject gem3 = Instantiate(gem03Prefab);
         gem3.transform.localScale = Vector3.one*1;
         gem3.transform.position = new Vector3(this.transform.position.x + 2f, this.transform.position.y + 3, 0);
         Destroy(gameObject,0.2f);
@@ -471,7 +471,7 @@ public class Boss01 : BossBase
             //玩家打boss打死，但是屏幕上还有炮台的情况处理
             if (shootList[i] != null)
             {
-                GameObject effect = Instantiate(Resources.Load("Prefabs/Effect/TX_BOSS_01_paodan@paodan") as GameObject) as GameObject;
+                GameObject effect = Instantiate(Resources.Load("Prefabs/Effect/TX_BOSS_01_paodan@paodan") as GameObject);
                 effect.transform.localScale = Vector3.one;
                 effect.transform.localPosition = shootList[i].transform.position;
                 Destroy(effect, 2);
@@ -486,14 +486,14 @@ public class Boss01 : BossBase
     /// </summary>
     public void CollectEnergy()
     {
-        paodan = (GameObject)Instantiate(paodanCollect);
+        paodan = Instantiate(paodanCollect);
         paodan.transform.parent = collectEnergyPos;
         paodan.transform.localPosition = Vector3.zero;
         paodan.transform.localRotation = Quaternion.identity;
         paodan.transform.localScale = Vector3.one;
         Destroy(paodan, 1.9f);
 
-        GameObject effect_xuli = Instantiate(xuli) as GameObject;
+        GameObject effect_xuli = Instantiate(xuli);
         effect_xuli.transform.parent = collectEnergyPos;
         effect_xuli.transform.localScale = Vector3.one;
         effect_xuli.transform.localPosition = Vector3.zero;
@@ -522,14 +522,14 @@ public class Boss01 : BossBase
         }
 
         //在发射点产生对应的瞄准镜
-        GameObject tag = Instantiate(sight) as GameObject;
+        GameObject tag = Instantiate(sight);
         tag.transform.parent = this.transform;
         tag.transform.localScale = Vector3.one * 0.55f;
         tag.transform.position = new Vector3(force, this.transform.position.y, 0);
         Destroy(tag,1f);
 
         //生产发射出去的炮弹
-        GameObject go = Instantiate(paodanShoot) as GameObject;
+        GameObject go = Instantiate(paodanShoot);
         go.GetComponent<PaoDanShootCtro>().SetInit(new Vector3(force, this.transform.position.y, 0), attack);
         go.transform.parent = this.transform;
         go.transform.localScale = Vector3.one * 0.55f;
@@ -563,7 +563,7 @@ public class Boss01 : BossBase
                 v = new Vector3(UnityEngine.Random.Range(floor, ceiling), transform.position.y + 0.01f, 0);
             }
 
-            GameObject tag = Instantiate(sight) as GameObject;
+            GameObject tag = Instantiate(sight);
             tag.transform.parent = this.transform;
             tag.transform.localScale = Vector3.one * 0.3f;
             tag.transform.position = v;
@@ -578,13 +578,13 @@ public class Boss01 : BossBase
     private IEnumerator CreatSpike(Vector3 pos)
     {
         yield return new WaitForSeconds(1);
-        GameObject effect = Instantiate(dici) as GameObject;
+        GameObject effect = Instantiate(dici);
         effect.transform.parent = this.transform;
         effect.transform.localScale = Vector3.one * 0.55f;
         effect.transform.position = pos;
         Destroy(effect, 2);
 
-        GameObject go = Instantiate(paodanSpike) as GameObject;
+        GameObject go = Instantiate(paodanSpike);
         go.transform.parent = this.transform;
         go.GetComponent<BossSpike>().init(attack);
         go.transform.localScale = Vector3.one * 0.55f;
@@ -614,12 +614,12 @@ public class Boss01 : BossBase
     /// </summary>
     public void CreatZadiEffect()
     {
-        GameObject effect_zadi = Instantiate(zadi) as GameObject;
+        GameObject effect_zadi = Instantiate(zadi);
         effect_zadi.transform.localScale = Vector3.one;
         effect_zadi.transform.position = this.transform.position + new Vector3(0, 0, -1.5f);
         Destroy(effect_zadi, 2f);
 
-        GameObject effect_xuanyun = Instantiate(xuanyun) as GameObject;
+        GameObject effect_xuanyun = Instantiate(xuanyun);
         effect_xuanyun.transform.localScale = Vector3.one;
         effect_xuanyun.transform.position = this.transform.position + new Vector3(0, 4.2f, 0);
         Destroy(effect_xuanyun, 3f);
@@ -631,7 +631,7 @@ public class Boss01 : BossBase
     /// <param name="prefab"></param>
     private void CreatZuheEffect(GameObject prefab)
     {
-        GameObject go = Instantiate(prefab) as GameObject;
+        GameObject go = Instantiate(prefab);
         go.transform.localScale = Vector3.one;
         go.transform.position = this.transform.position;
         Destroy(go, 5f);
@@ -639,7 +639,7 @@ public class Boss01 : BossBase
 
     private void CreatShoujiEffect()
     {
-        GameObject effect_shouji = Instantiate(shouji) as GameObject;
+        GameObject effect_shouji = Instantiate(shouji);
         effect_shouji.transform.localScale = Vector3.one;
         effect_shouji.transform.position = this.transform.position;
         Destroy(effect_shouji, 2f);
@@ -647,7 +647,7 @@ public class Boss01 : BossBase
 
     private void CreatPosuiEffect()
     {
-        GameObject go = Instantiate(posui) as GameObject;
+        GameObject go = Instantiate(posui);
         go.transform.parent = this.hurtPos;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;

@@ -734,7 +734,7 @@ public class Boss02 : BossBase
     void CreatHead()
     {
         Debug.Log("创建一个头");
-        GameObject obj = Instantiate(sight) as GameObject;
+        GameObject obj = Instantiate(sight);
         obj.transform.parent = transform;
         obj.transform.localScale = Vector3.one;
 
@@ -743,7 +743,7 @@ public class Boss02 : BossBase
 
         Destroy(obj, 1f);
 
-        head = Instantiate(headPrefab, transform) as GameObject;
+        head = Instantiate(headPrefab, transform);
         AssignObjectForSnowManHead(head.GetComponent<Boss02Head>());
         canvas = head.GetComponentInChildren<Canvas>();
 

@@ -48,7 +48,7 @@ public class Boss02Spike : MonoBehaviour
         animation.Play("run");
 
         //雪花预警
-        GameObject obj = Instantiate(sign) as GameObject;
+        GameObject obj = Instantiate(sign);
         obj.transform.localScale = Vector3.one * 0.5f;
         obj.transform.position = new Vector3(transform.position.x, 44.43f, transform.position.z);
         Destroy(obj, 1f);

@@ -157,7 +157,7 @@ public class Boss03 : BossBase
         hp -= attack;
         CreatHitText(canvas, attack);
 
-        GameHUDControl.Instance.setBossHp((float)hp / (float)hpMax);
+        GameHUDControl.Instance.setBossHp(hp / hpMax);
 
         if (hp <= 0 && state != StateType.Die)
         {

@@ -37,7 +37,7 @@ public class PaoDanShootCtro : MonoBehaviour
 
         if (other.gameObject.tag == MyData.Tag.Map.ToString())
         {//碰到地面特效，播放爆炸特效
-            GameObject effect = Instantiate(landEffect)as GameObject;
+            GameObject effect = Instantiate(landEffect);
             effect.transform.localScale = Vector3.one;
             effect.transform.localPosition = this.transform.position;
             Destroy(effect,1f);
@@ -101,7 +101,7 @@ public class PaoDanShootCtro : MonoBehaviour
     }
     void CreatEffect(Transform trans)
     {
-        GameObject effect_ = Instantiate(effect) as GameObject;
+        GameObject effect_ = Instantiate(effect);
         effect_.transform.localScale = Vector3.one;
         effect_.transform.localPosition = trans.position;
         Destroy(effect_,2.0f);

@@ -71,8 +71,8 @@ public class Enemy_IceDragon : EnemyBase
         this.InitIceDragonPatrolRange();
         this.speed = 2f;
         this.enemyDirection = new Vector3(this.speed, 0f, 0f);
-        this.hpMax = DataEnemy.Instant.getHp(this.id, (int)GameBean.levelType);
-        this.hpMax *= (float)GameRunSetting.enemyHP_AttPower();
+        this.hpMax = DataEnemy.Instant.getHp(this.id, GameBean.levelType);
+        this.hpMax *= GameRunSetting.enemyHP_AttPower();
         this.hp = this.hpMax;
         this.health.GetComponent<UnityEngine.UI.Slider>().maxValue = this.hpMax;
         this.health.GetComponent<UnityEngine.UI.Slider>().value = this.hpMax;
