@@ -90,9 +90,8 @@ public class EnemyExample : EnemyBase
         rightLimit_X = originPos_X + radius;
 
         Slider hpSlider = MoGuHealth.GetComponent<Slider>();
-        var hpmmax = (float)hpMax;
-        MoGuHealth.GetComponent<Slider>().maxValue = hpmmax;
-        hpSlider.value = hpmmax;
+        MoGuHealth.GetComponent<Slider>().maxValue = hpMax;
+        hpSlider.value = hpMax;
 
     }
     void Init()

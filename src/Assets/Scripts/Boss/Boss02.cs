@@ -738,8 +738,7 @@ public class Boss02 : BossBase
         obj.transform.parent = transform;
         obj.transform.localScale = Vector3.one;
 
-        float pos1 = target.position.x;
-        obj.transform.position = new Vector3(pos1, transform.position.y + 1.25f, 0);
+        obj.transform.position = new Vector3(target.position.x, transform.position.y + 1.25f, 0);
 
         Destroy(obj, 1f);
 

@@ -77,8 +77,7 @@ public class Boss02Spike : MonoBehaviour
         if (other.tag == MyData.Tag.Player.ToString())
         {
             BattlePlayer bear = other.GetComponent<BattlePlayer>();
-            float value = StageManager.Instance.boss.attack * 0.5f;
-            bear.UnAttack((int)value, bear.GetDirection());
+            bear.UnAttack((int)(StageManager.Instance.boss.attack * 0.5f), bear.GetDirection());
         }
     }
     /// <summary>

@@ -21,8 +21,7 @@ public class BossAttack : MonoBehaviour {
                 return;
             }
             BattlePlayer player = other.GetComponent<BattlePlayer>();
-            float df = boss.attack * 0.75f;
-            player.UnAttack((int)df, player.GetDirection() * -1);
+            player.UnAttack((int)(boss.attack * 0.75f), player.GetDirection() * -1);
         }
     }
 }

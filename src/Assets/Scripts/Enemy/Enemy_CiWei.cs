@@ -105,9 +105,8 @@ public class Enemy_CiWei : EnemyBase
         }
 
         Slider slider = ciWeiHealth.GetComponent<Slider>();
-        float value = hpMax;
-        ciWeiHealth.GetComponent<Slider>().maxValue = value;
-        slider.value = value;
+        ciWeiHealth.GetComponent<Slider>().maxValue = hpMax;
+        slider.value = hpMax;
     }
 
     //初始化一些数据

@@ -54,9 +54,8 @@ public class Enemy_Mogu : EnemyBase {
         leftLimit_X = originPos_X - radius;
         rightLimit_X = originPos_X + radius;
         var s = MoGuHealth.GetComponent<UnityEngine.UI.Slider>();
-        float value = this.hpMax;
-        MoGuHealth.GetComponent<UnityEngine.UI.Slider>().maxValue = value;
-        s.value = value;
+        MoGuHealth.GetComponent<UnityEngine.UI.Slider>().maxValue = this.hpMax;
+        s.value = this.hpMax;
     }
 
     private void Init() {
