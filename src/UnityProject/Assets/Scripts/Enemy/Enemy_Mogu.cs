@@ -321,7 +321,7 @@ public class Enemy_Mogu : EnemyBase {
 
     #region RAY 射线和方向
     RaycastHit hit;
-    private LayerMask Map = 1 << 11;
+    private LayerMask Map = 1 << (int)MyData.Layer.Map;
 
     private void RayCast() {
         if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z),
