@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Enemy_UFO : EnemyBase
 {
-    public Enemy_UFO()
-    {
-    }
-
     // Use this for initialization
     private void Start()
     {

@@ -37,10 +37,6 @@ public class Enemy_XianRenZhang : EnemyBase
     private int JiLv = 25;
     private int enterCreatDaoJu = 0;
 
-    public Enemy_XianRenZhang()
-    {
-    }
-
     public override void Awake()
     {
         base.Awake();

@@ -6,10 +6,6 @@ public class FaXianBox : MonoBehaviour
     [HideInInspector]
     public bool seePlayer;
 
-    public FaXianBox()
-    {
-    }
-
     // Use this for initialization
     private void Start()
     {
