@@ -467,18 +467,18 @@ public class EnemyExample : EnemyBase
     public void Addbullet()
     {
         //生成子弹
-        GameObject g1 = BulletPoolMananger.instance.addEnemyBullet(transform.position + new Vector3(0.5f * GetEnemyDir(), 0.6f, 0f) * 1, BulletType.bullet_enemy_0_duqidan_Pre, 999);
-        Bullet_enemy_duqidan bb = g1.GetComponent<Bullet_enemy_duqidan>();
+        GameObject bulletObj = BulletPoolMananger.instance.addEnemyBullet(transform.position + new Vector3(0.5f * GetEnemyDir(), 0.6f, 0f) * 1, BulletType.bullet_enemy_0_duqidan_Pre, 999);
+        Bullet_enemy_duqidan bullet = bulletObj.GetComponent<Bullet_enemy_duqidan>();
         if (StageManager.Instance.GetPlayer().CheckHorizontal(transform) == -1)
         {
-            bb.dir = 1;
+            bullet.dir = 1;
         }
         else if (StageManager.Instance.GetPlayer().CheckHorizontal(transform) == 1)
         {
-            bb.dir = -1;
+            bullet.dir = -1;
 
         }
-        bb.init(getATK(), bb.speed, GetEnemyDir() == -1 ? 180 : 0, 4);
+        bullet.init(getATK(), bullet.speed, GetEnemyDir() == -1 ? 180 : 0, 4);
     }
 
     public override void UnAttack(int attack)

@@ -455,17 +455,17 @@ public class Enemy_IceDragon : EnemyBase
     public void Addbullet()
     {
         this.bombCount++;
-        GameObject gameObject = BulletPoolMananger.instance.addEnemyBullet(base.transform.position + new Vector3(0.5f * (float)this.GetEnemyDir(), 0f, 0f) * 1f, BulletType.bullet_iceBomb_Pre, 999f);
-        Bullet_enemy_iceBomb component = gameObject.GetComponent<Bullet_enemy_iceBomb>();
+        GameObject bulletObj = BulletPoolMananger.instance.addEnemyBullet(base.transform.position + new Vector3(0.5f * (float)this.GetEnemyDir(), 0f, 0f) * 1f, BulletType.bullet_iceBomb_Pre, 999f);
+        Bullet_enemy_iceBomb bullet = bulletObj.GetComponent<Bullet_enemy_iceBomb>();
         if (StageManager.Instance.GetPlayer().CheckHorizontal(base.transform) == -1)
         {
-            component.dir = 1;
+            bullet.dir = 1;
         }
         else if (StageManager.Instance.GetPlayer().CheckHorizontal(base.transform) == 1)
         {
-            component.dir = -1;
+            bullet.dir = -1;
         }
-        component.init(this.getATK(), this.bulletSpeed, (float)((this.GetEnemyDir() != -1) ? 0 : 180), 4f);
+        bullet.init(this.getATK(), this.bulletSpeed, (float)((this.GetEnemyDir() != -1) ? 0 : 180), 4f);
     }
 
     public override int getATK()

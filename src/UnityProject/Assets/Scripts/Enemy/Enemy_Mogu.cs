@@ -400,15 +400,15 @@ public class Enemy_Mogu : EnemyBase {
     }
 
     public void Addbullet() {
-        GameObject Bullet = BulletPoolMananger.instance.addEnemyBullet(transform.position + new Vector3(0.5f * GetEnemyDir(), 0.6f, 0) * 1f, BulletType.bullet_enemy_0_duqidan_Pre, 999);
-        Bullet_enemy_duqidan bu = Bullet.GetComponent<Bullet_enemy_duqidan>();
+        GameObject bulletObj = BulletPoolMananger.instance.addEnemyBullet(transform.position + new Vector3(0.5f * GetEnemyDir(), 0.6f, 0) * 1f, BulletType.bullet_enemy_0_duqidan_Pre, 999);
+        Bullet_enemy_duqidan bullet = bulletObj.GetComponent<Bullet_enemy_duqidan>();
 
         if (StageManager.Instance.GetPlayer().CheckHorizontal(transform) == -1) {
-            bu.dir = 1;
+            bullet.dir = 1;
         } else if (StageManager.Instance.GetPlayer().CheckHorizontal(transform) == 1) {
-            bu.dir = -1;
+            bullet.dir = -1;
         }
-        bu.init(getATK(), bulletSpeet, GetEnemyDir() == -1 ? 180 : 0, 4);
+        bullet.init(getATK(), bulletSpeet, GetEnemyDir() == -1 ? 180 : 0, 4);
     }
     #region enemyhp
 
