@@ -647,8 +647,8 @@ public class Enemy_DaiMeng : EnemyBase {
             animation[ActionStateEnemy.attack01.ToString()].normalizedTime = 0f;
         }
     }
-    void ShowTeXiao(int index, bool _bool) {
-        eff[index].SetActive(_bool);
+    void ShowTeXiao(int index, bool active) {
+        eff[index].SetActive(active);
     }
     public override void UnAttack(int attack) {
         if (!isTaoPao)

@@ -279,30 +279,30 @@ public partial class Enemy_Pig : EnemyBase
         AttackMove();
     }
 
-    private void DoRun(int v)
+    private void DoRun(int time)
     {
 
         move();
 
         timer += Time.deltaTime;
 
-        if (timer > v)
+        if (timer > time)
         {
             SetBState(BehaviourState.B_Idle);
         }
     }
 
-    private void DoIdle(int v)
+    private void DoIdle(int time)
     {
         timer += Time.deltaTime;
 
-        if (timer > v/2&&!hasPlaySing)
+        if (timer > time/2&&!hasPlaySing)
         {
             hasPlaySing = true;
             bq_effTransform.rotation = GetEnemyDir() == 1 ? Quaternion.Euler(0, 0, 0) : Quaternion.Euler(0, 360, 0);
             bq_eff.setPlayBQ(2);
         }
-        if (timer > v)
+        if (timer > time)
         {
             SetBState(BehaviourState.B_Run);
         }

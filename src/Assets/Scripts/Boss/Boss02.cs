@@ -124,11 +124,11 @@ public class Boss02 : BossBase
         SetMeshRender(false);
     }
 
-    void SetMeshRender(bool _bool)
+    void SetMeshRender(bool visible)
     {
         foreach(SkinnedMeshRenderer renderer in childMeshRenders)
         {
-            renderer.enabled = _bool;
+            renderer.enabled = visible;
         }
     }
 

@@ -53,9 +53,9 @@ public class Enemy_Mogu : EnemyBase {
         enemyDirection = new Vector3(speed, 0, 0);
         leftLimit_X = originPos_X - radius;
         rightLimit_X = originPos_X + radius;
-        var s = MoGuHealth.GetComponent<UnityEngine.UI.Slider>();
+        var hpSlider = MoGuHealth.GetComponent<UnityEngine.UI.Slider>();
         MoGuHealth.GetComponent<UnityEngine.UI.Slider>().maxValue = this.hpMax;
-        s.value = this.hpMax;
+        hpSlider.value = this.hpMax;
     }
 
     private void Init() {
