@@ -40,14 +40,14 @@ public class Buff : MonoBehaviour
     /// <returns></returns>
     public bool IsBuff(BuffBase buffBase)
     {
-        int num = 0;
+        int sameNameCount = 0;
         for (int i = 0; i < buffList.Count; i++)
         {
             if (buffList[i].buffName == buffBase.buffName)
-                num++;
+                sameNameCount++;
         }
 
-        if (num < buffBase.buffInfo.superpositionMax)
+        if (sameNameCount < buffBase.buffInfo.superpositionMax)
         {
             return true;;
         }else

@@ -12,7 +12,7 @@ public class BuffManager : MonoBehaviour
     void Start()
     {
         instance = this;
-        StartCoroutine(ie());
+        StartCoroutine(RepeatTest());
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class BuffManager : MonoBehaviour
         }
     }
 
-    IEnumerator ie()
+    IEnumerator RepeatTest()
     {
         for (int i = 0; i < 5;i++)
         {

@@ -6,7 +6,7 @@ public class Bullet_bossBH_pugongdan : BulletBase
 
     private Vector3 velocity = Vector3.zero;
 
-    float i;
+    float timer;
     public override void init(int atk, float speed, float angle, float time_life)
     {
         base.init(atk, speed, angle, time_life);
@@ -26,15 +26,15 @@ public class Bullet_bossBH_pugongdan : BulletBase
 
     public override void Update()
     {
-        if (i == 0)
+        if (timer == 0)
         {
             Zhuizong();
             Debug.Log("追踪");
         }
-        i += Time.deltaTime;
-        if (i > 0.5f)
+        timer += Time.deltaTime;
+        if (timer > 0.5f)
         {
-            i = 0;
+            timer = 0;
         }
         base.Update();
     }
