@@ -128,19 +128,19 @@ public class MapBoss : MonoBehaviour
                 GetComponentInChildren<BQ_Effect>().setPlayBQ(random);
                 break;
             case 1:
-                Vector3 v = CameraMotion._instance.camera.WorldToScreenPoint(transform.position);
+                Vector3 screenPos = CameraMotion._instance.camera.WorldToScreenPoint(transform.position);
                 float screenW = 854f / Screen.width;
                 float screenH = 480f / Screen.height;
-                Vector3 v2 = new Vector3(v.x * screenW, v.y * screenH, 0);
+                Vector3 dialogPos = new Vector3(screenPos.x * screenW, screenPos.y * screenH, 0);
                 
-                if (v2.x < 0 || v2.x > 854 || v2.y < 0 || v2.y > 480) 
+                if (dialogPos.x < 0 || dialogPos.x > 854 || dialogPos.y < 0 || dialogPos.y > 480) 
                 {
                     break;
                 }
 
                 GameData.Instance.openBossDialog(bossID, 0, "",
-                v2.x + bossDialogOffxy[bossID][0],
-                v2.y + bossDialogOffxy[bossID][1]); 
+                dialogPos.x + bossDialogOffxy[bossID][0],
+                dialogPos.y + bossDialogOffxy[bossID][1]); 
                 break;
             case 2:
                 if (bossID == 0)
@@ -157,17 +157,17 @@ public class MapBoss : MonoBehaviour
                 {
                     return;
                 }
-                Vector3 v_1 = CameraMotion._instance.camera.WorldToScreenPoint(transform.position);
-                float screenW_1 = 854f / Screen.width;
-                float screenH_1 = 480f / Screen.height;
-                Vector3 v2_1 = new Vector3(v_1.x * screenW_1, v_1.y * screenH_1, 0);
-                if (v2_1.x < 0 || v2_1.x > 854 || v2_1.y < 0 || v2_1.y > 480)
+                Vector3 clearedScreenPos = CameraMotion._instance.camera.WorldToScreenPoint(transform.position);
+                float clearedScreenW = 854f / Screen.width;
+                float clearedScreenH = 480f / Screen.height;
+                Vector3 clearedDialogPos = new Vector3(clearedScreenPos.x * clearedScreenW, clearedScreenPos.y * clearedScreenH, 0);
+                if (clearedDialogPos.x < 0 || clearedDialogPos.x > 854 || clearedDialogPos.y < 0 || clearedDialogPos.y > 480)
                 {
                     break;
                 }
                 GameData.Instance.openBossDialog(bossID, 1, "",
-                v2_1.x + bossDialogOffxy[bossID][0],
-                v2_1.y + bossDialogOffxy[bossID][1]); 
+                clearedDialogPos.x + bossDialogOffxy[bossID][0],
+                clearedDialogPos.y + bossDialogOffxy[bossID][1]); 
                 break;
             case 4:
                 break;
