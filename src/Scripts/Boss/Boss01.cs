@@ -522,11 +522,11 @@ public class Boss01 : BossBase
         }
 
         //在发射点产生对应的瞄准镜
-        GameObject tag = Instantiate(sight);
-        tag.transform.parent = this.transform;
-        tag.transform.localScale = Vector3.one * 0.55f;
-        tag.transform.position = new Vector3(force, this.transform.position.y, 0);
-        Destroy(tag,1f);
+        GameObject sightObj = Instantiate(sight);
+        sightObj.transform.parent = this.transform;
+        sightObj.transform.localScale = Vector3.one * 0.55f;
+        sightObj.transform.position = new Vector3(force, this.transform.position.y, 0);
+        Destroy(sightObj,1f);
 
         //生产发射出去的炮弹
         GameObject go = Instantiate(paodanShoot);
@@ -563,11 +563,11 @@ public class Boss01 : BossBase
                 v = new Vector3(UnityEngine.Random.Range(floor, ceiling), transform.position.y + 0.01f, 0);
             }
 
-            GameObject tag = Instantiate(sight);
-            tag.transform.parent = this.transform;
-            tag.transform.localScale = Vector3.one * 0.3f;
-            tag.transform.position = v;
-            Destroy(tag, 1f);
+            GameObject sightObj = Instantiate(sight);
+            sightObj.transform.parent = this.transform;
+            sightObj.transform.localScale = Vector3.one * 0.3f;
+            sightObj.transform.position = v;
+            Destroy(sightObj, 1f);
 
 
             StartCoroutine(CreatSpike(v));
