@@ -53,10 +53,9 @@ public class Enemy_Mogu : EnemyBase {
         enemyDirection = new Vector3(speed, 0, 0);
         leftLimit_X = originPos_X - radius;
         rightLimit_X = originPos_X + radius;
-        var s = MoGuHealth.GetComponent<UnityEngine.UI.Slider>();
-        float value = this.hpMax;
-        MoGuHealth.GetComponent<UnityEngine.UI.Slider>().maxValue = value;
-        s.value = value;
+        var hpSlider = MoGuHealth.GetComponent<UnityEngine.UI.Slider>();
+        MoGuHealth.GetComponent<UnityEngine.UI.Slider>().maxValue = this.hpMax;
+        hpSlider.value = this.hpMax;
     }
 
     private void Init() {
@@ -322,7 +321,7 @@ public class Enemy_Mogu : EnemyBase {
 
     #region RAY 射线和方向
     RaycastHit hit;
-    private LayerMask Map = 1 << 11;
+    private LayerMask Map = 1 << (int)MyData.Layer.Map;
 
     private void RayCast() {
         if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z),
@@ -401,15 +400,15 @@ public class Enemy_Mogu : EnemyBase {
     }
 
     public void Addbullet() {
-        GameObject Bullet = BulletPoolMananger.instance.addEnemyBullet(transform.position + new Vector3(0.5f * GetEnemyDir(), 0.6f, 0) * 1f, BulletType.bullet_enemy_0_duqidan_Pre, 999);
-        Bullet_enemy_duqidan bu = Bullet.GetComponent<Bullet_enemy_duqidan>();
+        GameObject bulletObj = BulletPoolMananger.instance.addEnemyBullet(transform.position + new Vector3(0.5f * GetEnemyDir(), 0.6f, 0) * 1f, BulletType.bullet_enemy_0_duqidan_Pre, 999);
+        Bullet_enemy_duqidan bullet = bulletObj.GetComponent<Bullet_enemy_duqidan>();
 
         if (StageManager.Instance.GetPlayer().CheckHorizontal(transform) == -1) {
-            bu.dir = 1;
+            bullet.dir = 1;
         } else if (StageManager.Instance.GetPlayer().CheckHorizontal(transform) == 1) {
-            bu.dir = -1;
+            bullet.dir = -1;
         }
-        bu.init(getATK(), bulletSpeet, GetEnemyDir() == -1 ? 180 : 0, 4);
+        bullet.init(getATK(), bulletSpeet, GetEnemyDir() == -1 ? 180 : 0, 4);
     }
     #region enemyhp
 

@@ -48,7 +48,7 @@ public class Boss02Spike : MonoBehaviour
         animation.Play("run");
 
         //雪花预警
-        GameObject obj = Instantiate(sign) as GameObject;
+        GameObject obj = Instantiate(sign);
         obj.transform.localScale = Vector3.one * 0.5f;
         obj.transform.position = new Vector3(transform.position.x, 44.43f, transform.position.z);
         Destroy(obj, 1f);
@@ -77,8 +77,7 @@ public class Boss02Spike : MonoBehaviour
         if (other.tag == MyData.Tag.Player.ToString())
         {
             BattlePlayer bear = other.GetComponent<BattlePlayer>();
-            float value = StageManager.Instance.boss.attack * 0.5f;
-            bear.UnAttack((int)value, bear.GetDirection());
+            bear.UnAttack((int)(StageManager.Instance.boss.attack * 0.5f), bear.GetDirection());
         }
     }
     /// <summary>

@@ -124,11 +124,11 @@ public class Boss02 : BossBase
         SetMeshRender(false);
     }
 
-    void SetMeshRender(bool _bool)
+    void SetMeshRender(bool visible)
     {
         foreach(SkinnedMeshRenderer renderer in childMeshRenders)
         {
-            renderer.enabled = _bool;
+            renderer.enabled = visible;
         }
     }
 
@@ -734,16 +734,15 @@ public class Boss02 : BossBase
     void CreatHead()
     {
         Debug.Log("创建一个头");
-        GameObject obj = Instantiate(sight) as GameObject;
+        GameObject obj = Instantiate(sight);
         obj.transform.parent = transform;
         obj.transform.localScale = Vector3.one;
 
-        float pos1 = target.position.x;
-        obj.transform.position = new Vector3(pos1, transform.position.y + 1.25f, 0);
+        obj.transform.position = new Vector3(target.position.x, transform.position.y + 1.25f, 0);
 
         Destroy(obj, 1f);
 
-        head = Instantiate(headPrefab, transform) as GameObject;
+        head = Instantiate(headPrefab, transform);
         AssignObjectForSnowManHead(head.GetComponent<Boss02Head>());
         canvas = head.GetComponentInChildren<Canvas>();
 
