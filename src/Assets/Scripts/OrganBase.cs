@@ -114,17 +114,17 @@ public class OrganBase : MonoBehaviour
 			}
 			isDropDown = true;
 			OrganDropForce.Set (OrganDropForce.x * 1.0f, OrganDropForce.y, OrganDropForce.z);
-			temp = GetComponent<Rigidbody> ();
-			temp.AddForce (OrganDropForce);
-			temp.useGravity = true;
-			temp.isKinematic = false;
-			temp.constraints = RigidbodyConstraints.None;
+			body = GetComponent<Rigidbody> ();
+			body.AddForce (OrganDropForce);
+			body.useGravity = true;
+			body.isKinematic = false;
+			body.constraints = RigidbodyConstraints.None;
 			Invoke ("FreezeRigibody", 10);
 		}
 
 		private void FreezeRigibody ()
 		{
-			temp.constraints = RigidbodyConstraints.FreezeAll;
+			body.constraints = RigidbodyConstraints.FreezeAll;
 		}
 		/// <summary>
 		/// 加载贴图
@@ -184,7 +184,7 @@ public class OrganBase : MonoBehaviour
 		}
 
 		#region Properties
-		private Rigidbody temp;
+		private Rigidbody body;
 		private bool isDropDown;
 		private BoxCollider[] organBaseBoxColliders;
 

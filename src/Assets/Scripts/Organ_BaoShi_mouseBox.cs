@@ -24,12 +24,12 @@ public class Organ_BaoShi_mouseBox : MonoBehaviour
 						boxC.enabled = false;
 						obj.gameObject.SetActive (true);
 						Music.Instance ().playSound ("sg_bs_ok");
-						GameObject test1 = Instantiate (Resources.Load ("Prefabs/Effect/TX_wuqiqiehuan")) as GameObject;
+						GameObject effect = Instantiate (Resources.Load ("Prefabs/Effect/TX_wuqiqiehuan")) as GameObject;
 						
-						test1.transform.parent = transform;
-						test1.transform.localPosition = Vector3.zero;
+						effect.transform.parent = transform;
+						effect.transform.localPosition = Vector3.zero;
 						
-						Destroy (test1, 1.5f);
+						Destroy (effect, 1.5f);
 				} else {
 						Music.Instance ().playSound ("sg_bs_no");
 				}

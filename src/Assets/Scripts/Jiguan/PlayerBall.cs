@@ -27,7 +27,7 @@ public class PlayerBall : OrganBase
     public float force = 1f;
     [Header("选择有无摩擦力")]public Type_force type = Type_force.WMC;
     private bool isgo;
-    private Vector3 temp = Vector3.zero;
+    private Vector3 velocity = Vector3.zero;
     private SphereCollider box;
     private BattlePlayer player;
     public override void Init()
@@ -67,14 +67,14 @@ public class PlayerBall : OrganBase
                 return;
         }
 
-        temp = Vector3.zero;
+        velocity = Vector3.zero;
         if (rig.velocity.x < -tempPower.x)
         {
-            temp.x = -tempPower.x;
+            velocity.x = -tempPower.x;
         }
         else if (rig.velocity.x > tempPower.x)
         {
-            temp.x = tempPower.x;
+            velocity.x = tempPower.x;
         }
         else
         {
@@ -82,27 +82,27 @@ public class PlayerBall : OrganBase
             {
                 if (isgo)
                 {
-                    temp.x = tempPower.x;
+                    velocity.x = tempPower.x;
                 }
             }
             else
             {
-                temp.x = rig.velocity.x;
+                velocity.x = rig.velocity.x;
             }
         }
         if (rig.velocity.y < -tempPower.y)
         {
-            temp.y = -tempPower.y;
+            velocity.y = -tempPower.y;
         }
         else if (rig.velocity.y > tempPower.y)
         {
-            temp.y = tempPower.y;
+            velocity.y = tempPower.y;
         }
         else
         {
-            temp.y = rig.velocity.y;
+            velocity.y = rig.velocity.y;
         }
-        rig.velocity = temp;
+        rig.velocity = velocity;
 
         trigger.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, trigger.transform.position.z);
         transform.rotation = Quaternion.Euler(0, 0, transform.rotation.eulerAngles.z);

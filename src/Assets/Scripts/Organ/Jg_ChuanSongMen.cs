@@ -46,16 +46,16 @@ public class Jg_ChuanSongMen : OrganBase
 		CameraControl.Instance.setCameraType (CameraLookType.Type_Fixed, tra_cameraLook, null);
 		CameraControl.Instance.setCameraEff (true, 1f);
 		player.transform.DOMove (entry, 1f).OnComplete (delegate {
-			GameObject gameObject = UnityEngine.Object.Instantiate (effect);
-			gameObject.transform.position = entry;
-			UnityEngine.Object.Destroy (gameObject, 1.5f);
+			GameObject entryEffect = UnityEngine.Object.Instantiate (effect);
+			entryEffect.transform.position = entry;
+			UnityEngine.Object.Destroy (entryEffect, 1.5f);
 			player.transform.position = exit;
 			player.transform.eulerAngles = exitRotate;
 			CameraControl.Instance.transform.position = exit;
 			CameraControl.Instance.setCameraType (CameraLookType.Type_Normal, null, null);
-			GameObject gameObject2 = UnityEngine.Object.Instantiate (effect);
-			gameObject2.transform.position = exit + new Vector3 (0f, 0f, -0.1f);
-			UnityEngine.Object.Destroy (gameObject2, 1.5f);
+			GameObject exitEffect = UnityEngine.Object.Instantiate (effect);
+			exitEffect.transform.position = exit + new Vector3 (0f, 0f, -0.1f);
+			UnityEngine.Object.Destroy (exitEffect, 1.5f);
 			CameraControl.Instance.setCameraEff (false, 1f);
 			player.transform.DOMove (destination, 1f).OnComplete (delegate {
 				player.transform.eulerAngles = new Vector3 (0, 90, 0);
@@ -83,9 +83,9 @@ public class Jg_ChuanSongMen : OrganBase
 	public void OnTriggerEnter (Collider other)
 	{
 		if (other.gameObject.tag == MyData.Tag.Player.ToString ()) {
-			BattlePlayer component = other.GetComponent<BattlePlayer> ();
-			component.ChuanSongMen (this);
-			component.triggerData.insideChuanSongMen = true;
+			BattlePlayer bear = other.GetComponent<BattlePlayer> ();
+			bear.ChuanSongMen (this);
+			bear.triggerData.insideChuanSongMen = true;
 			GameHUDControl.Instance.setDuogongnengButton (3);
 		}
 	}
@@ -93,8 +93,8 @@ public class Jg_ChuanSongMen : OrganBase
 	public void OnTriggerExit (Collider other)
 	{
 		if (other.gameObject.tag == MyData.Tag.Player.ToString ()) {
-			BattlePlayer component = other.GetComponent<BattlePlayer> ();
-			component.triggerData.insideChuanSongMen = false;
+			BattlePlayer bear = other.GetComponent<BattlePlayer> ();
+			bear.triggerData.insideChuanSongMen = false;
 			GameHUDControl.Instance.setDuogongnengButton (0);
 		}
 	}

@@ -94,11 +94,11 @@ public class Jg_Penhuo : OrganBase
 
 	public void OnTriggerEnter (Collider other)
 	{
-		BattlePlayer component = other.GetComponent<BattlePlayer> ();
-		if (component == null) {
+		BattlePlayer bear = other.GetComponent<BattlePlayer> ();
+		if (bear == null) {
 			return;
 		}
-		component.UnAttack (DataOrgan.Instant.getAtk (4), component.CheckHorizontal (transform));
+		bear.UnAttack (DataOrgan.Instant.getAtk (4), bear.CheckHorizontal (transform));
 	}
 
 	public void SetState (Type_penhuo state)

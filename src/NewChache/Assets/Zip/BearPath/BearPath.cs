@@ -26,14 +26,14 @@ public class BearPath : MonoBehaviour
 
     private void init()
     {
-        int num = transform.childCount;//创建v3_path数组
-        if (num == 0)
+        int pointCount = transform.childCount;//创建v3_path数组
+        if (pointCount == 0)
         {
             Debug.LogError("name=>"+ gameObject.name+ " 路径点没有设置");
             return;
         }
-        v3_path = new Vector3[num];
-        for (int i = 0; i < num; i++)
+        v3_path = new Vector3[pointCount];
+        for (int i = 0; i < pointCount; i++)
         {
             v3_path[i] = transform.GetChild(i).position;
         }
@@ -63,10 +63,10 @@ public class BearPath : MonoBehaviour
     {
         if (other.tag == MyData.Tag.Player.ToString())
         {
-            StickBear battlePlayer = other.GetComponentInChildren<StickBear>(true);
-            if (battlePlayer != null)
+            StickBear stickBear = other.GetComponentInChildren<StickBear>(true);
+            if (stickBear != null)
             {
-                battlePlayer.battlePlayer.setInThePath(false);
+                stickBear.battlePlayer.setInThePath(false);
             }
         }
     }
