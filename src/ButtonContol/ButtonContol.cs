@@ -185,7 +185,7 @@ public class ButtonContol : MonoBehaviour {
 	/// </summary>
 	private int getID() 
 	{
-		int temp = -1;
+		int id = -1;
 		// 检测剧情
 		if(GameBean.levelType == 0) 
 		{
@@ -193,7 +193,7 @@ public class ButtonContol : MonoBehaviour {
 			{
 				if(GameBean.levelBean[i].star == 0) 
 				{
-					temp = i;
+					id = i;
 					break;
 				}	
 			}
@@ -205,17 +205,17 @@ public class ButtonContol : MonoBehaviour {
 			{
 				if(GameBean.levelBean[i].starTiaozhan == 0) 
 				{
-					temp = i;
+					id = i;
 					break;
 				}	
 			}
 		}
 		
-		if(temp == -1) 
+		if(id == -1) 
 		{
-			temp = GameBean.levelBean.Count - 1;
+			id = GameBean.levelBean.Count - 1;
 		}
-		return temp;
+		return id;
 	}
 
 	/// <summary>

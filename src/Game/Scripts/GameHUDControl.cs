@@ -719,22 +719,22 @@ public class GameHUDControl : MonoBehaviour
 		
 		if (GameData.kaiguan_loseTuijian > 0)
 		{
-			int jueseID__ = -1; //角色推荐面板
+			int jueseID = -1; //角色推荐面板
 			if (GameBean.hero[5] < 1 && GameBean.hero[6] < 1)
 			{
-				jueseID__ = GameBean.rand.Next(0, 2) + 5;
+				jueseID = GameBean.rand.Next(0, 2) + 5;
 			}
 			else if (GameBean.hero[5] < 1)
 			{
-				jueseID__ = 5;
+				jueseID = 5;
 			}
 			else if (GameBean.hero[6] < 1)
 			{
-				jueseID__ = 6;
+				jueseID = 6;
 			}
 			
 			GameObject juesetuijianPanel = GameData.openHUD("Prefabs/UI/Lobby/juesetuijian_panel", parent,0);
-			juesetuijianPanel.GetComponent<juesetuijian_panel_Script> ().init(2,jueseID__);
+			juesetuijianPanel.GetComponent<juesetuijian_panel_Script> ().init(2,jueseID);
 		}
 	}
 	

@@ -27,10 +27,10 @@ public class choujiangScript : MonoBehaviour {
     public void openItem(int id)
     {
         fanpaiID = id;
-        int num = GameBean.rand.Next(0, 100);
+        int roll = GameBean.rand.Next(0, 100);
         for (int i = 0; i < GameData.choujiang.Count; i++)
         {
-            if (num < GameData.choujiang[i].fanpaijilv)
+            if (roll < GameData.choujiang[i].fanpaijilv)
             {
                 itemType[fanpaiID] = GameData.choujiang[i].jiangliType;
                 itemNum[fanpaiID] = GameData.choujiang[i].jiangliNum[GameBean.heroLv];
@@ -44,15 +44,15 @@ public class choujiangScript : MonoBehaviour {
     IEnumerator openItemAll()
     {
         yield return new WaitForSeconds(2f);
-        int num = 0;
+        int roll = 0;
         for (int i = 0; i < 6; i++)
         {
             if (i != fanpaiID)
             {
-                num = GameBean.rand.Next(0, 100);
+                roll = GameBean.rand.Next(0, 100);
                 for (int j = 0; j < GameData.choujiang.Count; j++)
                 {
-                    if (num < GameData.choujiang[j].chuxianjilv )
+                    if (roll < GameData.choujiang[j].chuxianjilv )
                     {
                         itemType[i] = GameData.choujiang[j].jiangliType;
                         itemNum[i] = GameData.choujiang[j].jiangliNum[GameBean.heroLv];

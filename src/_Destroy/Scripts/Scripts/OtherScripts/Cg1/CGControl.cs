@@ -20,7 +20,7 @@ public class CGControl : MonoBehaviour {
     public static bool SeeCG;//用来控制金币只能进入游戏时增加一次，用于游戏首次CG
     [Header("是否展示cg")]
     public bool DisPlayCg = true;
-    private int num = 0;
+    private int blinkFrame = 0;
 	SpriteRenderer[] AllFadeInSprites;
     void Awake()
     {
@@ -39,7 +39,7 @@ public class CGControl : MonoBehaviour {
     void Start()
     {
         TalkingDataControl.OnEvent_Once(0);
-        num = 0;
+        blinkFrame = 0;
         jixu.SetActive(false);
         if (i == 0)
         {
@@ -82,8 +82,8 @@ public class CGControl : MonoBehaviour {
             if (Cg4_animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 && HUDControl.Instance.banhao.activeSelf && jixu != null)
             {
                 jixu.SetActive(true);
-                num++;
-                if ((num % 20) < 10)
+                blinkFrame++;
+                if ((blinkFrame % 20) < 10)
                 {
                     jixu.transform.GetChild(0).gameObject.SetActive(true);
                 }
