@@ -503,7 +503,7 @@ public class ButtonContol : MonoBehaviour {
 			if (GameBean.levelBean [ID].open == 0) 
 			{
 				GameObject OpenNewLevelEffectInstance = Instantiate (OpenNewLevelEffect, 
-					levelJuQingObjects [ID].transform.position, Quaternion.identity) as GameObject;
+					levelJuQingObjects [ID].transform.position, Quaternion.identity);
 				Destroy (OpenNewLevelEffectInstance, 3);
 				GameBean.levelBean [ID].open = 1;
 				SaveData.save ();
@@ -513,7 +513,7 @@ public class ButtonContol : MonoBehaviour {
 			if (GameBean.levelBean [ID].openTiaozhan == 0) 
 			{
 				GameObject OpenNewLevelEffectInstance = Instantiate (OpenNewLevelEffect, 
-					levelTiaoZhanObjects [ID].transform.position, Quaternion.identity) as GameObject;
+					levelTiaoZhanObjects [ID].transform.position, Quaternion.identity);
 				Destroy (OpenNewLevelEffectInstance, 3);
 				GameBean.levelBean [ID].openTiaozhan = 1;
 				SaveData.save ();

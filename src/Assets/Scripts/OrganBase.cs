@@ -157,7 +157,7 @@ public class OrganBase : MonoBehaviour
 				return null;
 			}
 			
-			return (Texture)Object.Instantiate (target);
+			return Object.Instantiate (target);
 
 		}
 		/// <summary>
@@ -180,7 +180,7 @@ public class OrganBase : MonoBehaviour
 			}
 			
 			Material target = AssetBundleManage.Instant.CommonBundle.LoadAsset<Material> (name);
-			return (Material)Object.Instantiate (target);
+			return Object.Instantiate (target);
 		}
 
 		#region Properties

@@ -103,7 +103,7 @@ public class Jg_Expansion_Bridge : OrganBase
 					}
 				});
 			}
-			zhuzi.transform.DOLocalRotate (new Vector3 (0, (float)(180f / time_Max * time), 0), 0.5f).SetEase (Ease.Linear);
+			zhuzi.transform.DOLocalRotate (new Vector3 (0, 180f / time_Max * time, 0), 0.5f).SetEase (Ease.Linear);
 		}
 	}
 }

@@ -97,7 +97,7 @@ public class Jg_TanChuang : MonoBehaviour {
         InputManager.joystickStop();
         if (bC.GetWeapon() == 1)
         {
-            ((FalculaBear)(object)bC.GetCurrentSkin()).closeGZ_Hit();
+            ((FalculaBear)bC.GetCurrentSkin()).closeGZ_Hit();
         }
         yield return null;
         float x = bC.transform.position.x;
