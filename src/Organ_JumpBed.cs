@@ -163,8 +163,7 @@ public class Organ_JumpBed : OrganBase
 		// z位移
 		FixedJumpForce.z = (targetz - z) / time;
 		// Gravity * time * 0.5f = g * t * 0.5f   竖直方向位移
-		float gravity = Gravity;
-		FixedJumpForce.y = (targety - y) / time - time * (-gravity) / 2;
+		FixedJumpForce.y = (targety - y) / time - time * (-Gravity) / 2;
 
 		bC.OnEnterJumpbed (this);
 		if (m_animation != null) {
@@ -191,8 +190,7 @@ public class Organ_JumpBed : OrganBase
 		// z位移
 		FixedJumpForce.z = (targetz - z) / time;
 		// Gravity * time * 0.5f = g * t * 0.5f   竖直方向位移
-		float gravity = Gravity;
-		FixedJumpForce.y = (targety - y) / time - time * (-gravity) / 2;
+		FixedJumpForce.y = (targety - y) / time - time * (-Gravity) / 2;
 	}
 
 	// 采样11个绘制点
@@ -203,10 +201,9 @@ public class Organ_JumpBed : OrganBase
 
 			Vector3 p = new Vector3 ();
 			float during = time * i * 0.1f;
-			float gravity = Gravity;
 
 			p.x = transform.position.x + FixedJumpForce.x * during;
-			p.y = transform.position.y + FixedJumpForce.y * during - 0.5f * gravity * during * during;
+			p.y = transform.position.y + FixedJumpForce.y * during - 0.5f * Gravity * during * during;
 			p.z = 0;
 
 			p.z = transform.position.z + FixedJumpForce.z * during;
@@ -232,7 +229,6 @@ public class Organ_JumpBed : OrganBase
 		// z位移
 		FixedJumpForce.z = (targetz - z) / time;
 		// Gravity * time * 0.5f = g * t * 0.5f   竖直方向位移
-		float gravity = Gravity;
-		FixedJumpForce.y = (targety - y) / time - time * (-gravity) / 2;
+		FixedJumpForce.y = (targety - y) / time - time * (-Gravity) / 2;
 	}
 }

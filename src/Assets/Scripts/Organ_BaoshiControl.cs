@@ -124,8 +124,7 @@ public class Organ_BaoshiControl : OrganBase
 
 		public void setBoxC (bool isEn)
 		{
-				BoxCollider temp = GetComponent<BoxCollider> ();
-				temp.enabled = isEn;
+				GetComponent<BoxCollider> ().enabled = isEn;
 		
 		}
 		/// <summary>

@@ -108,7 +108,6 @@ public class Jg_TanChuang : MonoBehaviour {
         float targetz = targetPos.z;
         FixedJumpForce.x = (targetx - x) / time;
         FixedJumpForce.z = (targetz - z) / time;
-        float Gravity=this.Gravity;
         FixedJumpForce.y = (targety - y) / time - time * (-Gravity / 2);
         bC.OnEnterJumpbed(this);
         yield return null;
@@ -128,7 +127,6 @@ public class Jg_TanChuang : MonoBehaviour {
         
         FixedJumpForce.x = (targetx - x) / time;
 
-        float Gravity = this.Gravity;
         FixedJumpForce.y = (targety - y) / time - time * (-Gravity / 2);
 
         FixedJumpForce.z = (targetz - z) / time;
@@ -143,7 +141,6 @@ public class Jg_TanChuang : MonoBehaviour {
             Vector3 p;
             p = new Vector3();
             float t = time * i * 0.1f;
-            float Gravity=this.Gravity;
             p.x = transform.position.x + FixedJumpForce.x * t;
             p.y = transform.position.y + FixedJumpForce.y * t - 0.5f * Gravity * t * t;
             p.z = 0;
@@ -164,7 +161,6 @@ public class Jg_TanChuang : MonoBehaviour {
         float z = collider.transform.position.z;
         FixedJumpForce.x = (targetx - x) / time;
         FixedJumpForce.z = (targetz - z) / time;
-        float Gravity=this.Gravity;
         FixedJumpForce.y = (targety - y) / time - time * (-Gravity / 2);
     }
     public float Gravity=20;
