@@ -37,8 +37,8 @@ public class Jg_k_paotong : OrganBase
         base.Init();
         ID = 9;
 
-        transform.GetChild(0).GetChild(1).GetComponent<Renderer>().material.mainTexture = LoadTexture(GameBean.guanID, 9, 0);
-        transform.GetChild(1).GetChild(2).GetComponent<Renderer>().material.mainTexture = LoadTexture(GameBean.guanID, 9, 0);
+        transform.GetChild(0).GetChild(1).GetComponent<Renderer>().material.mainTexture = LoadTexture(GameBean.guanID, ID, 0);
+        transform.GetChild(1).GetChild(2).GetComponent<Renderer>().material.mainTexture = LoadTexture(GameBean.guanID, ID, 0);
     }
 
     private void Start()
