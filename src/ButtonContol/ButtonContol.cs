@@ -185,7 +185,7 @@ public class ButtonContol : MonoBehaviour {
 	/// </summary>
 	private int getID() 
 	{
-		int temp = -1;
+		int id = -1;
 		// 检测剧情
 		if(GameBean.levelType == 0) 
 		{
@@ -193,7 +193,7 @@ public class ButtonContol : MonoBehaviour {
 			{
 				if(GameBean.levelBean[i].star == 0) 
 				{
-					temp = i;
+					id = i;
 					break;
 				}	
 			}
@@ -205,17 +205,17 @@ public class ButtonContol : MonoBehaviour {
 			{
 				if(GameBean.levelBean[i].starTiaozhan == 0) 
 				{
-					temp = i;
+					id = i;
 					break;
 				}	
 			}
 		}
 		
-		if(temp == -1) 
+		if(id == -1) 
 		{
-			temp = GameBean.levelBean.Count - 1;
+			id = GameBean.levelBean.Count - 1;
 		}
-		return temp;
+		return id;
 	}
 
 	/// <summary>
@@ -503,7 +503,7 @@ public class ButtonContol : MonoBehaviour {
 			if (GameBean.levelBean [ID].open == 0) 
 			{
 				GameObject OpenNewLevelEffectInstance = Instantiate (OpenNewLevelEffect, 
-					levelJuQingObjects [ID].transform.position, Quaternion.identity) as GameObject;
+					levelJuQingObjects [ID].transform.position, Quaternion.identity);
 				Destroy (OpenNewLevelEffectInstance, 3);
 				GameBean.levelBean [ID].open = 1;
 				SaveData.save ();
@@ -513,7 +513,7 @@ public class ButtonContol : MonoBehaviour {
 			if (GameBean.levelBean [ID].openTiaozhan == 0) 
 			{
 				GameObject OpenNewLevelEffectInstance = Instantiate (OpenNewLevelEffect, 
-					levelTiaoZhanObjects [ID].transform.position, Quaternion.identity) as GameObject;
+					levelTiaoZhanObjects [ID].transform.position, Quaternion.identity);
 				Destroy (OpenNewLevelEffectInstance, 3);
 				GameBean.levelBean [ID].openTiaozhan = 1;
 				SaveData.save ();

@@ -114,17 +114,17 @@ public class OrganBase : MonoBehaviour
 			}
 			isDropDown = true;
 			OrganDropForce.Set (OrganDropForce.x * 1.0f, OrganDropForce.y, OrganDropForce.z);
-			temp = GetComponent<Rigidbody> ();
-			temp.AddForce (OrganDropForce);
-			temp.useGravity = true;
-			temp.isKinematic = false;
-			temp.constraints = RigidbodyConstraints.None;
+			body = GetComponent<Rigidbody> ();
+			body.AddForce (OrganDropForce);
+			body.useGravity = true;
+			body.isKinematic = false;
+			body.constraints = RigidbodyConstraints.None;
 			Invoke ("FreezeRigibody", 10);
 		}
 
 		private void FreezeRigibody ()
 		{
-			temp.constraints = RigidbodyConstraints.FreezeAll;
+			body.constraints = RigidbodyConstraints.FreezeAll;
 		}
 		/// <summary>
 		/// 加载贴图
@@ -157,7 +157,7 @@ public class OrganBase : MonoBehaviour
 				return null;
 			}
 			
-			return (Texture)Object.Instantiate (target);
+			return Object.Instantiate (target);
 
 		}
 		/// <summary>
@@ -180,11 +180,11 @@ public class OrganBase : MonoBehaviour
 			}
 			
 			Material target = AssetBundleManage.Instant.CommonBundle.LoadAsset<Material> (name);
-			return (Material)Object.Instantiate (target);
+			return Object.Instantiate (target);
 		}
 
 		#region Properties
-		private Rigidbody temp;
+		private Rigidbody body;
 		private bool isDropDown;
 		private BoxCollider[] organBaseBoxColliders;
 
