@@ -1,5 +1,4 @@
 using UnityEngine;
-using Wg4;
 
 public class JumpBedControl : OrganBase
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
-using Wg4;
 
 public class Tiaobancontrol : OrganBase
 {

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Wg4;
 
 public class PlayerBall : OrganBase
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Wg4;
-using WG;
 
 public class Tizicontrol : OrganBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using WG;
 
 public class XiatiziControl : MonoBehaviour {
     private BattlePlayer battlePlayer;

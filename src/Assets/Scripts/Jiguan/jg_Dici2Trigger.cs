@@ -1,5 +1,4 @@
 using UnityEngine;
-using WG;
 
 public class jg_Dici2Trigger : MonoBehaviour {
     public Jg_dici2Attack dici2;

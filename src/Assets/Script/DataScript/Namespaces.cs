@@ -1,2 +1,0 @@
-namespace Wg4 { }
-namespace WG { }
