@@ -246,18 +246,18 @@ public class GameBean : MonoBehaviour
 				}
 			}
 		} else {
-			bool bfull = false;
+			bool placed = false;
 			for (int i=0; i<baoxiangBean.Count; i++) {
 				if (baoxiangBean [i].type == 0) {
 					baoxiangBean [i].type = type;
-                    baoxiangBean[i].baoxiangID = baoxiangaaaa;
-                    baoxiangaaaa = baoxiangaaaa < 2 ? (baoxiangaaaa+1) : 0;
+                    baoxiangBean[i].baoxiangID = nextBaoxiangID;
+                    nextBaoxiangID = nextBaoxiangID < 2 ? (nextBaoxiangID+1) : 0;
                     SaveData.save();
-                    bfull = true;
+                    placed = true;
 					break;
 				}
 			}
-			if (!bfull) {
+			if (!placed) {
 				MyTips.Instance.openTips ("宝箱栏位已满");
 			}
 		}
@@ -284,7 +284,7 @@ public class GameBean : MonoBehaviour
 		}
 	}
 
-    private static int baoxiangaaaa = 0;
+    private static int nextBaoxiangID = 0;
 
 	public static void initYu(){
 		for (int i=0; i<5; i++) {
@@ -294,26 +294,26 @@ public class GameBean : MonoBehaviour
 	}
 
 	public static int getLevelMaxID(int type){
-		int ww = -1;
+		int maxID = -1;
 		if (levelType == 0) {
 			for (int i=0; i<levelBean.Count; i++) {
 				if (levelBean [i].star == 0) {
-					ww = i;
+					maxID = i;
 					break;
 				}
 			}
 		} else {
 			for (int i=0; i<levelBean.Count; i++) {
 				if (levelBean [i].starTiaozhan == 0) {
-					ww = i;
+					maxID = i;
 					break;
 				}
 			}
 		}
-		if (ww == -1) {
-			ww = levelBean.Count - 1;
+		if (maxID == -1) {
+			maxID = levelBean.Count - 1;
 		}
-		return ww;
+		return maxID;
 	}
 
     public static string getHeroNum()
@@ -370,31 +370,31 @@ public class GameBean : MonoBehaviour
 
     public static int getMeirilingquTime(int type)
     {
-        int qw = -1;
-        int qw1 = -1;
+        int daysLeft1 = -1;
+        int daysLeft2 = -1;
         if (meirizongsongTime1.Length > 0)
         {
             DateTime dt1 = (DateTime.Parse(meirizongsongTime1).AddSeconds(netMiao));  
             DateTime dt2 = DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy"));
             System.TimeSpan ts = dt1 - dt2;
-            qw = ts.Days;        
+            daysLeft1 = ts.Days;        
         }
         if (meirizongsongTime2.Length > 0)
         {
             DateTime dt1 = (DateTime.Parse(meirizongsongTime2).AddSeconds(netMiao));
             DateTime dt2 = DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy"));
             System.TimeSpan ts = dt1 - dt2;
-            qw1 = ts.Days;
+            daysLeft2 = ts.Days;
         }
-        if (type == 0 && qw < 0)
+        if (type == 0 && daysLeft1 < 0)
         {
             meirizongsongTime1 = string.Empty;
         }
-        if (type == 1 && qw1 < 0)
+        if (type == 1 && daysLeft2 < 0)
         {
             meirizongsongTime2 = string.Empty;
         }
-        if (qw < 0 && qw1 < 0)
+        if (daysLeft1 < 0 && daysLeft2 < 0)
         {
             buyPowerMax = 2;
             buyGoldMax = 5;
@@ -404,11 +404,11 @@ public class GameBean : MonoBehaviour
         
         if (type == 0)
         {
-            return qw;
+            return daysLeft1;
         }
         else
         {
-            return qw1;
+            return daysLeft2;
         }
        
     }
