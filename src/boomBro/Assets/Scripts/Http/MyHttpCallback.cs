@@ -58,9 +58,8 @@ public class MyHttpCallback : MonoBehaviour {
                     GameBean.newRenwu();
                 }
                 DateTime time1 =DateTime. Parse( DateTime.Now.ToString());
-                DateTime time2 = dt;
-                TimeSpan ts = time1 - time2;
-                GameBean.netMiao = (int)ts.Days*24*60*60 + (int)ts.Hours*60*60 +(int)ts.Minutes*60 + (int)ts.Seconds;
+                TimeSpan ts = time1 - dt;
+                GameBean.netMiao = ts.Days*24*60*60 + ts.Hours*60*60 +ts.Minutes*60 + ts.Seconds;
             }
             else if (FrameworkInit.Instance.isNetLog)
             {
@@ -78,7 +77,7 @@ public class MyHttpCallback : MonoBehaviour {
 			DateTime time1 =DateTime. Parse( DateTime.Now.ToString());
 			DateTime time2 = DateTime.Parse (exiteTiem).AddSeconds (GameBean.netMiao);
 			TimeSpan ts = time1 - time2;
-			GameBean.tilihuifuTime = (int)ts.Days*24*60*60 + (int)ts.Hours*60*60 +(int)ts.Minutes*60 + (int)ts.Seconds;
+			GameBean.tilihuifuTime = ts.Days*24*60*60 + ts.Hours*60*60 +ts.Minutes*60 + ts.Seconds;
 			while (true)
             {
 				if (GameBean.power < GameBean.powerMax) 
@@ -221,7 +220,7 @@ public class MyHttpCallback : MonoBehaviour {
             {
                 //"{'code':0,'data':[{'eid':0,'title':'标题','text':'内容','award':'3,龙人疑冢钥匙#3,黑暗之门钥匙','sendtime':0,'state':0}]}"
                 LitJson.JsonData jd=LitJson.JsonMapper.ToObject(result);
-                int code1=int.Parse(((object)jd["code"]).ToString());
+                int code1=int.Parse(jd["code"].ToString());
                 if(code1==0)
                 {
                     List<EmailData> list=JsonMapper.ToObject<List<EmailData>>(jd["data"].ToJson());
