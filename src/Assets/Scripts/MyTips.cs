@@ -22,7 +22,7 @@ public class MyTips : MonoBehaviour {
 
     public void openChengjiuTips(string str)
     {
-        GameObject tips = GameObject.Instantiate(chengjiuTips, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject tips = GameObject.Instantiate(chengjiuTips, Vector3.zero, Quaternion.identity);
         tips.transform.parent = MyTips.getParent();
         tips.transform.localScale = new Vector3(1, 1, 1);
         tips.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -33,7 +33,7 @@ public class MyTips : MonoBehaviour {
 
     public void openTips(string str)
     {
-        GameObject tips = GameObject.Instantiate(this.tips, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject tips = GameObject.Instantiate(this.tips, Vector3.zero, Quaternion.identity);
         tips.transform.parent = MyTips.getParent();
         tips.transform.localScale = new Vector3(1, 1, 1);
         tips.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -44,7 +44,7 @@ public class MyTips : MonoBehaviour {
 
     public void openTips(Transform parent,string str)
     {
-        GameObject tips = GameObject.Instantiate(this.tips, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject tips = GameObject.Instantiate(this.tips, Vector3.zero, Quaternion.identity);
         tips.transform.parent = parent;
         tips.transform.localScale = new Vector3(1, 1, 1);
         tips.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -55,7 +55,7 @@ public class MyTips : MonoBehaviour {
 
     public void openDownTips(Transform parent, string str, int x, int y)
     {
-        downTipsObj = GameObject.Instantiate(this.downTips, Vector3.zero, Quaternion.identity) as GameObject;
+        downTipsObj = GameObject.Instantiate(this.downTips, Vector3.zero, Quaternion.identity);
         downTipsObj.transform.parent = parent;
         downTipsObj.transform.localScale = new Vector3(1, 1, 1);
         downTipsObj.GetComponent<RectTransform>().localPosition = new Vector3(x, y, 0);

@@ -39,7 +39,7 @@ public class StoryObjManager : MonoBehaviour
 
     public void creatObj(string name, int id, float x, float y, float z)
     {
-        GameObject obj = Instantiate(getStoryGameObj(name)) as GameObject;
+        GameObject obj = Instantiate(getStoryGameObj(name));
         obj.transform.position = new Vector3(x, y, z);
         obj.transform.parent = transform;
         StoryObjBase temp = obj.GetComponent<StoryObjBase>();
@@ -52,7 +52,7 @@ public class StoryObjManager : MonoBehaviour
 
     public void creat4Obj(string name, int id, GameObject dObj, float offx = 0, float offy = 0, float offz = 0)
     {
-        GameObject obj = Instantiate(getStoryGameObj(name)) as GameObject;
+        GameObject obj = Instantiate(getStoryGameObj(name));
         obj.transform.position = dObj.transform.position + new Vector3(offx, offy, offz);
         obj.transform.parent = transform;
         StoryObjBase temp = obj.GetComponent<StoryObjBase>();
