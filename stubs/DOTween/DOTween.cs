@@ -56,12 +56,12 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return new Tweener(null, duration, () => { float a = getter(); return p => setter(Tween.L(a, endValue, p)); });
+            return new Tweener(null, duration, () => { float a = getter(); return p => setter(Tween.Lerp(a, endValue, p)); });
         }
 
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            return new Tweener(null, duration, () => { Vector3 a = getter(); return p => setter(Tween.L(a, endValue, p)); });
+            return new Tweener(null, duration, () => { Vector3 a = getter(); return p => setter(Tween.Lerp(a, endValue, p)); });
         }
     }
 
@@ -154,11 +154,11 @@ namespace DG.Tweening
             if (!killed) backwards = playing = true;
         }
 
-        internal static float L(float a, float b, float p) { return p == 1 ? b : a + (b - a) * p; }
+        internal static float Lerp(float a, float b, float p) { return p == 1 ? b : a + (b - a) * p; }
 
-        internal static Vector3 L(Vector3 a, Vector3 b, float p) { return p == 1 ? b : a + (b - a) * p; }
+        internal static Vector3 Lerp(Vector3 a, Vector3 b, float p) { return p == 1 ? b : a + (b - a) * p; }
 
-        internal static Color L(Color a, Color b, float p) { return p == 1 ? b : a + (b - a) * p; }
+        internal static Color Lerp(Color a, Color b, float p) { return p == 1 ? b : a + (b - a) * p; }
 
         internal static float Eval(Ease e, float x)
         {

@@ -75,10 +75,10 @@ namespace DG.Tweening
             Transform t = transform;
             CanvasGroup g = GetComponent<CanvasGroup>();
             Graphic gr = GetComponent<Graphic>();
-            if (animationType == AnimationType.LocalMove) tween = Make(t, t.localPosition, endValueV3, v => t.localPosition = v, Tween.L);
-            else if (animationType == AnimationType.Scale) tween = Make(t, t.localScale, endValueV3, v => t.localScale = v, Tween.L);
-            else if (g) tween = Make(g, g.alpha, endValueFloat, v => g.alpha = v, Tween.L);
-            else tween = Make(gr, gr.color.a, endValueFloat, v => { Color c = gr.color; c.a = v; gr.color = c; }, Tween.L);
+            if (animationType == AnimationType.LocalMove) tween = Make(t, t.localPosition, endValueV3, v => t.localPosition = v, Tween.Lerp);
+            else if (animationType == AnimationType.Scale) tween = Make(t, t.localScale, endValueV3, v => t.localScale = v, Tween.Lerp);
+            else if (g) tween = Make(g, g.alpha, endValueFloat, v => g.alpha = v, Tween.Lerp);
+            else tween = Make(gr, gr.color.a, endValueFloat, v => { Color c = gr.color; c.a = v; gr.color = c; }, Tween.Lerp);
             tween.SetDelay(delay).SetEase(easeType).SetAutoKill(false).playing = autoPlay;
         }
 

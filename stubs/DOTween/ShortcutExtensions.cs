@@ -23,7 +23,7 @@ namespace DG.Tweening
                 return p =>
                 {
                     Vector3 v = get();
-                    float x = Tween.L(a, endValue, p);
+                    float x = Tween.Lerp(a, endValue, p);
                     v[axis] = snapping ? Mathf.Round(x) : x;
                     set(v);
                 };
@@ -37,7 +37,7 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
         {
-            return To(t, duration, () => t.position, v => t.position = Snap(v, snapping), endValue, Tween.L);
+            return To(t, duration, () => t.position, v => t.position = Snap(v, snapping), endValue, Tween.Lerp);
         }
 
         public static Tweener DOMoveX(this Transform t, float endValue, float duration)
@@ -52,7 +52,7 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
         {
-            return To(t, duration, () => t.localPosition, v => t.localPosition = Snap(v, snapping), endValue, Tween.L);
+            return To(t, duration, () => t.localPosition, v => t.localPosition = Snap(v, snapping), endValue, Tween.Lerp);
         }
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
@@ -92,7 +92,7 @@ namespace DG.Tweening
                 return p =>
                 {
                     Quaternion q = p == 0 ? a : mode == RotateMode.LocalAxisAdd ? a * Quaternion.Euler(endValue * p)
-                        : Quaternion.Euler(p == 1 ? endValue : Tween.L(e, to, p));
+                        : Quaternion.Euler(p == 1 ? endValue : Tween.Lerp(e, to, p));
                     if (local) t.localRotation = q;
                     else t.rotation = q;
                 };
@@ -101,7 +101,7 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
         {
-            return To(t, duration, () => t.localScale, v => t.localScale = v, endValue, Tween.L);
+            return To(t, duration, () => t.localScale, v => t.localScale = v, endValue, Tween.Lerp);
         }
 
         public static Tweener DOScale(this Transform t, float endValue, float duration)
@@ -148,7 +148,7 @@ namespace DG.Tweening
                     int i = 1;
                     while (i < line.Count - 1 && acc[i] < d) i++;
                     float seg = acc[i] - acc[i - 1];
-                    v = seg > 0 ? Tween.L(line[i - 1], line[i], (d - acc[i - 1]) / seg) : line[i];
+                    v = seg > 0 ? Tween.Lerp(line[i - 1], line[i], (d - acc[i - 1]) / seg) : line[i];
                 }
                 if (local) t.localPosition = v;
                 else t.position = v;
@@ -190,7 +190,7 @@ namespace DG.Tweening
             {
                 float f = Mathf.Clamp01(p) * n;
                 int i = Math.Min((int)f, n - 1);
-                return Tween.L(o[i], o[i + 1], f - i);
+                return Tween.Lerp(o[i], o[i + 1], f - i);
             };
         }
 
@@ -201,7 +201,7 @@ namespace DG.Tweening
                 Vector3 a = t.localPosition;
                 return p =>
                 {
-                    Vector3 v = Tween.L(a, endValue, p);
+                    Vector3 v = Tween.Lerp(a, endValue, p);
                     float f = p * numJumps % 1;
                     v.y += jumpPower * 4 * f * (1 - f);
                     t.localPosition = v;
@@ -219,7 +219,7 @@ namespace DG.Tweening
 
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration)
         {
-            return To<Vector3>(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, endValue, Tween.L);
+            return To<Vector3>(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, endValue, Tween.Lerp);
         }
 
         public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration)
@@ -235,22 +235,22 @@ namespace DG.Tweening
 
         public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration)
         {
-            return To<Vector3>(t, duration, () => t.sizeDelta, v => t.sizeDelta = v, endValue, Tween.L);
+            return To<Vector3>(t, duration, () => t.sizeDelta, v => t.sizeDelta = v, endValue, Tween.Lerp);
         }
 
         public static Tweener DOColor(this Graphic g, Color endValue, float duration)
         {
-            return To(g, duration, () => g.color, c => g.color = c, endValue, Tween.L);
+            return To(g, duration, () => g.color, c => g.color = c, endValue, Tween.Lerp);
         }
 
         public static Tweener DOColor(this SpriteRenderer r, Color endValue, float duration)
         {
-            return To(r, duration, () => r.color, c => r.color = c, endValue, Tween.L);
+            return To(r, duration, () => r.color, c => r.color = c, endValue, Tween.Lerp);
         }
 
         public static Tweener DOFillAmount(this Image image, float endValue, float duration)
         {
-            return To(image, duration, () => image.fillAmount, v => image.fillAmount = v, endValue, Tween.L);
+            return To(image, duration, () => image.fillAmount, v => image.fillAmount = v, endValue, Tween.Lerp);
         }
 
         public static void DOKill(this Component target, bool complete = false)
