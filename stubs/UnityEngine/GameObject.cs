@@ -22,8 +22,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
-            Type tt = Array.Exists(types, t => t == typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform);
-            Transform tr = (Transform)Activator.CreateInstance(tt);
+            Transform tr = Array.Exists(types, t => t == typeof(RectTransform)) ? new RectTransform() : new Transform();
             tr.go = this;
             components.Add(tr);
             Host.Register(this);
@@ -298,10 +297,7 @@ namespace UnityEngine
                 map[c] = nc;
             }
             foreach (Transform child in src.children)
-            {
-                GameObject cc = child.go.CloneTree(map);
-                cc.transform.SetParentRaw(dst);
-            }
+                child.go.CloneTree(map).transform.SetParentRaw(dst);
             copy.building = false;
             return copy;
         }

@@ -25,9 +25,8 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        public static Object Load(string path, Type type)
         {
-            Type type = systemTypeInstance;
             if (registered.TryGetValue(path, out Object obj) && obj)
             {
                 if (type.IsInstanceOfType(obj)) return obj;
