@@ -126,25 +126,25 @@ public class levelBean
                 break;
             }
         }
-        int length = 0;
+        int score = 0;
         if (data != null)
         { 
             //基础分
-            length += 1000;
+            score += 1000;
             //击杀挑战分
             if (kill[1] >= data.renwuXuqiu[1] && baoshi[1] >= data.renwuXuqiu[2] && tiaozhanTime[1] < data.renwuXuqiu[0])
             {
-                      length += (data.renwuXuqiu[0] - tiaozhanTime[1]) * 10;
+                      score += (data.renwuXuqiu[0] - tiaozhanTime[1]) * 10;
             }
-            count1 = length;
+            count1 = score;
             //击杀分
-            length += kill[1] * 50;
+            score += kill[1] * 50;
             count2 = kill[1] * 50;
             //抓宝石分
-            length += baoshi[1] * 20;
+            score += baoshi[1] * 20;
             count3 = baoshi[1] * 20;
         }
-        return length;
+        return score;
     }
     public int getCount1()
     {

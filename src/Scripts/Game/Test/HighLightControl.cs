@@ -104,8 +104,7 @@ public class HighLightControl : MonoBehaviour {
         Vector3 vect = CameraMotion._instance.camera.WorldToScreenPoint(getObj(id).transform.position);
         float widthRatio = 854 * 1f / Screen.width;
         float heightRatio = 480 * 1f / Screen.height;
-        Vector3 new_v = new Vector3(vect.x * widthRatio, vect.y * heightRatio, 0);
-        return new_v;
+        return new Vector3(vect.x * widthRatio, vect.y * heightRatio, 0);
     }
 
     /*高亮控制器*/

@@ -504,8 +504,7 @@ public class MyHttp : MonoBehaviour
     public IEnumerator GetRawData()
     {
         JsonData json = RawData.gameDataToJsonData();
-        string javaJSON = json.ToJson();
-        string url = HttpDelegate.MySrvicesUrl.mSyncDataUrl + javaJSON;
+        string url = HttpDelegate.MySrvicesUrl.mSyncDataUrl + json.ToJson();
         yield return StartCoroutine(HttpUtility.OnGetData(url, MyHttpCallback.GetRawDataCallBack,
             5));
     }
@@ -544,16 +543,16 @@ public class MyHttp : MonoBehaviour
             JsonData json = JsonMapper.ToObject(result);
             string ss = json["object"].ToString();
             st_newVer = json["object"]["newVer"].ToString();
-            JsonData mMailListJson = json["object"]["fileVOs"];
+            JsonData fileListJson = json["object"]["fileVOs"];
 
             string m_oldVer = PlayerPrefs.GetString(GAME_FILEOLDVER, GameData.oldVer);
-            if (getFileVerIsNew(st_newVer, m_oldVer) && mMailListJson.Count > 0)
+            if (getFileVerIsNew(st_newVer, m_oldVer) && fileListJson.Count > 0)
             {
-                for (int i = 0; i < mMailListJson.Count; i++)
+                for (int i = 0; i < fileListJson.Count; i++)
                 {
                     DownFile d = new DownFile();
-                    d.id = int.Parse(mMailListJson[i]["id"].ToString());
-                    d.name = mMailListJson[i]["name"].ToString();
+                    d.id = int.Parse(fileListJson[i]["id"].ToString());
+                    d.name = fileListJson[i]["name"].ToString();
                     downFile.Add(d);
                 }
                 StartCoroutine(getFile());
@@ -561,7 +560,7 @@ public class MyHttp : MonoBehaviour
 
             if (FrameworkInit.Instance.isNetLog)
             {
-                Debug.Log("st_newVer==================" + st_newVer + "      mMailListJson.Count==" + mMailListJson.Count);
+                Debug.Log("st_newVer==================" + st_newVer + "      fileListJson.Count==" + fileListJson.Count);
             }
         }
         catch (Exception e)
