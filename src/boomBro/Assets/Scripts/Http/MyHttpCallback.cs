@@ -510,39 +510,39 @@ public class MyHttpCallback : MonoBehaviour {
                 {
                     List<string> list = JsonMapper.ToObject<List<string>>(ld["data"].ToJson());
                     Debug.Log("拿到跑马灯文字 长度="+list.Count);
-                    List<String> proxs = new List<string>();
+                    List<String> names = new List<string>();
                     List<int> ids = new List<int>();
                     foreach (string s in list)
                     {
                         string[] strs = s.Split('|');
-                        proxs.Add(strs[0]);
+                        names.Add(strs[0]);
                         ids.Add(int.Parse(strs[1]));
                     }
-                    if (proxs.Count > 0 && HUDControl.Instance != null)
+                    if (names.Count > 0 && HUDControl.Instance != null)
                     {
                         string s = string.Empty;
-                        for (int i = 0; i < proxs.Count; i++)
+                        for (int i = 0; i < names.Count; i++)
                         {
                             if (GameData.jubaopen[ids[i]].zhongjiType > -1)
                             {
-                                if (i < proxs.Count - 1)
+                                if (i < names.Count - 1)
                                 {
-                                    s = s + "<color=#c47ddb>"+proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum + "          ";
+                                    s = s + "<color=#c47ddb>"+names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum + "          ";
                                 }
                                 else
                                 {
-                                    s = s + "<color=#c47ddb>" + proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum;
+                                    s = s + "<color=#c47ddb>" + names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum;
                                 }
                             }
                             else
                             {
-                                if (i < proxs.Count - 1)
+                                if (i < names.Count - 1)
                                 {
-                                    s = s + "<color=#c47ddb>" + proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>          ";
+                                    s = s + "<color=#c47ddb>" + names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>          ";
                                 }
                                 else
                                 {
-                                    s = s + "<color=#c47ddb>" + proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>";
+                                    s = s + "<color=#c47ddb>" + names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>";
                                 }
                             }
                         }
