@@ -58,9 +58,8 @@ public class MyHttpCallback : MonoBehaviour {
                     GameBean.newRenwu();
                 }
                 DateTime time1 =DateTime. Parse( DateTime.Now.ToString());
-                DateTime time2 = dt;
-                TimeSpan ts = time1 - time2;
-                GameBean.netMiao = (int)ts.Days*24*60*60 + (int)ts.Hours*60*60 +(int)ts.Minutes*60 + (int)ts.Seconds;
+                TimeSpan ts = time1 - dt;
+                GameBean.netMiao = ts.Days*24*60*60 + ts.Hours*60*60 +ts.Minutes*60 + ts.Seconds;
             }
             else if (FrameworkInit.Instance.isNetLog)
             {
@@ -78,7 +77,7 @@ public class MyHttpCallback : MonoBehaviour {
 			DateTime time1 =DateTime. Parse( DateTime.Now.ToString());
 			DateTime time2 = DateTime.Parse (exiteTiem).AddSeconds (GameBean.netMiao);
 			TimeSpan ts = time1 - time2;
-			GameBean.tilihuifuTime = (int)ts.Days*24*60*60 + (int)ts.Hours*60*60 +(int)ts.Minutes*60 + (int)ts.Seconds;
+			GameBean.tilihuifuTime = ts.Days*24*60*60 + ts.Hours*60*60 +ts.Minutes*60 + ts.Seconds;
 			while (true)
             {
 				if (GameBean.power < GameBean.powerMax) 
@@ -221,7 +220,7 @@ public class MyHttpCallback : MonoBehaviour {
             {
                 //"{'code':0,'data':[{'eid':0,'title':'标题','text':'内容','award':'3,龙人疑冢钥匙#3,黑暗之门钥匙','sendtime':0,'state':0}]}"
                 LitJson.JsonData jd=LitJson.JsonMapper.ToObject(result);
-                int code1=int.Parse(((object)jd["code"]).ToString());
+                int code1=int.Parse(jd["code"].ToString());
                 if(code1==0)
                 {
                     List<EmailData> list=JsonMapper.ToObject<List<EmailData>>(jd["data"].ToJson());
@@ -511,39 +510,39 @@ public class MyHttpCallback : MonoBehaviour {
                 {
                     List<string> list = JsonMapper.ToObject<List<string>>(ld["data"].ToJson());
                     Debug.Log("拿到跑马灯文字 长度="+list.Count);
-                    List<String> proxs = new List<string>();
+                    List<String> names = new List<string>();
                     List<int> ids = new List<int>();
                     foreach (string s in list)
                     {
                         string[] strs = s.Split('|');
-                        proxs.Add(strs[0]);
+                        names.Add(strs[0]);
                         ids.Add(int.Parse(strs[1]));
                     }
-                    if (proxs.Count > 0 && HUDControl.Instance != null)
+                    if (names.Count > 0 && HUDControl.Instance != null)
                     {
                         string s = string.Empty;
-                        for (int i = 0; i < proxs.Count; i++)
+                        for (int i = 0; i < names.Count; i++)
                         {
                             if (GameData.jubaopen[ids[i]].zhongjiType > -1)
                             {
-                                if (i < proxs.Count - 1)
+                                if (i < names.Count - 1)
                                 {
-                                    s = s + "<color=#c47ddb>"+proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum + "          ";
+                                    s = s + "<color=#c47ddb>"+names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum + "          ";
                                 }
                                 else
                                 {
-                                    s = s + "<color=#c47ddb>" + proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum;
+                                    s = s + "<color=#c47ddb>" + names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>" + GameData.jubaopen[ids[i]].zhongjiNum;
                                 }
                             }
                             else
                             {
-                                if (i < proxs.Count - 1)
+                                if (i < names.Count - 1)
                                 {
-                                    s = s + "<color=#c47ddb>" + proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>          ";
+                                    s = s + "<color=#c47ddb>" + names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>          ";
                                 }
                                 else
                                 {
-                                    s = s + "<color=#c47ddb>" + proxs[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>";
+                                    s = s + "<color=#c47ddb>" + names[i] + "</color>获得<color=#00ff00>" + GameData.jubaopen[ids[i]].name + "</color>";
                                 }
                             }
                         }
