@@ -15,7 +15,7 @@ public class NoticePlat : MonoBehaviour {
 	}
 
 	public void CreatItem (string time, int count, int id) {
-		GameObject obj = Instantiate (item) as GameObject;
+		GameObject obj = Instantiate (item);
 		obj.transform.SetParent (transform);
 		obj.transform.localScale = Vector3.one;
 		obj.transform.SetAsFirstSibling ();
