@@ -150,20 +150,20 @@ public class diaoyutan_panel_Script : MonoBehaviour {
 	
 	public void duihuanHongdianUpdate(){
 		duihuanHongdian.SetActive(false);
-		int[] num = new int[(GameData.diaoyuDuihuan.Count)];	//每一类
+		int[] canDuihuan = new int[(GameData.diaoyuDuihuan.Count)];	//每一类
 		int x;
 		diaoyuDuihuanData data;
 		for(x=0; x<GameData.diaoyuDuihuan.Count; x++){
 			data = GameData.diaoyuDuihuan[x];
 			for(int i=0; i<data.xuqiuType.Length; i++){
 				if((GameBean.yuBean[data.xuqiuType[i]].count-GameBean.yuBean[data.xuqiuType[i]].shiyongNum) < data.xuqiuNum[i]){
-					num[x] = -1;
+					canDuihuan[x] = -1;
 					break;
 				}
 			}
 		}
-		for(int i=0; i<num.Length; i++){
-			if(num[i] > -1){
+		for(int i=0; i<canDuihuan.Length; i++){
+			if(canDuihuan[i] > -1){
 				duihuanHongdian.SetActive(true);
 				break;
 			}

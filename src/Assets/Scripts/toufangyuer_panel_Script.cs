@@ -94,14 +94,14 @@ public class toufangyuer_panel_Script : MonoBehaviour {
 		}
 		
 		
-		float a = 1;//越来越高的成功率
+		float loseRate = 1;//越来越高的成功率
 		if(GameBean.diaoyuNum > 0){
-			a = (float)GameBean.diaoyuLoseNum/GameBean.diaoyuNum;
+			loseRate = (float)GameBean.diaoyuLoseNum/GameBean.diaoyuNum;
 		}
 		
 		diaoyuSpdData spdData = null;
 		for(int i=0; i<GameData.diaoyuSpd.Count; i++){
-			if(1-a >= GameData.diaoyuSpd[i].chenggonglv){
+			if(1-loseRate >= GameData.diaoyuSpd[i].chenggonglv){
 				spdData = GameData.diaoyuSpd[i];
 				break;
 			}
@@ -124,7 +124,7 @@ public class toufangyuer_panel_Script : MonoBehaviour {
 		
 		diaoyuHpData hpData = null;
 		for(int i=0; i<GameData.diaoyuHp.Count; i++){
-			if(1-a >= GameData.diaoyuHp[i].chenggonglv){
+			if(1-loseRate >= GameData.diaoyuHp[i].chenggonglv){
 				hpData = GameData.diaoyuHp[i];
 				break;
 			}

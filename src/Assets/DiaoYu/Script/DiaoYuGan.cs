@@ -56,7 +56,7 @@ public class DiaoYuGan : MonoBehaviour
     /// 鱼的生命值
     /// </summary>
     private int fishCurrentHp;
-    private int i;
+    private int hpInitCount;
     /// <summary>
     /// 相机旋转缓动
     /// </summary>
@@ -458,10 +458,10 @@ public class DiaoYuGan : MonoBehaviour
 
     private void InitFishHp(int Hp)
     {
-        if (i == 0)
+        if (hpInitCount == 0)
         {
             fishCurrentHp = Hp;
-            i++;
+            hpInitCount++;
         }
     }
 
@@ -470,14 +470,14 @@ public class DiaoYuGan : MonoBehaviour
     {
         fishTime = 0;
         startCountTime = false;
-        i = 0;
+        hpInitCount = 0;
         Timer = 0;
     }
 
     private void FailFishing()
     {
         fishTime = 0;
-        i = 0;
+        hpInitCount = 0;
         Timer = 0;
     }
 

@@ -61,7 +61,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 	//移动的id，0停止，1往右，2往左
 	private int moveID=0;
 	//备份移动id
-	private int moveID1=0;
+	private int savedMoveID=0;
 
 	//高亮物体
 	public GameObject gaoloangBg;
@@ -133,7 +133,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 
 		zhongyuID = 0;
 		moveID = 2;
-		moveID1=moveID;
+		savedMoveID=moveID;
 
 		randomXulitiao ();
 		xulitiaoMove ();
@@ -228,7 +228,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 						if (dianX >= 185) {
 								dianX = 185;
 								moveID = 2;
-								moveID1 = moveID;
+								savedMoveID = moveID;
 						}
 				} else if (moveID == 2) {
 						dianX -= spd;
@@ -238,7 +238,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 						if (dianX <= -185) {
 								dianX = -185;
 								moveID = 1;
-								moveID1 = moveID;
+								savedMoveID = moveID;
 						}
 				}
 	}
@@ -311,7 +311,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 				spd = 16;
 			}
 		}
-		moveID = moveID1;
+		moveID = savedMoveID;
 	}
 
 	/// <summary>
@@ -395,7 +395,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 					moveID=0;
 			break;
 		case 408:
-					moveID=moveID1;
+					moveID=savedMoveID;
 			break;
 		case 409:
 					DialogManager2D.Instance.openDialog(19);
@@ -411,7 +411,7 @@ public class DiaoyuHUDControl : MonoBehaviour {
 					objGaoliang (1, diaoyuButton);
 					yd_shouzhi.SetParent (shouzhiParent);
 					yd_shouzhi.gameObject.SetActive (false);
-					moveID=moveID1;
+					moveID=savedMoveID;
 			break;
 		case 412:
 					shouzhiParent = yd_shouzhi.transform.parent;

@@ -30,7 +30,7 @@ public class diaoyutanShopItemScript : MonoBehaviour {
 	}
 
 	private void init(){
-		bool joy = false;
+		bool notEnough = false;
 		for(int i=0;i<listParent.childCount;i++){
 			Destroy(listParent.GetChild(i).gameObject);
 		}
@@ -56,11 +56,11 @@ public class diaoyutanShopItemScript : MonoBehaviour {
 						obj.transform.GetChild (0).GetComponent<Text> ().color = new Color (1, 91f / 255f, 149f / 255f);
 						obj.transform.GetChild (0).GetComponent<Text> ().GetComponent<Outline> ().effectColor = new Color (132f / 255f, 8f / 255f, 19f / 255f);
 
-						joy=true;
+						notEnough=true;
 				}
 		}
 
-		if(joy){
+		if(notEnough){
 			qudiaoyuButton.SetActive(true);
 			duihuanButton.SetActive(false);
 		}else{
@@ -83,16 +83,16 @@ public class diaoyutanShopItemScript : MonoBehaviour {
 	public void duihuan(){
 
 		//判断是否足够兑换
-		bool boo = false;
+		bool notEnough = false;
 		
 		for (int i=0; i<data.xuqiuType.Length; i++) {
 			if (GameBean.yuBean[data.xuqiuType [i]].count-GameBean.yuBean[data.xuqiuType [i]].shiyongNum<data.xuqiuNum [i]) {
-				boo=true;
+				notEnough=true;
 				break;
 			}
 		}
 
-		if (boo) {
+		if (notEnough) {
 			//材料不足
 			
 			//播放音效
