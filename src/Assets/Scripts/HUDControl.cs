@@ -189,9 +189,9 @@ public class HUDControl : MonoBehaviour {
                 fanhui.GetComponent<RectTransform>().DOAnchorPosY(-22, 0.3f);
                 StartCoroutine(setTiaozhanButtonY());
                 if (GameData.kaiguan_qidonglibao >0&& GameData.qidonglibaoNum <1) {
-                    GameObject a = GameData.openHUD("Prefabs/UI/Shop/Libao", parent, 0);
+                    GameObject libao = GameData.openHUD("Prefabs/UI/Shop/Libao", parent, 0);
                     LibaoScript.closeType = 0;
-                    a.GetComponent<LibaoScript>().init(2 + GameBean.rand.Next(0, 2));
+                    libao.GetComponent<LibaoScript>().init(2 + GameBean.rand.Next(0, 2));
                     GameData.qidonglibaoNum++;
                 }
             } else if (topPanel.gameObject.activeSelf) {
@@ -357,17 +357,17 @@ public class HUDControl : MonoBehaviour {
             if (GameBean.yuer > 0) {
                 jianzhuHongdian[3].SetActive(true);
             }
-            bool bool_bu = false;
+            bool canDuihuan = false;
             for (int i = 0; i < GameData.diaoyuDuihuan.Count;i++ ) {
                 diaoyuDuihuanData diao = GameData.diaoyuDuihuan[i];
                 for (int j = 0; j < diao.xuqiuType.Length;j++ ) {
                     if (GameBean.yuBean[diao.xuqiuType[j]].count - GameBean.yuBean[diao.xuqiuType[j]].shiyongNum >= diao.xuqiuNum[j]) {
                         jianzhuHongdian[3].SetActive(true);
-                        bool_bu = true;
+                        canDuihuan = true;
                     }
                         
                 }
-                if (bool_bu) {
+                if (canDuihuan) {
                     break;
                 }
             }
@@ -523,14 +523,14 @@ public class HUDControl : MonoBehaviour {
             GameData.openHUD("Prefabs/UI/Lobby/denglujiangli_panel", parent, 0);
         } else{
             if (huodongIndex == 0 && ActivityManager.Instance.list_activityTime.Count>0) {
-                GameObject a = GameData.openHUD("Prefabs/UI/Lobby/huodong" + ActivityManager.Instance.list_activityTime[0].id + "_panel", parent, 0);
-                a.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = ActivityManager.Instance.list_activityTime[0].time;
+                GameObject huodongPanel = GameData.openHUD("Prefabs/UI/Lobby/huodong" + ActivityManager.Instance.list_activityTime[0].id + "_panel", parent, 0);
+                huodongPanel.transform.GetChild(0).GetChild(2).GetComponent<Text>().text = ActivityManager.Instance.list_activityTime[0].time;
             }
 
             if (GameData.kaiguan_qidonglibao>0) {
-                GameObject b = GameData.openHUD("Prefabs/UI/Shop/Libao", parent, 0);
+                GameObject libao = GameData.openHUD("Prefabs/UI/Shop/Libao", parent, 0);
                 LibaoScript.closeType = 0;
-                b.GetComponent<LibaoScript>().init(2 + GameBean.rand.Next(0, 2));
+                libao.GetComponent<LibaoScript>().init(2 + GameBean.rand.Next(0, 2));
                 GameData.qidonglibaoNum++;
             }
         }
@@ -941,9 +941,9 @@ public class HUDControl : MonoBehaviour {
     }
 
     void creatEff_LeveupOver(Vector3 pos) {
-        GameObject a = Instantiate(Resources.Load("Prefabs/Effect/TX_zhucheng@shengji_002")) as GameObject;
-        a.transform.position = pos;
-        Destroy(a, 2);
+        GameObject eff = Instantiate(Resources.Load("Prefabs/Effect/TX_zhucheng@shengji_002")) as GameObject;
+        eff.transform.position = pos;
+        Destroy(eff, 2);
     }
 
     public void addBaoxiang() {
@@ -1441,8 +1441,8 @@ public class HUDControl : MonoBehaviour {
                 yd_shouzhi.anchoredPosition = new Vector2(125, 20);
                 yd_shouzhi.gameObject.SetActive(true);
                 objGaoliang(0, diaoyutan_panel_Script.Instance.qudiaoyu);
-                Vector3 v2 = diaoyutan_panel_Script.Instance.qudiaoyu.rectTransform().anchoredPosition;
-                DialogManager2D.Instance.openDialog(12, v2.x + 140, v2.y - 35);
+                Vector3 qudiaoyuPos = diaoyutan_panel_Script.Instance.qudiaoyu.rectTransform().anchoredPosition;
+                DialogManager2D.Instance.openDialog(12, qudiaoyuPos.x + 140, qudiaoyuPos.y - 35);
                 break;
             case 403:
                 DialogManager2D.Instance.closeDialog();
@@ -1499,8 +1499,8 @@ public class HUDControl : MonoBehaviour {
     public void ClickParty() {
         Debug.Log("<size=18>进入活动</size>");
 
-        Vector2 a = GetWorldPosOnUICanvas(activity, xuanGuanCamera);
-        openLevelTips(a.x, a.y);
+        Vector2 pos = GetWorldPosOnUICanvas(activity, xuanGuanCamera);
+        openLevelTips(pos.x, pos.y);
     }
     /// <summary>
     /// 以当前场景主Camera的视⾓获取uiCanvas参照物体的位置
@@ -1510,10 +1510,10 @@ public class HUDControl : MonoBehaviour {
     /// <returns>对应uiCanvas参照物体的位置</returns>
     public Vector2 GetWorldPosOnUICanvas(GameObject activity_gameobject, Camera worldCamera) {
         Vector3 tempScreenPos = worldCamera.WorldToScreenPoint(activity_gameobject.transform.position); //转换为屏幕空间坐标
-        float percentage = 854f / Screen.width;
+        float percentageX = 854f / Screen.width;
 
-        float percentage1 = 480f / Screen.height;
-        Vector2 screenPos = new Vector3(tempScreenPos.x * percentage, tempScreenPos.y * percentage1);
+        float percentageY = 480f / Screen.height;
+        Vector2 screenPos = new Vector3(tempScreenPos.x * percentageX, tempScreenPos.y * percentageY);
         return screenPos;
     }
 

@@ -55,7 +55,7 @@ public class levelInfo_Script : MonoBehaviour
     private levelBean bean;
     private bool net;//判断是否联网
     private int tiliNum;//体力值
-    private bool boo;//判断是否已按开始游戏，一开始boo=false，有开始游戏获取boo为true，避免重复执行开始游戏
+    private bool started;//判断是否已按开始游戏，一开始started=false，有开始游戏获取started为true，避免重复执行开始游戏
     private bool tuijian;
 
     public static levelInfo_Script Instance
@@ -74,7 +74,7 @@ public class levelInfo_Script : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        boo = false;
+        started = false;
         tilifei.gameObject.SetActive(false);
     }
 
@@ -372,7 +372,7 @@ public class levelInfo_Script : MonoBehaviour
         if (boo)
         {
             Music.Instance().playSound("sg_click");
-            if (this.boo)
+            if (this.started)
             {
                 return;
             }
@@ -406,14 +406,14 @@ public class levelInfo_Script : MonoBehaviour
                 else
                 {
                     //检查战力达到否
-                    int kong = GameBean.bearCurrentIndex;
+                    int bearID = GameBean.bearCurrentIndex;
                     if (GameBean.bearCurrentIndexShiyong > 0)
                     {
-                        kong = GameBean.bearCurrentIndexShiyong;
+                        bearID = GameBean.bearCurrentIndexShiyong;
                     }
 
-                    if (GameBean.levelType == 0 && GameBean.getHeroNengli(1, kong) < data.power
-                        || GameBean.levelType == 1 && GameBean.getHeroNengli(1, kong) < data.power * 2)//能力不足
+                    if (GameBean.levelType == 0 && GameBean.getHeroNengli(1, bearID) < data.power
+                        || GameBean.levelType == 1 && GameBean.getHeroNengli(1, bearID) < data.power * 2)//能力不足
                     {
                         if (data.type == 0)//战斗
                         {
@@ -496,7 +496,7 @@ public class levelInfo_Script : MonoBehaviour
                 }
             }
         }
-        if (boo)
+        if (started)
         {
             return;
         }
@@ -504,7 +504,7 @@ public class levelInfo_Script : MonoBehaviour
         if (GameBean.power >= tiliNum)
         {
 
-            this.boo = true;
+            this.started = true;
             GameBean.power -= tiliNum;
             if (GameBean.ui_yindao == 9)//新手引导｜开始游戏
                 HUDControl.Instance.openYindao(10);
