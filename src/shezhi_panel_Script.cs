@@ -213,13 +213,13 @@ public class shezhi_panel_Script : MonoBehaviour
         }
         for (int i = 0; i < EmailManage.Instant.emailList.Count; i++)
         {
-            GameObject objj = Instantiate(Resources.Load("Prefabs/UI/Lobby/shezhi/mail_obj")) as GameObject;
-            objj.transform.SetParent(listParent);
-            objj.transform.localPosition = Vector3.zero;
-            objj.transform.localScale = Vector3.one;
+            GameObject mailObj = Instantiate(Resources.Load("Prefabs/UI/Lobby/shezhi/mail_obj")) as GameObject;
+            mailObj.transform.SetParent(listParent);
+            mailObj.transform.localPosition = Vector3.zero;
+            mailObj.transform.localScale = Vector3.one;
 
-            objj.name = i.ToString();
-            objj.GetComponent<mail_obj_Script>().init(EmailManage.Instant.emailList[i]);
+            mailObj.name = i.ToString();
+            mailObj.GetComponent<mail_obj_Script>().init(EmailManage.Instant.emailList[i]);
         }
     }
 	public void yijianshanchu()
@@ -233,15 +233,15 @@ public class shezhi_panel_Script : MonoBehaviour
 	}
 	public void yijianlingquOK()
 	{
-		bool boo = false;
+		bool hasLingqu = false;
 		for (int i = 0; i < EmailManage.Instant.emailList.Count; i++)
 		{
 			if (EmailManage.Instant.emailList[i].adjunctType == 1)
 			{
-				boo = true;
+				hasLingqu = true;
 			}
 		}
-		if (!boo) {
+		if (!hasLingqu) {
 			MyTips.Instance.openTips ("没有邮件可领取");
 		} else {
 			MyTips.Instance.openTips("领取成功");

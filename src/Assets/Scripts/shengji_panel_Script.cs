@@ -455,15 +455,15 @@ public class shengji_panel_Script : MonoBehaviour
         }
         if (type == 0)
         {
-            int a = GameData.hero[id].hp[0];
+            int baseLv = GameData.hero[id].hp[0];
             if (GameBean.heroHpLv[id] < hpMax)
             {
-                if (GameData.hero[id].hpUpType[GameBean.heroHpLv[id] - a] == 0)
+                if (GameData.hero[id].hpUpType[GameBean.heroHpLv[id] - baseLv] == 0)
                 {
-                    if (GameBean.gold >= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - a])
+                    if (GameBean.gold >= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - baseLv])
                     {
                         TalkingDataControl.OnEvent_other(1, id + "", "0");
-                        GameBean.gold -= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - a];
+                        GameBean.gold -= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - baseLv];
                         Music.Instance().playSound("sg_bearup");
                         hp[GameBean.heroHpLv[id]].transform.GetChild(0).gameObject.SetActive(true);
                         texiao.SetActive(false);
@@ -481,10 +481,10 @@ public class shengji_panel_Script : MonoBehaviour
                 }
                 else
                 {
-                    if (GameBean.diamond >= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - a])
+                    if (GameBean.diamond >= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - baseLv])
                     {
                         TalkingDataControl.OnEvent_other(1, id + "", "0");
-                        GameBean.diamond -= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - a];
+                        GameBean.diamond -= GameData.hero[id].hpUpPrice[GameBean.heroHpLv[id] - baseLv];
                         Music.Instance().playSound("sg_bearup");
                         hp[GameBean.heroHpLv[id]].transform.GetChild(0).gameObject.SetActive(true);
                         texiao.SetActive(false);
@@ -504,15 +504,15 @@ public class shengji_panel_Script : MonoBehaviour
         }
         else if (type == 1)
         {
-            int a = GameData.hero[id].att[0];
+            int baseLv = GameData.hero[id].att[0];
             if (GameBean.heroAttLv[id] < attMax)
             {
-                if (GameData.hero[id].attUpType[GameBean.heroAttLv[id] - a] == 0)
+                if (GameData.hero[id].attUpType[GameBean.heroAttLv[id] - baseLv] == 0)
                 {
-                    if (GameBean.gold >= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - a])
+                    if (GameBean.gold >= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - baseLv])
                     {
                         TalkingDataControl.OnEvent_other(1, id + "", "1");
-                        GameBean.gold -= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - a];
+                        GameBean.gold -= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - baseLv];
                         Music.Instance().playSound("sg_bearup");
                         att[GameBean.heroAttLv[id]].transform.GetChild(0).gameObject.SetActive(true);
                         texiao.SetActive(false);
@@ -530,10 +530,10 @@ public class shengji_panel_Script : MonoBehaviour
                 }
                 else
                 {
-                    if (GameBean.diamond >= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - a])
+                    if (GameBean.diamond >= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - baseLv])
                     {
                         TalkingDataControl.OnEvent_other(1, id + "", "1");
-                        GameBean.diamond -= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - a];
+                        GameBean.diamond -= GameData.hero[id].attUpPrice[GameBean.heroAttLv[id] - baseLv];
                         Music.Instance().playSound("sg_bearup");
                         att[GameBean.heroAttLv[id]].transform.GetChild(0).gameObject.SetActive(true);
                         texiao.SetActive(false);
@@ -553,15 +553,15 @@ public class shengji_panel_Script : MonoBehaviour
         }
         else if (type == 2)
         {
-            int a = GameData.hero[id].defen[0];
+            int baseLv = GameData.hero[id].defen[0];
             if (GameBean.heroDefenLv[id] < defenMax)
             {
-                if (GameData.hero[id].defenUpType[GameBean.heroDefenLv[id] - a] == 0)
+                if (GameData.hero[id].defenUpType[GameBean.heroDefenLv[id] - baseLv] == 0)
                 {
-                    if (GameBean.gold >= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - a])
+                    if (GameBean.gold >= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - baseLv])
                     {
                         TalkingDataControl.OnEvent_other(1, id + "", "2");
-                        GameBean.gold -= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - a];
+                        GameBean.gold -= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - baseLv];
                         Music.Instance().playSound("sg_bearup");
                         defen[GameBean.heroDefenLv[id]].transform.GetChild(0).gameObject.SetActive(true);
                         texiao.SetActive(false);
@@ -579,10 +579,10 @@ public class shengji_panel_Script : MonoBehaviour
                 }
                 else
                 {
-                    if (GameBean.diamond >= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - a])
+                    if (GameBean.diamond >= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - baseLv])
                     {
                         TalkingDataControl.OnEvent_other(1, id + "", "2");
-                        GameBean.diamond -= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - a];
+                        GameBean.diamond -= GameData.hero[id].defenUpPrice[GameBean.heroDefenLv[id] - baseLv];
                         Music.Instance().playSound("sg_bearup");
                         defen[GameBean.heroDefenLv[id]].transform.GetChild(0).gameObject.SetActive(true);
                         texiao.SetActive(false);

@@ -16,14 +16,14 @@ public class worldRankData
     }
     public void init(string stData)
     {
-        string[] miss = stData.Split('|');
+        string[] parts = stData.Split('|');
         //0玩家id/1排名/2名字/3星星/4通关关卡/5公仔
-        suid = miss[0];
-        rank = int.Parse( miss[1]);
-        name = miss[2];
-        count = double.Parse( miss[3]);
-        levelJindu = int.Parse(miss[4]);
-        int[] hasBears = MyTools.getArrayInt(miss[5], '~');
+        suid = parts[0];
+        rank = int.Parse( parts[1]);
+        name = parts[2];
+        count = double.Parse( parts[3]);
+        levelJindu = int.Parse(parts[4]);
+        int[] hasBears = MyTools.getArrayInt(parts[5], '~');
         hasBearID = newBearIDs(hasBears); ;
     }
     private List<int> newBearIDs(int[] old)

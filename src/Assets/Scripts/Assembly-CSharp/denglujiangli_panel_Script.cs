@@ -152,9 +152,9 @@ public class denglujiangli_panel_Script : MonoBehaviour {
 			SaveData.save ();
 			close (false);
 			if (GameData.kaiguan_qidonglibao > 0) {
-				GameObject dt = GameData.openHUD ("Prefabs/UI/Shop/Libao", HUDControl.Instance.parent, 0);
+				GameObject libao = GameData.openHUD ("Prefabs/UI/Shop/Libao", HUDControl.Instance.parent, 0);
 				LibaoScript.closeType = 0;
-				dt.GetComponent<LibaoScript> ().init (2 + GameBean.rand.Next(0,2));
+				libao.GetComponent<LibaoScript> ().init (2 + GameBean.rand.Next(0,2));
 				GameData.qidonglibaoNum++;
 			}
 		}

@@ -142,7 +142,7 @@ public class baoxiangOpen_panel_Script : MonoBehaviour
                 typeCheck[a] = -1;
                 a++;
             }
-            bool go = false;
+            bool duplicate = false;
             int itemType = -1;
             for(int i=0;i<itemNum;i++)
             {
@@ -162,20 +162,20 @@ public class baoxiangOpen_panel_Script : MonoBehaviour
                     for(int j=0;j<100;j++)
                     {
                         itemType = getType(baoxiangType);
-                        go = false;
+                        duplicate = false;
                         for(int k=0;k<i;k++)
                         {
                             if(itemType == typeCheck[k])
                             {
-                                go = true;
+                                duplicate = true;
                                 break;
                             }
                         }
                         if(j >=99)
                         {
-                            go = false;
+                            duplicate = false;
                         }
-                        if(!go)
+                        if(!duplicate)
                         {
                             typeCheck[i] = itemType;
                             fuzhi(typeCheck[i],baoxiangType,i);

@@ -11,7 +11,7 @@ public class jubaopen_panel_Script : MonoBehaviour
     public Animator ZhuanPanEffAnimator;
     public Text num;
     public bool boo1;//判断是否能抽奖
-    private int zhongjiangID1;
+    private int zhongjiangID;
     public static bool mianfei;
 
     [Header("GameObject Reference")]
@@ -81,8 +81,8 @@ public class jubaopen_panel_Script : MonoBehaviour
     {
         TalkingDataControl.OnEvent_other(6, string.Empty, string.Empty);
         GameData.Instance.setRenwu(5, 1);
-        zhongjiangID1 = id;
-        zhuanpan1.DOLocalRotate(new Vector3(0, 0, -(zhongjiangID1 * 40 + 1800)), 3f, RotateMode.FastBeyond360).OnComplete(delegate ()
+        zhongjiangID = id;
+        zhuanpan1.DOLocalRotate(new Vector3(0, 0, -(zhongjiangID * 40 + 1800)), 3f, RotateMode.FastBeyond360).OnComplete(delegate ()
         {
             StartCoroutine(CameraMotion._instance.turntableBear.PlayIdle());
         });
@@ -109,15 +109,15 @@ public class jubaopen_panel_Script : MonoBehaviour
         }
         jubaopenBean data = new jubaopenBean();
         data.time = System.DateTime.Now.ToString("MM月dd日");
-        data.type = GameData.jubaopen[zhongjiangID1].zhongjiType;
-        data.num = GameData.jubaopen[zhongjiangID1].zhongjiNum;
+        data.type = GameData.jubaopen[zhongjiangID].zhongjiType;
+        data.num = GameData.jubaopen[zhongjiangID].zhongjiNum;
         GameBean.jubaopenBean.Add(data);
-        StartCoroutine(GameData.addItem(GameData.jubaopen[zhongjiangID1].zhongjiType, GameData.jubaopen[zhongjiangID1].zhongjiNum, 0.5f, true));
-        NoticePlat.Instance.CreatItem(System.DateTime.Now.ToString("MM月dd日"), GameData.jubaopen[zhongjiangID1].zhongjiNum, GameData.jubaopen[zhongjiangID1].zhongjiType);
+        StartCoroutine(GameData.addItem(GameData.jubaopen[zhongjiangID].zhongjiType, GameData.jubaopen[zhongjiangID].zhongjiNum, 0.5f, true));
+        NoticePlat.Instance.CreatItem(System.DateTime.Now.ToString("MM月dd日"), GameData.jubaopen[zhongjiangID].zhongjiNum, GameData.jubaopen[zhongjiangID].zhongjiType);
         Music.Instance().playSound("sg_get");
         boo1 = false;
         StopPlay();
-        if (GameData.jubaopen[zhongjiangID1].zhongjiType != -2)
+        if (GameData.jubaopen[zhongjiangID].zhongjiType != -2)
         {
             SetNum(GameBean.choujiangXiaohaoNum);
         }

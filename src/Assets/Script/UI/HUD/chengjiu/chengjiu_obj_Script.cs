@@ -229,15 +229,15 @@ public class chengjiu_obj_Script : MonoBehaviour
         return false;
     }
 
-    int num = 0;
+    int sameTypeCount = 0;
     void addChengjiu()
     {
-        num = 0;
+        sameTypeCount = 0;
         for (int i = 0; i < GameData.chengjiu.Count; i++)
         {
             if (GameData.chengjiu[i].type == GameData.chengjiu[chengjiuID].type)
             {
-                num++;
+                sameTypeCount++;
                 GameObject chengjiuObj = Instantiate(Resources.Load("Prefabs/UI/Lobby/chengjiu/chengjiu_obj1"))as GameObject;
                 chengjiuObj.transform.SetParent(itemContent.transform.GetChild(0).GetChild(0).GetChild(0));
                 chengjiuObj.transform.rectTransform().localPosition = Vector3.zero;
@@ -299,7 +299,7 @@ public class chengjiu_obj_Script : MonoBehaviour
             }
         }
         RectTransform rect = itemContent.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<RectTransform>();
-        rect.sizeDelta = new Vector2(rect.sizeDelta.x, 66 * num);
+        rect.sizeDelta = new Vector2(rect.sizeDelta.x, 66 * sameTypeCount);
     }
 
     public void delete()

@@ -18,7 +18,7 @@ public class renwu_obj_Script : MonoBehaviour {
     public GameObject yilingqu;//已领取
     public Transform texiao;//获得后的特效
 
-    private bool boo = false;
+    private bool lingquBusy = false;
 
     // Use this for initialization
     void Start () {
@@ -71,13 +71,13 @@ public class renwu_obj_Script : MonoBehaviour {
 
     public void lingqu()
     {
-        if (boo)
+        if (lingquBusy)
         {
             return;
         }
         //TalkingData -- HD系统领取奖励
         TalkingDataControl.OnEvent_other(24, "" + index, "");
-        boo = true;
+        lingquBusy = true;
         renwu_panel_Script.Instance.texiao = texiao.gameObject;
         texiao.gameObject.SetActive(true);
         texiao.SetParent(renwu_panel_Script.Instance.huoyueNum.transform.parent);
@@ -89,7 +89,7 @@ public class renwu_obj_Script : MonoBehaviour {
         HUDControl.Instance.StartCoroutine(GameData.addItem(GameData.renwu[index].jiangliType, GameData.renwu[index].jiangliNum, 
             0, true));
         
-        boo = false;
+        lingquBusy = false;
         qianwangButton.SetActive(false);
         lingquButton.SetActive(false);
         yilingqu.SetActive(true);
