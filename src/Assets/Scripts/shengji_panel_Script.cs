@@ -183,11 +183,11 @@ public class shengji_panel_Script : MonoBehaviour
         top.rectTransform().DOAnchorPosY(-20, 0.3f);
         left.rectTransform().DOAnchorPosX(250, 1).SetEase(Ease.OutBounce).OnComplete(() =>
         {
-            GameObject g = Instantiate(Resources.Load<GameObject>("Prefabs/UI/Lobby/UpdateBear"));
-            g.transform.parent = left.transform;
-            g.transform.localPosition = new Vector3(-11, -112, -73);
-            g.transform.localScale = Vector3.one;
-            updateBear = g.GetComponent<UpdateBear>();
+            GameObject bear = Instantiate(Resources.Load<GameObject>("Prefabs/UI/Lobby/UpdateBear"));
+            bear.transform.parent = left.transform;
+            bear.transform.localPosition = new Vector3(-11, -112, -73);
+            bear.transform.localScale = Vector3.one;
+            updateBear = bear.GetComponent<UpdateBear>();
             updateBear.SwitchSkin(id);
             updateBear.PlayTrainPose(id);
         });

@@ -490,8 +490,8 @@ public class levelInfo_Script : MonoBehaviour
                 Debug.Log("推荐id==============" + id);
                 if (id > 0)
                 {
-                    GameObject o = GameData.openHUD("Prefabs/UI/Lobby/juesetuijian_panel", HUDControl.Instance.parent, 0);
-                    o.GetComponent<juesetuijian_panel_Script>().init(2, id);
+                    GameObject tuijianPanel = GameData.openHUD("Prefabs/UI/Lobby/juesetuijian_panel", HUDControl.Instance.parent, 0);
+                    tuijianPanel.GetComponent<juesetuijian_panel_Script>().init(2, id);
                     return;
                 }
             }
